@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace IA
+{
+	[BehaviorDesigner.Runtime.Tasks.TaskCategory("Context Check/Hero"), BehaviorDesigner.Runtime.Tasks.TaskDescription("El heroe es controlado por IA?")]
+    public class IsControlledByIA : WORIAConditional
+	{	
+		public override BehaviorDesigner.Runtime.Tasks.TaskStatus OnUpdate()
+		{
+			// Any controlling entity other than Player counts as AI.
+			if (heroController.ControllingEntity != HeroController.Entity.Player)
+			{
+				return BehaviorDesigner.Runtime.Tasks.TaskStatus.Success;
+			}
+			return BehaviorDesigner.Runtime.Tasks.TaskStatus.Failure;
+		}
+	}
+}
