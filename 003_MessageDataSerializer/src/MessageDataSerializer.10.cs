@@ -3,6 +3,7 @@ using System;
 using ProtoBuf;
 using ProtoBuf.Meta;
 
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer : TypeModel
 	{
 		/// <summary>
@@ -114,22 +115,22 @@ public sealed partial class MessageDataSerializer : TypeModel
 			// the peer. Each int32 goes out as a varint, so 0 to 127 take 1 byte, and a negative
 			// piece such as -1 takes 10 bytes plus the tag.
 			int headPiece = instance.HeadPiece;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(headPiece, dest);
 			int chestPiece = instance.ChestPiece;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(chestPiece, dest);
 			int armsPiece = instance.ArmsPiece;
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(armsPiece, dest);
 			int legPiece = instance.LegPiece;
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(legPiece, dest);
 			int itemPiece = instance.ItemPiece;
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(itemPiece, dest);
 			int bodyPiece = instance.BodyPiece;
-			ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(bodyPiece, dest);
 		}
 
@@ -241,20 +242,20 @@ public sealed partial class MessageDataSerializer : TypeModel
 		/// </summary>
 		private static void Write(MessageData.StateData.StateEvent value, ProtoWriter dest)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
-			if (value != MessageData.StateData.StateEvent.Start)
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
+			if (value != MessageData.StateData.StateEvent.None)
 			{
-				if (value != MessageData.StateData.StateEvent.Stop)
+				if (value != MessageData.StateData.StateEvent.Enable)
 				{
-					if (value != MessageData.StateData.StateEvent.Crumble)
+					if (value != MessageData.StateData.StateEvent.Disable)
 					{
-						if (value != MessageData.StateData.StateEvent.Jump)
+						if (value != MessageData.StateData.StateEvent.Clear)
 						{
-							if (value != MessageData.StateData.StateEvent.Fall)
+							if (value != MessageData.StateData.StateEvent.Inmune)
 							{
 								// Any value that is not one of the six named members throws,
 								// including out-of-range casts.
-								if (value != MessageData.StateData.StateEvent.Land)
+								if (value != MessageData.StateData.StateEvent.Finish)
 								{
 									ProtoWriter.ThrowEnumException(dest, value);
 								}
@@ -302,22 +303,22 @@ public sealed partial class MessageDataSerializer : TypeModel
 			switch (num)
 			{
 			case 0:
-				result = MessageData.StateData.StateEvent.Start;
+				result = MessageData.StateData.StateEvent.None;
 				break;
 			case 1:
-				result = MessageData.StateData.StateEvent.Stop;
+				result = MessageData.StateData.StateEvent.Enable;
 				break;
 			case 2:
-				result = MessageData.StateData.StateEvent.Crumble;
+				result = MessageData.StateData.StateEvent.Disable;
 				break;
 			case 3:
-				result = MessageData.StateData.StateEvent.Jump;
+				result = MessageData.StateData.StateEvent.Clear;
 				break;
 			case 4:
-				result = MessageData.StateData.StateEvent.Fall;
+				result = MessageData.StateData.StateEvent.Inmune;
 				break;
 			case 5:
-				result = MessageData.StateData.StateEvent.Land;
+				result = MessageData.StateData.StateEvent.Finish;
 				break;
 			// A wire number outside 0 to 5, for example one from a peer with a longer enum, throws
 			// instead of producing an unnamed value.
@@ -329,64 +330,64 @@ public sealed partial class MessageDataSerializer : TypeModel
 		}
 
 		/// <summary>
-		/// Invalid is sent as 0, the varint that is cheapest to encode. Adding a member means
+		/// Accelerate is sent as 0, the varint that is cheapest to encode. Adding a member means
 		/// adding a case here and in Read with the next free number, currently 17. Reusing a number
 		/// would make older peers decode it as a different state.
 		/// </summary>
 		private static void Write(MessageData.StateData.Type value, ProtoWriter dest)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			switch (value)
 			{
-			case MessageData.StateData.Type.Invalid:
+			case MessageData.StateData.Type.Accelerate:
 				ProtoWriter.WriteInt32(0, dest);
 				return;
-			case MessageData.StateData.Type.Any:
+			case MessageData.StateData.Type.Drunk:
 				ProtoWriter.WriteInt32(1, dest);
 				return;
-			case MessageData.StateData.Type.None:
+			case MessageData.StateData.Type.Fear:
 				ProtoWriter.WriteInt32(2, dest);
 				return;
-			case MessageData.StateData.Type.IdleStand:
+			case MessageData.StateData.Type.Felled:
 				ProtoWriter.WriteInt32(3, dest);
 				return;
-			case MessageData.StateData.Type.IdleShort:
+			case MessageData.StateData.Type.Modified:
 				ProtoWriter.WriteInt32(4, dest);
 				return;
-			case MessageData.StateData.Type.LocomotionWalk:
+			case MessageData.StateData.Type.Root:
 				ProtoWriter.WriteInt32(5, dest);
 				return;
-			case MessageData.StateData.Type.LocomotionRun:
+			case MessageData.StateData.Type.Silence:
 				ProtoWriter.WriteInt32(6, dest);
 				return;
-			case MessageData.StateData.Type.LocomotionSprint:
+			case MessageData.StateData.Type.Slow:
 				ProtoWriter.WriteInt32(7, dest);
 				return;
-			case MessageData.StateData.Type.LocomotionBrake:
+			case MessageData.StateData.Type.Stun:
 				ProtoWriter.WriteInt32(8, dest);
 				return;
-			case MessageData.StateData.Type.Crumble:
+			case MessageData.StateData.Type.Confused:
 				ProtoWriter.WriteInt32(9, dest);
 				return;
-			case MessageData.StateData.Type.Fall:
+			case MessageData.StateData.Type.Frost:
 				ProtoWriter.WriteInt32(10, dest);
 				return;
-			case MessageData.StateData.Type.BouncerHat:
+			case MessageData.StateData.Type.Weak:
 				ProtoWriter.WriteInt32(11, dest);
 				return;
-			case MessageData.StateData.Type.BouncerJump:
+			case MessageData.StateData.Type.Drain:
 				ProtoWriter.WriteInt32(12, dest);
 				return;
-			case MessageData.StateData.Type.BouncerGlide:
+			case MessageData.StateData.Type.EnergyRegMod:
 				ProtoWriter.WriteInt32(13, dest);
 				return;
-			case MessageData.StateData.Type.BouncerBodySlam:
+			case MessageData.StateData.Type.StaminaRegMod:
 				ProtoWriter.WriteInt32(14, dest);
 				return;
-			case MessageData.StateData.Type.SlingshotDash:
+			case MessageData.StateData.Type.Untraceable:
 				ProtoWriter.WriteInt32(15, dest);
 				return;
-			case MessageData.StateData.Type.SlingshotReload:
+			case MessageData.StateData.Type.Tenacity:
 				ProtoWriter.WriteInt32(16, dest);
 				return;
 			// Values that are not named members, such as out-of-range casts, throw rather than
@@ -404,55 +405,55 @@ public sealed partial class MessageDataSerializer : TypeModel
 			switch (num)
 			{
 			case 0:
-				result = MessageData.StateData.Type.Invalid;
+				result = MessageData.StateData.Type.Accelerate;
 				break;
 			case 1:
-				result = MessageData.StateData.Type.Any;
+				result = MessageData.StateData.Type.Drunk;
 				break;
 			case 2:
-				result = MessageData.StateData.Type.None;
+				result = MessageData.StateData.Type.Fear;
 				break;
 			case 3:
-				result = MessageData.StateData.Type.IdleStand;
+				result = MessageData.StateData.Type.Felled;
 				break;
 			case 4:
-				result = MessageData.StateData.Type.IdleShort;
+				result = MessageData.StateData.Type.Modified;
 				break;
 			case 5:
-				result = MessageData.StateData.Type.LocomotionWalk;
+				result = MessageData.StateData.Type.Root;
 				break;
 			case 6:
-				result = MessageData.StateData.Type.LocomotionRun;
+				result = MessageData.StateData.Type.Silence;
 				break;
 			case 7:
-				result = MessageData.StateData.Type.LocomotionSprint;
+				result = MessageData.StateData.Type.Slow;
 				break;
 			case 8:
-				result = MessageData.StateData.Type.LocomotionBrake;
+				result = MessageData.StateData.Type.Stun;
 				break;
 			case 9:
-				result = MessageData.StateData.Type.Crumble;
+				result = MessageData.StateData.Type.Confused;
 				break;
 			case 10:
-				result = MessageData.StateData.Type.Fall;
+				result = MessageData.StateData.Type.Frost;
 				break;
 			case 11:
-				result = MessageData.StateData.Type.BouncerHat;
+				result = MessageData.StateData.Type.Weak;
 				break;
 			case 12:
-				result = MessageData.StateData.Type.BouncerJump;
+				result = MessageData.StateData.Type.Drain;
 				break;
 			case 13:
-				result = MessageData.StateData.Type.BouncerGlide;
+				result = MessageData.StateData.Type.EnergyRegMod;
 				break;
 			case 14:
-				result = MessageData.StateData.Type.BouncerBodySlam;
+				result = MessageData.StateData.Type.StaminaRegMod;
 				break;
 			case 15:
-				result = MessageData.StateData.Type.SlingshotDash;
+				result = MessageData.StateData.Type.Untraceable;
 				break;
 			case 16:
-				result = MessageData.StateData.Type.SlingshotReload;
+				result = MessageData.StateData.Type.Tenacity;
 				break;
 			// Wire numbers above 16 or below 0 throw, so both sides must add new states at the
 			// same time.
@@ -473,7 +474,7 @@ public sealed partial class MessageDataSerializer : TypeModel
 			// all three vectors null, the message is 1 tag byte plus 4 bytes for each of the seven
 			// floats (35 bytes), plus the varint for step (2 bytes for step 0).
 			int step = instance.step;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(step, dest);
 			float time = instance.time;
 			ProtoWriter.WriteFieldHeader(2, WireType.Fixed32, dest);
@@ -695,34 +696,34 @@ public sealed partial class MessageDataSerializer : TypeModel
 				TypeModel.ThrowUnexpectedSubtype(typeof(MessageData.TalentManager), instance.GetType());
 			}
 			bool build1BasicOffensive = instance.build1BasicOffensive;
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(build1BasicOffensive, dest);
 			bool build2BasicOffensive = instance.build2BasicOffensive;
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(build2BasicOffensive, dest);
 			bool build1BasicDefensive = instance.build1BasicDefensive;
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(build1BasicDefensive, dest);
 			bool build2BasicDefensive = instance.build2BasicDefensive;
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(build2BasicDefensive, dest);
 			bool build1UltimateOffensive = instance.build1UltimateOffensive;
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(build1UltimateOffensive, dest);
 			bool build2UltimateOffensive = instance.build2UltimateOffensive;
-			ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(build2UltimateOffensive, dest);
 			bool build1UltimateDefensive = instance.build1UltimateDefensive;
-			ProtoWriter.WriteFieldHeader(7, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(build1UltimateDefensive, dest);
 			bool build2UltimateDefensive = instance.build2UltimateDefensive;
-			ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(build2UltimateDefensive, dest);
 			bool build1Special = instance.build1Special;
-			ProtoWriter.WriteFieldHeader(9, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(build1Special, dest);
 			bool build2Special = instance.build2Special;
-			ProtoWriter.WriteFieldHeader(10, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(10, WireType.Variant, dest);
 			ProtoWriter.WriteBoolean(build2Special, dest);
 		}
 
@@ -873,42 +874,42 @@ public sealed partial class MessageDataSerializer : TypeModel
 
 		/// <summary>
 		/// These wire numbers run in their own order and do not follow the TalentManager field
-		/// numbers. For example, wire 1 is PlayerBasicP1Defensive while field 2 is
+		/// numbers. For example, wire 1 is OffensiveBasicBuild2 while field 2 is
 		/// build2BasicOffensive, so neither numbering can be computed from the other.
 		/// </summary>
 		private static void Write(MessageData.TalentManager.BuildType value, ProtoWriter dest)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 			switch (value)
 			{
-			case MessageData.TalentManager.BuildType.PlayerBasicP1Offensive:
+			case MessageData.TalentManager.BuildType.OffensiveBasicBuild1:
 				ProtoWriter.WriteInt32(0, dest);
 				return;
-			case MessageData.TalentManager.BuildType.PlayerBasicP1Defensive:
+			case MessageData.TalentManager.BuildType.OffensiveBasicBuild2:
 				ProtoWriter.WriteInt32(1, dest);
 				return;
-			case MessageData.TalentManager.BuildType.PlayerBasicP2Offensive:
+			case MessageData.TalentManager.BuildType.DefensiveBasicBuild1:
 				ProtoWriter.WriteInt32(2, dest);
 				return;
-			case MessageData.TalentManager.BuildType.PlayerBasicP2Defensive:
+			case MessageData.TalentManager.BuildType.DefensiveBasicBuild2:
 				ProtoWriter.WriteInt32(3, dest);
 				return;
-			case MessageData.TalentManager.BuildType.PlayerUltimateP1Offensive:
+			case MessageData.TalentManager.BuildType.OffensiveUltimateBuild1:
 				ProtoWriter.WriteInt32(4, dest);
 				return;
-			case MessageData.TalentManager.BuildType.PlayerUltimateP1Defensive:
+			case MessageData.TalentManager.BuildType.OffensiveUltimateBuild2:
 				ProtoWriter.WriteInt32(5, dest);
 				return;
-			case MessageData.TalentManager.BuildType.PlayerUltimateP2Offensive:
+			case MessageData.TalentManager.BuildType.DefensiveUltimateBuild1:
 				ProtoWriter.WriteInt32(6, dest);
 				return;
-			case MessageData.TalentManager.BuildType.PlayerUltimateP2Defensive:
+			case MessageData.TalentManager.BuildType.DefensiveUltimateBuild2:
 				ProtoWriter.WriteInt32(7, dest);
 				return;
-			case MessageData.TalentManager.BuildType.PlayerSpecialP1:
+			case MessageData.TalentManager.BuildType.SpecialBuild1:
 				ProtoWriter.WriteInt32(8, dest);
 				return;
-			case MessageData.TalentManager.BuildType.PlayerSpecialP2:
+			case MessageData.TalentManager.BuildType.SpecialBuild2:
 				ProtoWriter.WriteInt32(9, dest);
 				return;
 			// A value outside the ten named members throws instead of being sent.
@@ -925,34 +926,34 @@ public sealed partial class MessageDataSerializer : TypeModel
 			switch (num)
 			{
 			case 0:
-				result = MessageData.TalentManager.BuildType.PlayerBasicP1Offensive;
+				result = MessageData.TalentManager.BuildType.OffensiveBasicBuild1;
 				break;
 			case 1:
-				result = MessageData.TalentManager.BuildType.PlayerBasicP1Defensive;
+				result = MessageData.TalentManager.BuildType.OffensiveBasicBuild2;
 				break;
 			case 2:
-				result = MessageData.TalentManager.BuildType.PlayerBasicP2Offensive;
+				result = MessageData.TalentManager.BuildType.DefensiveBasicBuild1;
 				break;
 			case 3:
-				result = MessageData.TalentManager.BuildType.PlayerBasicP2Defensive;
+				result = MessageData.TalentManager.BuildType.DefensiveBasicBuild2;
 				break;
 			case 4:
-				result = MessageData.TalentManager.BuildType.PlayerUltimateP1Offensive;
+				result = MessageData.TalentManager.BuildType.OffensiveUltimateBuild1;
 				break;
 			case 5:
-				result = MessageData.TalentManager.BuildType.PlayerUltimateP1Defensive;
+				result = MessageData.TalentManager.BuildType.OffensiveUltimateBuild2;
 				break;
 			case 6:
-				result = MessageData.TalentManager.BuildType.PlayerUltimateP2Offensive;
+				result = MessageData.TalentManager.BuildType.DefensiveUltimateBuild1;
 				break;
 			case 7:
-				result = MessageData.TalentManager.BuildType.PlayerUltimateP2Defensive;
+				result = MessageData.TalentManager.BuildType.DefensiveUltimateBuild2;
 				break;
 			case 8:
-				result = MessageData.TalentManager.BuildType.PlayerSpecialP1;
+				result = MessageData.TalentManager.BuildType.SpecialBuild1;
 				break;
 			case 9:
-				result = MessageData.TalentManager.BuildType.PlayerSpecialP2;
+				result = MessageData.TalentManager.BuildType.SpecialBuild2;
 				break;
 			// Wire numbers outside 0 to 9 throw, so a build type added on one side only will fail
 			// to read on the other.
@@ -962,4 +963,5 @@ public sealed partial class MessageDataSerializer : TypeModel
 			}
 			return result;
 		}
+}
 }

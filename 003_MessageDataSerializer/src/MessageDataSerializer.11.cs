@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer : TypeModel
 {
     static MessageDataSerializer()
@@ -61,7 +62,7 @@ public sealed partial class MessageDataSerializer : TypeModel
         // without its extra data.
         if (a.GetType() != typeof(MessageData.Vector2))
         {
-            TypeModel.ThrowUnexpectedSubtype(typeof(MessageData.Vector2), (object) a.GetType());
+            TypeModel.ThrowUnexpectedSubtype(typeof(MessageData.Vector2), a.GetType());
         }
 
         var x = a.x;
@@ -148,7 +149,7 @@ public sealed partial class MessageDataSerializer : TypeModel
     {
         if (a.GetType() != typeof(MessageData.Vector3))
         {
-            TypeModel.ThrowUnexpectedSubtype(typeof(MessageData.Vector3), (object) a.GetType());
+            TypeModel.ThrowUnexpectedSubtype(typeof(MessageData.Vector3), a.GetType());
         }
 
         var x = a.x;
@@ -559,4 +560,5 @@ public sealed partial class MessageDataSerializer : TypeModel
 
         return Read(default(MessageData.TalentManager.BuildType), b);
     }
+}
 }

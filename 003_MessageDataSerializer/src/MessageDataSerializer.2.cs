@@ -2,6 +2,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using MessageData;
 
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer: TypeModel
 {
     /// <summary>
@@ -789,4 +790,5 @@ public sealed partial class MessageDataSerializer: TypeModel
 
         return value;
     }
+}
 }

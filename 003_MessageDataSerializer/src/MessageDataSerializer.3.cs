@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using MessageData;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer : TypeModel
 {
 	/// <summary>
@@ -88,22 +89,22 @@ public sealed partial class MessageDataSerializer : TypeModel
 				switch (num)
 				{
 				case -1:
-					defaultValue = HeroLaunchData.LaunchType.None;
+					defaultValue = HeroLaunchData.LaunchType.none;
 					break;
 				case 0:
-					defaultValue = HeroLaunchData.LaunchType.ImproveShot;
+					defaultValue = HeroLaunchData.LaunchType.pass;
 					break;
 				case 1:
-					defaultValue = HeroLaunchData.LaunchType.SkillOff;
+					defaultValue = HeroLaunchData.LaunchType.normal;
 					break;
 				case 2:
-					defaultValue = HeroLaunchData.LaunchType.Normal;
+					defaultValue = HeroLaunchData.LaunchType.effect;
 					break;
 				case 3:
-					defaultValue = HeroLaunchData.LaunchType.SkillShot;
+					defaultValue = HeroLaunchData.LaunchType.parabolic;
 					break;
 				case 5:
-					defaultValue = HeroLaunchData.LaunchType.Auto;
+					defaultValue = HeroLaunchData.LaunchType.breakLaunch;
 					break;
 				default:
 					b.ThrowEnumException(typeof(HeroLaunchData.LaunchType), num);
@@ -627,48 +628,48 @@ public sealed partial class MessageDataSerializer : TypeModel
 					ProtoReader.NoteObject(a, b);
 				}
 				int num2 = b.ReadInt32();
-				// Wire values for SkillType cover 0 to 10, then jump to 20, with -1 for None.
+				// Wire values for SkillType cover 0 to 10, then jump to 20, with -1 for Disabled.
 				// Values 11 to 19 and any other unlisted value throw.
 				switch (num2)
 				{
 				case -1:
-					skillValue = SkillData.SkillType.None;
+					skillValue = SkillData.SkillType.Disabled;
 					break;
 				case 0:
-					skillValue = SkillData.SkillType.ImproveShot;
+					skillValue = SkillData.SkillType.All;
 					break;
 				case 1:
-					skillValue = SkillData.SkillType.SkillOff;
+					skillValue = SkillData.SkillType.BasicOffensive;
 					break;
 				case 2:
-					skillValue = SkillData.SkillType.Normal;
+					skillValue = SkillData.SkillType.BasicDefensive;
 					break;
 				case 3:
-					skillValue = SkillData.SkillType.SkillShot;
+					skillValue = SkillData.SkillType.UltimateOffensive;
 					break;
 				case 4:
-					skillValue = SkillData.SkillType.JustSpeed;
+					skillValue = SkillData.SkillType.UltimateDefensive;
 					break;
 				case 5:
-					skillValue = SkillData.SkillType.Land;
+					skillValue = SkillData.SkillType.Special1;
 					break;
 				case 6:
-					skillValue = SkillData.SkillType.Down;
+					skillValue = SkillData.SkillType.Special2;
 					break;
 				case 7:
-					skillValue = SkillData.SkillType.MultiShot;
+					skillValue = SkillData.SkillType.Aux1;
 					break;
 				case 8:
-					skillValue = SkillData.SkillType.DrainingAttack;
+					skillValue = SkillData.SkillType.Aux2;
 					break;
 				case 9:
-					skillValue = SkillData.SkillType.Goalkeeper;
+					skillValue = SkillData.SkillType.Aux3;
 					break;
 				case 10:
-					skillValue = SkillData.SkillType.Siren;
+					skillValue = SkillData.SkillType.Aux4;
 					break;
 				case 20:
-					skillValue = SkillData.SkillType.ImproveSkillShot;
+					skillValue = SkillData.SkillType.Arena;
 					break;
 				default:
 					b.ThrowEnumException(typeof(SkillData.SkillType), num2);
@@ -820,7 +821,7 @@ public sealed partial class MessageDataSerializer : TypeModel
 		}
 		bool automatic = a.automatic;
 		// Written even when false, so the field is always present in the output.
-		ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
 		ProtoWriter.WriteBoolean(automatic, b);
 	}
 
@@ -874,10 +875,11 @@ public sealed partial class MessageDataSerializer : TypeModel
 		}
 		bool isClosedEffect = a.isClosedEffect;
 		// Both flags are always written, in field order 1 and 2, even when false.
-		ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
 		ProtoWriter.WriteBoolean(isClosedEffect, b);
 		bool isUpForce = a.isUpForce;
-		ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+		ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
 		ProtoWriter.WriteBoolean(isUpForce, b);
 	}
+}
 }

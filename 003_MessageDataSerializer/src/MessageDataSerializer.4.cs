@@ -2,6 +2,7 @@ using System;
 using ProtoBuf;
 using ProtoBuf.Meta;
 
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer : TypeModel
 {
     /// <summary>
@@ -88,19 +89,19 @@ public sealed partial class MessageDataSerializer : TypeModel
         ProtoWriter.WriteSingle(angle, dest);
         bool isServe = value.isServe;
         // A varint bool costs 2 bytes: the header (2 << 3) | 0 = 16, then the value byte 0 or 1.
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
         ProtoWriter.WriteBoolean(isServe, dest);
         bool isClearance = value.isClearance;
-        ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
         ProtoWriter.WriteBoolean(isClearance, dest);
         float distance = value.distance;
         ProtoWriter.WriteFieldHeader(4, WireType.Fixed32, dest);
         ProtoWriter.WriteSingle(distance, dest);
         bool isBlock = value.isBlock;
-        ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
         ProtoWriter.WriteBoolean(isBlock, dest);
         bool isDash = value.isDash;
-        ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
         ProtoWriter.WriteBoolean(isDash, dest);
         global::MessageData.Vector3 clearancePosition = value.clearancePosition;
         // A null position is left out entirely. The reader then leaves its own clearancePosition
@@ -253,60 +254,60 @@ public sealed partial class MessageDataSerializer : TypeModel
             TypeModel.ThrowUnexpectedSubtype(typeof(global::MessageData.StateData), value.GetType());
         }
         global::MessageData.StateData.Type type = value.type;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         // The header is already written before this switch. An unmapped Type throws instead of
         // sending an undefined number, so a peer can never receive a value it cannot map back.
         switch (type)
         {
-            case global::MessageData.StateData.Type.BUFF:
+            case global::MessageData.StateData.Type.Accelerate:
                 ProtoWriter.WriteInt32(0, dest);
                 break;
-            case global::MessageData.StateData.Type.DEBUFF:
+            case global::MessageData.StateData.Type.Drunk:
                 ProtoWriter.WriteInt32(1, dest);
                 break;
-            case global::MessageData.StateData.Type.LAUNCHECLECTRICITY:
+            case global::MessageData.StateData.Type.Fear:
                 ProtoWriter.WriteInt32(2, dest);
                 break;
-            case global::MessageData.StateData.Type.BLOCKELECTRICITY:
+            case global::MessageData.StateData.Type.Felled:
                 ProtoWriter.WriteInt32(3, dest);
                 break;
-            case global::MessageData.StateData.Type.STUN:
+            case global::MessageData.StateData.Type.Modified:
                 ProtoWriter.WriteInt32(4, dest);
                 break;
-            case global::MessageData.StateData.Type.CANT_MOVE:
+            case global::MessageData.StateData.Type.Root:
                 ProtoWriter.WriteInt32(5, dest);
                 break;
-            case global::MessageData.StateData.Type.CONSERVE_TORNADO_INFO:
+            case global::MessageData.StateData.Type.Silence:
                 ProtoWriter.WriteInt32(6, dest);
                 break;
-            case global::MessageData.StateData.Type.FIRETRAP:
+            case global::MessageData.StateData.Type.Slow:
                 ProtoWriter.WriteInt32(7, dest);
                 break;
-            case global::MessageData.StateData.Type.INYURY:
+            case global::MessageData.StateData.Type.Stun:
                 ProtoWriter.WriteInt32(8, dest);
                 break;
-            case global::MessageData.StateData.Type.SLIDE:
+            case global::MessageData.StateData.Type.Confused:
                 ProtoWriter.WriteInt32(9, dest);
                 break;
-            case global::MessageData.StateData.Type.STAY_ON_BASE:
+            case global::MessageData.StateData.Type.Frost:
                 ProtoWriter.WriteInt32(10, dest);
                 break;
-            case global::MessageData.StateData.Type.SYPHON_SHIELD:
+            case global::MessageData.StateData.Type.Weak:
                 ProtoWriter.WriteInt32(11, dest);
                 break;
-            case global::MessageData.StateData.Type.TACTICALBOARD:
+            case global::MessageData.StateData.Type.Drain:
                 ProtoWriter.WriteInt32(12, dest);
                 break;
-            case global::MessageData.StateData.Type.TRAP:
+            case global::MessageData.StateData.Type.EnergyRegMod:
                 ProtoWriter.WriteInt32(13, dest);
                 break;
-            case global::MessageData.StateData.Type.VOLT_ARC_KNOCK_UP:
+            case global::MessageData.StateData.Type.StaminaRegMod:
                 ProtoWriter.WriteInt32(14, dest);
                 break;
-            case global::MessageData.StateData.Type.FEAR:
+            case global::MessageData.StateData.Type.Untraceable:
                 ProtoWriter.WriteInt32(15, dest);
                 break;
-            case global::MessageData.StateData.Type.TOXIC_CLOUD:
+            case global::MessageData.StateData.Type.Tenacity:
                 ProtoWriter.WriteInt32(16, dest);
                 break;
             default:
@@ -316,27 +317,27 @@ public sealed partial class MessageDataSerializer : TypeModel
                 break;
         }
         global::MessageData.StateData.StateEvent eventType = value.eventType;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
         // Same rule as the Type mapping: the wire numbers 0 to 5 must match the case labels in
         // Read.
         switch (eventType)
         {
-            case global::MessageData.StateData.StateEvent.APPLY:
+            case global::MessageData.StateData.StateEvent.None:
                 ProtoWriter.WriteInt32(0, dest);
                 break;
-            case global::MessageData.StateData.StateEvent.CLEAN:
+            case global::MessageData.StateData.StateEvent.Enable:
                 ProtoWriter.WriteInt32(1, dest);
                 break;
-            case global::MessageData.StateData.StateEvent.FINISH:
+            case global::MessageData.StateData.StateEvent.Disable:
                 ProtoWriter.WriteInt32(2, dest);
                 break;
-            case global::MessageData.StateData.StateEvent.ON:
+            case global::MessageData.StateData.StateEvent.Clear:
                 ProtoWriter.WriteInt32(3, dest);
                 break;
-            case global::MessageData.StateData.StateEvent.OFF:
+            case global::MessageData.StateData.StateEvent.Inmune:
                 ProtoWriter.WriteInt32(4, dest);
                 break;
-            case global::MessageData.StateData.StateEvent.PENDING:
+            case global::MessageData.StateData.StateEvent.Finish:
                 ProtoWriter.WriteInt32(5, dest);
                 break;
             default:
@@ -344,12 +345,12 @@ public sealed partial class MessageDataSerializer : TypeModel
                 break;
         }
         int id = value.id;
-        ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
         // A negative id is still a valid int32, but as a varint it takes 10 bytes. For example, -1
         // costs 11 bytes with the header, against 2 bytes for 0 to 127.
         ProtoWriter.WriteInt32(id, dest);
         bool notify = value.notify;
-        ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
         ProtoWriter.WriteBoolean(notify, dest);
         float duration = value.duration;
         ProtoWriter.WriteFieldHeader(5, WireType.Fixed32, dest);
@@ -373,19 +374,19 @@ public sealed partial class MessageDataSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(11, WireType.Fixed32, dest);
         ProtoWriter.WriteSingle(coef4, dest);
         bool blockable = value.blockable;
-        ProtoWriter.WriteFieldHeader(12, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(12, WireType.Variant, dest);
         ProtoWriter.WriteBoolean(blockable, dest);
         bool removable = value.removable;
-        ProtoWriter.WriteFieldHeader(13, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(13, WireType.Variant, dest);
         ProtoWriter.WriteBoolean(removable, dest);
         bool haveBall = value.haveBall;
-        ProtoWriter.WriteFieldHeader(14, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
         ProtoWriter.WriteBoolean(haveBall, dest);
         bool releaseBall = value.releaseBall;
-        ProtoWriter.WriteFieldHeader(15, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(15, WireType.Variant, dest);
         ProtoWriter.WriteBoolean(releaseBall, dest);
         bool inmunity = value.inmunity;
-        ProtoWriter.WriteFieldHeader(16, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(16, WireType.Variant, dest);
         // Fields 16 and above need a 2-byte header. For example, (16 << 3) | 0 = 128 does not fit
         // in one varint byte, so every field from here on costs one byte more than the fields
         // before it.
@@ -417,15 +418,15 @@ public sealed partial class MessageDataSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(20, WireType.Fixed32, dest);
         ProtoWriter.WriteSingle(angleObjectDirection, dest);
         int currentStacks = value.currentStacks;
-        ProtoWriter.WriteFieldHeader(21, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(21, WireType.Variant, dest);
         // The stack counts are written as int32 varints. Any negative count costs 10 data bytes,
         // as with id.
         ProtoWriter.WriteInt32(currentStacks, dest);
         int stacksToApply = value.stacksToApply;
-        ProtoWriter.WriteFieldHeader(22, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(22, WireType.Variant, dest);
         ProtoWriter.WriteInt32(stacksToApply, dest);
         int maxStacks = value.maxStacks;
-        ProtoWriter.WriteFieldHeader(23, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(23, WireType.Variant, dest);
         ProtoWriter.WriteInt32(maxStacks, dest);
     }
 
@@ -458,55 +459,55 @@ public sealed partial class MessageDataSerializer : TypeModel
                     switch (intValue = source.ReadInt32())
                     {
                         case 0:
-                            type = global::MessageData.StateData.Type.BUFF;
+                            type = global::MessageData.StateData.Type.Accelerate;
                             break;
                         case 1:
-                            type = global::MessageData.StateData.Type.DEBUFF;
+                            type = global::MessageData.StateData.Type.Drunk;
                             break;
                         case 2:
-                            type = global::MessageData.StateData.Type.LAUNCHECLECTRICITY;
+                            type = global::MessageData.StateData.Type.Fear;
                             break;
                         case 3:
-                            type = global::MessageData.StateData.Type.BLOCKELECTRICITY;
+                            type = global::MessageData.StateData.Type.Felled;
                             break;
                         case 4:
-                            type = global::MessageData.StateData.Type.STUN;
+                            type = global::MessageData.StateData.Type.Modified;
                             break;
                         case 5:
-                            type = global::MessageData.StateData.Type.CANT_MOVE;
+                            type = global::MessageData.StateData.Type.Root;
                             break;
                         case 6:
-                            type = global::MessageData.StateData.Type.CONSERVE_TORNADO_INFO;
+                            type = global::MessageData.StateData.Type.Silence;
                             break;
                         case 7:
-                            type = global::MessageData.StateData.Type.FIRETRAP;
+                            type = global::MessageData.StateData.Type.Slow;
                             break;
                         case 8:
-                            type = global::MessageData.StateData.Type.INYURY;
+                            type = global::MessageData.StateData.Type.Stun;
                             break;
                         case 9:
-                            type = global::MessageData.StateData.Type.SLIDE;
+                            type = global::MessageData.StateData.Type.Confused;
                             break;
                         case 10:
-                            type = global::MessageData.StateData.Type.STAY_ON_BASE;
+                            type = global::MessageData.StateData.Type.Frost;
                             break;
                         case 11:
-                            type = global::MessageData.StateData.Type.SYPHON_SHIELD;
+                            type = global::MessageData.StateData.Type.Weak;
                             break;
                         case 12:
-                            type = global::MessageData.StateData.Type.TACTICALBOARD;
+                            type = global::MessageData.StateData.Type.Drain;
                             break;
                         case 13:
-                            type = global::MessageData.StateData.Type.TRAP;
+                            type = global::MessageData.StateData.Type.EnergyRegMod;
                             break;
                         case 14:
-                            type = global::MessageData.StateData.Type.VOLT_ARC_KNOCK_UP;
+                            type = global::MessageData.StateData.Type.StaminaRegMod;
                             break;
                         case 15:
-                            type = global::MessageData.StateData.Type.FEAR;
+                            type = global::MessageData.StateData.Type.Untraceable;
                             break;
                         case 16:
-                            type = global::MessageData.StateData.Type.TOXIC_CLOUD;
+                            type = global::MessageData.StateData.Type.Tenacity;
                             break;
                         default:
                             source.ThrowEnumException(typeof(global::MessageData.StateData.Type), intValue);
@@ -531,22 +532,22 @@ public sealed partial class MessageDataSerializer : TypeModel
                     switch (intValue = source.ReadInt32())
                     {
                         case 0:
-                            eventType = global::MessageData.StateData.StateEvent.APPLY;
+                            eventType = global::MessageData.StateData.StateEvent.None;
                             break;
                         case 1:
-                            eventType = global::MessageData.StateData.StateEvent.CLEAN;
+                            eventType = global::MessageData.StateData.StateEvent.Enable;
                             break;
                         case 2:
-                            eventType = global::MessageData.StateData.StateEvent.FINISH;
+                            eventType = global::MessageData.StateData.StateEvent.Disable;
                             break;
                         case 3:
-                            eventType = global::MessageData.StateData.StateEvent.ON;
+                            eventType = global::MessageData.StateData.StateEvent.Clear;
                             break;
                         case 4:
-                            eventType = global::MessageData.StateData.StateEvent.OFF;
+                            eventType = global::MessageData.StateData.StateEvent.Inmune;
                             break;
                         case 5:
-                            eventType = global::MessageData.StateData.StateEvent.PENDING;
+                            eventType = global::MessageData.StateData.StateEvent.Finish;
                             break;
                         default:
                             source.ThrowEnumException(typeof(global::MessageData.StateData.StateEvent), intValue);
@@ -851,4 +852,5 @@ public sealed partial class MessageDataSerializer : TypeModel
         }
         return value;
     }
+}
 }

@@ -1,5 +1,6 @@
 using MessageData;
 using scg = global::System.Collections.Generic;
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer : global::ProtoBuf.Meta.TypeModel {
   /// <summary>
   /// Writes every SkillData field in ascending field-number order, 1 to 40; the receiving reader
@@ -352,4 +353,5 @@ public sealed partial class MessageDataSerializer : global::ProtoBuf.Meta.TypeMo
     global::ProtoBuf.ProtoWriter.WriteFieldHeader(40, global::ProtoBuf.WireType.Variant, dest);
     global::ProtoBuf.ProtoWriter.WriteBoolean(val48, dest);
   }
+}
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using ProtoBuf.Meta;
 using MessageData;
 
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer : TypeModel
 {
 	/// <summary>
@@ -46,19 +47,19 @@ public sealed partial class MessageDataSerializer : TypeModel
 					// case here makes messages carrying it throw instead of decoding.
 					switch (_iValue)
 					{
-						case (int)SkillData.SkillType.NONE: _eNewSkillType = SkillData.SkillType.NONE; break;
-						case (int)SkillData.SkillType.ATTACK: _eNewSkillType = SkillData.SkillType.ATTACK; break;
-						case (int)SkillData.SkillType.TRIPLE_ATTACK: _eNewSkillType = SkillData.SkillType.TRIPLE_ATTACK; break;
-						case (int)SkillData.SkillType.THROW: _eNewSkillType = SkillData.SkillType.THROW; break;
-						case (int)SkillData.SkillType.SPECIAL_ATTACK: _eNewSkillType = SkillData.SkillType.SPECIAL_ATTACK; break;
-						case (int)SkillData.SkillType.SHOT_JUMP: _eNewSkillType = SkillData.SkillType.SHOT_JUMP; break;
-						case (int)SkillData.SkillType.BLOCK: _eNewSkillType = SkillData.SkillType.BLOCK; break;
-						case (int)SkillData.SkillType.DASH: _eNewSkillType = SkillData.SkillType.DASH; break;
-						case (int)SkillData.SkillType.PUNCH_EFFECT: _eNewSkillType = SkillData.SkillType.PUNCH_EFFECT; break;
-						case (int)SkillData.SkillType.UNSTOPPABLE: _eNewSkillType = SkillData.SkillType.UNSTOPPABLE; break;
-						case (int)SkillData.SkillType.STUN: _eNewSkillType = SkillData.SkillType.STUN; break;
-						case (int)SkillData.SkillType.BALL_PIERCE: _eNewSkillType = SkillData.SkillType.BALL_PIERCE; break;
-						case (int)SkillData.SkillType.CUSTOM: _eNewSkillType = SkillData.SkillType.CUSTOM; break;
+						case (int)SkillData.SkillType.Disabled: _eNewSkillType = SkillData.SkillType.Disabled; break;
+						case (int)SkillData.SkillType.All: _eNewSkillType = SkillData.SkillType.All; break;
+						case (int)SkillData.SkillType.BasicOffensive: _eNewSkillType = SkillData.SkillType.BasicOffensive; break;
+						case (int)SkillData.SkillType.BasicDefensive: _eNewSkillType = SkillData.SkillType.BasicDefensive; break;
+						case (int)SkillData.SkillType.UltimateOffensive: _eNewSkillType = SkillData.SkillType.UltimateOffensive; break;
+						case (int)SkillData.SkillType.UltimateDefensive: _eNewSkillType = SkillData.SkillType.UltimateDefensive; break;
+						case (int)SkillData.SkillType.Special1: _eNewSkillType = SkillData.SkillType.Special1; break;
+						case (int)SkillData.SkillType.Special2: _eNewSkillType = SkillData.SkillType.Special2; break;
+						case (int)SkillData.SkillType.Aux1: _eNewSkillType = SkillData.SkillType.Aux1; break;
+						case (int)SkillData.SkillType.Aux2: _eNewSkillType = SkillData.SkillType.Aux2; break;
+						case (int)SkillData.SkillType.Aux3: _eNewSkillType = SkillData.SkillType.Aux3; break;
+						case (int)SkillData.SkillType.Aux4: _eNewSkillType = SkillData.SkillType.Aux4; break;
+						case (int)SkillData.SkillType.Arena: _eNewSkillType = SkillData.SkillType.Arena; break;
 						// This throws rather than falling back, so one unknown skill type rejects
 						// the whole message.
 						default: _vReaderProto.ThrowEnumException(typeof(SkillData.SkillType), _iValue); break;
@@ -76,25 +77,25 @@ public sealed partial class MessageDataSerializer : TypeModel
 					// values than this reader causes an exception here.
 					switch (_iValue)
 					{
-						case (int)SkillData.EventType.LAUNCH: _eNewEventType = SkillData.EventType.LAUNCH; break;
-						case (int)SkillData.EventType.BLOCK: _eNewEventType = SkillData.EventType.BLOCK; break;
-						case (int)SkillData.EventType.BALL_FLYING: _eNewEventType = SkillData.EventType.BALL_FLYING; break;
-						case (int)SkillData.EventType.BALL_COLLIDER_FIELD: _eNewEventType = SkillData.EventType.BALL_COLLIDER_FIELD; break;
-						case (int)SkillData.EventType.REMOVE_TIMEOUT: _eNewEventType = SkillData.EventType.REMOVE_TIMEOUT; break;
-						case (int)SkillData.EventType.TIMEOUT: _eNewEventType = SkillData.EventType.TIMEOUT; break;
-						case (int)SkillData.EventType.STOP_SKILL: _eNewEventType = SkillData.EventType.STOP_SKILL; break;
-						case (int)SkillData.EventType.PROJECTILE_TIMEOUT: _eNewEventType = SkillData.EventType.PROJECTILE_TIMEOUT; break;
-						case (int)SkillData.EventType.PROJECTILE_FLYING: _eNewEventType = SkillData.EventType.PROJECTILE_FLYING; break;
-						case (int)SkillData.EventType.PROJECTILE_COLLIDER_FIELD: _eNewEventType = SkillData.EventType.PROJECTILE_COLLIDER_FIELD; break;
-						case (int)SkillData.EventType.PROJECTILE_APPLY_STOP_SKILL: _eNewEventType = SkillData.EventType.PROJECTILE_APPLY_STOP_SKILL; break;
-						case (int)SkillData.EventType.BALL_COLLIDER_FIELD_FROM_BALL: _eNewEventType = SkillData.EventType.BALL_COLLIDER_FIELD_FROM_BALL; break;
-						case (int)SkillData.EventType.PROJECTILE_LAUNCH_GOAL: _eNewEventType = SkillData.EventType.PROJECTILE_LAUNCH_GOAL; break;
-						case (int)SkillData.EventType.PROJECTILE_STOP_TIMEOUT: _eNewEventType = SkillData.EventType.PROJECTILE_STOP_TIMEOUT; break;
-						case (int)SkillData.EventType.PROJECTILE_CREATE_COMEBACK: _eNewEventType = SkillData.EventType.PROJECTILE_CREATE_COMEBACK; break;
-						case (int)SkillData.EventType.BALL_PIERCE: _eNewEventType = SkillData.EventType.BALL_PIERCE; break;
-						case (int)SkillData.EventType.BALL_STUN: _eNewEventType = SkillData.EventType.BALL_STUN; break;
-						case (int)SkillData.EventType.PROJECTILE_BALL_COLLIDER: _eNewEventType = SkillData.EventType.PROJECTILE_BALL_COLLIDER; break;
-						case (int)SkillData.EventType.BALL_HIT_HEAD: _eNewEventType = SkillData.EventType.BALL_HIT_HEAD; break;
+						case (int)SkillData.EventType.None: _eNewEventType = SkillData.EventType.None; break;
+						case (int)SkillData.EventType.StartSkill: _eNewEventType = SkillData.EventType.StartSkill; break;
+						case (int)SkillData.EventType.Cast: _eNewEventType = SkillData.EventType.Cast; break;
+						case (int)SkillData.EventType.Launch: _eNewEventType = SkillData.EventType.Launch; break;
+						case (int)SkillData.EventType.Action: _eNewEventType = SkillData.EventType.Action; break;
+						case (int)SkillData.EventType.Spawn: _eNewEventType = SkillData.EventType.Spawn; break;
+						case (int)SkillData.EventType.Cancel: _eNewEventType = SkillData.EventType.Cancel; break;
+						case (int)SkillData.EventType.DespawnTime: _eNewEventType = SkillData.EventType.DespawnTime; break;
+						case (int)SkillData.EventType.Despawn: _eNewEventType = SkillData.EventType.Despawn; break;
+						case (int)SkillData.EventType.Aim: _eNewEventType = SkillData.EventType.Aim; break;
+						case (int)SkillData.EventType.Interact: _eNewEventType = SkillData.EventType.Interact; break;
+						case (int)SkillData.EventType.FinishTimer: _eNewEventType = SkillData.EventType.FinishTimer; break;
+						case (int)SkillData.EventType.EndSkill: _eNewEventType = SkillData.EventType.EndSkill; break;
+						case (int)SkillData.EventType.Destroy: _eNewEventType = SkillData.EventType.Destroy; break;
+						case (int)SkillData.EventType.StopSkill: _eNewEventType = SkillData.EventType.StopSkill; break;
+						case (int)SkillData.EventType.ConfirmInteract: _eNewEventType = SkillData.EventType.ConfirmInteract; break;
+						case (int)SkillData.EventType.CancelInteract: _eNewEventType = SkillData.EventType.CancelInteract; break;
+						case (int)SkillData.EventType.Register: _eNewEventType = SkillData.EventType.Register; break;
+						case (int)SkillData.EventType.Talent: _eNewEventType = SkillData.EventType.Talent; break;
 						default: _vReaderProto.ThrowEnumException(typeof(SkillData.EventType), _iValue); break;
 					}
 					_vSkillData.eventType = _eNewEventType;
@@ -106,11 +107,11 @@ public sealed partial class MessageDataSerializer : TypeModel
 						ProtoReader.NoteObject(_vSkillData, _vReaderProto);
 					}
 					_iValue = _vReaderProto.ReadInt32();
-					// DestroyType accepts only FORCE and ON_SERVE. Any other number throws.
+					// DestroyType accepts only Hero and Other. Any other number throws.
 					switch (_iValue)
 					{
-						case (int)SkillData.DestroyType.FORCE: _eNewDestroyType = SkillData.DestroyType.FORCE; break;
-						case (int)SkillData.DestroyType.ON_SERVE: _eNewDestroyType = SkillData.DestroyType.ON_SERVE; break;
+						case (int)SkillData.DestroyType.Hero: _eNewDestroyType = SkillData.DestroyType.Hero; break;
+						case (int)SkillData.DestroyType.Other: _eNewDestroyType = SkillData.DestroyType.Other; break;
 						default: _vReaderProto.ThrowEnumException(typeof(SkillData.DestroyType), _iValue); break;
 					}
 					_vSkillData.destroyType = _eNewDestroyType;
@@ -718,22 +719,22 @@ public sealed partial class MessageDataSerializer : TypeModel
         // a case here.
         switch (afterGoalAction)
         {
-            case (GoalData.AfterGoalAction.START_NEW_ROUND):
+            case (GoalData.AfterGoalAction.None):
             {
                 ProtoWriter.WriteInt32(0, writer);
                 break;
             }
-            case (GoalData.AfterGoalAction.START_TIE_BREAKER):
+            case (GoalData.AfterGoalAction.Serve):
             {
                 ProtoWriter.WriteInt32(1, writer);
                 break;
             }
-            case (GoalData.AfterGoalAction.MASTER_BALL_DESTROY_ALL):
+            case (GoalData.AfterGoalAction.NextRound):
             {
                 ProtoWriter.WriteInt32(2, writer);
                 break;
             }
-            case (GoalData.AfterGoalAction.MASTER_BALL_IGNORE_SPAWNPOINT_POS):
+            case (GoalData.AfterGoalAction.EndGame):
             {
                 ProtoWriter.WriteInt32(3, writer);
                 break;
@@ -827,4 +828,5 @@ public sealed partial class MessageDataSerializer : TypeModel
         // to stay readable by older readers, which skip unknown fields.
         ProtoWriter.WriteInt32(launchApplyFrameDelay, writer);
     }
+}
 }

@@ -3,6 +3,7 @@ using ProtoBuf.Meta;
 using System;
 using System.Collections.Generic;
 
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer : TypeModel
 {
 	/// <summary>
@@ -14,7 +15,7 @@ public sealed partial class MessageDataSerializer : TypeModel
 	private static MessageData.GoalData Read(MessageData.GoalData value, ProtoReader source)
 	{
 		int num;
-		MessageData.GoalData.AfterGoalAction afterGoalAction = MessageData.GoalData.AfterGoalAction.NONE;
+		MessageData.GoalData.AfterGoalAction afterGoalAction = MessageData.GoalData.AfterGoalAction.None;
 		// A field header of 0 marks the end of the current message or sub-item, so the loop stops
 		// there.
 		while ((num = source.ReadFieldHeader()) > 0)
@@ -33,16 +34,16 @@ public sealed partial class MessageDataSerializer : TypeModel
 				switch (actionValue)
 				{
 				case 0:
-					afterGoalAction = MessageData.GoalData.AfterGoalAction.NONE;
+					afterGoalAction = MessageData.GoalData.AfterGoalAction.None;
 					break;
 				case 1:
-					afterGoalAction = MessageData.GoalData.AfterGoalAction.SLOW;
+					afterGoalAction = MessageData.GoalData.AfterGoalAction.Serve;
 					break;
 				case 2:
-					afterGoalAction = MessageData.GoalData.AfterGoalAction.PUSH;
+					afterGoalAction = MessageData.GoalData.AfterGoalAction.NextRound;
 					break;
 				case 3:
-					afterGoalAction = MessageData.GoalData.AfterGoalAction.TELEPORT;
+					afterGoalAction = MessageData.GoalData.AfterGoalAction.EndGame;
 					break;
 				// A renumbered or added AfterGoalAction member must get a case here, and a
 				// matching one on the writer side, or messages carrying it fail to read.
@@ -304,16 +305,16 @@ public sealed partial class MessageDataSerializer : TypeModel
 		// case here first.
 		switch (destroyType)
 		{
-		case MessageData.ModifierData.DestroyType.NONE:
+		case MessageData.ModifierData.DestroyType.Goal:
 			ProtoWriter.WriteInt32(0, dest);
 			break;
-		case MessageData.ModifierData.DestroyType.ALL:
+		case MessageData.ModifierData.DestroyType.Reception:
 			ProtoWriter.WriteInt32(1, dest);
 			break;
-		case MessageData.ModifierData.DestroyType.FIRST:
+		case MessageData.ModifierData.DestroyType.Cleareance:
 			ProtoWriter.WriteInt32(2, dest);
 			break;
-		case MessageData.ModifierData.DestroyType.FIRST_AFTER_CONFIRM:
+		case MessageData.ModifierData.DestroyType.Reflect:
 			ProtoWriter.WriteInt32(3, dest);
 			break;
 		default:
@@ -326,44 +327,44 @@ public sealed partial class MessageDataSerializer : TypeModel
 		{
 		// This member is sent as -1. A negative Int32 written as a varint takes 10 bytes, not 1,
 		// so it costs more space than the other skill types.
-		case MessageData.SkillData.SkillType.BIG_FEATHER_WITH_ULTIMATE:
+		case MessageData.SkillData.SkillType.Disabled:
 			ProtoWriter.WriteInt32(-1, dest);
 			break;
-		case MessageData.SkillData.SkillType.BIG_FEATHER:
+		case MessageData.SkillData.SkillType.All:
 			ProtoWriter.WriteInt32(0, dest);
 			break;
-		case MessageData.SkillData.SkillType.METEOR:
+		case MessageData.SkillData.SkillType.BasicOffensive:
 			ProtoWriter.WriteInt32(1, dest);
 			break;
-		case MessageData.SkillData.SkillType.DAMAGE_COEF:
+		case MessageData.SkillData.SkillType.BasicDefensive:
 			ProtoWriter.WriteInt32(2, dest);
 			break;
-		case MessageData.SkillData.SkillType.SPEED_COEF:
+		case MessageData.SkillData.SkillType.UltimateOffensive:
 			ProtoWriter.WriteInt32(3, dest);
 			break;
-		case MessageData.SkillData.SkillType.COLLIDER:
+		case MessageData.SkillData.SkillType.UltimateDefensive:
 			ProtoWriter.WriteInt32(4, dest);
 			break;
-		case MessageData.SkillData.SkillType.METEOR_FULL_PERFECT_COMBO:
+		case MessageData.SkillData.SkillType.Special1:
 			ProtoWriter.WriteInt32(5, dest);
 			break;
-		case MessageData.SkillData.SkillType.METEOR_ULTIMATE:
+		case MessageData.SkillData.SkillType.Special2:
 			ProtoWriter.WriteInt32(6, dest);
 			break;
-		case MessageData.SkillData.SkillType.SLOW_MOTION:
+		case MessageData.SkillData.SkillType.Aux1:
 			ProtoWriter.WriteInt32(7, dest);
 			break;
-		case MessageData.SkillData.SkillType.TORNADO:
+		case MessageData.SkillData.SkillType.Aux2:
 			ProtoWriter.WriteInt32(8, dest);
 			break;
-		case MessageData.SkillData.SkillType.ULTIMATE_DAMAGE_COEF:
+		case MessageData.SkillData.SkillType.Aux3:
 			ProtoWriter.WriteInt32(9, dest);
 			break;
-		case MessageData.SkillData.SkillType.ULTIMATE_SPEED_COEF:
+		case MessageData.SkillData.SkillType.Aux4:
 			ProtoWriter.WriteInt32(10, dest);
 			break;
 		// The wire value jumps from 10 to 20, and the reading side must use the same number.
-		case MessageData.SkillData.SkillType.LIFE_STEAL_HELP:
+		case MessageData.SkillData.SkillType.Arena:
 			ProtoWriter.WriteInt32(20, dest);
 			break;
 		default:
@@ -374,33 +375,33 @@ public sealed partial class MessageDataSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(10, WireType.Variant, dest);
 		switch (ballState)
 		{
-		case MessageData.ModifierData.BallState.NONE:
+		case MessageData.ModifierData.BallState.Pass:
 			ProtoWriter.WriteInt32(0, dest);
 			break;
-		case MessageData.ModifierData.BallState.MOVE:
+		case MessageData.ModifierData.BallState.Normal:
 			ProtoWriter.WriteInt32(1, dest);
 			break;
-		case MessageData.ModifierData.BallState.POSSESSION:
+		case MessageData.ModifierData.BallState.Effect:
 			ProtoWriter.WriteInt32(2, dest);
 			break;
-		case MessageData.ModifierData.BallState.SERVE:
+		case MessageData.ModifierData.BallState.Parabolic:
 			ProtoWriter.WriteInt32(3, dest);
 			break;
-		case MessageData.ModifierData.BallState.SUPPORT:
+		case MessageData.ModifierData.BallState.Hero:
 			ProtoWriter.WriteInt32(4, dest);
 			break;
-		// Wire value 5 has no BallState here. LONE_ULTIMATE is 6, so the values are not
+		// Wire value 5 has no BallState here. SkillOfensive is 6, so the values are not
 		// consecutive.
-		case MessageData.ModifierData.BallState.LONE_ULTIMATE:
+		case MessageData.ModifierData.BallState.SkillOfensive:
 			ProtoWriter.WriteInt32(6, dest);
 			break;
-		case MessageData.ModifierData.BallState.FINISHING_ULTIMATE:
+		case MessageData.ModifierData.BallState.SkillDefensive:
 			ProtoWriter.WriteInt32(7, dest);
 			break;
-		case MessageData.ModifierData.BallState.SPHERING:
+		case MessageData.ModifierData.BallState.Serve:
 			ProtoWriter.WriteInt32(8, dest);
 			break;
-		case MessageData.ModifierData.BallState.BEAM:
+		case MessageData.ModifierData.BallState.Clearance:
 			ProtoWriter.WriteInt32(9, dest);
 			break;
 		default:
@@ -524,4 +525,5 @@ public sealed partial class MessageDataSerializer : TypeModel
 			ProtoWriter.EndSubItem(token10, dest);
 		}
 	}
+}
 }

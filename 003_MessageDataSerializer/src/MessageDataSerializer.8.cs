@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer : TypeModel {
   /// <summary>
   /// Reads a ModifierData from the current message or sub-message. When obj is null, a new instance
@@ -94,19 +95,19 @@ public sealed partial class MessageDataSerializer : TypeModel {
        switch (int32) {
         
         case 0:
-         dest = MessageData.ModifierData.DestroyType.NONE;
+         dest = MessageData.ModifierData.DestroyType.Goal;
          break;
         
         case 1:
-         dest = MessageData.ModifierData.DestroyType.PENDING;
+         dest = MessageData.ModifierData.DestroyType.Reception;
          break;
         
         case 2:
-         dest = MessageData.ModifierData.DestroyType.WAITING_CONFIRM;
+         dest = MessageData.ModifierData.DestroyType.Cleareance;
          break;
         
         case 3:
-         dest = MessageData.ModifierData.DestroyType.CONFIRMED;
+         dest = MessageData.ModifierData.DestroyType.Reflect;
          break;
         
         default:
@@ -122,61 +123,61 @@ public sealed partial class MessageDataSerializer : TypeModel {
         obj = val;
        }
        int32 = source.ReadInt32();
-       // SkillType uses -1 for NONE and skips from 10 to 20 for SUMMON. An unlisted value such as
+       // SkillType uses -1 for Disabled and skips from 10 to 20 for Arena. An unlisted value such as
        // 11 throws instead of being stored. Adding a skill means adding a case here, or older
        // readers will reject it.
        switch (int32) {
         
         case -1:
-         dest1 = MessageData.SkillData.SkillType.NONE;
+         dest1 = MessageData.SkillData.SkillType.Disabled;
          break;
         
         case 0:
-         dest1 = MessageData.SkillData.SkillType.PASS;
+         dest1 = MessageData.SkillData.SkillType.All;
          break;
         
         case 1:
-         dest1 = MessageData.SkillData.SkillType.SERVE;
+         dest1 = MessageData.SkillData.SkillType.BasicOffensive;
          break;
         
         case 2:
-         dest1 = MessageData.SkillData.SkillType.RECEPTION;
+         dest1 = MessageData.SkillData.SkillType.BasicDefensive;
          break;
         
         case 3:
-         dest1 = MessageData.SkillData.SkillType.ATTACK;
+         dest1 = MessageData.SkillData.SkillType.UltimateOffensive;
          break;
         
         case 4:
-         dest1 = MessageData.SkillData.SkillType.HIGH_BALL;
+         dest1 = MessageData.SkillData.SkillType.UltimateDefensive;
          break;
         
         case 5:
-         dest1 = MessageData.SkillData.SkillType.OFF_SPEED_BALL;
+         dest1 = MessageData.SkillData.SkillType.Special1;
          break;
         
         case 6:
-         dest1 = MessageData.SkillData.SkillType.SLIDER_BALL;
+         dest1 = MessageData.SkillData.SkillType.Special2;
          break;
         
         case 7:
-         dest1 = MessageData.SkillData.SkillType.BLOCK;
+         dest1 = MessageData.SkillData.SkillType.Aux1;
          break;
         
         case 8:
-         dest1 = MessageData.SkillData.SkillType.ALLEY_OOP;
+         dest1 = MessageData.SkillData.SkillType.Aux2;
          break;
         
         case 9:
-         dest1 = MessageData.SkillData.SkillType.DUNK;
+         dest1 = MessageData.SkillData.SkillType.Aux3;
          break;
         
         case 10:
-         dest1 = MessageData.SkillData.SkillType.ALIEN_DUNK;
+         dest1 = MessageData.SkillData.SkillType.Aux4;
          break;
         
         case 20:
-         dest1 = MessageData.SkillData.SkillType.SUMMON;
+         dest1 = MessageData.SkillData.SkillType.Arena;
          break;
         
         default:
@@ -197,39 +198,39 @@ public sealed partial class MessageDataSerializer : TypeModel {
        switch (int32) {
         
         case 0:
-         dest2 = MessageData.ModifierData.BallState.NONE;
+         dest2 = MessageData.ModifierData.BallState.Pass;
          break;
         
         case 1:
-         dest2 = MessageData.ModifierData.BallState.GROUND_DRIBBLE;
+         dest2 = MessageData.ModifierData.BallState.Normal;
          break;
         
         case 2:
-         dest2 = MessageData.ModifierData.BallState.HERO_DRIBBLE;
+         dest2 = MessageData.ModifierData.BallState.Effect;
          break;
         
         case 3:
-         dest2 = MessageData.ModifierData.BallState.INITIAL_REBOUND;
+         dest2 = MessageData.ModifierData.BallState.Parabolic;
          break;
         
         case 4:
-         dest2 = MessageData.ModifierData.BallState.LAUNCH;
+         dest2 = MessageData.ModifierData.BallState.Hero;
          break;
         
         case 6:
-         dest2 = MessageData.ModifierData.BallState.MOVE_BALL_TRAJECTORY;
+         dest2 = MessageData.ModifierData.BallState.SkillOfensive;
          break;
         
         case 7:
-         dest2 = MessageData.ModifierData.BallState.CALIBRATE_TRAJECTORY;
+         dest2 = MessageData.ModifierData.BallState.SkillDefensive;
          break;
         
         case 8:
-         dest2 = MessageData.ModifierData.BallState.FINISH_TRAJECTORY;
+         dest2 = MessageData.ModifierData.BallState.Serve;
          break;
         
         case 9:
-         dest2 = MessageData.ModifierData.BallState.DUNK_CUTTINT_NET;
+         dest2 = MessageData.ModifierData.BallState.Clearance;
          break;
         
         default:
@@ -485,10 +486,10 @@ public sealed partial class MessageDataSerializer : TypeModel {
     int int32 = obj.team;
     // Scalar fields are written unconditionally, defaults included. A reader therefore always
     // receives them, even when zero or false.
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
     ProtoWriter.WriteInt32(int32, dest);
     int32 = obj.playerNumber;
-    ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
     ProtoWriter.WriteInt32(int32, dest);
     MessageData.Vector3 val1 = obj.ballPosition;
     // Null vectors are omitted entirely rather than written empty. On read, the missing field
@@ -516,13 +517,13 @@ public sealed partial class MessageDataSerializer : TypeModel {
       ProtoWriter.EndSubItem(subItemToken, dest);
     }
     bool boolean = obj.fixedPosition;
-    ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
     ProtoWriter.WriteBoolean(boolean, dest);
     boolean = obj.needConfirm;
-    ProtoWriter.WriteFieldHeader(7, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
     ProtoWriter.WriteBoolean(boolean, dest);
     boolean = obj.jumping;
-    ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
     ProtoWriter.WriteBoolean(boolean, dest);
     float single = obj.recoil;
     // Floats go out as Fixed32, always 4 bytes. The reader's ReadSingle expects this wire type for
@@ -533,16 +534,16 @@ public sealed partial class MessageDataSerializer : TypeModel {
     ProtoWriter.WriteFieldHeader(10, WireType.Fixed32, dest);
     ProtoWriter.WriteSingle(single, dest);
     int32 = obj.launchApplyFrameDelay;
-    ProtoWriter.WriteFieldHeader(11, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(11, WireType.Variant, dest);
     ProtoWriter.WriteInt32(int32, dest);
     int32 = obj.otherLaunchApplyDelay;
-    ProtoWriter.WriteFieldHeader(12, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(12, WireType.Variant, dest);
     ProtoWriter.WriteInt32(int32, dest);
     int32 = obj.confirmationDelay;
-    ProtoWriter.WriteFieldHeader(13, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(13, WireType.Variant, dest);
     ProtoWriter.WriteInt32(int32, dest);
     int32 = obj.idBall;
-    ProtoWriter.WriteFieldHeader(14, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
     ProtoWriter.WriteInt32(int32, dest);
   }
   
@@ -724,10 +725,10 @@ public sealed partial class MessageDataSerializer : TypeModel {
     if (obj.GetType() != typeof (MessageData.ServeData))
       TypeModel.ThrowUnexpectedSubtype(typeof (MessageData.ServeData), obj.GetType());
     int int32 = obj.goal;
-    ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
     ProtoWriter.WriteInt32(int32, dest);
     bool boolean = obj.firstServe;
-    ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
     ProtoWriter.WriteBoolean(boolean, dest);
     MessageData.Vector3 val = obj.initialPosition;
     // initialPosition is the only optional field. When it is null it is left out, and a reader
@@ -751,10 +752,10 @@ public sealed partial class MessageDataSerializer : TypeModel {
     ProtoWriter.WriteFieldHeader(7, WireType.Fixed32, dest);
     ProtoWriter.WriteSingle(single, dest);
     int32 = obj.idBall;
-    ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
     ProtoWriter.WriteInt32(int32, dest);
     boolean = obj.reset;
-    ProtoWriter.WriteFieldHeader(9, WireType.Varint, dest);
+    ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
     ProtoWriter.WriteBoolean(boolean, dest);
   }
   
@@ -871,4 +872,5 @@ public sealed partial class MessageDataSerializer : TypeModel {
     }
     return obj;
   }
+}
 }

@@ -1,5 +1,6 @@
 using ProtoBuf;
 
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
 {
     /// <summary>
@@ -141,22 +142,22 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(MessageData.GoalData.AfterGoalAction value, ProtoBuf.ProtoWriter writer)
     {
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-        if (value == MessageData.GoalData.AfterGoalAction.ResetTimer)
+        if (value == MessageData.GoalData.AfterGoalAction.None)
         {
             ProtoBuf.ProtoWriter.WriteInt32(0, writer);
             return;
         }
-        if (value == MessageData.GoalData.AfterGoalAction.SoftRestart)
+        if (value == MessageData.GoalData.AfterGoalAction.Serve)
         {
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             return;
         }
-        if (value == MessageData.GoalData.AfterGoalAction.HardRestart)
+        if (value == MessageData.GoalData.AfterGoalAction.NextRound)
         {
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             return;
         }
-        if (value == MessageData.GoalData.AfterGoalAction.Save)
+        if (value == MessageData.GoalData.AfterGoalAction.EndGame)
         {
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             return;
@@ -176,22 +177,22 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
         int number = reader.ReadInt32();
         if (number == 0)
         {
-            result = MessageData.GoalData.AfterGoalAction.ResetTimer;
+            result = MessageData.GoalData.AfterGoalAction.None;
             return result;
         }
         if (number == 1)
         {
-            result = MessageData.GoalData.AfterGoalAction.SoftRestart;
+            result = MessageData.GoalData.AfterGoalAction.Serve;
             return result;
         }
         if (number == 2)
         {
-            result = MessageData.GoalData.AfterGoalAction.HardRestart;
+            result = MessageData.GoalData.AfterGoalAction.NextRound;
             return result;
         }
         if (number == 3)
         {
-            result = MessageData.GoalData.AfterGoalAction.Save;
+            result = MessageData.GoalData.AfterGoalAction.EndGame;
             return result;
         }
         // Unknown numbers, such as a value written by a newer enum definition, end here.
@@ -206,36 +207,36 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(MessageData.HeroLaunchData.LaunchType value, ProtoBuf.ProtoWriter writer)
     {
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-        if (value == MessageData.HeroLaunchData.LaunchType.BASIC)
+        if (value == MessageData.HeroLaunchData.LaunchType.none)
         {
             // A negative int32 is sign-extended as a varint, so -1 costs 10 bytes on the wire,
             // against 1 byte for 0 through 127.
             ProtoBuf.ProtoWriter.WriteInt32(-1, writer);
             return;
         }
-        if (value == MessageData.HeroLaunchData.LaunchType.NO_ACTION)
+        if (value == MessageData.HeroLaunchData.LaunchType.pass)
         {
             ProtoBuf.ProtoWriter.WriteInt32(0, writer);
             return;
         }
-        if (value == MessageData.HeroLaunchData.LaunchType.JOYSTICK)
+        if (value == MessageData.HeroLaunchData.LaunchType.normal)
         {
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             return;
         }
-        if (value == MessageData.HeroLaunchData.LaunchType.NORMAL)
+        if (value == MessageData.HeroLaunchData.LaunchType.effect)
         {
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             return;
         }
-        if (value == MessageData.HeroLaunchData.LaunchType.FREEDRAW)
+        if (value == MessageData.HeroLaunchData.LaunchType.parabolic)
         {
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             return;
         }
-        if (value == MessageData.HeroLaunchData.LaunchType.FUTURE_NO_ACTION)
+        if (value == MessageData.HeroLaunchData.LaunchType.breakLaunch)
         {
-            // FUTURE_NO_ACTION is written as 5, not 4. Read must use the same number.
+            // breakLaunch is written as 5, not 4. Read must use the same number.
             ProtoBuf.ProtoWriter.WriteInt32(5, writer);
             return;
         }
@@ -248,33 +249,33 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
         int number = reader.ReadInt32();
         if (number == -1)
         {
-            result = MessageData.HeroLaunchData.LaunchType.BASIC;
+            result = MessageData.HeroLaunchData.LaunchType.none;
             return result;
         }
         if (number == 0)
         {
-            result = MessageData.HeroLaunchData.LaunchType.NO_ACTION;
+            result = MessageData.HeroLaunchData.LaunchType.pass;
             return result;
         }
         if (number == 1)
         {
-            result = MessageData.HeroLaunchData.LaunchType.JOYSTICK;
+            result = MessageData.HeroLaunchData.LaunchType.normal;
             return result;
         }
         if (number == 2)
         {
-            result = MessageData.HeroLaunchData.LaunchType.NORMAL;
+            result = MessageData.HeroLaunchData.LaunchType.effect;
             return result;
         }
         if (number == 3)
         {
-            result = MessageData.HeroLaunchData.LaunchType.FREEDRAW;
+            result = MessageData.HeroLaunchData.LaunchType.parabolic;
             return result;
         }
         // 4 falls through to the throw below.
         if (number == 5)
         {
-            result = MessageData.HeroLaunchData.LaunchType.FUTURE_NO_ACTION;
+            result = MessageData.HeroLaunchData.LaunchType.breakLaunch;
             return result;
         }
         reader.ThrowEnumException(typeof(MessageData.HeroLaunchData.LaunchType), number);
@@ -287,48 +288,48 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(MessageData.ModifierData.BallState value, ProtoBuf.ProtoWriter writer)
     {
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-        if (value == MessageData.ModifierData.BallState.NORMAL)
+        if (value == MessageData.ModifierData.BallState.Pass)
         {
             ProtoBuf.ProtoWriter.WriteInt32(0, writer);
             return;
         }
-        if (value == MessageData.ModifierData.BallState.SPLITTED)
+        if (value == MessageData.ModifierData.BallState.Normal)
         {
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             return;
         }
-        if (value == MessageData.ModifierData.BallState.EXPLOSIVE)
+        if (value == MessageData.ModifierData.BallState.Effect)
         {
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             return;
         }
-        if (value == MessageData.ModifierData.BallState.BURNED)
+        if (value == MessageData.ModifierData.BallState.Parabolic)
         {
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             return;
         }
-        if (value == MessageData.ModifierData.BallState.FROZEN)
+        if (value == MessageData.ModifierData.BallState.Hero)
         {
             ProtoBuf.ProtoWriter.WriteInt32(4, writer);
             return;
         }
-        // SMALL is 6, so the numbers after FROZEN skip 5.
-        if (value == MessageData.ModifierData.BallState.SMALL)
+        // SkillOfensive is 6, so the numbers after Hero skip 5.
+        if (value == MessageData.ModifierData.BallState.SkillOfensive)
         {
             ProtoBuf.ProtoWriter.WriteInt32(6, writer);
             return;
         }
-        if (value == MessageData.ModifierData.BallState.BIG)
+        if (value == MessageData.ModifierData.BallState.SkillDefensive)
         {
             ProtoBuf.ProtoWriter.WriteInt32(7, writer);
             return;
         }
-        if (value == MessageData.ModifierData.BallState.DUPLICATED)
+        if (value == MessageData.ModifierData.BallState.Serve)
         {
             ProtoBuf.ProtoWriter.WriteInt32(8, writer);
             return;
         }
-        if (value == MessageData.ModifierData.BallState.LIGHTBALL)
+        if (value == MessageData.ModifierData.BallState.Clearance)
         {
             ProtoBuf.ProtoWriter.WriteInt32(9, writer);
             return;
@@ -342,48 +343,48 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
         int number = reader.ReadInt32();
         if (number == 0)
         {
-            result = MessageData.ModifierData.BallState.NORMAL;
+            result = MessageData.ModifierData.BallState.Pass;
             return result;
         }
         if (number == 1)
         {
-            result = MessageData.ModifierData.BallState.SPLITTED;
+            result = MessageData.ModifierData.BallState.Normal;
             return result;
         }
         if (number == 2)
         {
-            result = MessageData.ModifierData.BallState.EXPLOSIVE;
+            result = MessageData.ModifierData.BallState.Effect;
             return result;
         }
         if (number == 3)
         {
-            result = MessageData.ModifierData.BallState.BURNED;
+            result = MessageData.ModifierData.BallState.Parabolic;
             return result;
         }
         if (number == 4)
         {
-            result = MessageData.ModifierData.BallState.FROZEN;
+            result = MessageData.ModifierData.BallState.Hero;
             return result;
         }
         // An incoming 5 has no member and reaches the throw.
         if (number == 6)
         {
-            result = MessageData.ModifierData.BallState.SMALL;
+            result = MessageData.ModifierData.BallState.SkillOfensive;
             return result;
         }
         if (number == 7)
         {
-            result = MessageData.ModifierData.BallState.BIG;
+            result = MessageData.ModifierData.BallState.SkillDefensive;
             return result;
         }
         if (number == 8)
         {
-            result = MessageData.ModifierData.BallState.DUPLICATED;
+            result = MessageData.ModifierData.BallState.Serve;
             return result;
         }
         if (number == 9)
         {
-            result = MessageData.ModifierData.BallState.LIGHTBALL;
+            result = MessageData.ModifierData.BallState.Clearance;
             return result;
         }
         reader.ThrowEnumException(typeof(MessageData.ModifierData.BallState), number);
@@ -397,22 +398,22 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(MessageData.ModifierData.DestroyType value, ProtoBuf.ProtoWriter writer)
     {
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-        if (value == MessageData.ModifierData.DestroyType.DESTRUCTION)
+        if (value == MessageData.ModifierData.DestroyType.Goal)
         {
             ProtoBuf.ProtoWriter.WriteInt32(0, writer);
             return;
         }
-        if (value == MessageData.ModifierData.DestroyType.NOT_DESTROYABLE)
+        if (value == MessageData.ModifierData.DestroyType.Reception)
         {
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             return;
         }
-        if (value == MessageData.ModifierData.DestroyType.NOT_AFFECTED_BY_MOVING_RULES)
+        if (value == MessageData.ModifierData.DestroyType.Cleareance)
         {
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             return;
         }
-        if (value == MessageData.ModifierData.DestroyType.OTHER)
+        if (value == MessageData.ModifierData.DestroyType.Reflect)
         {
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             return;
@@ -426,22 +427,22 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
         int number = reader.ReadInt32();
         if (number == 0)
         {
-            result = MessageData.ModifierData.DestroyType.DESTRUCTION;
+            result = MessageData.ModifierData.DestroyType.Goal;
             return result;
         }
         if (number == 1)
         {
-            result = MessageData.ModifierData.DestroyType.NOT_DESTROYABLE;
+            result = MessageData.ModifierData.DestroyType.Reception;
             return result;
         }
         if (number == 2)
         {
-            result = MessageData.ModifierData.DestroyType.NOT_AFFECTED_BY_MOVING_RULES;
+            result = MessageData.ModifierData.DestroyType.Cleareance;
             return result;
         }
         if (number == 3)
         {
-            result = MessageData.ModifierData.DestroyType.OTHER;
+            result = MessageData.ModifierData.DestroyType.Reflect;
             return result;
         }
         reader.ThrowEnumException(typeof(MessageData.ModifierData.DestroyType), number);
@@ -525,12 +526,12 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(MessageData.SkillData.DestroyType value, ProtoBuf.ProtoWriter writer)
     {
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-        if (value == MessageData.SkillData.DestroyType.TIMED)
+        if (value == MessageData.SkillData.DestroyType.Hero)
         {
             ProtoBuf.ProtoWriter.WriteInt32(0, writer);
             return;
         }
-        if (value == MessageData.SkillData.DestroyType.ENERGY)
+        if (value == MessageData.SkillData.DestroyType.Other)
         {
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             return;
@@ -544,12 +545,12 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
         int number = reader.ReadInt32();
         if (number == 0)
         {
-            result = MessageData.SkillData.DestroyType.TIMED;
+            result = MessageData.SkillData.DestroyType.Hero;
             return result;
         }
         if (number == 1)
         {
-            result = MessageData.SkillData.DestroyType.ENERGY;
+            result = MessageData.SkillData.DestroyType.Other;
             return result;
         }
         reader.ThrowEnumException(typeof(MessageData.SkillData.DestroyType), number);
@@ -557,103 +558,103 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
     }
 
     /// <summary>
-    /// EventType numbers start at 1, and 0 is rejected on read. FIRE and FREEZE are 1 and 2 here,
-    /// but SkillType writes FREEZE as 0 and FIRE as 1. Do not convert between the two by number.
+    /// EventType numbers start at 1, and 0 is rejected on read. None and StartSkill are 1 and 2 here,
+    /// while SkillType writes 1 and 2 for BasicOffensive and BasicDefensive. Do not convert between the two by number.
     /// </summary>
     private static void Write(MessageData.SkillData.EventType value, ProtoBuf.ProtoWriter writer)
     {
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-        if (value == MessageData.SkillData.EventType.FIRE)
+        if (value == MessageData.SkillData.EventType.None)
         {
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.FREEZE)
+        if (value == MessageData.SkillData.EventType.StartSkill)
         {
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.COLLAPSE)
+        if (value == MessageData.SkillData.EventType.Cast)
         {
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.DROP)
+        if (value == MessageData.SkillData.EventType.Launch)
         {
             ProtoBuf.ProtoWriter.WriteInt32(4, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.STRIKEBACK)
+        if (value == MessageData.SkillData.EventType.Action)
         {
             ProtoBuf.ProtoWriter.WriteInt32(5, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.EXPLOSION)
+        if (value == MessageData.SkillData.EventType.Spawn)
         {
             ProtoBuf.ProtoWriter.WriteInt32(6, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.UPDATESCORE)
+        if (value == MessageData.SkillData.EventType.Cancel)
         {
             ProtoBuf.ProtoWriter.WriteInt32(7, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.UPDATECOMBO)
+        if (value == MessageData.SkillData.EventType.DespawnTime)
         {
             ProtoBuf.ProtoWriter.WriteInt32(8, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.UPDATEDAMAGE)
+        if (value == MessageData.SkillData.EventType.Despawn)
         {
             ProtoBuf.ProtoWriter.WriteInt32(9, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.UPDATESCOREMULTIPLIER)
+        if (value == MessageData.SkillData.EventType.Aim)
         {
             ProtoBuf.ProtoWriter.WriteInt32(10, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.UPDATETIME)
+        if (value == MessageData.SkillData.EventType.Interact)
         {
             ProtoBuf.ProtoWriter.WriteInt32(11, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.UPDATETIMESCOREDAMAGE)
+        if (value == MessageData.SkillData.EventType.FinishTimer)
         {
             ProtoBuf.ProtoWriter.WriteInt32(12, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.COOLDOWN)
+        if (value == MessageData.SkillData.EventType.EndSkill)
         {
             ProtoBuf.ProtoWriter.WriteInt32(13, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.RESET)
+        if (value == MessageData.SkillData.EventType.Destroy)
         {
             ProtoBuf.ProtoWriter.WriteInt32(14, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.TRIGGER)
+        if (value == MessageData.SkillData.EventType.StopSkill)
         {
             ProtoBuf.ProtoWriter.WriteInt32(15, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.RELOAD)
+        if (value == MessageData.SkillData.EventType.ConfirmInteract)
         {
             ProtoBuf.ProtoWriter.WriteInt32(16, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.SHIELD)
+        if (value == MessageData.SkillData.EventType.CancelInteract)
         {
             ProtoBuf.ProtoWriter.WriteInt32(17, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.ENERGY)
+        if (value == MessageData.SkillData.EventType.Register)
         {
             ProtoBuf.ProtoWriter.WriteInt32(18, writer);
             return;
         }
-        if (value == MessageData.SkillData.EventType.DISABLE)
+        if (value == MessageData.SkillData.EventType.Talent)
         {
             ProtoBuf.ProtoWriter.WriteInt32(19, writer);
             return;
@@ -668,97 +669,97 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
         // There is no mapping for 0, so a zero on the wire throws for this type.
         if (number == 1)
         {
-            result = MessageData.SkillData.EventType.FIRE;
+            result = MessageData.SkillData.EventType.None;
             return result;
         }
         if (number == 2)
         {
-            result = MessageData.SkillData.EventType.FREEZE;
+            result = MessageData.SkillData.EventType.StartSkill;
             return result;
         }
         if (number == 3)
         {
-            result = MessageData.SkillData.EventType.COLLAPSE;
+            result = MessageData.SkillData.EventType.Cast;
             return result;
         }
         if (number == 4)
         {
-            result = MessageData.SkillData.EventType.DROP;
+            result = MessageData.SkillData.EventType.Launch;
             return result;
         }
         if (number == 5)
         {
-            result = MessageData.SkillData.EventType.STRIKEBACK;
+            result = MessageData.SkillData.EventType.Action;
             return result;
         }
         if (number == 6)
         {
-            result = MessageData.SkillData.EventType.EXPLOSION;
+            result = MessageData.SkillData.EventType.Spawn;
             return result;
         }
         if (number == 7)
         {
-            result = MessageData.SkillData.EventType.UPDATESCORE;
+            result = MessageData.SkillData.EventType.Cancel;
             return result;
         }
         if (number == 8)
         {
-            result = MessageData.SkillData.EventType.UPDATECOMBO;
+            result = MessageData.SkillData.EventType.DespawnTime;
             return result;
         }
         if (number == 9)
         {
-            result = MessageData.SkillData.EventType.UPDATEDAMAGE;
+            result = MessageData.SkillData.EventType.Despawn;
             return result;
         }
         if (number == 10)
         {
-            result = MessageData.SkillData.EventType.UPDATESCOREMULTIPLIER;
+            result = MessageData.SkillData.EventType.Aim;
             return result;
         }
         if (number == 11)
         {
-            result = MessageData.SkillData.EventType.UPDATETIME;
+            result = MessageData.SkillData.EventType.Interact;
             return result;
         }
         if (number == 12)
         {
-            result = MessageData.SkillData.EventType.UPDATETIMESCOREDAMAGE;
+            result = MessageData.SkillData.EventType.FinishTimer;
             return result;
         }
         if (number == 13)
         {
-            result = MessageData.SkillData.EventType.COOLDOWN;
+            result = MessageData.SkillData.EventType.EndSkill;
             return result;
         }
         if (number == 14)
         {
-            result = MessageData.SkillData.EventType.RESET;
+            result = MessageData.SkillData.EventType.Destroy;
             return result;
         }
         if (number == 15)
         {
-            result = MessageData.SkillData.EventType.TRIGGER;
+            result = MessageData.SkillData.EventType.StopSkill;
             return result;
         }
         if (number == 16)
         {
-            result = MessageData.SkillData.EventType.RELOAD;
+            result = MessageData.SkillData.EventType.ConfirmInteract;
             return result;
         }
         if (number == 17)
         {
-            result = MessageData.SkillData.EventType.SHIELD;
+            result = MessageData.SkillData.EventType.CancelInteract;
             return result;
         }
         if (number == 18)
         {
-            result = MessageData.SkillData.EventType.ENERGY;
+            result = MessageData.SkillData.EventType.Register;
             return result;
         }
         if (number == 19)
         {
-            result = MessageData.SkillData.EventType.DISABLE;
+            result = MessageData.SkillData.EventType.Talent;
             return result;
         }
         reader.ThrowEnumException(typeof(MessageData.SkillData.EventType), number);
@@ -771,70 +772,70 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(MessageData.SkillData.SkillType value, ProtoBuf.ProtoWriter writer)
     {
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-        if (value == MessageData.SkillData.SkillType.NOT_DEFINED)
+        if (value == MessageData.SkillData.SkillType.Disabled)
         {
-            // NOT_DEFINED as -1 costs 10 bytes as a sign-extended varint.
+            // Disabled as -1 costs 10 bytes as a sign-extended varint.
             ProtoBuf.ProtoWriter.WriteInt32(-1, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.FREEZE)
+        if (value == MessageData.SkillData.SkillType.All)
         {
             ProtoBuf.ProtoWriter.WriteInt32(0, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.FIRE)
+        if (value == MessageData.SkillData.SkillType.BasicOffensive)
         {
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.COLLAPSE)
+        if (value == MessageData.SkillData.SkillType.BasicDefensive)
         {
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.DROP)
+        if (value == MessageData.SkillData.SkillType.UltimateOffensive)
         {
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.STRIKEBACK)
+        if (value == MessageData.SkillData.SkillType.UltimateDefensive)
         {
             ProtoBuf.ProtoWriter.WriteInt32(4, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.EXPLOSION)
+        if (value == MessageData.SkillData.SkillType.Special1)
         {
             ProtoBuf.ProtoWriter.WriteInt32(5, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.UPDATESCORE)
+        if (value == MessageData.SkillData.SkillType.Special2)
         {
             ProtoBuf.ProtoWriter.WriteInt32(6, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.UPDATECOMBO)
+        if (value == MessageData.SkillData.SkillType.Aux1)
         {
             ProtoBuf.ProtoWriter.WriteInt32(7, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.UPDATEDAMAGE)
+        if (value == MessageData.SkillData.SkillType.Aux2)
         {
             ProtoBuf.ProtoWriter.WriteInt32(8, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.UPDATESCOREMULTIPLIER)
+        if (value == MessageData.SkillData.SkillType.Aux3)
         {
             ProtoBuf.ProtoWriter.WriteInt32(9, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.UPDATETIME)
+        if (value == MessageData.SkillData.SkillType.Aux4)
         {
             ProtoBuf.ProtoWriter.WriteInt32(10, writer);
             return;
         }
-        if (value == MessageData.SkillData.SkillType.OTHER)
+        if (value == MessageData.SkillData.SkillType.Arena)
         {
-            // OTHER is 20, which leaves 11 to 19 free.
+            // Arena is 20, which leaves 11 to 19 free.
             ProtoBuf.ProtoWriter.WriteInt32(20, writer);
             return;
         }
@@ -847,67 +848,67 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
         int number = reader.ReadInt32();
         if (number == -1)
         {
-            result = MessageData.SkillData.SkillType.NOT_DEFINED;
+            result = MessageData.SkillData.SkillType.Disabled;
             return result;
         }
         if (number == 0)
         {
-            result = MessageData.SkillData.SkillType.FREEZE;
+            result = MessageData.SkillData.SkillType.All;
             return result;
         }
         if (number == 1)
         {
-            result = MessageData.SkillData.SkillType.FIRE;
+            result = MessageData.SkillData.SkillType.BasicOffensive;
             return result;
         }
         if (number == 2)
         {
-            result = MessageData.SkillData.SkillType.COLLAPSE;
+            result = MessageData.SkillData.SkillType.BasicDefensive;
             return result;
         }
         if (number == 3)
         {
-            result = MessageData.SkillData.SkillType.DROP;
+            result = MessageData.SkillData.SkillType.UltimateOffensive;
             return result;
         }
         if (number == 4)
         {
-            result = MessageData.SkillData.SkillType.STRIKEBACK;
+            result = MessageData.SkillData.SkillType.UltimateDefensive;
             return result;
         }
         if (number == 5)
         {
-            result = MessageData.SkillData.SkillType.EXPLOSION;
+            result = MessageData.SkillData.SkillType.Special1;
             return result;
         }
         if (number == 6)
         {
-            result = MessageData.SkillData.SkillType.UPDATESCORE;
+            result = MessageData.SkillData.SkillType.Special2;
             return result;
         }
         if (number == 7)
         {
-            result = MessageData.SkillData.SkillType.UPDATECOMBO;
+            result = MessageData.SkillData.SkillType.Aux1;
             return result;
         }
         if (number == 8)
         {
-            result = MessageData.SkillData.SkillType.UPDATEDAMAGE;
+            result = MessageData.SkillData.SkillType.Aux2;
             return result;
         }
         if (number == 9)
         {
-            result = MessageData.SkillData.SkillType.UPDATESCOREMULTIPLIER;
+            result = MessageData.SkillData.SkillType.Aux3;
             return result;
         }
         if (number == 10)
         {
-            result = MessageData.SkillData.SkillType.UPDATETIME;
+            result = MessageData.SkillData.SkillType.Aux4;
             return result;
         }
         if (number == 20)
         {
-            result = MessageData.SkillData.SkillType.OTHER;
+            result = MessageData.SkillData.SkillType.Arena;
             return result;
         }
         reader.ThrowEnumException(typeof(MessageData.SkillData.SkillType), number);
@@ -915,62 +916,62 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
     }
 
     /// <summary>
-    /// ModifierType numbers are contiguous, from 0 for SCORE to 10 for ENERGY_LIMIT.
+    /// ModifierType numbers are contiguous, from 0 for SpeedModifier to 10 for CriticDamage.
     /// </summary>
     private static void Write(MessageData.SkillModificatorRef.ModifierType value, ProtoBuf.ProtoWriter writer)
     {
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
-        if (value == MessageData.SkillModificatorRef.ModifierType.SCORE)
+        if (value == MessageData.SkillModificatorRef.ModifierType.SpeedModifier)
         {
             ProtoBuf.ProtoWriter.WriteInt32(0, writer);
             return;
         }
-        if (value == MessageData.SkillModificatorRef.ModifierType.COMBO)
+        if (value == MessageData.SkillModificatorRef.ModifierType.DamageModifier)
         {
             ProtoBuf.ProtoWriter.WriteInt32(1, writer);
             return;
         }
-        if (value == MessageData.SkillModificatorRef.ModifierType.DAMAGE)
+        if (value == MessageData.SkillModificatorRef.ModifierType.Slow)
         {
             ProtoBuf.ProtoWriter.WriteInt32(2, writer);
             return;
         }
-        if (value == MessageData.SkillModificatorRef.ModifierType.SCORE_MULTIPLIER)
+        if (value == MessageData.SkillModificatorRef.ModifierType.LifeSteal)
         {
             ProtoBuf.ProtoWriter.WriteInt32(3, writer);
             return;
         }
-        if (value == MessageData.SkillModificatorRef.ModifierType.TIME)
+        if (value == MessageData.SkillModificatorRef.ModifierType.Stun)
         {
             ProtoBuf.ProtoWriter.WriteInt32(4, writer);
             return;
         }
-        if (value == MessageData.SkillModificatorRef.ModifierType.TIME_DAMAGE)
+        if (value == MessageData.SkillModificatorRef.ModifierType.Unstoppable)
         {
             ProtoBuf.ProtoWriter.WriteInt32(5, writer);
             return;
         }
-        if (value == MessageData.SkillModificatorRef.ModifierType.COOLDOWN)
+        if (value == MessageData.SkillModificatorRef.ModifierType.Unblockable)
         {
             ProtoBuf.ProtoWriter.WriteInt32(6, writer);
             return;
         }
-        if (value == MessageData.SkillModificatorRef.ModifierType.RELOAD)
+        if (value == MessageData.SkillModificatorRef.ModifierType.Pierce)
         {
             ProtoBuf.ProtoWriter.WriteInt32(7, writer);
             return;
         }
-        if (value == MessageData.SkillModificatorRef.ModifierType.SHIELD)
+        if (value == MessageData.SkillModificatorRef.ModifierType.Critic)
         {
             ProtoBuf.ProtoWriter.WriteInt32(8, writer);
             return;
         }
-        if (value == MessageData.SkillModificatorRef.ModifierType.ENERGY)
+        if (value == MessageData.SkillModificatorRef.ModifierType.CriticProbability)
         {
             ProtoBuf.ProtoWriter.WriteInt32(9, writer);
             return;
         }
-        if (value == MessageData.SkillModificatorRef.ModifierType.ENERGY_LIMIT)
+        if (value == MessageData.SkillModificatorRef.ModifierType.CriticDamage)
         {
             ProtoBuf.ProtoWriter.WriteInt32(10, writer);
             return;
@@ -984,57 +985,57 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
         int number = reader.ReadInt32();
         if (number == 0)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.SCORE;
+            result = MessageData.SkillModificatorRef.ModifierType.SpeedModifier;
             return result;
         }
         if (number == 1)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.COMBO;
+            result = MessageData.SkillModificatorRef.ModifierType.DamageModifier;
             return result;
         }
         if (number == 2)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.DAMAGE;
+            result = MessageData.SkillModificatorRef.ModifierType.Slow;
             return result;
         }
         if (number == 3)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.SCORE_MULTIPLIER;
+            result = MessageData.SkillModificatorRef.ModifierType.LifeSteal;
             return result;
         }
         if (number == 4)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.TIME;
+            result = MessageData.SkillModificatorRef.ModifierType.Stun;
             return result;
         }
         if (number == 5)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.TIME_DAMAGE;
+            result = MessageData.SkillModificatorRef.ModifierType.Unstoppable;
             return result;
         }
         if (number == 6)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.COOLDOWN;
+            result = MessageData.SkillModificatorRef.ModifierType.Unblockable;
             return result;
         }
         if (number == 7)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.RELOAD;
+            result = MessageData.SkillModificatorRef.ModifierType.Pierce;
             return result;
         }
         if (number == 8)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.SHIELD;
+            result = MessageData.SkillModificatorRef.ModifierType.Critic;
             return result;
         }
         if (number == 9)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.ENERGY;
+            result = MessageData.SkillModificatorRef.ModifierType.CriticProbability;
             return result;
         }
         if (number == 10)
         {
-            result = MessageData.SkillModificatorRef.ModifierType.ENERGY_LIMIT;
+            result = MessageData.SkillModificatorRef.ModifierType.CriticDamage;
             return result;
         }
         reader.ThrowEnumException(typeof(MessageData.SkillModificatorRef.ModifierType), number);
@@ -1069,4 +1070,5 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
         ProtoBuf.ProtoWriter.WriteBoolean(stackeable, writer);
     }
+}
 }

@@ -1,3 +1,4 @@
+namespace MessageDataSerializer {
 public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
 {
     private static readonly System.Collections.Generic.Dictionary<System.Type, int> knownTypes;
@@ -146,7 +147,7 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
                 global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, skillType);
                 break;
             }
-            case MessageData.SkillData.SkillType.None:
+            case MessageData.SkillData.SkillType.Disabled:
             {
                 // None maps to -1. A negative Int32 is sign-extended to 64 bits in a protobuf
                 // varint, so this value costs 10 bytes plus the header, against 1 byte for the
@@ -154,62 +155,62 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
                 ProtoBuf.ProtoWriter.WriteInt32(-1, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.Dash:
+            case MessageData.SkillData.SkillType.All:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.Basic:
+            case MessageData.SkillData.SkillType.BasicOffensive:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.Firebending:
+            case MessageData.SkillData.SkillType.BasicDefensive:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.WaterBending:
+            case MessageData.SkillData.SkillType.UltimateOffensive:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.CabbageBending:
+            case MessageData.SkillData.SkillType.UltimateDefensive:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.Blepis:
+            case MessageData.SkillData.SkillType.Special1:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(5, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.EnergyBending:
+            case MessageData.SkillData.SkillType.Special2:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(6, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.Wate:
+            case MessageData.SkillData.SkillType.Aux1:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(7, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.Golem:
+            case MessageData.SkillData.SkillType.Aux2:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(8, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.FireRobot:
+            case MessageData.SkillData.SkillType.Aux3:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(9, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.LinX:
+            case MessageData.SkillData.SkillType.Aux4:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(10, writer);
                 break;
             }
-            case MessageData.SkillData.SkillType.Other:
+            case MessageData.SkillData.SkillType.Arena:
             {
                 // Other maps to 20, which leaves 11 to 19 unused. Read rejects those numbers, so
                 // they must not be assigned on one side only.
@@ -258,67 +259,67 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
                         }
                         case -1:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.None;
+                            readSkillType = MessageData.SkillData.SkillType.Disabled;
                             break;
                         }
                         case 0:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.Dash;
+                            readSkillType = MessageData.SkillData.SkillType.All;
                             break;
                         }
                         case 1:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.Basic;
+                            readSkillType = MessageData.SkillData.SkillType.BasicOffensive;
                             break;
                         }
                         case 2:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.Firebending;
+                            readSkillType = MessageData.SkillData.SkillType.BasicDefensive;
                             break;
                         }
                         case 3:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.WaterBending;
+                            readSkillType = MessageData.SkillData.SkillType.UltimateOffensive;
                             break;
                         }
                         case 4:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.CabbageBending;
+                            readSkillType = MessageData.SkillData.SkillType.UltimateDefensive;
                             break;
                         }
                         case 5:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.Blepis;
+                            readSkillType = MessageData.SkillData.SkillType.Special1;
                             break;
                         }
                         case 6:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.EnergyBending;
+                            readSkillType = MessageData.SkillData.SkillType.Special2;
                             break;
                         }
                         case 7:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.Wate;
+                            readSkillType = MessageData.SkillData.SkillType.Aux1;
                             break;
                         }
                         case 8:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.Golem;
+                            readSkillType = MessageData.SkillData.SkillType.Aux2;
                             break;
                         }
                         case 9:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.FireRobot;
+                            readSkillType = MessageData.SkillData.SkillType.Aux3;
                             break;
                         }
                         case 10:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.LinX;
+                            readSkillType = MessageData.SkillData.SkillType.Aux4;
                             break;
                         }
                         case 20:
                         {
-                            readSkillType = MessageData.SkillData.SkillType.Other;
+                            readSkillType = MessageData.SkillData.SkillType.Arena;
                             break;
                         }
                     }
@@ -400,57 +401,57 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
                 global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, modifierType);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Attack:
+            case MessageData.SkillModificatorRef.ModifierType.SpeedModifier:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Defense:
+            case MessageData.SkillModificatorRef.ModifierType.DamageModifier:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Movement:
+            case MessageData.SkillModificatorRef.ModifierType.Slow:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Dash:
+            case MessageData.SkillModificatorRef.ModifierType.LifeSteal:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Jump:
+            case MessageData.SkillModificatorRef.ModifierType.Stun:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Servature:
+            case MessageData.SkillModificatorRef.ModifierType.Unstoppable:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(5, writer);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Build:
+            case MessageData.SkillModificatorRef.ModifierType.Unblockable:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(6, writer);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Serving:
+            case MessageData.SkillModificatorRef.ModifierType.Pierce:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(7, writer);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Dribbling:
+            case MessageData.SkillModificatorRef.ModifierType.Critic:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(8, writer);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Tackling:
+            case MessageData.SkillModificatorRef.ModifierType.CriticProbability:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(9, writer);
                 break;
             }
-            case MessageData.SkillModificatorRef.ModifierType.Training:
+            case MessageData.SkillModificatorRef.ModifierType.CriticDamage:
             {
                 ProtoBuf.ProtoWriter.WriteInt32(10, writer);
                 break;
@@ -525,57 +526,57 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
                         }
                         case 0:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Attack;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.SpeedModifier;
                             break;
                         }
                         case 1:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Defense;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.DamageModifier;
                             break;
                         }
                         case 2:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Movement;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Slow;
                             break;
                         }
                         case 3:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Dash;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.LifeSteal;
                             break;
                         }
                         case 4:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Jump;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Stun;
                             break;
                         }
                         case 5:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Servature;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Unstoppable;
                             break;
                         }
                         case 6:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Build;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Unblockable;
                             break;
                         }
                         case 7:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Serving;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Pierce;
                             break;
                         }
                         case 8:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Dribbling;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Critic;
                             break;
                         }
                         case 9:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Tackling;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.CriticProbability;
                             break;
                         }
                         case 10:
                         {
-                            readModifierType = MessageData.SkillModificatorRef.ModifierType.Training;
+                            readModifierType = MessageData.SkillModificatorRef.ModifierType.CriticDamage;
                             break;
                         }
                     }
@@ -873,4 +874,5 @@ public sealed partial class MessageDataSerializer : ProtoBuf.Meta.TypeModel
             ProtoBuf.ProtoWriter.WriteBoolean(isLocal, writer);
         }
     }
+}
 }

@@ -75,27 +75,27 @@ namespace MessageDataSerializer
       global::MessageData.HeroLaunchData.LaunchType launchType = source.type;
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, writer);
       // Wire values are fixed per enum member, not taken from the member's ordinal. Wire value 4
-      // is unused, and shot is 5. Changing any of these numbers breaks messages from peers built
+      // is unused, and breakLaunch is 5. Changing any of these numbers breaks messages from peers built
       // with the old mapping.
       switch(launchType)
       {
-        case global::MessageData.HeroLaunchData.LaunchType.NULL:
-          // NULL goes out as -1, which as a negative int32 is a ten-byte varint.
+        case global::MessageData.HeroLaunchData.LaunchType.none:
+          // none goes out as -1, which as a negative int32 is a ten-byte varint.
           global::ProtoBuf.ProtoWriter.WriteInt32(-1, writer);
           break;
-        case global::MessageData.HeroLaunchData.LaunchType.kick:
+        case global::MessageData.HeroLaunchData.LaunchType.pass:
           global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
           break;
-        case global::MessageData.HeroLaunchData.LaunchType.@catch:
+        case global::MessageData.HeroLaunchData.LaunchType.normal:
           global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
           break;
-        case global::MessageData.HeroLaunchData.LaunchType.pass:
+        case global::MessageData.HeroLaunchData.LaunchType.effect:
           global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
           break;
-        case global::MessageData.HeroLaunchData.LaunchType.stun:
+        case global::MessageData.HeroLaunchData.LaunchType.parabolic:
           global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
           break;
-        case global::MessageData.HeroLaunchData.LaunchType.shot:
+        case global::MessageData.HeroLaunchData.LaunchType.breakLaunch:
           global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
           break;
         default:
@@ -318,48 +318,48 @@ namespace MessageDataSerializer
       global::ProtoBuf.ProtoWriter.WriteInt32(num20, writer);
       global::MessageData.SkillData.SkillType skillType = source.multishotSkillType;
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(49, global::ProtoBuf.WireType.Variant, writer);
-      // SkillType wire values are listed explicitly. NULL is -1, values 0 to 10 follow the member
-      // order shown, and CatchNColumn jumps to 20. The numbers 11 to 19 are not produced by this
+      // SkillType wire values are listed explicitly. Disabled is -1, values 0 to 10 follow the member
+      // order shown, and Arena jumps to 20. The numbers 11 to 19 are not produced by this
       // writer.
       switch(skillType)
       {
-        case global::MessageData.SkillData.SkillType.NULL:
+        case global::MessageData.SkillData.SkillType.Disabled:
           global::ProtoBuf.ProtoWriter.WriteInt32(-1, writer);
           break;
-        case global::MessageData.SkillData.SkillType.Goalkeeper:
+        case global::MessageData.SkillData.SkillType.All:
           global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
           break;
-        case global::MessageData.SkillData.SkillType.Stun:
+        case global::MessageData.SkillData.SkillType.BasicOffensive:
           global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
           break;
-        case global::MessageData.SkillData.SkillType.Improve:
+        case global::MessageData.SkillData.SkillType.BasicDefensive:
           global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
           break;
-        case global::MessageData.SkillData.SkillType.Pierce:
+        case global::MessageData.SkillData.SkillType.UltimateOffensive:
           global::ProtoBuf.ProtoWriter.WriteInt32(3, writer);
           break;
-        case global::MessageData.SkillData.SkillType.Recoil:
+        case global::MessageData.SkillData.SkillType.UltimateDefensive:
           global::ProtoBuf.ProtoWriter.WriteInt32(4, writer);
           break;
-        case global::MessageData.SkillData.SkillType.Stun1:
+        case global::MessageData.SkillData.SkillType.Special1:
           global::ProtoBuf.ProtoWriter.WriteInt32(5, writer);
           break;
-        case global::MessageData.SkillData.SkillType.Unchallengeable:
+        case global::MessageData.SkillData.SkillType.Special2:
           global::ProtoBuf.ProtoWriter.WriteInt32(6, writer);
           break;
-        case global::MessageData.SkillData.SkillType.Kick1:
+        case global::MessageData.SkillData.SkillType.Aux1:
           global::ProtoBuf.ProtoWriter.WriteInt32(7, writer);
           break;
-        case global::MessageData.SkillData.SkillType.Kick2:
+        case global::MessageData.SkillData.SkillType.Aux2:
           global::ProtoBuf.ProtoWriter.WriteInt32(8, writer);
           break;
-        case global::MessageData.SkillData.SkillType.LaunchGoalkeeper:
+        case global::MessageData.SkillData.SkillType.Aux3:
           global::ProtoBuf.ProtoWriter.WriteInt32(9, writer);
           break;
-        case global::MessageData.SkillData.SkillType.Multishot:
+        case global::MessageData.SkillData.SkillType.Aux4:
           global::ProtoBuf.ProtoWriter.WriteInt32(10, writer);
           break;
-        case global::MessageData.SkillData.SkillType.CatchNColumn:
+        case global::MessageData.SkillData.SkillType.Arena:
           global::ProtoBuf.ProtoWriter.WriteInt32(20, writer);
           break;
         default:
