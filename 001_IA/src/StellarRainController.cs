@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SkillData = HeroC.SkillData;
 using PathologicalGames;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using HeroC;
 using UnityEngine;
 using MessageData;
 using Newtonsoft.Json;
-using SkillData = HeroC.SkillData;
 
 namespace HeroSkills
 {

@@ -1,0 +1,61 @@
+// Stand-in for BehaviorDesigner.Runtime's tree components: a BehaviorTree holds a root task (set
+// through GetBehaviorSource().RootTask, as the editor's serialized tree would) and runs it one tick
+// per frame while enabled.
+using BehaviorDesigner.Runtime.Tasks;
+using UnityEngine;
+
+namespace BehaviorDesigner.Runtime
+{
+    public class BehaviorSource
+    {
+        public Task RootTask { get; set; }
+    }
+
+    public abstract class Behavior : MonoBehaviour
+    {
+        readonly BehaviorSource source = new BehaviorSource();
+        bool awoken, executing;
+
+        // When the root ends, start it again on the next tick.
+        public bool RestartWhenComplete { get; set; }
+
+        public BehaviorSource GetBehaviorSource() { return source; }
+
+        public void EnableBehavior()
+        {
+            if (source.RootTask == null || executing)
+                return;
+            if (!awoken)
+            {
+                awoken = true;
+                source.RootTask.Init(this);
+            }
+            executing = true;
+        }
+
+        public void DisableBehavior()
+        {
+            if (!executing)
+                return;
+            executing = false;
+            source.RootTask.Abort();
+            source.RootTask.Complete();
+        }
+
+        protected virtual void Start() { EnableBehavior(); }
+
+        protected virtual void OnEnable() { if (awoken) EnableBehavior(); }
+
+        protected virtual void OnDisable() { DisableBehavior(); }
+
+        protected virtual void Update()
+        {
+            if (!executing)
+                return;
+            if (source.RootTask.Tick() != TaskStatus.Running && !RestartWhenComplete)
+                DisableBehavior();
+        }
+    }
+
+    public class BehaviorTree : Behavior { }
+}

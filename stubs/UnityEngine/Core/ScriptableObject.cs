@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.ScriptableObject: a data asset. CreateInstance runs Awake and OnEnable.
+using System;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        internal bool m_Awoken;
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            EngineLoop.OnScriptableObjectCreated(so);
+            return so;
+        }
+
+        public static ScriptableObject CreateInstance(string className)
+        {
+            Type type = EngineLoop.FindTypeByName(className);
+            return type != null ? CreateInstance(type) : null;
+        }
+
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.TextAnchor: where a text sits in its box (values as in the engine).
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
+}
