@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using UnityEngine;
 using DG.Tweening;
 

@@ -1,5 +1,4 @@
 using Sirenix.OdinInspector;
-using WoRSharedCode.Tools;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.ralratro.data;
 
 /// <summary>
 /// Effect launch, adding the closed effect and up force flags.

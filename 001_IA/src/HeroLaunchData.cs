@@ -1,4 +1,3 @@
-using com.ralratro.data;
 using System.Collections.Generic;
 using UnityEngine;
 

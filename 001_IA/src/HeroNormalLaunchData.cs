@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.ralratro.data;
 
 /// <summary>
 /// Normal launch, adding the automatic flag to the shared launch fields.

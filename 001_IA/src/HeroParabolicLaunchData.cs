@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.ralratro.data;
 
 /// <summary>
 /// Parabolic launch with angle, distance, serve, clearance, block and dash data, plus a clearance

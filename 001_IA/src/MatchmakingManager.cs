@@ -1,4 +1,3 @@
-using com.ootii.Messages;
 using EditorTools;
 using Match.Settings;
 using MessageData;

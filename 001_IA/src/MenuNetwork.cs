@@ -1,9 +1,7 @@
 using System.Linq;
-using Gameplay.GameControllers.PlayerData;
 using Photon;
 using UnityEngine;
 using System.Collections.Generic;
-using Entitas;
 using I2.Loc;
 using Match.Settings;
 using MessageData;

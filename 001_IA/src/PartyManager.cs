@@ -6,7 +6,6 @@ using PixelCustomMenuSystem;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using JoueurGlobals;
  
 /// <summary>
 /// Keeps party state for the local player. The first entry of PartyMemberInfo is treated as the

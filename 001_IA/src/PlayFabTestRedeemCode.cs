@@ -1,5 +1,4 @@
 using EditorTools;
-using PlayFab.CloudScriptModels;
 using UnityEngine;
 
 public class PlayFabTestRedeemCode : PlayFabTest

@@ -3,8 +3,6 @@ using PixelCustomMenuSystem;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Doozy.Engine.UI;
-using Doozy.Engine;
 
 using System.Collections.Generic;
 using RankedConfig;

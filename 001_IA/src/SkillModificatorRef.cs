@@ -1,4 +1,3 @@
-using Helpers;
 using MessageData;
 using UnityEngine;
 

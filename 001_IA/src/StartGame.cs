@@ -6,7 +6,6 @@ using PixelCustomMenuSystem.SpecificImplementation;
 using PlayFab.Json;
 using Sirenix.OdinInspector;
 using TMPro;
-using UniRx.Async;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.SceneManagement;

@@ -1,6 +1,5 @@
 using HeroStats;
 using HeroTimeline;
-using TrueSync;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

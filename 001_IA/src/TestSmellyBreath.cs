@@ -1,5 +1,5 @@
 using UnityEngine;
-using IntegrationTest;
+using static IntegrationTest;
 
 /// <summary>
 /// Sets up an offline match with one enemy hero taken from the scene.

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using IntegrationTest;
+using static IntegrationTest;
 using System.Collections;
 using System.Collections.Generic;
 

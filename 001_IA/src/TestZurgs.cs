@@ -1,5 +1,5 @@
 using UnityEngine;
-using IntegrationTest;
+using static IntegrationTest;
 using System.Collections;
 using System.Collections.Generic;
 using System;

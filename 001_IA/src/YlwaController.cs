@@ -1,8 +1,4 @@
 using UnityEngine;
-using BriletiaEngine;
-using BriletiaEngine.Events;
-using ClockStone;
-using BriletiaEngine.GameStateMachine;
 using HeroNames;
 using HeroSkills;
 

@@ -21,7 +21,7 @@ namespace BehaviorDesigner.Runtime
 
         public BehaviorSource GetBehaviorSource() { return source; }
 
-        public void EnableBehavior()
+        void EnableBehavior()
         {
             if (source.RootTask == null || executing)
                 return;
@@ -33,7 +33,7 @@ namespace BehaviorDesigner.Runtime
             executing = true;
         }
 
-        public void DisableBehavior()
+        void DisableBehavior()
         {
             if (!executing)
                 return;

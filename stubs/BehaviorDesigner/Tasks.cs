@@ -13,8 +13,6 @@ namespace BehaviorDesigner.Runtime.Tasks
         protected GameObject gameObject;
         protected Transform transform;
 
-        public Behavior Owner { get; private set; }
-
         public virtual void OnAwake() { }
         public virtual void OnStart() { }
         public virtual TaskStatus OnUpdate() { return TaskStatus.Success; }
@@ -29,7 +27,6 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         internal virtual void Init(Behavior owner)
         {
-            Owner = owner;
             gameObject = owner.gameObject;
             transform = owner.transform;
             OnAwake();
@@ -78,8 +75,6 @@ namespace BehaviorDesigner.Runtime.Tasks
     {
         protected List<Task> children = new List<Task>();
         internal int childIndex;
-
-        public List<Task> Children { get { return children; } }
 
         public void AddChild(Task child) { children.Add(child); }
 

@@ -35,7 +35,6 @@ namespace InControl
         public bool IsPressed { get { return Utility.AbsoluteIsOverThreshold(Value, Threshold); } }
         public bool WasPressed { get { return IsPressed && !Utility.AbsoluteIsOverThreshold(LastValue, Threshold); } }
         public bool WasReleased { get { return !IsPressed && Utility.AbsoluteIsOverThreshold(LastValue, Threshold); } }
-        public bool HasChanged { get { return Value != LastValue; } }
 
         public void Set(float value)
         {
@@ -64,8 +63,6 @@ namespace InControl
         public float Value { get { InputManager.UpdateIfNewFrame(); return state.Value; } }
         public bool IsPressed { get { InputManager.UpdateIfNewFrame(); return state.IsPressed; } }
         public bool WasPressed { get { InputManager.UpdateIfNewFrame(); return state.WasPressed; } }
-        public bool WasReleased { get { InputManager.UpdateIfNewFrame(); return state.WasReleased; } }
-
         public static implicit operator bool(InputControl control) { return control.IsPressed; }
 
         internal void Update() { state.Set(rawValue); }
@@ -75,8 +72,6 @@ namespace InControl
     {
         internal float x, y;
 
-        public float X { get { InputManager.UpdateIfNewFrame(); return x; } }
-        public float Y { get { InputManager.UpdateIfNewFrame(); return y; } }
         public bool IsPressed { get { InputManager.UpdateIfNewFrame(); return x != 0f || y != 0f; } }
 
         public static implicit operator bool(TwoAxisInputControl control) { return control.IsPressed; }
@@ -108,7 +103,7 @@ namespace InControl
         public InputControl RightBumper { get { return GetControl(InputControlType.RightBumper); } }
         public InputControl LeftTrigger { get { return GetControl(InputControlType.LeftTrigger); } }
         public InputControl RightTrigger { get { return GetControl(InputControlType.RightTrigger); } }
-        public InputControl Command { get { return GetControl(InputControlType.Command); } }
+        internal InputControl Command { get { return GetControl(InputControlType.Command); } }
 
         public InputControl AddControl(InputControlType target, string handle)
         {

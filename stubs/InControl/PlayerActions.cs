@@ -127,27 +127,25 @@ namespace InControl
         public float FirstRepeatDelay { get; set; } = 0.8f;
         public float RepeatDelay { get; set; } = 0.1f;
 
-        public float Value { get { InputManager.UpdateIfNewFrame(); return state.Value; } }
         public bool IsPressed { get { InputManager.UpdateIfNewFrame(); return state.IsPressed; } }
         public bool WasPressed { get { InputManager.UpdateIfNewFrame(); return state.WasPressed; } }
         public bool WasReleased { get { InputManager.UpdateIfNewFrame(); return state.WasReleased; } }
-        public bool HasChanged { get { InputManager.UpdateIfNewFrame(); return state.HasChanged; } }
         // True on the updates where a held press repeats: after FirstRepeatDelay, then every RepeatDelay.
         public bool WasRepeated { get { InputManager.UpdateIfNewFrame(); return wasRepeated; } }
 
-        public bool IsListeningForBinding { get { return Owner.listeningAction == this; } }
+        internal bool IsListeningForBinding { get { return Owner.listeningAction == this; } }
 
         public void AddDefaultBinding(InputControlType control) { AddDefaultBinding(new DeviceBindingSource(control)); }
         public void AddDefaultBinding(params Key[] keys) { AddDefaultBinding(new KeyBindingSource(keys)); }
         public void AddDefaultBinding(Mouse control) { AddDefaultBinding(new MouseBindingSource(control)); }
 
-        public void AddDefaultBinding(BindingSource binding)
+        void AddDefaultBinding(BindingSource binding)
         {
             defaultBindings.Add(binding);
             AddBinding(binding);
         }
 
-        public bool AddBinding(BindingSource binding)
+        internal bool AddBinding(BindingSource binding)
         {
             if (binding == null || bindings.Contains(binding))
                 return false;
@@ -158,7 +156,7 @@ namespace InControl
 
         public void ClearBindings() { bindings.Clear(); }
 
-        public void ResetBindings()
+        internal void ResetBindings()
         {
             ClearBindings();
             foreach (BindingSource binding in defaultBindings)
@@ -186,7 +184,7 @@ namespace InControl
             Owner.listeningAction = this;
         }
 
-        public void StopListeningForBinding()
+        internal void StopListeningForBinding()
         {
             if (IsListeningForBinding)
                 Owner.listeningAction = null;

@@ -1,5 +1,4 @@
-// Stand-in for the PlayFab SDK's error type and error codes, as the game and the API stand-in
-// use them.
+// Stand-in for the PlayFab SDK's error type and the error codes the game tells apart.
 using System.Collections.Generic;
 
 namespace PlayFab
@@ -8,21 +7,13 @@ namespace PlayFab
     {
         Success,
         InvalidParams,
-        AccountNotFound,
-        NotAuthenticated,
         NameNotAvailable,
-        InsufficientFunds,
-        UsersAlreadyFriends,
-        AccountNotFriends,
     }
 
     public class PlayFabError
     {
-        public int HttpCode;
-        public string HttpStatus;
         public PlayFabErrorCode Error;
         public string ErrorMessage;
         public Dictionary<string, List<string>> ErrorDetails;
-        public object CustomData;
     }
 }

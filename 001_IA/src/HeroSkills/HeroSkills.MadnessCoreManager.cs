@@ -1,5 +1,3 @@
-using DarkTonic.MasterAudio;
-using PigeonCoopToolkit.Effects.Trails;
 using UnityEngine;
 using System;
 using DG.Tweening;

@@ -1,5 +1,4 @@
 using System;
-using System.Threading.Tasks;
 using BehaviorDesigner.Runtime.Tasks;
 
 namespace IA

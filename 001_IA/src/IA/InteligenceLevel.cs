@@ -1,4 +1,3 @@
-using System.Threading.Tasks;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 

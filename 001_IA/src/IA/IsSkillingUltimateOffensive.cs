@@ -1,4 +1,3 @@
-using System.Threading.Tasks;
 using UnityEngine;
 using BehaviorDesigner.Runtime.Tasks;
 

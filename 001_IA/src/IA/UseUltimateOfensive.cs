@@ -7,7 +7,6 @@ using Photon;
 using Photon.MessageHandler;
 
 using DG.Tweening;
-using SimpleJSON;
 
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using BehaviorDesigner.Runtime.Tasks;
 using IA;
-using ModifierData;
 
 namespace IA
 {

@@ -1,4 +1,3 @@
-using HeurekaGames;
 
 using System;
 using System.Collections.Generic;

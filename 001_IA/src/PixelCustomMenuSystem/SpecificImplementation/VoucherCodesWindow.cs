@@ -1,6 +1,5 @@
 using Playfab.ChestModule;
 using PixelCustomMenuSystem;
-using Pathfinding.RVO;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

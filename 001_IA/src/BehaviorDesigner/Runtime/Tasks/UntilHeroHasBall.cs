@@ -1,5 +1,4 @@
 using UnityEngine;
-using ModifierData;
 
 namespace BehaviorDesigner.Runtime.Tasks
 {

@@ -1,5 +1,5 @@
-// Stand-in for the ObserverPattern helper: an Observable<T> calls back each Observer<T> added to it
-// when notified.
+// The game's observer helper: an Observable<T> calls back each Observer<T> added to it when
+// notified (BallVisual notifies MatchObserver of the ball's moves).
 using System;
 using System.Collections.Generic;
 
