@@ -6,6 +6,8 @@ using UnityEngine;
 using BehaviorDesigner.Runtime;
 
 using MessageData;
+using Vector2 = UnityEngine.Vector2;
+using Vector3 = UnityEngine.Vector3;
 
 public class HeroNetwork : Photon.MonoBehaviour
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using I2.Loc;
 using Match.Settings;
 using MessageData;
-using Photon.Map;
 using PixelCustomMenuSystem;
 using PixelCustomMenuSystem.Components;
 using SonyNP;

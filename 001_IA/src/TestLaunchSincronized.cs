@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using HeroNames;
+using static HeroNames;
 
 [IntegrationTest.SucceedWithAssertions]
 public class TestLaunchSincronized : MonoBehaviour {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using HeroNames;
+using static HeroNames;
 using HeroSkills;
 
 /// <summary>

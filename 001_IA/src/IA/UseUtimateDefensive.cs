@@ -2,9 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Photon.InstantiationData;
 using Photon;
-using Photon.MessageHandler;
 
 using DG.Tweening;
 

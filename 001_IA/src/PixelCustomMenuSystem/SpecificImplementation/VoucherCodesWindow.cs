@@ -1,4 +1,3 @@
-using Playfab.ChestModule;
 using PixelCustomMenuSystem;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
