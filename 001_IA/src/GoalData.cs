@@ -28,10 +28,10 @@ public class GoalData : Data {
 
     public GoalData.AfterGoalAction afterGoalAction {
         get {
-            return internalData.afterGoalAction;
+            return (GoalData.AfterGoalAction)internalData.afterGoalAction;
         }
         set {
-            internalData.afterGoalAction = value;
+            internalData.afterGoalAction = (MessageData.GoalData.AfterGoalAction)value;
         }
     }
 

@@ -100,7 +100,7 @@ public class HeroLaunchData : Data
         }
     }
 
-    public LaunchType type { get { return internalData.type; } set { internalData.type = value; } }
+    public LaunchType type { get { return (HeroLaunchData.LaunchType)internalData.type; } set { internalData.type = (MessageData.HeroLaunchData.LaunchType)value; } }
 
     public bool isJumping { get { return internalData.isJumping; } set { internalData.isJumping = value; } }
 
@@ -325,7 +325,7 @@ public class HeroLaunchData : Data
 
     public int count { get { return internalData.count; } set { internalData.count = value; } }
 
-    public SkillData.SkillType multishotSkillType { get { return internalData.multishotSkillType; } set { internalData.multishotSkillType = value; } }
+    public SkillData.SkillType multishotSkillType { get { return (SkillData.SkillType)internalData.multishotSkillType; } set { internalData.multishotSkillType = (MessageData.SkillData.SkillType)value; } }
 
     public bool isRecoilGoal { get { return internalData.isRecoilGoal; } set { internalData.isRecoilGoal = value; } }
 

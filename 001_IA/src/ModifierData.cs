@@ -153,20 +153,20 @@ public class ModifierData : Data
 
     public DestroyType destroyType
     {
-        get { return internalData.destroyType; }
-        set { internalData.destroyType = value; }
+        get { return (ModifierData.DestroyType)internalData.destroyType; }
+        set { internalData.destroyType = (MessageData.ModifierData.DestroyType)value; }
     }
 
     public SkillData.SkillType skillType
     {
-        get { return internalData.skillType; }
-        set { internalData.skillType = value; }
+        get { return (SkillData.SkillType)internalData.skillType; }
+        set { internalData.skillType = (MessageData.SkillData.SkillType)value; }
     }
 
     public BallState ballState
     {
-        get { return internalData.ballState; }
-        set { internalData.ballState = value; }
+        get { return (ModifierData.BallState)internalData.ballState; }
+        set { internalData.ballState = (MessageData.ModifierData.BallState)value; }
     }
 
     /// <summary>

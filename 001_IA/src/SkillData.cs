@@ -147,23 +147,24 @@ public class SkillData : Data
     {
         get
         {
-            return internalData.skillType;
+            return (SkillData.SkillType)internalData.skillType;
         }
         set
         {
-            internalData.skillType = value;
+            internalData.skillType = (MessageData.SkillData.SkillType)value;
         }
     }
 
+    // The message counts its EventType from 1 (None = 1), this enum from 0: same members, shifted by one.
     public EventType eventType
     {
         get
         {
-            return internalData.eventType;
+            return (SkillData.EventType)(internalData.eventType - 1);
         }
         set
         {
-            internalData.eventType = value;
+            internalData.eventType = (MessageData.SkillData.EventType)(value + 1);
         }
     }
 
@@ -171,11 +172,11 @@ public class SkillData : Data
     {
         get
         {
-            return internalData.destroyType;
+            return (SkillData.DestroyType)internalData.destroyType;
         }
         set
         {
-            internalData.destroyType = value;
+            internalData.destroyType = (MessageData.SkillData.DestroyType)value;
         }
     }
     /// <summary>

@@ -44,12 +44,12 @@ public class SkillModificatorRef : SkillRef
     {
         set
         {
-            internalData.modifierType = value;
+            internalData.modifierType = (MessageData.SkillModificatorRef.ModifierType)value;
         }
 
         get
         {
-            return internalData.modifierType;
+            return (SkillModificatorRef.ModifierType)internalData.modifierType;
         }
     }
 

@@ -26,12 +26,12 @@ public class SkillRef : BaseRef
     {
         get
         {
-            return internalData.skillType;
+            return (SkillData.SkillType)internalData.skillType;
         }
 
         set
         {
-            internalData.skillType = value;
+            internalData.skillType = (MessageData.SkillData.SkillType)value;
         }
     }
 

@@ -93,11 +93,11 @@ public class StateData : Data
     {
         get
         {
-            return internalData.type;
+            return (StateData.Type)internalData.type;
         }
         set
         {
-            internalData.type = value;
+            internalData.type = (MessageData.StateData.Type)value;
         }
     }
 
@@ -105,11 +105,11 @@ public class StateData : Data
     {
         get
         {
-            return internalData.eventType;
+            return (StateData.StateEvent)internalData.eventType;
         }
         set
         {
-            internalData.eventType = value;
+            internalData.eventType = (MessageData.StateData.StateEvent)value;
         }
     }
 

@@ -1,3 +1,4 @@
+using HeurekaGames;
 
 using System;
 using System.Collections.Generic;

@@ -19,6 +19,12 @@ namespace UnityEngine
         public float height { get { return m_Height; } set { m_Height = value; } }
         public Vector2 size { get { return new Vector2(m_Width, m_Height); } }
 
+        // Inside when x and y lie within [min, max) of the rectangle.
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= m_XMin && point.x < m_XMin + m_Width && point.y >= m_YMin && point.y < m_YMin + m_Height;
+        }
+
         public static bool operator ==(Rect lhs, Rect rhs) { return lhs.Equals(rhs); }
         public static bool operator !=(Rect lhs, Rect rhs) { return !lhs.Equals(rhs); }
         public bool Equals(Rect other) { return x == other.x && y == other.y && width == other.width && height == other.height; }

@@ -8,6 +8,7 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
+        public PhysicMaterial material { get; set; } = new PhysicMaterial();
 
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
@@ -67,5 +68,11 @@ namespace UnityEngine
     // Only switched on and off by the game; no shape for queries.
     public class MeshCollider : Collider
     {
+    }
+
+    // The surface a collider has; held for the scripts that read it.
+    public class PhysicMaterial : Object
+    {
+        public float dynamicFriction { get; set; } = 0.6f;
     }
 }
