@@ -30,7 +30,6 @@ public class Room
     public bool IsOpen { get; private set; }
     public bool IsVisible { get; private set; }
     public Hashtable CustomProperties { get; private set; }
-    public int PlayerCount { get { return players.Count; } }
 
     internal Room(string name, RoomOptions options)
     {

@@ -1,11 +1,6 @@
-// Stand-in for UnityEngine.Assertions. The game only opens the namespace; a failed
-// assertion throws.
-using System;
-
+// Stand-in for the namespace UnityEngine.Assertions: game files name it in a using but call nothing
+// from it, so it only has to exist.
 namespace UnityEngine.Assertions
 {
-    public static class Assert
-    {
-        public static void IsTrue(bool condition) { if (!condition) throw new Exception("Assertion failed: value was False"); }
-    }
+    internal static class NamespaceMarker { }
 }

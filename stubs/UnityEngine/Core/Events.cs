@@ -28,7 +28,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() { m_Listeners.Clear(); }
 
-        public int GetPersistentEventCount() { return 0; }
     }
 
     [Serializable]

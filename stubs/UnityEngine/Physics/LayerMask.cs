@@ -28,22 +28,5 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(layerName)) return -1;
             return System.Array.IndexOf(s_Names, layerName);
         }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= s_Names.Length) return "";
-            return s_Names[layer];
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1) mask |= 1 << layer;
-            }
-            return mask;
-        }
     }
 }
