@@ -24,5 +24,20 @@ namespace Game.Tests
             state.eventType = StateData.StateEvent.Clear;
             Assert.Equal(MessageData.StateData.StateEvent.Clear, received.eventType);
         }
+
+        // The game counts its skill events from 0 and the message from 1; the clone goes to bytes
+        // through the serializer, which refuses an event number 0.
+        [Fact]
+        public void SkillDataSerializedCloneKeepsItsKindAndEvent()
+        {
+            var skill = new SkillData(SkillData.SkillType.UltimateOffensive, SkillData.EventType.None);
+
+            var clone = skill.CloneSerialized();
+
+            Assert.Equal(SkillData.SkillType.UltimateOffensive, clone.skillType);
+            Assert.Equal(SkillData.EventType.None, clone.eventType);
+            clone.eventType = SkillData.EventType.Talent;
+            Assert.Equal(SkillData.EventType.None, skill.eventType);
+        }
     }
 }
