@@ -2038,7 +2038,7 @@ public class BallController : BallBase
 
                 myRigidbody.velocity = newVelocity;
 
-                parabolicPoint = ballVisual.SetParabolicSignal(myTransform, new Vector2(newVelocity.x, newVelocity.z), gameSettings.BallSettings.improvedParableDistance);
+                parabolicPoint = ballVisual.SetParabolicSignal(myTransform, new Vector2(newVelocity.x, newVelocity.z), gameSettings.BallSettings.improvedParableDistance, false);
             }
             else
             {
@@ -2452,7 +2452,7 @@ public class BallController : BallBase
 
         // The scoring ball is looked up by the goal data's id, which can be another ball than this
         // one. Offline, the impact is applied only while the goal still has hp.
-        if (modifierData.destroyType == ModifierData.BallDestroyType.GoalHit)
+        if (modifierData.destroyType == ModifierData.DestroyType.Goal)
         {
             var ballSpeedBonificationAndSkill = match.manageBall.GetBallController(modifierData.goalData.idBall);
 

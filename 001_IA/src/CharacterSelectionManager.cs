@@ -245,7 +245,7 @@ public class CharacterSelectionManager : MonoBehaviour
         _playerMarkTransform[player - 1].anchoredPosition = _playerMarkOffset[(player - 1)];
     }
 
-    public void SelectCharacter(int heroIndex, int playerNumber, int padIndex, bool isFromFinalSelection)
+    public void SelectCharacter(int heroIndex, int playerNumber, int padIndex, bool isFromFinalSelection = false)
     {
         if (isFromFinalSelection == false)
         {
@@ -826,7 +826,7 @@ public class CharacterSelectionManager : MonoBehaviour
         return PlayersState[player] == CharSelectStates.SelectingIADifficulty;
     }
 
-    public int GetPlayerNumberFromPad(int padIndex, bool isFromDeselect)
+    public int GetPlayerNumberFromPad(int padIndex, bool isFromDeselect = false)
     {
         int player = -1;
 

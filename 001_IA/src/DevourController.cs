@@ -97,7 +97,7 @@ public class DevourController : SkillProjectileBase
 
         // One of the branches below always assigns the effect before it is used.
         UnityEngine.Transform effect = null;
-        if (skillData.destroyType == SkillData.DestroyType.HeroImpact)
+        if (skillData.destroyType == SkillData.DestroyType.Hero)
         {
             if (this.isDepartureProjectile)
             {

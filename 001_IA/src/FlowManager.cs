@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using I2.Loc;
-using Match;
+using static Match;
 using PixelCustomMenuSystem;
 using UnityEngine;
 using UnityEngine.Events;
@@ -349,7 +349,7 @@ public class FlowManager : MonoBehaviour
         }
 
         soundManager.StopAllEvents(false);
-        Match.Match.Instance.CleanSkillsAtGoingToMenu();
+        Match.Instance.CleanSkillsAtGoingToMenu();
 
         yield return new WaitForSeconds(timeToWait);
         Time.timeScale = 1f;
@@ -364,7 +364,7 @@ public class FlowManager : MonoBehaviour
     {
         if (gameNetworkManager.GameSettings.GameNetworkSettings.onlineMode)
         {
-            Match.Match.Instance.NotifyRealTimeMultiplayer(false);
+            Match.Instance.NotifyRealTimeMultiplayer(false);
             if (!friendLeavingToMainMenu)
             {
                 StartCoroutine(GoToMenu(TimeToReconnect));    
@@ -374,7 +374,7 @@ public class FlowManager : MonoBehaviour
         {
             // An abandonment is recorded only for offline IARanked matches that have not reached
             // Endgame. Selection 0 is taken as the local player's hero.
-            if (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Settings.GameType.IARanked && currentFlowState != FlowState.Endgame)
+            if (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Match.Settings.GameType.IARanked && currentFlowState != FlowState.Endgame)
             {
                 //CALL THIS WHEN THE PLAYER LEAVE THE GAME AT ANY STATE (LOADING OR GAMEPLAY)
                 var playerAbandoneMatch = new PlayerAbandoneMatch

@@ -29,6 +29,8 @@ public partial class GUIControlller : MonoBehaviour {
         public ParticleSystem[] particle;
     }
 
+    public enum PlayerStatusRematchPanel { Disconnected };
+
     #region Variables
     [HeaderAttribute("UI Flow Parameters")]
     [SerializeField] private UIManager gameUiManager;
@@ -882,7 +884,7 @@ public partial class GUIControlller : MonoBehaviour {
 
             for (int i = 0; i < players.Length; i++) {
                 if (players[i].heroNetwork.isLocalPlayer) {
-                    if( players[i].heroController.ControllingEntity == BaseEntity.ControllingEntityType.Player ) {
+                    if( players[i].heroController.ControllingEntity == HeroController.EntityTypes.Human ) {
                         controllerPlayers.Add(players[i].heroController);
                     }
                 }

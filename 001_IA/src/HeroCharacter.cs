@@ -737,7 +737,7 @@ public abstract class HeroCharacter : MonoBehaviour
     public void Initialize(int playerNumber, int currentTeam, HeroNetwork heroNet, GameSettings gameSettings,
                                   Match match, BallController ballController = null, GUIControlller guiController = null, SoundManager soundManager = null,
                                   ScoreManager scoreManager = null, MetricsController metricsController = null, TestLauncherController testLauncherController = null,
-                                  ExternalAPISManager externalAPISManager = null, InitializeRemoteData initializeRemoteDataReceived = null,
+                                  ExternalAPISManager externalAPISManager = null, InitializeRemoteData remoteData = null,
                                   SkinData skinData = null, int pose = -1)
     {
         // Initializes default values on properties
@@ -809,16 +809,16 @@ public abstract class HeroCharacter : MonoBehaviour
         else
         {
             //Cuando viene de red
-            if (initializeRemoteDataReceived != null)
+            if (remoteData != null)
             {
-                initStrength = initializeRemoteDataReceived.Strength;
-                initAgility = initializeRemoteDataReceived.Agility;
-                initIntellect = initializeRemoteDataReceived.Intellect;
-                initEndurance = initializeRemoteDataReceived.Endurance;
+                initStrength = remoteData.Strength;
+                initAgility = remoteData.Agility;
+                initIntellect = remoteData.Intellect;
+                initEndurance = remoteData.Endurance;
 
-                talentManager = initializeRemoteDataReceived.TalentData;
+                talentManager = remoteData.TalentData;
 
-                SetCharacterName(initializeRemoteDataReceived.CharacterName);
+                SetCharacterName(remoteData.CharacterName);
 
             }
         }
@@ -1995,8 +1995,8 @@ public abstract class HeroCharacter : MonoBehaviour
             if (ballController.GetLastPlayer() != playerNumber && !ballController.GetLaunching())
             {
                 // A throw from a teammate is ignored. The ball counts only if it came from the
-                // other team, has last player -2, or is Free.
-                if (ballController.GetLastTeam() != team || ballController.GetLastPlayer() == -2 || ballController.GetState() == ModifierData.BallState.Free)
+                // other team, has last player -2, or is a pass.
+                if (ballController.GetLastTeam() != team || ballController.GetLastPlayer() == -2 || ballController.GetState() == ModifierData.BallState.Pass)
                 {
                     if (ballController.ballCondition.IsStun() && !heroCondition.StateManager.IsActive(StateData.Type.Stun))
                     {
@@ -2210,12 +2210,12 @@ public abstract class HeroCharacter : MonoBehaviour
         else
         {
             // The low-stamina voice plays at most once per component and only for heroes not
-            // controlled by a Player; isPlayingLowStaminaSentence is never cleared.
+            // controlled by a human; isPlayingLowStaminaSentence is never cleared.
             if (!isPlayingLowStaminaSentence)
             {
                 this.isPlayingLowStaminaSentence = true;
                 
-                if (this.heroController.ControllingEntity != HeroController.EntityTypes.Player && this.soundManager != null)
+                if (this.heroController.ControllingEntity != HeroController.EntityTypes.Human && this.soundManager != null)
                 {
                     this.soundManager.PlayOneShotSound(SoundManager.SoundType.StaminaLow, myTransform.position, GetCharacterName(), String.Empty);
                 }

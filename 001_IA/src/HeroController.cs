@@ -592,7 +592,7 @@ public class HeroController : MonoBehaviour {
     private void ShowScore() {
         // The score is not shown in LocalCasual games. Hiding has no such check, so it always
         // works.
-        if (active && !pause && gameSettings.MatchSettings.CurrentGameType != MatchSettings.GameType.LocalCasual && scoreManager != null) {
+        if (active && !pause && gameSettings.MatchSettings.CurrentGameType != Match.Settings.GameType.LocalCasual && scoreManager != null) {
             scoreManager.ShowScore();
         }
     }

@@ -455,7 +455,7 @@ public class HeroLaunchData : Data
     /// Each call appends another critical probability entry with the fixed values shown. Earlier
     /// entries stay in place.
     /// </summary>
-    public void EnableCriticProbabilityModificator(float coef, bool isFixer)
+    public void EnableCriticProbabilityModificator(float coef, bool isFixer = false)
     {
         if (criticProbabilityModificator == null)
         {
@@ -467,7 +467,7 @@ public class HeroLaunchData : Data
         criticProbabilityModificator = list;
     }
 
-    public void EnableCriticDamageModificator(float coef, bool isFixer)
+    public void EnableCriticDamageModificator(float coef, bool isFixer = false)
     {
         if (criticDamageModificator == null)
         {

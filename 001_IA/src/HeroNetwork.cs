@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using WoR.Message;
 using PathologicalGames;
 using UnityEngine;
 using BehaviorDesigner.Runtime;

@@ -2,7 +2,6 @@ using BehaviorDesigner.Runtime;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using HeroCharEnum;
 
 public class IAController : MonoBehaviour {
 
@@ -117,7 +116,7 @@ public class IAController : MonoBehaviour {
         }
         // A human-controlled hero turns this component off for good; only SetActive(true) turns it
         // back on.
-        if (hero.heroController.ControllingEntity == HeroController.EntityTypes.HumanPlayer)
+        if (hero.heroController.ControllingEntity == HeroController.EntityTypes.Human)
         {
             enabled = false;
             return;

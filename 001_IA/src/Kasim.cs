@@ -1,5 +1,4 @@
 using UnityEngine;
-using HeroCharEnum;
 using Random = UnityEngine.Random;
 
 public class Kasim : HeroCharacter
@@ -78,6 +77,38 @@ public class Kasim : HeroCharacter
     public override bool HasHealUltimateDefensive()
     {
         return false;
+    }
+
+    // Answers for the AI, read from the skills below: the basic offensive scatters mini spirits
+    // and the basic defensive only turns a ball his own side threw, so neither aims, blocks nor
+    // intercepts; the ultimate offensive silences everyone on the field; the ultimate defensive
+    // turns Kasim into his spirit.
+    public override bool IsBasicOffensiveAutoTarget() { return false; }
+    public override bool AIMBasicOffensiveToPlayer() { return false; }
+    public override bool AIMBasicOffensiveToGoal() { return false; }
+    public override bool AIMUltimateOffensiveToPlayer() { return false; }
+    public override bool AIMUltimateOffensiveToGoal() { return false; }
+    public override bool CanBlockBallWithBasicSkill() { return false; }
+    public override bool CanBlockBallWithUltimateSkill() { return false; }
+    public override bool CanInterceptBallWithBasicSkill() { return false; }
+    public override bool CanInterceptBallWithUltimateSkill() { return false; }
+    public override bool CanTeleportToBallWithBasicSkill() { return false; }
+    public override bool CanTeleportToBallWithUltimateSkill() { return false; }
+    public override bool HasFieldControlBasicOffensiveSkill() { return false; }
+    public override bool HasFieldControlBasicDefensiveSkill() { return false; }
+    public override bool HasFieldControlUltimateOfensiveSkill() { return true; }
+    public override bool HasFieldControlUltimateDefensiveSkill() { return false; }
+    public override bool HasHealBasicDefensive() { return false; }
+    public override bool MyBasicDefensiveStopSkills() { return false; }
+    public override bool MyUltimateDefensiveStopSkills() { return false; }
+
+    /// <summary>
+    /// Kasim's skills have no managers and he has no settings asset, so every slot stays empty
+    /// and Skills.Check refuses each cast; the empty set is there for the per-frame skill ticks.
+    /// </summary>
+    public override void SkillsControllersInitialization()
+    {
+        Skills = new HeroSkills.Skills(this, 6);
     }
 
     private void BasicDefensiveSkill()

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using HeroCharEnum;
 using Random = UnityEngine.Random;
 
 public class KasimSpirit : HeroCharacter
@@ -186,6 +185,33 @@ public class KasimSpirit : HeroCharacter
     public override bool HasHealUltimateDefensive()
     {
         return false;
+    }
+
+    // Answers for the AI, read from the skills above and the fields: the basic offensive is a
+    // launch along the last direction, the basic defensive (the minion fields) returns the ball,
+    // the ghosts of the ultimate offensive chase every enemy by themselves, and the ultimate
+    // defensive hands control back to Kasim.
+    public override bool IsBasicOffensiveAutoTarget() { return false; }
+    public override bool AIMBasicOffensiveToPlayer() { return false; }
+    public override bool AIMBasicOffensiveToGoal() { return true; }
+    public override bool AIMUltimateOffensiveToPlayer() { return false; }
+    public override bool AIMUltimateOffensiveToGoal() { return false; }
+    public override bool CanBlockBallWithBasicSkill() { return true; }
+    public override bool CanBlockBallWithUltimateSkill() { return false; }
+    public override bool CanTeleportToBallWithBasicSkill() { return false; }
+    public override bool CanTeleportToBallWithUltimateSkill() { return false; }
+    public override bool HasFieldControlBasicOffensiveSkill() { return false; }
+    public override bool HasFieldControlBasicDefensiveSkill() { return false; }
+    public override bool HasFieldControlUltimateOfensiveSkill() { return true; }
+    public override bool HasFieldControlUltimateDefensiveSkill() { return false; }
+
+    /// <summary>
+    /// Like Kasim, the spirit's skills have no managers and no settings asset, so every slot
+    /// stays empty and Skills.Check refuses each cast.
+    /// </summary>
+    public override void SkillsControllersInitialization()
+    {
+        Skills = new HeroSkills.Skills(this, 6);
     }
 
     protected override void CustomInitializeHero()

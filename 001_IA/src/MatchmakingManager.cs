@@ -1,5 +1,5 @@
 using EditorTools;
-using Match.Settings;
+using static Match.Settings;
 using MessageData;
 using PixelCustomMenuSystem;
 using System;

@@ -204,8 +204,8 @@ public class Menu3DCharacterSelection : MonoBehaviour
         
         for (int currentPlayer = 0; currentPlayer < numberOfPlayers; currentPlayer++)
         {
-            // Stops before HeroName.Random, so that entry gets no skin.
-            for (int currentIndex = 0; currentIndex < (int)Character.HeroName.Random; currentIndex++)
+            // Stops before the Random slot (NumCharacters), so that entry gets no skin.
+            for (int currentIndex = 0; currentIndex < HeroNames.NumCharacters; currentIndex++)
             {
                 characterSelectionModels[currentPlayer + offset, currentIndex].GetComponent<HeroSkinning>().SetSavedSkin();
             }
@@ -219,7 +219,7 @@ public class Menu3DCharacterSelection : MonoBehaviour
 
         for (int currentPlayer = 0; currentPlayer < numberOfPlayers; currentPlayer++)
         {
-            for (int currentIndex = 0; currentIndex < (int)Character.HeroName.Random; currentIndex++)
+            for (int currentIndex = 0; currentIndex < HeroNames.NumCharacters; currentIndex++)
             {
                 // Skin data is indexed by the unshifted player, while models use the shifted row.
                 characterSelectionModels[currentPlayer + offset, currentIndex].GetComponent<HeroSkinning>().SetSkin(

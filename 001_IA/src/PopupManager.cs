@@ -118,7 +118,7 @@ public class PopupManager : MonoBehaviour
     void ShowDisplay(DisplayInfo displayInfo)
     {
         displayWindow.UpdateInfoBeforeShow(displayInfo);
-        displayWindow.Show();
+        displayWindow.Show(null);
     }
 
     #endregion

@@ -5,9 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using System.Collections.Generic;
-using RankedConfig;
 using PixelCustomMenuSystem.SpecificImplementation;
-using MatchConfigClient;
 
 using EditorTools;
 using UnityEngine.SceneManagement;

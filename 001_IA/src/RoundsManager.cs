@@ -9,6 +9,7 @@ using Sirenix.Serialization;
 using TMPro;
 using System.Collections.Generic;
 using EditorTools;
+using ControllingEntity = HeroController.EntityTypes;
 
 /// <summary>
 /// Drives one match: talent selection, the three-step camera countdown, scoring of each round and
@@ -628,7 +629,7 @@ public class RoundsManager : MonoBehaviour
             {
                 // Round 1 shows basic talents, round 2 ultimate, and round 3 and later special.
                 // This matches SetTalentsForIA.
-                panels[i].AssignRoundValues(heroes[i], roundsScorer.currentRound == 1 ? PanelTalentSelector.TalentsToShow.Basic : (roundsScorer.currentRound == 2 ? PanelTalentSelector.TalentsToShow.Ultimate : PanelTalentSelector.TalentsToShow.Special));
+                panels[i].AssignRoundValues(heroes[i], roundsScorer.currentRound == 1 ? PanelTalentSelector.TalentsToShow.Basics : (roundsScorer.currentRound == 2 ? PanelTalentSelector.TalentsToShow.Ultimates : PanelTalentSelector.TalentsToShow.Special));
                 panels[i].Show(gameUiManager);
             }
             else

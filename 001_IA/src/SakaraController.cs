@@ -132,6 +132,28 @@ public class SakaraController : HeroCharacter
         settings = (SakaraSettings)Resources.Load("Hero/SakaraSettings", typeof(SakaraSettings));
     }
 
+    /// <summary>
+    /// The four skills' bodies are the methods below, handed to their managers. Sakara has no
+    /// skill visuals, and her special talents have no manager, so Special1 and Special2 stay
+    /// empty.
+    /// </summary>
+    public override void SkillsControllersInitialization()
+    {
+        Skills = new HeroSkills.Skills(this, 6);
+
+        HeroSkills.UnstableBreathManager unstableBreathManager = new HeroSkills.UnstableBreathManager(settings.unstableBreathSettings, this, LaunchSmellyBreath, LaunchSmellyBreathEnd, StopSmellyBreath);
+        Skills.AssingController(new HeroSkills.SkillController(gameSettings, SkillData.SkillType.BasicOffensive, unstableBreathManager, null, this, heroNetwork, match, settings.initSettings));
+
+        HeroSkills.CleanseManager cleanseManager = new HeroSkills.CleanseManager(this, LaunchCleanse, CheckConditionsBasicDefensive);
+        Skills.AssingController(new HeroSkills.SkillController(gameSettings, SkillData.SkillType.BasicDefensive, cleanseManager, null, this, heroNetwork, match, settings.initSettings));
+
+        HeroSkills.DragonianShotsManager dragonianShotsManager = new HeroSkills.DragonianShotsManager(settings.dragonianShotsSettings, this, DragonianShot, DragonianShotEnd);
+        Skills.AssingController(new HeroSkills.SkillController(gameSettings, SkillData.SkillType.UltimateOffensive, dragonianShotsManager, null, this, heroNetwork, match, settings.initSettings));
+
+        HeroSkills.StellarRainManager stellarRainManager = new HeroSkills.StellarRainManager(settings.stellarRainSettings, this, LaunchStellarRain, OnGoldenRainCastFinish);
+        Skills.AssingController(new HeroSkills.SkillController(gameSettings, SkillData.SkillType.UltimateDefensive, stellarRainManager, null, this, heroNetwork, match, settings.initSettings));
+    }
+
     private bool CheckConditionsBasicDefensive()
     {
         // The basic defensive is refused while any other action is running, or while the hero is

@@ -1,5 +1,5 @@
 using System;
-using Match.Settings;
+using static Match.Settings;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

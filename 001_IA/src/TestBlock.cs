@@ -25,7 +25,7 @@ public class TestBlock : MonoBehaviour
 
 		match = GameObject.FindGameObjectWithTag("Match").GetComponent<Match>();
 		// The hero stands at x = 7 and uses the match's ball.
-		hero = TestCreator.CreateHeroNetwork(HeroNames.Names.Korban, match.GetGameSettings(), transform: new Vector3(7,0,0), ball: match.ball);
+		hero = TestCreator.CreateHeroNetwork(HeroNames.Names.Korban, match.GetGameSettings(), position: new Vector3(7,0,0), ballController: match.ball);
         hero.heroCharacter.heroController.active = true;
 
     }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using HeroStats;
 using UnityEngine;
 
 //+testname TestBlockSincronized_Normal  

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HeroStats;
 
 
 //+testname TestReleaseBallWallCollisions + testname TestReleaseThrownWallCollisions

@@ -1,8 +1,6 @@
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using UnityEngine;
-using TalentsIds;
-using Match = Match;
 
 /// <summary>
 /// This class aims to facilitate the creation of test objects
@@ -123,7 +121,7 @@ public static class TestCreator
             isLocalPlayer,
             HeroController.EntityTypes.Human,
             ballController,
-            remoteData: remoteData
+            initializeRemoteData: remoteData
         );
         // The visual is positioned after Initialize so that it starts at the same spot as the
         // network object.
@@ -397,7 +395,7 @@ public static class TestCreator
     /// </summary>
     /// <param name="type">The value to determine which kind of data want to be created</param>
     /// <returns> Returns the normal launch data created</returns>
-    public static HeroNormalLaunchData CreateNormalLaunchData(TestCreator.TypeTest type)
+    public static HeroNormalLaunchData CreateNormalLaunchData(TestCreator.TypeTest type = TypeTest.Launch)
     {
         // Every TypeTest value has a case below, so this object and its isCritic = false are kept
         // only for a value outside the enum.

@@ -14,7 +14,7 @@ public class TestGoal : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		goal = TestCreator.CreateGoalFromMatch ();
+		goal = TestCreator.CreateGoalFromMatch (true);
 		ball = TestCreator.CreateBallController ();
 
 		TestFakeDamage ();

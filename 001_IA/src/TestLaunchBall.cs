@@ -1,6 +1,4 @@
 using System.Collections;
-using HeroStats;
-using HeroTimeline;
 using UnityEngine;
 
 [IntegrationTest.IgnoreAttribute]

@@ -27,7 +27,7 @@ public class TestLaunchForReflectExtreme : MonoBehaviour {
 		launchData.listDamageModificatorSkill = new System.Collections.Generic.List<SkillsNatureStackState> ();
 		launchData.currentStreak = 0;
 		launchData.isImproved = false;
-		launchData.bonusType = EGameEffectType.None;
+		launchData.bonusType = 0;
 
 		launchData.player = 0;
 		launchData.team = 0;

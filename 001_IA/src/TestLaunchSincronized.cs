@@ -43,7 +43,7 @@ public class TestLaunchSincronized : MonoBehaviour {
 		
 		launchData.currentStreak = 0;
 		launchData.isImproved = false;
-		launchData.bonusType = EGameEffectType.None;
+		launchData.bonusType = 0;
 
 		launchData.player = 0;
 		launchData.team = 0;

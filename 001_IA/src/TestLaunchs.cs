@@ -47,7 +47,7 @@ public class TestLaunchs : MonoBehaviour {
 		
 		launchData.currentStreak = 0;
 		launchData.isImproved = false;
-		launchData.bonusType = EGameEffectType.None;
+		launchData.bonusType = 0;
 		
 		
 		// Checked in the order Combo, Streak, Skill, so a name holding several gets only the
@@ -62,7 +62,7 @@ public class TestLaunchs : MonoBehaviour {
 			launchData.listDamageModificatorSkill = new System.Collections.Generic.List<SkillsNatureStackState> ();
 			
 			launchData.currentStreak = 0;
-			launchData.bonusType = EGameEffectType.Combo;
+			launchData.bonusType = 1;
 			launchData.isImproved = true;
 		} else if (testName.Contains ("Streak")) {
 			launchData.speedBonificationCombo = 0;
@@ -72,7 +72,7 @@ public class TestLaunchs : MonoBehaviour {
 			launchData.listDamageModificatorSkill = new System.Collections.Generic.List<SkillsNatureStackState> ();
 			
 			launchData.currentStreak = 5;
-			launchData.bonusType = EGameEffectType.None;
+			launchData.bonusType = 0;
 			launchData.isImproved = false;
 		} else if (testName.Contains ("Skill")) {
 			launchData.speedBonificationCombo = 0;
@@ -83,7 +83,7 @@ public class TestLaunchs : MonoBehaviour {
 			launchData.listDamageModificatorSkill = new System.Collections.Generic.List<SkillsNatureStackState> () { new SkillsNatureStackState (9999, true, false, -0.25f, 0), new SkillsNatureStackState (9999, true, false, 0.5f, 0) };
 			
 			launchData.currentStreak = 0;
-			launchData.bonusType = EGameEffectType.None;
+			launchData.bonusType = 0;
 			launchData.isImproved = false;
 		}
 
@@ -151,9 +151,9 @@ public class TestLaunchs : MonoBehaviour {
 		LoadLaunchData (testName, gameSettings);
 		
 		match.ball.Initialize (match: match,
-		                       manager: match.manageBall,
-		                       settings: gameSettings,
-		                       ballID: match.manageBall.START_IDBALL);
+		                       manageBall: match.manageBall,
+		                       gameSettings: gameSettings,
+		                       idBall: match.manageBall.START_IDBALL);
 		match.ball.ballVisual.EnableSphereCollider(true);
 		StartCoroutine(match.ball.Launch(launchData));
 	}

@@ -71,6 +71,13 @@ public class TestMultishot : TestOnlineSkills
 		zythrallRemote.heroNetwork.ReceiveState(data);
 	}
 	/// <summary>
+	/// The multishot's balls interact with the enemy by hitting it, so the interaction scenario
+	/// is the impact one.
+	/// </summary>
+	protected override IEnumerator OnTestInteract(){
+		return OnTestImpact ();
+	}
+	/// <summary>
 	/// Only x position and x velocity are compared, each within 0.01.
 	/// </summary>
 	private void LaunchChecks(BallController localBall, BallController remoteBall){

@@ -1,5 +1,3 @@
-using HeroStats;
-using HeroTimeline;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 
@@ -48,9 +46,9 @@ public class TestReleaseBallState : MonoBehaviour
         ballRemote.myTransform.position = new Vector3(-7, 2, 2);
         ballRemote.Initialize(match, match.manageBall, gameSettings, match.manageBall.START_IDBALL);
         ballRemote.ballVisual.sphereCollider.enabled = true;
-        // Player number 2 and local: false make this the remote copy. It stands 4 units from the
+        // Player number 2 and isLocalPlayer: false make this the remote copy. It stands 4 units from the
         // local hero along z.
-        heroRemote = TestCreator.CreateHeroCharacter(HeroNames.Names.Korban, 2, gameSettings: gameSettings, local: false, ballController: ballRemote);
+        heroRemote = TestCreator.CreateHeroCharacter(HeroNames.Names.Korban, 2, gameSettings: gameSettings, isLocalPlayer: false, ballController: ballRemote);
         heroRemote.myTransform.position = new Vector3(-7, 0, -2);
 
         countFrames = 0;
@@ -68,7 +66,7 @@ public class TestReleaseBallState : MonoBehaviour
         }
         if (countFrames == 10)
         {
-            stateData = heroLocal.heroCondition.StateManager.EnableStun(timeBased: true, send: true);
+            stateData = heroLocal.heroCondition.StateManager.EnableStun(false, true, 0, true);
             heroLocal.heroNetwork.SendStateEvent(stateData);
 
             // This StateData object is handed to the remote hero at frame 20, so these fields are

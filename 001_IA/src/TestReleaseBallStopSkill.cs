@@ -1,5 +1,3 @@
-using HeroStats;
-using HeroTimeline;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 
@@ -57,7 +55,7 @@ public class TestReleaseBallStopSkill : MonoBehaviour
 		match.CurrentGameState = Match.GameState.Playing;
         ArenaCollidersInitialize arenaCollidersInitialize = FindObjectOfType<ArenaCollidersInitialize>();
         match.Initialize(gameSettings, arenaCollidersInitialize);
-        hero = TestCreator.CreateHeroCharacter(HeroNames.Names.Korban, gameSettings: gameSettings, local: local, ballController: ballController);
+        hero = TestCreator.CreateHeroCharacter(HeroNames.Names.Korban, gameSettings: gameSettings, isLocalPlayer: local, ballController: ballController);
         hero.myTransform.position = new Vector3(-5,0,0);
 
         launchData = TestCreator.CreateNormalLaunchData();
@@ -99,7 +97,7 @@ public class TestReleaseBallStopSkill : MonoBehaviour
                     launchDataFake.pierce = true;
                     hero.PrepareLaunch(launchDataFake);
                 }
-                hero.heroCondition.StateManager.EnableStun( timeBased: true);
+                hero.heroCondition.StateManager.EnableStun(false, true, 0);
             }
             return;
         }
@@ -117,11 +115,11 @@ public class TestReleaseBallStopSkill : MonoBehaviour
                 // the first check in FixedUpdate returns from the next frame on.
                 relesed = true;
                 if (base.name.Contains("BasicStun"))
-                    hero.heroCondition.StateManager.EnableStun( timeBased: true);
+                    hero.heroCondition.StateManager.EnableStun(false, true, 0);
                 if(base.name.Contains("BasicFelled"))
-                    hero.heroCondition.StateManager.EnableFelled( timeBased: true, hero:hero.myTransform);
+                    hero.heroCondition.StateManager.EnableFelled(false, true, hero.myTransform, 0);
                 if (base.name.Contains("BasicFear"))
-                    hero.heroCondition.StateManager.EnableFear(timeBased:true,from:Vector3.zero);
+                    hero.heroCondition.StateManager.EnableFear(false, true, Vector3.zero, 0);
                 if (base.name.Contains("InstaBreakLaunch"))
                 {
                     // Local heroes launch through the controller, while remote ones go through
@@ -132,7 +130,7 @@ public class TestReleaseBallStopSkill : MonoBehaviour
                         hero.heroNetwork.ExecuteLaunch(launchData);
 
                     // The stun lands in the same frame as the launch.
-                    hero.heroCondition.StateManager.EnableStun( timeBased: true);
+                    hero.heroCondition.StateManager.EnableStun(false, true, 0);
 
                     
                 }

@@ -44,7 +44,7 @@ public class TestSilentVoice : MonoBehaviour
         // The remote hero is re-initialized with the local hero's strength. Both sides then share
         // the same strength, and only the timing differs between tests.
         heroRemote.Initialize(heroRemote.GetPlayerNumber(), heroRemote.GetTeam(), heroRemote.heroNetwork, gameSettings, match
-            , initializeRemoteData: new InitializeRemoteData {Strength = heroLocal.strength});
+            , remoteData: new InitializeRemoteData {Strength = heroLocal.strength});
         match.PausePossesion();
         if (name.Equals("TestSilentEquals"))
         {

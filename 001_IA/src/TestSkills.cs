@@ -30,7 +30,7 @@ public class TestSkills : MonoBehaviour
         launchData.listDamageModificatorSkill = new List<SkillsNatureStackState>();
         launchData.currentStreak = 0;
         launchData.isImproved = false;
-        launchData.bonusType = (int)HeroNormalLaunchData.BonusType.NONE;
+        launchData.bonusType = 0;
         launchData.baseAnimationTime = 0.3f; // no importa que sea exacto
         if (testName.Contains("Online"))
         {

@@ -1,4 +1,3 @@
-using HeroStats;
 using UnityEngine;
 
 //+testname StateAccelerateOnline_Local
@@ -46,7 +45,7 @@ public class TestState : MonoBehaviour
         match.Initialize(gameSettings, arenaCollidersInitialize);
         heroLocal = TestCreator.CreateHeroCondition(HeroNames.Names.Korban, gameSettings:gameSettings);
         heroLocal.myTransform.position = new Vector3(-5, 0, 0);
-        heroRemote = TestCreator.CreateHeroCondition(HeroNames.Names.Korban, gameSettings:gameSettings, local:false);
+        heroRemote = TestCreator.CreateHeroCondition(HeroNames.Names.Korban, gameSettings:gameSettings, isLocalPlayer:false);
         heroRemote.myTransform.position = new Vector3(5, 0, 0);
         countFrames = 0;
     }

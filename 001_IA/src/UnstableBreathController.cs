@@ -94,7 +94,7 @@ public class UnstableBreathController : SkillsNature
                     float magnitudeFactor = distance / actionRadious;
                     float magnitud = Mathf.Clamp(magnitudeFactor * settings.fearDurationMax, settings.fearDurationMin, settings.fearDurationMax);
 
-                    enemies[i].heroCondition.StateManager.EnableFear(permanent: true, lockedBody: true, causePosition: myTransform.position, duration: magnitud);
+                    enemies[i].heroCondition.StateManager.EnableFear(true, true, myTransform.position, magnitud);
                 }
             }
         }

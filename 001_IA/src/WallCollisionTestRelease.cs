@@ -1,4 +1,3 @@
-using HeroTimeline;
 using UnityEngine;
 
 //+testname TestReleaseBallWallCollisions + testname TestReleaseThrownWallCollisions

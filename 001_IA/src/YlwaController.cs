@@ -57,7 +57,7 @@ public class YlwaController : HeroCharacter
 
 	public override int GetCharacterNumber()
 	{
-		return (int) HeroList.Ylwa;
+		return (int) HeroNames.Names.Ylwa;
 	}
 
 	public override string GetCharacterName()

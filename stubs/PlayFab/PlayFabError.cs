@@ -1,4 +1,5 @@
-// Stand-in for the PlayFab SDK's error type and the error codes the game tells apart.
+// Stand-in for the PlayFab SDK's error type and the error codes the game tells apart or the
+// in-memory backend (PlayFabBackend) answers with.
 using System.Collections.Generic;
 
 namespace PlayFab
@@ -6,8 +7,13 @@ namespace PlayFab
     public enum PlayFabErrorCode
     {
         Success,
+        Unknown,
         InvalidParams,
+        AccountNotFound,
         NameNotAvailable,
+        NotAuthenticated,
+        CloudScriptNotFound,
+        JavascriptException,
     }
 
     public class PlayFabError

@@ -78,7 +78,7 @@ namespace HeroSkills
             {
                 skillData.parabolicLaunchData = ball.GetParabolicLaunchData(heroCharacter.GetTeam());
                 skillData.isDashing = heroMovement.IsDashing();
-                ball.SetRemoteValues();
+                ball.SetRemoteValues(0, 0, false);
             }
         }
 

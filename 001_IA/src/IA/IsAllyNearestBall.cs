@@ -17,7 +17,7 @@ namespace IA
             var heroDistanceToBall = (heroCharacter.myTransform.position - nearestBall.myTransform.position).sqrMagnitude;
             // Human allies are penalised by doubling the squared distance. Ally 3, hero 4: 9
             // becomes 18 > 16, so the hero goes.
-            if (iaController.GetAlly().heroController.ControllingEntity == HeroController.Entity.Player)
+            if (iaController.GetAlly().heroController.ControllingEntity == HeroController.EntityTypes.Human)
             {
                 allyDistanceToBall *= 2f;
             }

@@ -21,7 +21,7 @@ namespace IA
             var heroDistanceToBall = (heroCharacter.myTransform.position - capture.transform.position).sqrMagnitude;
             // A human-controlled ally has its squared distance doubled, about 1.41 times its real
             // distance. At 3 against our 4, 9 becomes 18 > 16 and the hero goes.
-            if (iaController.GetAlly().heroController.ControllingEntity == HeroController.Entity.Player)
+            if (iaController.GetAlly().heroController.ControllingEntity == HeroController.EntityTypes.Human)
             {
                 allyDistanceToBall *= 2f;
             }

@@ -7,8 +7,8 @@ namespace IA
 	{	
 		public override BehaviorDesigner.Runtime.Tasks.TaskStatus OnUpdate()
 		{
-			// Any controlling entity other than Player counts as AI.
-			if (heroController.ControllingEntity != HeroController.Entity.Player)
+			// Any controlling entity other than Human counts as AI.
+			if (heroController.ControllingEntity != HeroController.EntityTypes.Human)
 			{
 				return BehaviorDesigner.Runtime.Tasks.TaskStatus.Success;
 			}

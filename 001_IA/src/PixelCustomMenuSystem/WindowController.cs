@@ -286,14 +286,14 @@ namespace PixelCustomMenuSystem {
             [ValidateInput("NotNull", "Define alguna acción", InfoMessageType.Error)]
             [BoxGroup("WindowControllerActionConfig", false, false, 0)]
             [PropertyOrder(0)]
-            public WindowAction[] action;
+            public WindowControllerAction[] action;
 
             [HideLabel]
             [BoxGroup("WindowControllerActionConfig", false, false, 0)]
             [PropertyOrder(80)]
             public ActionArray actionArray;
         }
-        public enum WindowAction {
+        public enum WindowControllerAction {
             Back = 0
         }
         /// <summary>
@@ -304,9 +304,9 @@ namespace PixelCustomMenuSystem {
             //Bind the events
             foreach(ActionConfig conf in actionConfigs) {
                 //Loop through all the available window actions
-                foreach(WindowAction windowAction in conf.action) {
+                foreach(WindowControllerAction windowAction in conf.action) {
                     switch(windowAction) {
-                        case WindowAction.Back:
+                        case WindowControllerAction.Back:
                             foreach(TriggerAction.TriggerActionTypes trigAction in conf.actionArray.triggerAction) {
                                 subscribedEvents.AddAndBindToAction(backAction, trigAction.ToEvent());
                             }

@@ -364,7 +364,7 @@ namespace PryckonSkills {
         private void ReleaseBall(SkillData skillData) {
             ReleaseBall releaseBall = new ReleaseBall(gameSettings, ballControllerDroid, pryckonController);
             // Released at a fixed height of 1.2, whatever heightLaunch is.
-            releaseBall.DoAction(new Vector3(cannonReference.position.x, 1.2f, cannonReference.position.z), false, skillData.localDelay, skillData.remoteDelay);
+            releaseBall.DoAction(new Vector3(cannonReference.position.x, 1.2f, cannonReference.position.z), false, skillData.localDelay, skillData.remoteDelay, 0);
             haveBall = false;
             pryckonController.SetHaveBall(haveBall);
 

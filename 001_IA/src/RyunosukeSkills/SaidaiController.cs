@@ -138,7 +138,7 @@ namespace RyunosukeSkills
             auraEffect.Stop();
             //Stop sound
             if (soundManager != null)
-                soundManager.StopEvent(saidaiSoundEvent);
+                soundManager.StopEvent(saidaiSoundEvent, true);
 
             //Esperamos a que se disipe el efecto de partículas que coincide más o menos con el Loop
             yield return SyncClock.Instance.WaitForRealSeconds(1f);

@@ -248,7 +248,7 @@ namespace YlwaSkills
             {
                 // A duration of 9999 keeps the root until the false branch disables it by this
                 // stored id.
-                enemyIdRootState = enemyCondition.StateManager.EnableRoot(false, false, 9999, true, (StateData)null).id;
+                enemyIdRootState = enemyCondition.StateManager.EnableRoot(false, false, 9999, true, null).id;
             }
             else
             {

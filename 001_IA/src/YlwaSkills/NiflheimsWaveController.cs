@@ -141,7 +141,7 @@ namespace YlwaSkills
 
                 // A duration of 9999 keeps the slow until DisableTalentSlowEnemiesBehaviour
                 // removes it by this id.
-                enemyState.stateID = enemies[i].heroCondition.StateManager.EnableSlow(false, false, settings.enemySpeedModifierTB2, 9999, true, (StateData) null).id;
+                enemyState.stateID = enemies[i].heroCondition.StateManager.EnableSlow(false, false, settings.enemySpeedModifierTB2, 9999, true, null).id;
 
                 slowEnemy.Add(enemyState);
             }

@@ -23,3 +23,14 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
     }
 }
+
+namespace UnityEngine
+{
+    // Stand-in for UnityEngine.TextAsset: a text file asset, registered by the start or a test.
+    public class TextAsset : Object
+    {
+        public TextAsset(string text) { this.text = text; }
+
+        public string text { get; private set; }
+    }
+}

@@ -67,5 +67,9 @@ namespace UnityEngine
         {
             return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
         }
+        public string ToString(string format)
+        {
+            return "(" + x.ToString(format, System.Globalization.CultureInfo.InvariantCulture) + ", " + y.ToString(format, System.Globalization.CultureInfo.InvariantCulture) + ")";
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
         public bool useGravity { get; set; } = true;
         public float mass { get; set; } = 1f;
 
-        public Vector3 position { get { return transform.position; } }
+        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 

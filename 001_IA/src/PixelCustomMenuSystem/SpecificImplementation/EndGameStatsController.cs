@@ -183,8 +183,8 @@ namespace PixelCustomMenuSystem.SpecificImplementation
 
         /// <summary>
         /// Slots: 0 basic offensive, 1 basic defensive, 2 ultimate offensive, 3 ultimate defensive,
-        /// 4 special, so currentPlayer needs five images. Build 1 picks the buff variant and build
-        /// 2 the debuff. If both are set, build 1 wins. If neither is set, the missing-talent
+        /// 4 special, so currentPlayer needs five images. Build 1 picks the build-1 talent and build
+        /// 2 the build-2 one. If both are set, build 1 wins. If neither is set, the missing-talent
         /// sprite is used.
         /// </summary>
         void SetTalents(HeroCharacter currentHero, Image[] currentPlayer)
@@ -193,7 +193,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             Sprite currentSprite = null;
             if(currentHero.talentManager.build1BasicOffensive || currentHero.talentManager.build2BasicOffensive)
             {
-                TalentData.TalentName talentName = (currentHero.talentManager.build1BasicOffensive) ? TalentData.TalentName.ofensivo_minibuff : TalentData.TalentName.ofensivo_minidebuff;
+                TalentData.TalentName talentName = (currentHero.talentManager.build1BasicOffensive) ? TalentData.TalentName.OffensiveBasic1 : TalentData.TalentName.OffensiveBasic2;
                 currentSprite = _talentData.GetTalentSprite(currentHero.GetCharacterName(), talentName);
             }
             else
@@ -206,7 +206,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             // DEF 1
             if(currentHero.talentManager.build1BasicDefensive || currentHero.talentManager.build2BasicDefensive)
             {
-                TalentData.TalentName talentName = (currentHero.talentManager.build1BasicDefensive) ? TalentData.TalentName.defensivo_minibuff : TalentData.TalentName.defensivo_minidebuff;
+                TalentData.TalentName talentName = (currentHero.talentManager.build1BasicDefensive) ? TalentData.TalentName.DefensiveBasic1 : TalentData.TalentName.DefensiveBasic2;
                 currentSprite = _talentData.GetTalentSprite(currentHero.GetCharacterName(), talentName);
             }
             else
@@ -218,7 +218,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             // OFF 2
             if (currentHero.talentManager.build1UltimateOffensive || currentHero.talentManager.build2UltimateOffensive)
             {
-                TalentData.TalentName talentName = (currentHero.talentManager.build1UltimateOffensive) ? TalentData.TalentName.ofensivo_buff : TalentData.TalentName.ofensivo_debuff;
+                TalentData.TalentName talentName = (currentHero.talentManager.build1UltimateOffensive) ? TalentData.TalentName.OffensiveUltimate1 : TalentData.TalentName.OffensiveUltimate2;
                 currentSprite = _talentData.GetTalentSprite(currentHero.GetCharacterName(), talentName);
             }
             else
@@ -230,7 +230,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             // DEF 2
             if(currentHero.talentManager.build1UltimateDefensive || currentHero.talentManager.build2UltimateDefensive)
             {
-                TalentData.TalentName talentName = (currentHero.talentManager.build1UltimateDefensive) ? TalentData.TalentName.defensivo_buff : TalentData.TalentName.defensivo_debuff;
+                TalentData.TalentName talentName = (currentHero.talentManager.build1UltimateDefensive) ? TalentData.TalentName.DefensiveUltimate1 : TalentData.TalentName.DefensiveUltimate2;
                 currentSprite = _talentData.GetTalentSprite(currentHero.GetCharacterName(), talentName);
             }
             else
@@ -242,8 +242,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             // GEN
             if(currentHero.talentManager.build1Special || currentHero.talentManager.build2Special)
             {
-                // For the special slot, build 1 maps to ofensivo and build 2 to defensivo.
-                TalentData.TalentName talentName = (currentHero.talentManager.build1Special) ? TalentData.TalentName.ofensivo : TalentData.TalentName.defensivo;
+                TalentData.TalentName talentName = (currentHero.talentManager.build1Special) ? TalentData.TalentName.Special1 : TalentData.TalentName.Special2;
                 currentSprite = _talentData.GetTalentSprite(currentHero.GetCharacterName(), talentName);
             }
             else

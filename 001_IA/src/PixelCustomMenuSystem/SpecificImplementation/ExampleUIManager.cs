@@ -15,6 +15,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
         }
 
         //CONFIG============================================================
+        private const string InitActionConfig = "UIManagerActionConfig";
         [SerializeField] ActionConfig[] actionConfig;
 
 

@@ -598,7 +598,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             // Only locked and empty slots are blocked; a slot choosing a computer difficulty can
             // still act.
             if (CharSelManager.PlayersState[playerNumber - 1] == CharacterSelectionManager.CharSelectStates.HeroLocked ||
-                    CharSelManager.PlayersState[playerNumber - 1] == CharacterSelectionManager.CharSelectStates.None)
+                    CharSelManager.PlayersState[playerNumber - 1] == CharacterSelectionManager.CharSelectStates.SelectingSlot)
             {
                 playerCanDoActions = false;
             }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Match;
+using static Match;
 
 namespace PixelCustomMenuSystem.SpecificImplementation
 {
@@ -62,8 +62,8 @@ namespace PixelCustomMenuSystem.SpecificImplementation
         {
             // Friendly play is locked while another game type is chosen or after a match has been
             // found.
-            if (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Settings.GameType.OnlineRanked ||
-                gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Settings.GameType.Local ||
+            if (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Match.Settings.GameType.OnlineRanked ||
+                gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Match.Settings.GameType.Local ||
                 gameNetworkManager.MatchmakingManager.CurrentMatchmakingState == MatchmakingManager.PlayerMatchmakingState.MatchFound)
             {
                 foreach (VisualElementController modeButton in modeButtons)
@@ -176,7 +176,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
         /// </summary>
         private void OnPlayFriendlyModePressed(int buttonIndex)
         {
-            gameNetworkManager.GameSettings.MatchSettings.CurrentGameType = Settings.GameType.OnlineFriendly;
+            gameNetworkManager.GameSettings.MatchSettings.CurrentGameType = Match.Settings.GameType.OnlineFriendly;
             gameNetworkManager.GameSettings.GameNetworkSettings.onlineMode = true;
 
             // An index outside 0..3 leaves arena and mode as they were, but matchmaking still
@@ -189,32 +189,32 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     gameNetworkManager.CurrentGlobalSelection.arena = 1;
                     gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 2;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = true;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Settings.ArenaType.Divine;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Settings.GameMode.OneVsOne;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Divine;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.OneVsOne;
 
                     break;
                 case 1:
                     gameNetworkManager.CurrentGlobalSelection.arena = 1;
                     gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 4;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = false;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Settings.ArenaType.Divine;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Settings.GameMode.TwoVsTwo;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Divine;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.TwoVsTwo;
 
                     break;
                 case 2:
                     gameNetworkManager.CurrentGlobalSelection.arena = 2;
                     gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 2;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = true;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Settings.ArenaType.Volcano;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Settings.GameMode.OneVsOne;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Volcano;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.OneVsOne;
 
                     break;
                 case 3:
                     gameNetworkManager.CurrentGlobalSelection.arena = 2;
                     gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 4;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = false;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Settings.ArenaType.Volcano;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Settings.GameMode.TwoVsTwo;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Volcano;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.TwoVsTwo;
 
                     break;
             }

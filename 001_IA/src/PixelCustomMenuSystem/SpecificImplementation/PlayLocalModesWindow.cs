@@ -1,5 +1,5 @@
 using UnityEngine;
-using Match;
+using static Match;
 
 namespace PixelCustomMenuSystem.SpecificImplementation
 {
@@ -51,8 +51,8 @@ namespace PixelCustomMenuSystem.SpecificImplementation
         /// </summary>
         private void CheckPhotonStatus()
         {
-            if (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Settings.GameType.OnlineRanked ||
-                gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Settings.GameType.OnlineFriendly ||
+            if (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Match.Settings.GameType.OnlineRanked ||
+                gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Match.Settings.GameType.OnlineFriendly ||
                 gameNetworkManager.MatchmakingManager.CurrentMatchmakingState == MatchmakingManager.PlayerMatchmakingState.MatchFound)
             {
                 foreach (VisualElementController modeButton in modeButtons)
@@ -85,7 +85,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
         /// </summary>
         private void OnPlayLocalGamePressed(int buttonIndex)
         {
-            gameNetworkManager.GameSettings.MatchSettings.CurrentGameType = Settings.GameType.Local;
+            gameNetworkManager.GameSettings.MatchSettings.CurrentGameType = Match.Settings.GameType.Local;
             gameNetworkManager.GameSettings.GameNetworkSettings.onlineMode = false;
 
             switch (buttonIndex)
@@ -94,32 +94,32 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     gameNetworkManager.CurrentGlobalSelection.arena = 1;
                     gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 2;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = true;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Settings.ArenaType.Divine;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Settings.GameMode.OneVsOne;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Divine;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.OneVsOne;
 
                     break;
                 case 1:
                     gameNetworkManager.CurrentGlobalSelection.arena = 1;
                     gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 4;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = false;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Settings.ArenaType.Divine;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Settings.GameMode.TwoVsTwo;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Divine;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.TwoVsTwo;
 
                     break;
                 case 2:
                     gameNetworkManager.CurrentGlobalSelection.arena = 2;
                     gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 2;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = true;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Settings.ArenaType.Volcano;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Settings.GameMode.OneVsOne;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Volcano;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.OneVsOne;
 
                     break;
                 case 3:
                     gameNetworkManager.CurrentGlobalSelection.arena = 2;
                     gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 4;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = false;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Settings.ArenaType.Volcano;
-                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Settings.GameMode.TwoVsTwo;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Volcano;
+                    gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.TwoVsTwo;
 
                     break;
             }

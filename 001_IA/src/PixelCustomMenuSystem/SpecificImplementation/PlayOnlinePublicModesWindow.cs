@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Match;
+using static Match;
 
 namespace PixelCustomMenuSystem.SpecificImplementation
 {
@@ -96,8 +96,8 @@ namespace PixelCustomMenuSystem.SpecificImplementation
         {
             EditorTools.EditorDebug.Log("Check Photon Status");
 
-            if (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Settings.GameType.OnlineFriendly ||
-                (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Settings.GameType.Local) ||
+            if (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Match.Settings.GameType.OnlineFriendly ||
+                (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Match.Settings.GameType.Local) ||
                 gameNetworkManager.MatchmakingManager.CurrentMatchmakingState == MatchmakingManager.PlayerMatchmakingState.MatchFound)
             {
                 foreach (NavegableCheckBox modeCheckBox in modeCheckBoxes)
@@ -197,7 +197,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
         /// </summary>
         private void OnSearchButtonPressed()
         {
-            gameNetworkManager.GameSettings.MatchSettings.CurrentGameType = Settings.GameType.OnlineRanked;
+            gameNetworkManager.GameSettings.MatchSettings.CurrentGameType = Match.Settings.GameType.OnlineRanked;
             gameNetworkManager.GameSettings.GameNetworkSettings.onlineMode = true;
 
             searchButton.ChangeState(VisualElementController.States.Disabled);

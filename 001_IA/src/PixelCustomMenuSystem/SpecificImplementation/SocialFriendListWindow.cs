@@ -161,9 +161,9 @@ namespace PixelCustomMenuSystem.SpecificImplementation {
 
         System.Collections.IEnumerator DisablePress(VisualElementController pressedElement) {
             yield return new WaitForSeconds(0.5f);
-            // After 0.5 s the element returns to SelectedPressed if it is still current, otherwise
-            // to SelectedIdle.
-            pressedElement.ChangeState(currentElement == pressedElement ? VisualElementController.States.SelectedPressed : VisualElementController.States.SelectedIdle);
+            // After 0.5 s the element returns to Hover if it is still current, otherwise
+            // to Normal.
+            pressedElement.ChangeState(currentElement == pressedElement ? VisualElementController.States.Hover : VisualElementController.States.Normal);
         }
 
     }

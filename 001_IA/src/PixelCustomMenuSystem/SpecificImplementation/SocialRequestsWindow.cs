@@ -142,7 +142,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation {
 
         System.Collections.IEnumerator DisablePress(VisualElementController pressedElement) {
             yield return new WaitForSeconds(0.5f);
-            pressedElement.ChangeState(currentElement == pressedElement ? VisualElementController.States.SelectedPressed : VisualElementController.States.SelectedIdle);
+            pressedElement.ChangeState(currentElement == pressedElement ? VisualElementController.States.Hover : VisualElementController.States.Normal);
         }
 
         void AcceptFriend() {

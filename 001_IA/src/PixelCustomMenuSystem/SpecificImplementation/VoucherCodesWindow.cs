@@ -7,7 +7,6 @@ using UnityEngine;
 using Sirenix.OdinInspector;
 using PlayFab.ClientModels;
 using PlayFab;
-using MatchMaking;
 
 namespace PixelCustomMenuSystem.SpecificImplementation
 {

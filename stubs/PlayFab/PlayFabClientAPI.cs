@@ -1,0 +1,239 @@
+// Stand-in for the PlayFab SDK's client API: the calls the game makes, answered at once through
+// their callbacks from the accounts PlayFabBackend keeps in memory. A call made before sign-in
+// (or after ForgetAllCredentials) answers NotAuthenticated, as the SDK does.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using PlayFab.ClientModels;
+using PlayFab.Json;
+
+namespace PlayFab
+{
+    public static class PlayFabClientAPI
+    {
+        private class Order
+        {
+            public PlayFabBackend.Account Account;
+            public string CatalogVersion;
+            public List<ItemPurchaseRequest> Items;
+            public bool Paid;
+        }
+
+        private static PlayFabBackend.Account session;
+        private static readonly Dictionary<string, Order> orders = new Dictionary<string, Order>();
+
+        public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            PlayFabBackend.Account account = PlayFabBackend.Accounts.FirstOrDefault(a => a.CustomId == request.CustomId);
+            if (account == null)
+            {
+                if (request.CreateAccount != true)
+                {
+                    errorCallback(Error(PlayFabErrorCode.AccountNotFound, "User not found"));
+                    return;
+                }
+                account = new PlayFabBackend.Account
+                {
+                    CustomId = request.CustomId,
+                    PlayFabId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant()
+                };
+                PlayFabBackend.Accounts.Add(account);
+            }
+            session = account;
+            resultCallback(new LoginResult { PlayFabId = account.PlayFabId });
+        }
+
+        public static void ForgetAllCredentials()
+        {
+            session = null;
+            orders.Clear();
+        }
+
+        public static void GetPlayerCombinedInfo(GetPlayerCombinedInfoRequest request, Action<GetPlayerCombinedInfoResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!LoggedIn(errorCallback)) return;
+            PlayFabBackend.Account account = PlayFabBackend.Accounts.First(a => a.PlayFabId == (request.PlayFabId ?? session.PlayFabId));
+            GetPlayerCombinedInfoRequestParams ask = request.InfoRequestParameters;
+            var payload = new GetPlayerCombinedInfoResultPayload();
+            if (ask.GetUserAccountInfo)
+                payload.AccountInfo = new UserAccountInfo { PlayFabId = account.PlayFabId, TitleInfo = new UserTitleInfo { DisplayName = account.DisplayName } };
+            if (ask.GetUserInventory)
+                payload.UserInventory = account.Inventory.Select(Copy).ToList();
+            if (ask.GetUserVirtualCurrency)
+                payload.UserVirtualCurrency = new Dictionary<string, int>(account.VirtualCurrency);
+            if (ask.GetUserReadOnlyData)
+                payload.UserReadOnlyData = account.ReadOnlyData.ToDictionary(kv => kv.Key, kv => new UserDataRecord { Value = kv.Value });
+            if (ask.GetTitleData)
+                payload.TitleData = new Dictionary<string, string>(PlayFabBackend.TitleData);
+            resultCallback(new GetPlayerCombinedInfoResult { PlayFabId = account.PlayFabId, InfoResultPayload = payload });
+        }
+
+        public static void GetFriendsList(GetFriendsListRequest request, Action<GetFriendsListResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!LoggedIn(errorCallback)) return;
+            resultCallback(new GetFriendsListResult
+            {
+                Friends = session.Friends.Select(f => new PlayFab.ClientModels.FriendInfo
+                {
+                    FriendPlayFabId = f.FriendPlayFabId,
+                    TitleDisplayName = f.TitleDisplayName,
+                    Tags = f.Tags == null ? null : new List<string>(f.Tags)
+                }).ToList()
+            });
+        }
+
+        /// <summary>An empty name is refused, and so is one another account holds.</summary>
+        public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!LoggedIn(errorCallback)) return;
+            if (string.IsNullOrEmpty(request.DisplayName))
+            {
+                PlayFabError error = Error(PlayFabErrorCode.InvalidParams, "Invalid input parameters");
+                error.ErrorDetails = new Dictionary<string, List<string>> { { "DisplayName", new List<string> { "The DisplayName field is required." } } };
+                errorCallback(error);
+                return;
+            }
+            if (PlayFabBackend.Accounts.Any(a => a != session && a.DisplayName == request.DisplayName))
+            {
+                errorCallback(Error(PlayFabErrorCode.NameNotAvailable, "Name not available"));
+                return;
+            }
+            session.DisplayName = request.DisplayName;
+            resultCallback(new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName });
+        }
+
+        public static void StartPurchase(StartPurchaseRequest request, Action<StartPurchaseResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!LoggedIn(errorCallback)) return;
+            string orderId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant();
+            orders[orderId] = new Order { Account = session, CatalogVersion = request.CatalogVersion, Items = request.Items };
+            resultCallback(new StartPurchaseResult { OrderId = orderId });
+        }
+
+        /// <summary>Pays the order only when PlayFabBackend.PurchasesPaid is set; otherwise it
+        /// stays at Init, unpaid. No price is kept, so paying charges nothing.</summary>
+        public static void PayForPurchase(PayForPurchaseRequest request, Action<PayForPurchaseResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            Order order;
+            if (!LoggedIn(errorCallback) || !FindOrder(request.OrderId, out order, errorCallback)) return;
+            order.Paid = PlayFabBackend.PurchasesPaid;
+            resultCallback(new PayForPurchaseResult { OrderId = request.OrderId, Status = order.Paid ? TransactionStatus.Succeeded : TransactionStatus.Init });
+        }
+
+        /// <summary>Grants a paid order's items: each one stacks its quantity on the account's
+        /// instance of that item, or starts one.</summary>
+        public static void ConfirmPurchase(ConfirmPurchaseRequest request, Action<ConfirmPurchaseResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            Order order;
+            if (!LoggedIn(errorCallback) || !FindOrder(request.OrderId, out order, errorCallback)) return;
+            if (!order.Paid)
+            {
+                errorCallback(Error(PlayFabErrorCode.InvalidParams, "Order " + request.OrderId + " is not paid"));
+                return;
+            }
+            orders.Remove(request.OrderId);
+            var granted = new List<ItemInstance>();
+            foreach (ItemPurchaseRequest item in order.Items)
+            {
+                ItemInstance owned = order.Account.Inventory.FirstOrDefault(i => i.ItemId == item.ItemId && i.CatalogVersion == order.CatalogVersion);
+                if (owned == null)
+                {
+                    owned = new ItemInstance { ItemId = item.ItemId, CatalogVersion = order.CatalogVersion, RemainingUses = 0 };
+                    order.Account.Inventory.Add(owned);
+                }
+                owned.RemainingUses = (owned.RemainingUses ?? 0) + (int)item.Quantity;
+                granted.Add(Copy(owned));
+            }
+            resultCallback(new ConfirmPurchaseResult { OrderId = request.OrderId, Items = granted });
+        }
+
+        /// <summary>Ranks every account holding the statistic, highest first (the player counts
+        /// with 0 when it holds none), and answers the window of MaxResultsCount entries
+        /// centred on the player.</summary>
+        public static void GetLeaderboardAroundPlayer(GetLeaderboardAroundPlayerRequest request, Action<GetLeaderboardAroundPlayerResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!LoggedIn(errorCallback)) return;
+            List<PlayFabBackend.Account> ranked = PlayFabBackend.Accounts
+                .Where(a => a == session || a.Statistics.ContainsKey(request.StatisticName))
+                .OrderByDescending(a => StatValue(a, request.StatisticName))
+                .ToList();
+            int count = Math.Min(request.MaxResultsCount ?? 10, ranked.Count);
+            int first = Math.Max(0, Math.Min(ranked.IndexOf(session) - count / 2, ranked.Count - count));
+            var leaderboard = new List<PlayerLeaderboardEntry>();
+            for (int position = first; position < first + count; position++)
+            {
+                leaderboard.Add(new PlayerLeaderboardEntry
+                {
+                    PlayFabId = ranked[position].PlayFabId,
+                    DisplayName = ranked[position].DisplayName,
+                    Position = position,
+                    StatValue = StatValue(ranked[position], request.StatisticName)
+                });
+            }
+            resultCallback(new GetLeaderboardAroundPlayerResult { Leaderboard = leaderboard });
+        }
+
+        /// <summary>Runs the registered function. As on the real backend, a missing or failing
+        /// function still answers through the result callback, with Error set.</summary>
+        public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!LoggedIn(errorCallback)) return;
+            var result = new ExecuteCloudScriptResult { FunctionName = request.FunctionName };
+            Func<PlayFabBackend.Account, JObject, object> function;
+            if (!PlayFabBackend.CloudScript.TryGetValue(request.FunctionName, out function))
+            {
+                result.Error = new ScriptExecutionError { Error = "CloudScriptNotFound", Message = "No function named " + request.FunctionName + " was found to execute" };
+                resultCallback(result);
+                return;
+            }
+            JObject args = request.FunctionParameter == null ? new JObject() : JObject.Parse(PlayFabSimpleJson.SerializeObject(request.FunctionParameter));
+            try
+            {
+                result.FunctionResult = function(session, args);
+            }
+            catch (Exception e)
+            {
+                result.Error = new ScriptExecutionError { Error = "JavascriptException", Message = e.Message };
+            }
+            resultCallback(result);
+        }
+
+        public static void WritePlayerEvent(WriteClientPlayerEventRequest request, Action<WriteEventResponse> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!LoggedIn(errorCallback)) return;
+            session.Events.Add(request);
+            resultCallback(new WriteEventResponse { EventId = Guid.NewGuid().ToString("N") });
+        }
+
+        private static bool LoggedIn(Action<PlayFabError> errorCallback)
+        {
+            if (session != null) return true;
+            errorCallback(Error(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method"));
+            return false;
+        }
+
+        private static bool FindOrder(string orderId, out Order order, Action<PlayFabError> errorCallback)
+        {
+            if (orders.TryGetValue(orderId, out order) && order.Account == session) return true;
+            errorCallback(Error(PlayFabErrorCode.InvalidParams, "No order " + orderId));
+            return false;
+        }
+
+        private static int StatValue(PlayFabBackend.Account account, string statisticName)
+        {
+            int value;
+            return account.Statistics.TryGetValue(statisticName, out value) ? value : 0;
+        }
+
+        private static ItemInstance Copy(ItemInstance item)
+        {
+            return new ItemInstance { ItemId = item.ItemId, CatalogVersion = item.CatalogVersion, RemainingUses = item.RemainingUses };
+        }
+
+        private static PlayFabError Error(PlayFabErrorCode code, string message)
+        {
+            return new PlayFabError { Error = code, ErrorMessage = message };
+        }
+    }
+}
