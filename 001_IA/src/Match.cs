@@ -590,6 +590,10 @@ public class Match : MonoBehaviour
 
     protected virtual void FixedUpdate()
     {
+        foreach (HeroCharacter hero in Heroes())
+        {
+            hero.FixedUpdateTick();
+        }
         if (!possessionActive || CurrentGameState != GameState.Playing || gameSettings == null || gameSettings.MatchSettings.possessionTime <= 0)
         {
             return;

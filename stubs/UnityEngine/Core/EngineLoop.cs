@@ -188,7 +188,9 @@ namespace UnityEngine
 
         internal static Component CreateComponentObject(Type type)
         {
-            return (Component)Activator.CreateInstance(type, true);
+            Component c = (Component)Activator.CreateInstance(type, true);
+            if (c is MonoBehaviour) SerializedDefaults.Fill(c);
+            return c;
         }
 
         internal static Component AddComponent(GameObject go, Type type)
@@ -295,6 +297,7 @@ namespace UnityEngine
 
         internal static void OnScriptableObjectCreated(ScriptableObject so)
         {
+            SerializedDefaults.Fill(so);
             s_ScriptableObjects.Add(so);
             so.m_Awoken = true;
             CallMessage(so, "Awake");

@@ -1,0 +1,182 @@
+// The first scene (InitReduced) as the engine would load it: its objects with the game's real
+// components, their serialized fields set as the scene file holds them, and the assets the game
+// loads through Resources. Nothing here plays the game; the components do.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using I2.Loc;
+using PixelCustomMenuSystem;
+using PixelCustomMenuSystem.SpecificImplementation;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+static class FirstScene
+{
+    // What the host watches and drives once the scene is built.
+    public static StartGame StartGame;
+    public static UsernamePanelWindow UsernamePanel;
+    public static ServerPanelWindow ServersWindow;
+
+    /// <summary>The settings assets of the Resources folders, with their plainest working values.</summary>
+    public static void AddResources()
+    {
+        GameSettings gameSettings = Asset<GameSettings>();
+        gameSettings.GameNetworkSettings.clientDisconnectTimeoutMS = 10000;
+        EngineLoop.AddResource(GameSettings.gameSettingsFile, gameSettings);
+
+        ScriptableVersionInfo versionInfo = Asset<ScriptableVersionInfo>();
+        versionInfo.versionMajor = 1;
+        versionInfo.versionMinor = 0;
+        EngineLoop.AddResource(ScriptableVersionInfo.path, versionInfo);
+    }
+
+    /// <summary>InitReduced. Roots are built inactive and woken in order once their fields are set,
+    /// as the engine wakes a scene after reading it.</summary>
+    public static void BuildInitReduced()
+    {
+        List<GameObject> roots = new List<GameObject>();
+
+        // The term table (the game's I2 languages asset); it lasts for the run, as an asset does.
+        GameObject languages = Root("I2Languages", roots);
+        UnityEngine.Object.DontDestroyOnLoad(languages);
+        LanguageSource source = languages.AddComponent<LanguageSource>();
+        source.AddLanguage("English");
+        Term(source, "Important/Servers", "{\"Local 1\": \"127.0.0.1\", \"Local 2\": \"127.0.0.1\"}");
+        Term(source, "Init/Syncing", "Syncing...");
+        Term(source, "Init/Logging", "Logging in...");
+        Term(source, "Init/UserInvalidParams", "Write a name");
+        Term(source, "Init/UserNotAvailable", "That name is taken");
+        Term(source, "UIButtons/Loading", "Loading...");
+        Term(source, "UIButtons/LoadingResources", "Loading resources...");
+
+        Component<SoundManager>(Root("SoundManager", roots));
+        Component<GameNetworkManager>(Root("GameNetworkManager", roots));
+        Component<EventSystem>(Root("EventSystem", roots));
+        Camera camera = Component<Camera>(Root("Main Camera", roots));
+
+        GameObject canvasObject = Root("Canvas", roots, typeof(RectTransform));
+        Component<Canvas>(canvasObject);
+        RectTransform canvas = (RectTransform)canvasObject.transform;
+        canvas.sizeDelta = new Vector2(1920f, 1080f);
+
+        // The name panel: the input, the create button and the error box. Each window sits on a
+        // canvas of its own that stays off until the window is shown.
+        RectTransform panelCanvas = WindowCanvas("UsernameCanvas", roots);
+        GameObject panelObject = Child("UsernamePanel", panelCanvas.gameObject);
+        UsernamePanel = Component<UsernamePanelWindow>(panelObject);
+        GameObject inputObject = Child("Input", panelObject);
+        NavegableInput input = Element<NavegableInput>(inputObject);
+        GameObject equipped = Child("Equipped", inputObject);
+        equipped.SetActive(false);
+        Set(Component<GenericVisualElementView>(inputObject), "equippedGameObject", equipped);
+        TMP_InputField field = Component<TMP_InputField>(inputObject);
+        field.textComponent = Component<TextMeshProUGUI>(Child("Text", inputObject));
+        Set(input, "input", field);
+        NavegableButtonVisualElementController createButton = Element<NavegableButtonVisualElementController>(Child("CreateButton", panelObject));
+        GameObject errorBox = Child("ErrorBox", panelObject);
+        errorBox.SetActive(false);
+        TextMeshProUGUI txtError = Component<TextMeshProUGUI>(Child("TxtError", errorBox));
+        Window(UsernamePanel, panelCanvas, camera, input, createButton);
+        Set(UsernamePanel, "createButton", createButton);
+        Set(UsernamePanel, "input", input);
+        Set(UsernamePanel, "errorBox", errorBox);
+        Set(UsernamePanel, "txtError", txtError);
+
+        // The server window: a content panel the server buttons are made in, from the prefab.
+        RectTransform serversCanvas = WindowCanvas("ServersCanvas", roots);
+        GameObject serversObject = Child("ServersWindow", serversCanvas.gameObject);
+        ServersWindow = Component<ServerPanelWindow>(serversObject);
+        GameObject content = Child("Content", serversObject);
+        GameObject serverButton = EngineLoop.CreatePrefab("ServerButton");
+        serverButton.AddComponent<RectTransform>();
+        Element<NavegableButtonVisualElementController>(serverButton);
+        GameObject label = Child("Label", serverButton);
+        Component<TextMeshProUGUI>(label);
+        Component<Localize>(label);
+        Window(ServersWindow, serversCanvas, camera);
+        Set(ServersWindow, "serversContentPanel", content);
+        Set(ServersWindow, "serverButton", serverButton);
+
+        GameObject startObject = Root("StartGame", roots);
+        StartGame = Component<StartGame>(startObject);
+        TextMeshProUGUI messages = Component<TextMeshProUGUI>(Child("Messages", canvasObject));
+        Set(StartGame, "messages", messages);
+        Set(StartGame, "usernamePanel", UsernamePanel);
+        Set(StartGame, "serversWindow", ServersWindow);
+        Set(StartGame, "serverSettings", Asset<ServerSettings>());
+
+        foreach (GameObject root in roots) root.SetActive(true);
+    }
+
+    // ------------------------------------------------------------------ scene file helpers
+
+    static GameObject Root(string name, List<GameObject> roots, params Type[] components)
+    {
+        GameObject go = new GameObject(name, components);
+        go.SetActive(false);
+        roots.Add(go);
+        return go;
+    }
+
+    static RectTransform WindowCanvas(string name, List<GameObject> roots)
+    {
+        GameObject go = Root(name, roots, typeof(RectTransform));
+        Component<Canvas>(go).enabled = false;
+        RectTransform rect = (RectTransform)go.transform;
+        rect.sizeDelta = new Vector2(1920f, 1080f);
+        return rect;
+    }
+
+    static GameObject Child(string name, GameObject parent)
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static T Component<T>(GameObject go) where T : Component
+    {
+        return go.AddComponent<T>();
+    }
+
+    // A UI element keeps its own RectTransform (the editor fills it when the element is added).
+    static T Element<T>(GameObject go) where T : VisualElementController
+    {
+        T element = Component<T>(go);
+        Set(element, "cachedRectTransform", go.transform);
+        return element;
+    }
+
+    // A window's canvas, camera and elements, as the editor's element search stores them.
+    static void Window(WindowController window, RectTransform canvas, Camera camera, params VisualElementController[] elements)
+    {
+        Set(window, "canvasRectTransform", canvas);
+        Set(window, "canvasCamera", camera);
+        Set(window, "allEllements", elements);
+        Set(window, "navigableElements", Array.FindAll(elements, e => e.Navegable));
+    }
+
+    static T Asset<T>() where T : ScriptableObject
+    {
+        return ScriptableObject.CreateInstance<T>();
+    }
+
+    static void Term(LanguageSource source, string term, string text)
+    {
+        source.AddTerm(term).Languages[0] = text;
+    }
+
+    static void Set(object target, string field, object value)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f == null) continue;
+            f.SetValue(target, value);
+            return;
+        }
+        throw new MissingFieldException(target.GetType().Name, field);
+    }
+}
