@@ -588,6 +588,20 @@ public class Match : MonoBehaviour
         return Mathf.Lerp(1, gameSettings.MatchSettings.minPossessionCoef, possessionElapsed / gameSettings.MatchSettings.possessionTime);
     }
 
+    /// <summary>
+    /// The heroes' energy, stamina and blessing regenerate each frame.
+    /// </summary>
+    private void Update()
+    {
+        foreach (HeroCharacter hero in Heroes())
+        {
+            hero.RefreshStats();
+        }
+    }
+
+    /// <summary>
+    /// The heroes' skill timers tick on each physics step.
+    /// </summary>
     protected virtual void FixedUpdate()
     {
         foreach (HeroCharacter hero in Heroes())
