@@ -170,13 +170,17 @@ static class FirstScene
 
     static void Set(object target, string field, object value)
     {
+        Field(target, field).SetValue(target, value);
+    }
+
+    /// <summary>The instance field of that name, declared by the target's class or a base class.</summary>
+    public static FieldInfo Field(object target, string name)
+    {
         for (Type t = target.GetType(); t != null; t = t.BaseType)
         {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f == null) continue;
-            f.SetValue(target, value);
-            return;
+            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null) return f;
         }
-        throw new MissingFieldException(target.GetType().Name, field);
+        throw new MissingFieldException(target.GetType().Name, name);
     }
 }

@@ -194,11 +194,6 @@ static class Program
 
     static T Field<T>(object target, string name)
     {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-            if (f != null) return (T)f.GetValue(target);
-        }
-        throw new MissingFieldException(target.GetType().Name, name);
+        return (T)FirstScene.Field(target, name).GetValue(target);
     }
 }

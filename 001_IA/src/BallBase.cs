@@ -9,7 +9,7 @@ public abstract class BallBase : MonoBehaviour
 {
     /// <summary>
     /// Flight state shared by the ball and its visual copy. Fields rather than properties, because
-    /// callers pass some of them by reference and change vector parts in place.
+    /// BallController passes gravity by reference.
     /// </summary>
     public class BallBaseParameters
     {

@@ -139,7 +139,6 @@ public class BallCondition : SkillsNature
 
     /// <summary>
     /// Each slow the ball carries becomes a slow state on the hero, with its coefficient and time.
-    /// The caller has already checked blocking.
     /// </summary>
     public void ApplySlowHero(HeroCondition heroCondition)
     {

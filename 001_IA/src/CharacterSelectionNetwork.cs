@@ -25,9 +25,8 @@ public class CharacterSelectionNetwork : Photon.MonoBehaviour
         this.gameNetworkManager = gameNetworkManager;
         charSelectionWindow = characterSelectionWindow;
 
-        // The window prepares the picks only offline. Online every client prepares them here, so each
-        // one counts the confirmed picks it receives: now, since a window first woken up by its
-        // first Show is initialized inside that Show, and at every later start of the selection.
+        // The window prepares the picks only offline; online every client prepares them here, now
+        // (the window's first Show may already be running) and at every later start of the selection.
         PrepareOnlinePicks();
         GameAction.onStartCharacterSelection.AddListener(OnStartCharacterSelection);
     }

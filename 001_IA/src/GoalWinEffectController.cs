@@ -13,8 +13,7 @@ public class GoalWinEffectController : MonoBehaviour
 
     public void Initialize(int goalNumber, GameObject portalEffect, SoundManager soundManager)
     {
-        // Goal 1 takes red and any other goal blue, as in BallGoalEffectController; red and blue
-        // need an entry for each system, matched by index.
+        // red and blue need an entry for each system, matched by index.
         for (var i = 0; i < particleSystemColor.Length; i++)
         {
             var main = particleSystemColor[i].main;

@@ -148,17 +148,11 @@ public class HeroVisual : MonoBehaviour
     }
 
     /// <summary>
-    /// Clockwise angle from +y in 0..360, as HeroMovement computes it: (1,0)=90, (0,-1)=180,
-    /// (-1,0)=270.
+    /// Clockwise angle from +y in 0..360: (1,0)=90, (0,-1)=180, (-1,0)=270.
     /// </summary>
     public float GetTargetAngle(Vector2 direction)
     {
-        float angle = Vector2.Angle(new Vector2(0, 1), direction);
-        if (direction.x < 0)
-        {
-            angle = 360f - angle;
-        }
-        return angle;
+        return heroCharacter.heroMovement.GetTargetAngle(direction);
     }
 
     /// <summary>

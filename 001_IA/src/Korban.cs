@@ -8,10 +8,7 @@ public class Korban : HeroVisual
 {
     private KorbanSettings settings;
 
-    private SkillVisual apoloArrowSkillVisual;
-    private SkillVisual hephaestusShieldSkillVisual;
     private SkillVisual zeusStormSkillVisual;
-    private SkillVisual athenaHandSkillVisual;
 
     /// <summary>
     /// Must be called before SkillsVisualsInitialization, which reads settings.zeusStormSettings.
@@ -22,8 +19,7 @@ public class Korban : HeroVisual
     }
 
     /// <summary>
-    /// Only Zeus Storm has a visual. The other getters stay null, and their controllers are built
-    /// with null.
+    /// Only Zeus Storm has a visual; the other skills' controllers are built with null.
     /// </summary>
     public override void SkillsVisualsInitialization()
     {
@@ -33,12 +29,12 @@ public class Korban : HeroVisual
 
     public SkillVisual GetApoloArrowVisual()
     {
-        return apoloArrowSkillVisual;
+        return null;
     }
 
     public SkillVisual GetHephaestusShieldVisual()
     {
-        return hephaestusShieldSkillVisual;
+        return null;
     }
 
     /// <summary>
@@ -51,6 +47,6 @@ public class Korban : HeroVisual
 
     public SkillVisual GetAthenaHandVisual()
     {
-        return athenaHandSkillVisual;
+        return null;
     }
 }

@@ -126,7 +126,7 @@ public class Match : MonoBehaviour
     /// <summary>
     /// Sets the match up for a new game on the given arena: the player slots (2 in single mode, 4
     /// otherwise), the walls, the goals, the goal and skill modifier stores and the real ball. The
-    /// managers may be null, as in the tests.
+    /// managers may be null.
     /// </summary>
     public virtual void Initialize(GameSettings gameSettings, ArenaCollidersInitialize arenaColliders, GUIControlller guiController = null,
         SoundManager soundManager = null, ScoreManager scoreManager = null, RoundsManager roundsManager = null, MatchObserver matchObserver = null,
@@ -151,11 +151,7 @@ public class Match : MonoBehaviour
         spawnPositions = new Vector3[numberOfPlayers];
         matchStarted = false;
         RebuildTeams();
-
-        if (arenaColliders != null)
-        {
-            ReadWalls(arenaColliders);
-        }
+        ReadWalls(arenaColliders);
 
         goalManager = new GoalManager();
         goalManager.matchNetwork = MatchNetwork;
@@ -195,10 +191,6 @@ public class Match : MonoBehaviour
     private void ReadWalls(ArenaCollidersInitialize arenaColliders)
     {
         BoxCollider[] boxes = arenaColliders.GetComponentsInChildren<BoxCollider>();
-        if (boxes.Length == 0)
-        {
-            return;
-        }
         Vector3[] centers = new Vector3[boxes.Length];
         Vector3[] halves = new Vector3[boxes.Length];
         for (int i = 0; i < boxes.Length; i++)
@@ -250,13 +242,10 @@ public class Match : MonoBehaviour
         spawnPositions[index] = heroNetwork.heroCharacter.myTransform.position;
         RebuildTeams();
 
-        if (gameSettings != null && gameSettings.isOnline && heroNetwork.isLocalPlayer)
+        if (gameSettings.isOnline && heroNetwork.isLocalPlayer)
         {
             int team = heroNetwork.heroCharacter.GetTeam();
-            if (GetGoal(team) != null)
-            {
-                GetGoal(team).SetLocalGoal(team);
-            }
+            GetGoal(team).SetLocalGoal(team);
         }
 
         if (!matchStarted && CheckAllReady())
@@ -608,7 +597,7 @@ public class Match : MonoBehaviour
         {
             hero.FixedUpdateTick();
         }
-        if (!possessionActive || CurrentGameState != GameState.Playing || gameSettings == null || gameSettings.MatchSettings.possessionTime <= 0)
+        if (!possessionActive || CurrentGameState != GameState.Playing || gameSettings.MatchSettings.possessionTime <= 0)
         {
             return;
         }
@@ -929,7 +918,7 @@ public class Match : MonoBehaviour
     /// </summary>
     public void NotifyRealTimeMultiplayer(bool active)
     {
-        if (gameSettings != null && gameSettings.isOnline && externalAPISManager != null)
+        if (gameSettings.isOnline && externalAPISManager != null)
         {
             externalAPISManager.PS4NotificateMultiplayer(active);
         }

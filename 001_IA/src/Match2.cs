@@ -163,10 +163,7 @@ public class Match2 : Match
                 capturePoints[i].CapturedEffect();
             }
             capturePoints[i].Deactivate();
-            if (playersInZone != null)
-            {
-                playersInZone[i].Clear();
-            }
+            playersInZone[i].Clear();
         }
     }
 

@@ -11,8 +11,6 @@ public class MatchNetwork : Photon.MonoBehaviour
 {
     public static MatchNetwork Instance { get; private set; }
 
-    private Coroutine startCharSelectCoroutine;
-
     void Awake()
     {
         Instance = this;
@@ -21,15 +19,11 @@ public class MatchNetwork : Photon.MonoBehaviour
     #region Character selection
 
     /// <summary>
-    /// Stops a pending start of the character selection, as when the found match is left.
+    /// Called when the found match is left. The character selection is started by
+    /// MatchmakingManager, so nothing is pending here.
     /// </summary>
     public void StopStartCharSelectCoroutine()
     {
-        if (startCharSelectCoroutine != null)
-        {
-            StopCoroutine(startCharSelectCoroutine);
-            startCharSelectCoroutine = null;
-        }
     }
 
     #endregion

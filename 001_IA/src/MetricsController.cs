@@ -60,7 +60,7 @@ public class MetricsController : MonoBehaviour
 
     private void Update()
     {
-        if (saved || !matchStarted || Match.Instance == null)
+        if (saved || !matchStarted)
             return;
 
         if (Match.Instance.CurrentGameState == Match.GameState.Ended)
@@ -256,7 +256,7 @@ public class MetricsController : MonoBehaviour
         GameSettings gameSettings = match.GetGameSettings();
         ScriptableVersionInfo versionInfo = Resources.Load(ScriptableVersionInfo.path) as ScriptableVersionInfo;
 
-        general.version = versionInfo != null ? versionInfo.GetVersion() : string.Empty;
+        general.version = versionInfo.GetVersion();
         general.mode = (int)gameSettings.MatchSettings.CurrentGameMode;
         general.type = (int)gameSettings.MatchSettings.CurrentGameType;
         general.arena = (int)gameSettings.MatchSettings.CurrentArena;

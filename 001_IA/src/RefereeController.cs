@@ -38,7 +38,7 @@ public class RefereeController : MonoBehaviour
     /// </summary>
     public void UpdateStreak()
     {
-        if (match == null || match.ball == null || soundManager == null)
+        if (soundManager == null)
         {
             return;
         }
@@ -55,7 +55,7 @@ public class RefereeController : MonoBehaviour
 
     void Update()
     {
-        if (match == null || soundManager == null || noMagicSaid || match.CurrentGameState != Match.GameState.Playing)
+        if (soundManager == null || noMagicSaid || match.CurrentGameState != Match.GameState.Playing)
         {
             return;
         }

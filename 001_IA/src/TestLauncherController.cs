@@ -32,8 +32,8 @@ public class TestLauncherController : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Launch type names by the numbers the callers send: the HeroLaunchData.LaunchType shots
-    /// (0-3), then serve, clearance, reflect and a skill's speed change of the ball.
+    /// Launch type names by number: the HeroLaunchData.LaunchType shots (0-3), then serve,
+    /// clearance, reflect and a skill's speed change of the ball.
     /// </summary>
     private static readonly string[] LaunchTypeNames = { "Pass", "Normal", "Effect", "Parabolic", "Serve", "Clearance", "Reflect", "SkillSpeedChange" };
 

@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Yield instruction that holds a coroutine until Photon answers the FindFriends request just
-/// sent. The callers clear PhotonNetwork.Friends before asking, and the answer fills it with one
-/// entry per name asked for, so the wait lasts while the list is there and still empty. Before
-/// any answer (no list at all) it does not wait.
+/// sent. PhotonNetwork.Friends is cleared before asking, and the answer fills it with one entry
+/// per name asked for, so the wait lasts while the list is there and still empty. Before any
+/// answer (no list at all) it does not wait.
 /// </summary>
 public class WaitForFindFriends : CustomYieldInstruction
 {

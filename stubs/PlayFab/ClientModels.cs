@@ -52,7 +52,6 @@ namespace PlayFab.ClientModels
 
     public class UserAccountInfo
     {
-        public string PlayFabId;
         public UserTitleInfo TitleInfo;
     }
 
@@ -72,7 +71,6 @@ namespace PlayFab.ClientModels
 
     public class GetPlayerCombinedInfoResult
     {
-        public string PlayFabId;
         public GetPlayerCombinedInfoResultPayload InfoResultPayload;
     }
 
@@ -136,8 +134,6 @@ namespace PlayFab.ClientModels
 
     public class ConfirmPurchaseResult
     {
-        public string OrderId;
-        public List<ItemInstance> Items;
     }
 
     public class GetLeaderboardAroundPlayerRequest
@@ -148,7 +144,6 @@ namespace PlayFab.ClientModels
 
     public class PlayerLeaderboardEntry
     {
-        public string PlayFabId;
         public string DisplayName;
         public int Position;
         public int StatValue;
@@ -173,7 +168,6 @@ namespace PlayFab.ClientModels
 
     public class ExecuteCloudScriptResult
     {
-        public string FunctionName;
         public object FunctionResult;
         public ScriptExecutionError Error;
     }
@@ -186,6 +180,5 @@ namespace PlayFab.ClientModels
 
     public class WriteEventResponse
     {
-        public string EventId;
     }
 }

@@ -11,8 +11,8 @@ namespace PlayFab
 {
     public static class PlayFabBackend
     {
-        /// <summary>One player's account: what sign-in, the inventory, the data and the
-        /// friend list calls read and write.</summary>
+        /// <summary>One player's account: what sign-in, the inventory, the data, the
+        /// leaderboard and the friend list calls read and write.</summary>
         public class Account
         {
             public string CustomId;
@@ -24,8 +24,6 @@ namespace PlayFab
             public Dictionary<string, string> ReadOnlyData = new Dictionary<string, string>();
             public Dictionary<string, int> Statistics = new Dictionary<string, int>();
             public List<ClientModels.FriendInfo> Friends = new List<ClientModels.FriendInfo>();
-            /// <summary>The events the player wrote, in order.</summary>
-            public List<WriteClientPlayerEventRequest> Events = new List<WriteClientPlayerEventRequest>();
         }
 
         public static readonly List<Account> Accounts = new List<Account>();

@@ -12,27 +12,14 @@ namespace PlayFab
 {
     public static class PlayFabClientAPI
     {
-        private class Order
-        {
-            public PlayFabBackend.Account Account;
-            public string CatalogVersion;
-            public List<ItemPurchaseRequest> Items;
-            public bool Paid;
-        }
-
         private static PlayFabBackend.Account session;
-        private static readonly Dictionary<string, Order> orders = new Dictionary<string, Order>();
+        private static readonly Dictionary<string, StartPurchaseRequest> orders = new Dictionary<string, StartPurchaseRequest>();
 
         public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             PlayFabBackend.Account account = PlayFabBackend.Accounts.FirstOrDefault(a => a.CustomId == request.CustomId);
             if (account == null)
             {
-                if (request.CreateAccount != true)
-                {
-                    errorCallback(Error(PlayFabErrorCode.AccountNotFound, "User not found"));
-                    return;
-                }
                 account = new PlayFabBackend.Account
                 {
                     CustomId = request.CustomId,
@@ -53,20 +40,19 @@ namespace PlayFab
         public static void GetPlayerCombinedInfo(GetPlayerCombinedInfoRequest request, Action<GetPlayerCombinedInfoResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             if (!LoggedIn(errorCallback)) return;
-            PlayFabBackend.Account account = PlayFabBackend.Accounts.First(a => a.PlayFabId == (request.PlayFabId ?? session.PlayFabId));
             GetPlayerCombinedInfoRequestParams ask = request.InfoRequestParameters;
             var payload = new GetPlayerCombinedInfoResultPayload();
             if (ask.GetUserAccountInfo)
-                payload.AccountInfo = new UserAccountInfo { PlayFabId = account.PlayFabId, TitleInfo = new UserTitleInfo { DisplayName = account.DisplayName } };
+                payload.AccountInfo = new UserAccountInfo { TitleInfo = new UserTitleInfo { DisplayName = session.DisplayName } };
             if (ask.GetUserInventory)
-                payload.UserInventory = account.Inventory.Select(Copy).ToList();
+                payload.UserInventory = session.Inventory.Select(Copy).ToList();
             if (ask.GetUserVirtualCurrency)
-                payload.UserVirtualCurrency = new Dictionary<string, int>(account.VirtualCurrency);
+                payload.UserVirtualCurrency = new Dictionary<string, int>(session.VirtualCurrency);
             if (ask.GetUserReadOnlyData)
-                payload.UserReadOnlyData = account.ReadOnlyData.ToDictionary(kv => kv.Key, kv => new UserDataRecord { Value = kv.Value });
+                payload.UserReadOnlyData = session.ReadOnlyData.ToDictionary(kv => kv.Key, kv => new UserDataRecord { Value = kv.Value });
             if (ask.GetTitleData)
                 payload.TitleData = new Dictionary<string, string>(PlayFabBackend.TitleData);
-            resultCallback(new GetPlayerCombinedInfoResult { PlayFabId = account.PlayFabId, InfoResultPayload = payload });
+            resultCallback(new GetPlayerCombinedInfoResult { InfoResultPayload = payload });
         }
 
         public static void GetFriendsList(GetFriendsListRequest request, Action<GetFriendsListResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -107,7 +93,7 @@ namespace PlayFab
         {
             if (!LoggedIn(errorCallback)) return;
             string orderId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant();
-            orders[orderId] = new Order { Account = session, CatalogVersion = request.CatalogVersion, Items = request.Items };
+            orders[orderId] = request;
             resultCallback(new StartPurchaseResult { OrderId = orderId });
         }
 
@@ -115,37 +101,28 @@ namespace PlayFab
         /// stays at Init, unpaid. No price is kept, so paying charges nothing.</summary>
         public static void PayForPurchase(PayForPurchaseRequest request, Action<PayForPurchaseResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            Order order;
-            if (!LoggedIn(errorCallback) || !FindOrder(request.OrderId, out order, errorCallback)) return;
-            order.Paid = PlayFabBackend.PurchasesPaid;
-            resultCallback(new PayForPurchaseResult { OrderId = request.OrderId, Status = order.Paid ? TransactionStatus.Succeeded : TransactionStatus.Init });
+            if (!LoggedIn(errorCallback)) return;
+            resultCallback(new PayForPurchaseResult { OrderId = request.OrderId, Status = PlayFabBackend.PurchasesPaid ? TransactionStatus.Succeeded : TransactionStatus.Init });
         }
 
-        /// <summary>Grants a paid order's items: each one stacks its quantity on the account's
+        /// <summary>Grants the order's items: each one stacks its quantity on the account's
         /// instance of that item, or starts one.</summary>
         public static void ConfirmPurchase(ConfirmPurchaseRequest request, Action<ConfirmPurchaseResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            Order order;
-            if (!LoggedIn(errorCallback) || !FindOrder(request.OrderId, out order, errorCallback)) return;
-            if (!order.Paid)
-            {
-                errorCallback(Error(PlayFabErrorCode.InvalidParams, "Order " + request.OrderId + " is not paid"));
-                return;
-            }
+            if (!LoggedIn(errorCallback)) return;
+            StartPurchaseRequest order = orders[request.OrderId];
             orders.Remove(request.OrderId);
-            var granted = new List<ItemInstance>();
             foreach (ItemPurchaseRequest item in order.Items)
             {
-                ItemInstance owned = order.Account.Inventory.FirstOrDefault(i => i.ItemId == item.ItemId && i.CatalogVersion == order.CatalogVersion);
+                ItemInstance owned = session.Inventory.FirstOrDefault(i => i.ItemId == item.ItemId && i.CatalogVersion == order.CatalogVersion);
                 if (owned == null)
                 {
                     owned = new ItemInstance { ItemId = item.ItemId, CatalogVersion = order.CatalogVersion, RemainingUses = 0 };
-                    order.Account.Inventory.Add(owned);
+                    session.Inventory.Add(owned);
                 }
                 owned.RemainingUses = (owned.RemainingUses ?? 0) + (int)item.Quantity;
-                granted.Add(Copy(owned));
             }
-            resultCallback(new ConfirmPurchaseResult { OrderId = request.OrderId, Items = granted });
+            resultCallback(new ConfirmPurchaseResult());
         }
 
         /// <summary>Ranks every account holding the statistic, highest first (the player counts
@@ -165,7 +142,6 @@ namespace PlayFab
             {
                 leaderboard.Add(new PlayerLeaderboardEntry
                 {
-                    PlayFabId = ranked[position].PlayFabId,
                     DisplayName = ranked[position].DisplayName,
                     Position = position,
                     StatValue = StatValue(ranked[position], request.StatisticName)
@@ -179,7 +155,7 @@ namespace PlayFab
         public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             if (!LoggedIn(errorCallback)) return;
-            var result = new ExecuteCloudScriptResult { FunctionName = request.FunctionName };
+            var result = new ExecuteCloudScriptResult();
             Func<PlayFabBackend.Account, JObject, object> function;
             if (!PlayFabBackend.CloudScript.TryGetValue(request.FunctionName, out function))
             {
@@ -202,21 +178,13 @@ namespace PlayFab
         public static void WritePlayerEvent(WriteClientPlayerEventRequest request, Action<WriteEventResponse> resultCallback, Action<PlayFabError> errorCallback)
         {
             if (!LoggedIn(errorCallback)) return;
-            session.Events.Add(request);
-            resultCallback(new WriteEventResponse { EventId = Guid.NewGuid().ToString("N") });
+            resultCallback(new WriteEventResponse());
         }
 
         private static bool LoggedIn(Action<PlayFabError> errorCallback)
         {
             if (session != null) return true;
             errorCallback(Error(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method"));
-            return false;
-        }
-
-        private static bool FindOrder(string orderId, out Order order, Action<PlayFabError> errorCallback)
-        {
-            if (orders.TryGetValue(orderId, out order) && order.Account == session) return true;
-            errorCallback(Error(PlayFabErrorCode.InvalidParams, "No order " + orderId));
             return false;
         }
 

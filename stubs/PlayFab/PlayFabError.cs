@@ -9,7 +9,6 @@ namespace PlayFab
         Success,
         Unknown,
         InvalidParams,
-        AccountNotFound,
         NameNotAvailable,
         NotAuthenticated,
         CloudScriptNotFound,

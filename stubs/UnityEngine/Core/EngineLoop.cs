@@ -171,19 +171,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal static Type FindTypeByName(string name)
-        {
-            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type[] types;
-                try { types = assembly.GetTypes(); }
-                catch (ReflectionTypeLoadException e) { types = e.Types; }
-                foreach (Type t in types)
-                    if (t != null && (t.Name == name || t.FullName == name)) return t;
-            }
-            return null;
-        }
-
         // ------------------------------------------------------------------ components and lifecycle
 
         internal static Component CreateComponentObject(Type type)

@@ -14,12 +14,6 @@ namespace UnityEngine
             return so;
         }
 
-        public static ScriptableObject CreateInstance(string className)
-        {
-            Type type = EngineLoop.FindTypeByName(className);
-            return type != null ? CreateInstance(type) : null;
-        }
-
         public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
     }
 }

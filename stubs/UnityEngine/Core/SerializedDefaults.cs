@@ -33,7 +33,7 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(type)) return null;
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
-            if (type.IsAbstract || type.IsInterface || !type.IsDefined(typeof(SerializableAttribute), false) || typeof(Delegate).IsAssignableFrom(type)) return null;
+            if (type.IsAbstract || !type.IsDefined(typeof(SerializableAttribute), false)) return null;
             if (type.GetConstructor(Type.EmptyTypes) == null) return null;
             object value = Activator.CreateInstance(type);
             Fill(value, depth + 1);
