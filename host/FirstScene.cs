@@ -12,6 +12,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
+using static SceneFile;
+
 static class FirstScene
 {
     // What the host watches and drives once the scene is built.
@@ -108,79 +110,5 @@ static class FirstScene
         Set(StartGame, "serverSettings", Asset<ServerSettings>());
 
         foreach (GameObject root in roots) root.SetActive(true);
-    }
-
-    // ------------------------------------------------------------------ scene file helpers
-
-    static GameObject Root(string name, List<GameObject> roots, params Type[] components)
-    {
-        GameObject go = new GameObject(name, components);
-        go.SetActive(false);
-        roots.Add(go);
-        return go;
-    }
-
-    static RectTransform WindowCanvas(string name, List<GameObject> roots)
-    {
-        GameObject go = Root(name, roots, typeof(RectTransform));
-        Component<Canvas>(go).enabled = false;
-        RectTransform rect = (RectTransform)go.transform;
-        rect.sizeDelta = new Vector2(1920f, 1080f);
-        return rect;
-    }
-
-    static GameObject Child(string name, GameObject parent)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static T Component<T>(GameObject go) where T : Component
-    {
-        return go.AddComponent<T>();
-    }
-
-    // A UI element keeps its own RectTransform (the editor fills it when the element is added).
-    static T Element<T>(GameObject go) where T : VisualElementController
-    {
-        T element = Component<T>(go);
-        Set(element, "cachedRectTransform", go.transform);
-        return element;
-    }
-
-    // A window's canvas, camera and elements, as the editor's element search stores them.
-    static void Window(WindowController window, RectTransform canvas, Camera camera, params VisualElementController[] elements)
-    {
-        Set(window, "canvasRectTransform", canvas);
-        Set(window, "canvasCamera", camera);
-        Set(window, "allEllements", elements);
-        Set(window, "navigableElements", Array.FindAll(elements, e => e.Navegable));
-    }
-
-    static T Asset<T>() where T : ScriptableObject
-    {
-        return ScriptableObject.CreateInstance<T>();
-    }
-
-    static void Term(LanguageSource source, string term, string text)
-    {
-        source.AddTerm(term).Languages[0] = text;
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        Field(target, field).SetValue(target, value);
-    }
-
-    /// <summary>The instance field of that name, declared by the target's class or a base class.</summary>
-    public static FieldInfo Field(object target, string name)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) return f;
-        }
-        throw new MissingFieldException(target.GetType().Name, name);
     }
 }

@@ -12,7 +12,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-static class Program
+static partial class Program
 {
     const float FrameTime = 0.02f;
 
@@ -35,10 +35,13 @@ static class Program
         PlayFabBackend.TitleData["Version"] = "01.00";
         PlayFabBackend.TitleData["RedirectVersions"] = "{\"PC\": {\"Version\": \"01.00\", \"Port\": \"5056\"}}";
 
+        RegisterTitleData();
+        StartMetricsService();
         FirstScene.AddResources();
+        AddHeroResources();
         EngineLoop.AddScene("InitReduced", FirstScene.BuildInitReduced);
-        // Nothing of the menu is built: the flow only needs the scene to load.
-        EngineLoop.AddScene("MainMenu", null);
+        EngineLoop.AddScene("MainMenu", MenuScene.BuildMainMenu);
+        AddArenaScenes();
 
         string loaded = null;
         SceneManager.sceneLoaded += (scene, mode) =>
@@ -122,6 +125,12 @@ static class Program
         return 1;
     }
 
+    // Parts of the start kept in files of their own (Program.<Part>.cs).
+    static partial void RegisterTitleData();
+    static partial void StartMetricsService();
+    static partial void AddHeroResources();
+    static partial void AddArenaScenes();
+
     // The name goes into the panel's input field and the create button is pressed.
     static void TypeName()
     {
@@ -194,6 +203,6 @@ static class Program
 
     static T Field<T>(object target, string name)
     {
-        return (T)FirstScene.Field(target, name).GetValue(target);
+        return (T)SceneFile.Field(target, name).GetValue(target);
     }
 }
