@@ -14,7 +14,7 @@ using UnityEngine.EventSystems;
 
 using static SceneFile;
 
-static class FirstScene
+static partial class FirstScene
 {
     // What the host watches and drives once the scene is built.
     public static StartGame StartGame;
@@ -26,6 +26,8 @@ static class FirstScene
     {
         GameSettings gameSettings = Asset<GameSettings>();
         gameSettings.GameNetworkSettings.clientDisconnectTimeoutMS = 10000;
+        SetMenuSettings(gameSettings);
+        SetPlaySettings(gameSettings);
         EngineLoop.AddResource(GameSettings.gameSettingsFile, gameSettings);
 
         ScriptableVersionInfo versionInfo = Asset<ScriptableVersionInfo>();
@@ -33,6 +35,11 @@ static class FirstScene
         versionInfo.versionMinor = 0;
         EngineLoop.AddResource(ScriptableVersionInfo.path, versionInfo);
     }
+
+    // The values the menu jobs read (matchmaking, sync clock, ...) and those play reads (hero, ball,
+    // match, rounds, end of game, score, computer), in files of their own.
+    static partial void SetMenuSettings(GameSettings gameSettings);
+    static partial void SetPlaySettings(GameSettings gameSettings);
 
     /// <summary>InitReduced. Roots are built inactive and woken in order once their fields are set,
     /// as the engine wakes a scene after reading it.</summary>

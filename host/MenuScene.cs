@@ -18,10 +18,12 @@ static partial class MenuScene
         BuildHeroWindows();
         BuildProfileWindows();
         BuildSocialWindows();
+        BuildSettingsWindows();
         LinkCore();
         LinkHeroWindows();
         LinkProfileWindows();
         LinkSocialWindows();
+        LinkSettingsWindows();
         foreach (GameObject root in Roots) root.SetActive(true);
     }
 
@@ -45,11 +47,14 @@ static partial class MenuScene
     {
     }
 
-    // The window groups: the hero and profile windows, the social, chest and voucher windows.
+    // The window groups: the hero and profile windows; the social, chest and voucher windows; the
+    // settings windows.
     static partial void BuildHeroWindows();
     static partial void BuildProfileWindows();
     static partial void BuildSocialWindows();
+    static partial void BuildSettingsWindows();
     static partial void LinkHeroWindows();
     static partial void LinkProfileWindows();
     static partial void LinkSocialWindows();
+    static partial void LinkSettingsWindows();
 }
