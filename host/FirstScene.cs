@@ -28,6 +28,7 @@ static partial class FirstScene
         gameSettings.GameNetworkSettings.clientDisconnectTimeoutMS = 10000;
         SetMenuSettings(gameSettings);
         SetPlaySettings(gameSettings);
+        AddMenuAssets();
         EngineLoop.AddResource(GameSettings.gameSettingsFile, gameSettings);
 
         ScriptableVersionInfo versionInfo = Asset<ScriptableVersionInfo>();
@@ -40,6 +41,8 @@ static partial class FirstScene
     // match, rounds, end of game, score, computer), in files of their own.
     static partial void SetMenuSettings(GameSettings gameSettings);
     static partial void SetPlaySettings(GameSettings gameSettings);
+    // The data assets the menu windows read (catalogs, profile, skill, talent, hero and pose data).
+    static partial void AddMenuAssets();
 
     /// <summary>InitReduced. Roots are built inactive and woken in order once their fields are set,
     /// as the engine wakes a scene after reading it.</summary>
