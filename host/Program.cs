@@ -36,8 +36,8 @@ static partial class Program
         PlayFabBackend.TitleData["RedirectVersions"] = "{\"PC\": {\"Version\": \"01.00\", \"Port\": \"5056\"}}";
 
         RegisterTitleData();
-        StartMetricsService();
         FirstScene.AddResources();
+        StartMetricsService();
         AddHeroResources();
         EngineLoop.AddScene("InitReduced", FirstScene.BuildInitReduced);
         EngineLoop.AddScene("MainMenu", MenuScene.BuildMainMenu);

@@ -13,7 +13,10 @@ public class AzureSQLMetrics : IMetrics
 	//UNA COSA IMPORTANTE: Ya sé que seguramente sea la menos eficiente la forma en la que gestiono las url para guardar los datos, 
 	//pero dada la forma que tenemos de formar las conexiones no tenía otra forma, puesto que a la url no se le pueden pasar Headers
 	//siendo así la opción de POST inviable.
-	public AzureSQLMetrics(){}
+	private readonly string serviceAddress;
+
+	/// <summary>serviceAddress: the metrics service's base address (scheme, host and port), from the settings.</summary>
+	public AzureSQLMetrics(string serviceAddress){ this.serviceAddress = serviceAddress; }
 
 	#region IMetrics implementation
 
@@ -29,7 +32,7 @@ public class AzureSQLMetrics : IMetrics
 	public IEnumerator SaveMetricsAsync (GeneralMetrics general, PlayerMetrics[] players)
 	{
 		// Servicio para guardar las métricas de la tabla Game
-		string gameString = "http://metrics.example/MetricsService.svc/SaveMetrics/"+ general.version + "/" + general.mode +  "/" +  general.type +  "/" +  general.arena +  "/" +  general.winner +  "/" +  general.finalHP1 +  "/" +  general.finalHP2 +  "/" + 
+		string gameString = serviceAddress + "/MetricsService.svc/SaveMetrics/"+ general.version + "/" + general.mode +  "/" +  general.type +  "/" +  general.arena +  "/" +  general.winner +  "/" +  general.finalHP1 +  "/" +  general.finalHP2 +  "/" + 
 		                    general.initialHP + "/" +  general.serveMade + "/" +  general.serveScored +  "/" +  general.totalTime +  "/" +  general.streakMade +  "/" +  general.totalStreak + "/";
 
 		EditorDebug.Log("Guardando Métricas Game. Espere...");
@@ -55,7 +58,7 @@ public class AzureSQLMetrics : IMetrics
 			for(int i=0; i < players.Length; i++)
 			{
 				// Servicio para guardar las métricas de la tabla PlayerGame
-				string playerString = "http://metrics.example/MetricsService.svc/SavePlayerGameMetrics/" + gameId + "/" + (i+1) + "/" + 
+				string playerString = serviceAddress + "/MetricsService.svc/SavePlayerGameMetrics/" + gameId + "/" + (i+1) + "/" + 
 					                  players[i].playerName + "/" + players[i].characterNumber + "/" + players[i].team + "/" + (players[i].winner?"1":"0") + "/" + 
 									  players[i].matchmakingTime + "/";
 
@@ -70,7 +73,7 @@ public class AzureSQLMetrics : IMetrics
 				// Servicio para guardar las métricas de la tabla PlayerComboMetrics
 				if(check)
 				{
-					playerString = "http://metrics.example/MetricsService.svc/SavePlayerComboMetrics/" + gameId + "/" + (i+1) + "/" + 
+					playerString = serviceAddress + "/MetricsService.svc/SavePlayerComboMetrics/" + gameId + "/" + (i+1) + "/" + 
 						            players[i].blockComboMade + "/" + players[i].jumpComboMade + "/" + players[i].dashBlockComboMade + "/" + players[i].blockJumpComboMade + "/" + 
 						            players[i].dashBlockJumpcomboMade + "/";
 
@@ -86,7 +89,7 @@ public class AzureSQLMetrics : IMetrics
 				// Servicio para guardar las métricas de la tabla PlayerActionMetrics
 				if(check)
 				{
-					playerString = "http://metrics.example/MetricsService.svc/SavePlayerActionMetrics/" + gameId + "/" + (i+1) + "/" + 
+					playerString = serviceAddress + "/MetricsService.svc/SavePlayerActionMetrics/" + gameId + "/" + (i+1) + "/" + 
 						players[i].godBlessingsMade + "/" + players[i].staminaRecovered + "/" + players[i].energyRecovered + "/";
 
 					www = new WWW(playerString);
@@ -101,7 +104,7 @@ public class AzureSQLMetrics : IMetrics
 				// Servicio para guardar las métricas de la tabla PlayerNormalLaunch
 				if(check)
 				{
-					playerString = "http://metrics.example/MetricsService.svc/SavePlayerNormalLaunchMetrics/" + gameId + "/" + (i+1) + "/" + 
+					playerString = serviceAddress + "/MetricsService.svc/SavePlayerNormalLaunchMetrics/" + gameId + "/" + (i+1) + "/" + 
 						players[i].normalShotMade + "/" + players[i].normalShotScored + "/" + players[i].normalShotDamage + "/" + players[i].normalImprovedShotMade + "/" +
 						players[i].normalImprovedShotScored + "/" + players[i].normalImprovedShotDamage + "/";
 
@@ -117,7 +120,7 @@ public class AzureSQLMetrics : IMetrics
 				// Servicio para guardar las métricas de la tabla PlayerEffectLaunch
 				if(check)
 				{
-					playerString = "http://metrics.example/MetricsService.svc/SavePlayerEffectLaunchMetrics/" + gameId + "/" + (i+1) + "/" + 
+					playerString = serviceAddress + "/MetricsService.svc/SavePlayerEffectLaunchMetrics/" + gameId + "/" + (i+1) + "/" + 
 						players[i].effectShotMade + "/" + players[i].effectShotScored + "/" + players[i].effectShotDamage + "/" + players[i].effectImprovedShotMade + "/" +
 						players[i].effectImprovedShotScored + "/" + players[i].effectImprovedShotDamage + "/";
 					
@@ -133,7 +136,7 @@ public class AzureSQLMetrics : IMetrics
 				// Servicio para guardar las métricas de la tabla PlayerParabolicLaunch
 				if(check)
 				{
-					playerString = "http://metrics.example/MetricsService.svc/SavePlayerParabolicLaunchMetrics/" + gameId + "/" + (i+1) + "/" + 
+					playerString = serviceAddress + "/MetricsService.svc/SavePlayerParabolicLaunchMetrics/" + gameId + "/" + (i+1) + "/" + 
 						players[i].parabolicShotMade + "/" + players[i].parabolicShotScored + "/" + players[i].parabolicShotDamage + "/" + players[i].parabolicImprovedShotMade + "/" +
 						players[i].parabolicImprovedShotScored + "/" + players[i].parabolicImprovedShotDamage + "/";
 
@@ -149,7 +152,7 @@ public class AzureSQLMetrics : IMetrics
 				// Servicio para guardar las métricas de la tabla PlayerSkills
 				if(check)
 				{
-					playerString = "http://metrics.example/MetricsService.svc/SavePlayerSkillsMetrics/" + gameId + "/" + (i+1) + "/" + 
+					playerString = serviceAddress + "/MetricsService.svc/SavePlayerSkillsMetrics/" + gameId + "/" + (i+1) + "/" + 
 						players[i].offensiveBasicSkillMade + "/" + players[i].offensiveBasicSkillScored + "/" + players[i].offensiveBasicSkillDamage + "/" + 
 						players[i].offensiveUltimateSkillMade + "/" + players[i].offensiveUltimateSkillScored + "/" + players[i].offensiveUltimateSkillDamage + "/" +
 						players[i].defensiveBasicSkillMade + "/" + players[i].defensiveBasicSkillScored + "/" + players[i].defensiveBasicSkillDamage + "/" + 
@@ -170,7 +173,7 @@ public class AzureSQLMetrics : IMetrics
 				{
 					// Bools go as "1" or "0" in the path, the same as the PlayerGame winner
 					// segment.
-					playerString = "http://metrics.example/MetricsService.svc/SavePlayerMaxDamageMetrics/" + gameId + "/" + (i+1) + "/" + 
+					playerString = serviceAddress + "/MetricsService.svc/SavePlayerMaxDamageMetrics/" + gameId + "/" + (i+1) + "/" + 
 						players[i].typeMaxDamage + "/" + (players[i].isSkillMaxDamage?"1":"0") + "/" + (players[i].isCriticMaxDamage?"1":"0") + "/" + (players[i].isImprovedMaxDamage?"1":"0") + "/" +
 						players[i].maxDamage + "/";
 

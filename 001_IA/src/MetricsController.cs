@@ -32,7 +32,7 @@ public class MetricsController : MonoBehaviour
 
     private const int MaxPlayers = 4;
 
-    private readonly List<IMetrics> metricsStores = new List<IMetrics> { new AzureSQLMetrics() };
+    private List<IMetrics> metricsStores;
 
     private GeneralMetrics general;
     /// <summary>Indexed by player number - 1; null for a player never initialized.</summary>
@@ -45,6 +45,8 @@ public class MetricsController : MonoBehaviour
 
     private void Awake()
     {
+        GameSettings gameSettings = (GameSettings)Resources.Load(GameSettings.gameSettingsFile, typeof(GameSettings));
+        metricsStores = new List<IMetrics> { new AzureSQLMetrics(gameSettings.BackendSettings.MetricsServiceAddress) };
         ResetMetrics();
     }
 

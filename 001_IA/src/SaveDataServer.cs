@@ -26,6 +26,11 @@ public class SaveDataServer : MonoBehaviour
         /// The PlayFab title the game signs in to.
         /// </summary>
         public string TitleId;
+
+        /// <summary>
+        /// The metrics service's base address (scheme, host and port) the match metrics go to.
+        /// </summary>
+        public string MetricsServiceAddress;
     }
 
     private const string CustomIdKey = "PlayFabCustomId";
