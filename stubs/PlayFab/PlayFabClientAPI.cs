@@ -150,8 +150,8 @@ namespace PlayFab
             resultCallback(new GetLeaderboardAroundPlayerResult { Leaderboard = leaderboard });
         }
 
-        /// <summary>Runs the registered function. As on the real backend, a missing or failing
-        /// function still answers through the result callback, with Error set.</summary>
+        /// <summary>Runs the backend's function. As on the real backend, a missing, refusing or
+        /// failing function still answers through the result callback, with Error set.</summary>
         public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             if (!LoggedIn(errorCallback)) return;
@@ -167,6 +167,10 @@ namespace PlayFab
             try
             {
                 result.FunctionResult = function(session, args);
+            }
+            catch (PlayFabBackend.CloudScriptError e)
+            {
+                result.Error = new ScriptExecutionError { Error = e.Code.ToString(), Message = e.Message };
             }
             catch (Exception e)
             {

@@ -13,6 +13,10 @@ namespace PlayFab
         NotAuthenticated,
         CloudScriptNotFound,
         JavascriptException,
+        ItemNotFound,
+        UsersAlreadyFriends,
+        CouponCodeNotFound,
+        CouponAlreadyRedeemed,
     }
 
     public class PlayFabError
