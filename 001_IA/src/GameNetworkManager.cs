@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// The persistent manager of the first scene. Awake makes it the Instance, keeps it across scene
 /// loads, reads the game settings and creates and initializes the flow, menu network, matchmaking
-/// and party managers on its own object. It holds the selection of the coming match (player count,
+/// and party managers and the game starter on its own object. It holds the selection of the coming match (player count,
 /// arena, every player's hero and profile) and talks to Photon: it connects, joins the lobby,
 /// answers the Photon callbacks, gives every player of a found room a seat (the player number)
 /// and sends the match-wide signals (talents, final signal, rematch) as RPCs.
@@ -97,6 +97,7 @@ public class GameNetworkManager : Photon.PunBehaviour
     public MenuNetwork MenuNetwork { get; private set; }
     public MatchmakingManager MatchmakingManager { get; private set; }
     public PartyManager PartyManager { get; private set; }
+    public GameStarter GameStarter { get; private set; }
 
     [HideInInspector]
     public GlobalSelection CurrentGlobalSelection;
@@ -134,11 +135,13 @@ public class GameNetworkManager : Photon.PunBehaviour
         MenuNetwork = gameObject.AddComponent<MenuNetwork>();
         MatchmakingManager = gameObject.AddComponent<MatchmakingManager>();
         PartyManager = gameObject.AddComponent<PartyManager>();
+        GameStarter = gameObject.AddComponent<GameStarter>();
 
         PartyManager.Initialize(this);
         MenuNetwork.Initialize(this, PartyManager);
         MatchmakingManager.Initialize(this, MenuNetwork, PartyManager);
         FlowManager.Initialize(this, MenuNetwork, MatchmakingManager, PartyManager, SoundManager.Instance);
+        GameStarter.Initialize(this);
     }
 
     #region Connection
@@ -333,7 +336,7 @@ public class GameNetworkManager : Photon.PunBehaviour
 
     /// <summary>
     /// A match starts: the search that found it is over, so the menu is idle when it comes back,
-    /// and the signals of the previous match are forgotten.
+    /// and the signals of the previous match are forgotten. The battle is set up in the arena.
     /// </summary>
     public void GamePlaySceneLoaded()
     {
@@ -342,6 +345,7 @@ public class GameNetworkManager : Photon.PunBehaviour
         finalSignalPlayers.Clear();
         restartPlayers.Clear();
         EditorTools.EditorDebug.Log("Gameplay scene loaded in " + (Time.time - TimeInitLoad) + " s");
+        GameStarter.StartBattle();
     }
 
     /// <summary>

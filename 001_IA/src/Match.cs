@@ -893,8 +893,8 @@ public class Match : MonoBehaviour
     }
 
     /// <summary>
-    /// The game is over: the heroes stop, the final scores and the MVP are settled and the end
-    /// screen shows the winner.
+    /// The game is over: the heroes stop, the final scores and the MVP are settled, the end screen
+    /// shows the winner and a ranked game's result goes to the backend.
     /// </summary>
     public void BeginEndGame(int teamWinner)
     {
@@ -910,6 +910,50 @@ public class Match : MonoBehaviour
         if (guiController != null)
         {
             guiController.StartEndPhase(teamWinner);
+        }
+        Match.Settings.GameType gameType = gameSettings.MatchSettings.CurrentGameType;
+        if (gameType == Match.Settings.GameType.OnlineRanked || gameType == Match.Settings.GameType.IARanked)
+        {
+            SendEndMatch(teamWinner);
+        }
+    }
+
+    /// <summary>
+    /// A ranked game's result goes to the backend for each hero a person plays on this machine,
+    /// with the team ratings of the selections; the rewards it answers go to the end screen.
+    /// </summary>
+    private void SendEndMatch(int teamWinner)
+    {
+        GameNetworkManager gameNetworkManager = GameNetworkManager.Instance;
+        int[] teamElo = new int[2];
+        int[] teamPlayers = new int[2];
+        foreach (GameNetworkManager.HeroSelection selection in gameNetworkManager.CurrentHeroSelections)
+        {
+            teamElo[selection.team - 1] += selection.currentElo;
+            teamPlayers[selection.team - 1]++;
+        }
+
+        for (int i = 0; GetLocalHeroCharacter(i) != null; i++)
+        {
+            HeroCharacter hero = GetLocalHeroCharacter(i);
+            if (hero.heroController.ControllingEntity != HeroController.EntityTypes.Human)
+            {
+                continue;
+            }
+            int team = hero.GetTeam();
+            ScoreManager.ScorePlayer score = scoreManager.GetPlayerScore(hero.GetPlayerNumber());
+            SaveDataManager.Server.EndMatch(SaveDataManager.Server.PlayfabId, hero.GetCharacterName(), team == teamWinner,
+                gameNetworkManager.CurrentGlobalSelection.arena, WoRTools.ConvertGameMode(gameSettings.MatchSettings.CurrentGameType, gameSettings.MatchSettings.CurrentGameMode),
+                score.totalScore, (int)scoreManager.GetMVPScore(), (long)(Time.time - gameNetworkManager.TimeInitLoad),
+                score.damage, score.assist, score.stopBall, score.epicStopBall, score.combo,
+                teamElo[team - 1] / Mathf.Max(1, teamPlayers[team - 1]), teamElo[2 - team] / Mathf.Max(1, teamPlayers[2 - team]),
+                callback =>
+                {
+                    if (callback.isSuccess && guiController != null)
+                    {
+                        guiController.SendRewardCallBackData(callback.success);
+                    }
+                });
         }
     }
 

@@ -177,8 +177,24 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             playerStats[5].text = playersData[playerIndex].objetivoArena.ToString();
         }
 
+        /// <summary>
+        /// The talent rows follow the stats rows: in single mode the two heroes fill the player1
+        /// and player3 rows.
+        /// </summary>
         void SetAllPlayerTalents()
         {
+            if (_gameSettings.GameNetworkSettings.singleMode)
+            {
+                SetTalents(heroCharacters[0], player1Talents);
+                SetTalents(heroCharacters[1], player3Talents);
+            }
+            else
+            {
+                SetTalents(heroCharacters[0], player1Talents);
+                SetTalents(heroCharacters[1], player2Talents);
+                SetTalents(heroCharacters[2], player3Talents);
+                SetTalents(heroCharacters[3], player4Talents);
+            }
         }
 
         /// <summary>
@@ -287,12 +303,32 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             }
         }
 
+        /// <summary>
+        /// player is the 0-based slot (player number - 1); a player who left shows the left sprite,
+        /// any other status the rematch wish.
+        /// </summary>
         public void ChangeRematchStatus(int player, int statusType)
         {
+            _playerRematchStatus[player].sprite = statusType == (int)GUIControlller.PlayerStatusRematchPanel.Disconnected ? _playerLeft : _playerWantRematch;
         }
 
+        /// <summary>
+        /// One rematch entry per player of the match, by player number, with its name and no answer
+        /// yet; the entries of absent players are hidden.
+        /// </summary>
         void InitRematchPanel(GameNetworkManager GameNetworkManager)
         {
+            for (int i = 0; i < _playerRematchReferences.Length; i++)
+            {
+                _playerRematchReferences[i].SetActive(i < GameNetworkManager.CurrentGlobalSelection.numberOfPlayers);
+            }
+
+            for (int i = 0; i < GameNetworkManager.CurrentGlobalSelection.numberOfPlayers; i++)
+            {
+                int playerNumber = GameNetworkManager.CurrentHeroSelections[i].playerNumber - 1;
+                _playerRematchNames[playerNumber].text = SaveData.GetCleanUserName(GameNetworkManager.CurrentHeroSelections[i].playerName);
+                _playerRematchStatus[playerNumber].sprite = _playerNotAnswered;
+            }
         }
     }
 }
