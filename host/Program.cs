@@ -2,8 +2,9 @@
 // and the scenes, loads the first scene (InitReduced) and runs frames on the engine stand-in's
 // loop. What the person gives (a name, a server) comes from --name / --server or, when a window
 // asks and no argument is left, from a line of standard input. It prints the game's log and a
-// "[host]" line for each step it sees, and stops once the MainMenu scene is loaded with the flow
-// in MainMenu, or after a bounded time of game time.
+// "[host]" line for each step it sees. Once the MainMenu scene is loaded with the flow in MainMenu
+// it takes the player's input from standard input (Input.cs) and stops at its end; it stops with 1
+// when the main menu isn't reached within a bounded time of game time.
 using System;
 using System.Collections.Generic;
 using PixelCustomMenuSystem;
@@ -31,22 +32,20 @@ static partial class Program
             else if (args[i] == "--seconds") maxSeconds = float.Parse(args[++i]);
         }
 
-        // The backend's title data, as SaveDataServer's sync reads it.
-        PlayFabBackend.TitleData["Version"] = "01.00";
-        PlayFabBackend.TitleData["RedirectVersions"] = "{\"PC\": {\"Version\": \"01.00\", \"Port\": \"5056\"}}";
-
         RegisterTitleData();
         FirstScene.AddResources();
         StartMetricsService();
         AddHeroResources();
         EngineLoop.AddScene("InitReduced", FirstScene.BuildInitReduced);
         EngineLoop.AddScene("MainMenu", MenuScene.BuildMainMenu);
+        EngineLoop.AddScene("Menu3D", MenuScene.BuildMenu3D);
+        EngineLoop.AddScene("TransitionScene", MenuScene.BuildTransitionScene);
         AddArenaScenes();
 
         string loaded = null;
         SceneManager.sceneLoaded += (scene, mode) =>
         {
-            loaded = scene.name;
+            if (mode == LoadSceneMode.Single) loaded = scene.name;
             Say("scene loaded: " + scene.name);
         };
         SceneManager.LoadScene("InitReduced");
@@ -70,7 +69,7 @@ static partial class Program
                 ServerSettings server = Field<ServerSettings>(FirstScene.StartGame, "serverSettings");
                 Say("main menu reached after " + Time.realtimeSinceStartup.ToString("0.00") + " s of game time; user " + SaveDataManager.Data.UserName
                     + ", server " + server.ServerAddress + ":" + server.ServerPort + ", Photon " + PhotonNetwork.connectionState);
-                return 0;
+                return RunInput();
             }
             if (loaded != "InitReduced") continue;
 
@@ -184,7 +183,8 @@ static partial class Program
     // A window is on screen while it is active and its canvas is on.
     static bool Shown(WindowController window)
     {
-        return window.gameObject.activeInHierarchy && window.GetComponentInParent<Canvas>().enabled;
+        Canvas canvas = window.GetComponentInParent<Canvas>();
+        return window.gameObject.activeInHierarchy && (canvas == null || canvas.enabled);
     }
 
     static string Ask(string what)

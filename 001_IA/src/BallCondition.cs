@@ -84,6 +84,22 @@ public class BallCondition : SkillsNature
         skillNatureParameters.ethereal = false;
     }
 
+    /// <summary>
+    /// A decoy ends on what it reached (SkillsNature.CheckFake); at a goal of the other team a
+    /// scorer decoy still deals its hit.
+    /// </summary>
+    public override void DestroyObject(GameObject impactedObject = null, Vector3 position = default)
+    {
+        Goal goal = impactedObject.GetComponent<Goal>();
+        ModifierData modifierData = new ModifierData();
+        modifierData.idBall = ballController.idBall;
+        modifierData.position = myTransform.position;
+        modifierData.destroyType = goal != null ? ModifierData.DestroyType.Goal : ModifierData.DestroyType.Reception;
+        if (goal != null)
+            modifierData.goalData = goal.LoadGoalData(ballController);
+        ballController.ConfirmDestroy(modifierData);
+    }
+
     public void SetDamageModifier(List<SkillsNatureStackState> listDamageModification)
     {
         damageModifier = listDamageModification;

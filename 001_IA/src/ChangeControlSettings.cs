@@ -76,10 +76,47 @@ public class ChangeControlSettings : MonoBehaviour {
   }
 
   void DelayedStart () {
+    // Players[0] is the keyboard and Players[n] pad n; a screen whose pad is not attached waits
+    // for the next device change.
+    if (ControlSettings.Instance.Players == null || ControlSettings.Instance.Players.Count <= numPlayer) {
+      return;
+    }
+    matchPlayer = ControlSettings.Instance.Players[numPlayer];
+    matchPlayerKeyboard = ControlSettings.Instance.Players[0];
+    LoadControls();
   }
 
   // Public Methods
   public void LoadControls () {
+    // The buttons are hooked once; they read the players when pressed, so they follow a pad change.
+    if (!init) {
+      init = true;
+      buttonDefaultControls.onClick.AddListener(OnDefaultControlClick);
+      buttonUp.onClick.AddListener(() => OnClick(buttonUp, matchPlayer.PlayerActions.Up, null));
+      buttonDown.onClick.AddListener(() => OnClick(buttonDown, matchPlayer.PlayerActions.Down, null));
+      buttonRight.onClick.AddListener(() => OnClick(buttonRight, matchPlayer.PlayerActions.Right, null));
+      buttonLeft.onClick.AddListener(() => OnClick(buttonLeft, matchPlayer.PlayerActions.Left, null));
+      buttonNormalLaunch.onClick.AddListener(() => OnClick(buttonNormalLaunch, matchPlayer.PlayerActions.NormalLaunch, matchPlayerKeyboard.PlayerActions.NormalLaunch));
+      buttonEffectLaunch.onClick.AddListener(() => OnClick(buttonEffectLaunch, matchPlayer.PlayerActions.EffectLaunch, matchPlayerKeyboard.PlayerActions.EffectLaunch));
+      buttonParabolicLaunch.onClick.AddListener(() => OnClick(buttonParabolicLaunch, matchPlayer.PlayerActions.ParabolicLaunch, matchPlayerKeyboard.PlayerActions.ParabolicLaunch));
+      buttonPass.onClick.AddListener(() => OnClick(buttonPass, matchPlayer.PlayerActions.Pass, matchPlayerKeyboard.PlayerActions.Pass));
+      buttonParabolicPass.onClick.AddListener(() => OnClick(buttonParabolicPass, matchPlayer.PlayerActions.ParabolicPass, null));
+      buttonJump.onClick.AddListener(() => OnClick(buttonJump, matchPlayer.PlayerActions.Jump, matchPlayerKeyboard.PlayerActions.Jump));
+      buttonBlock.onClick.AddListener(() => OnClick(buttonBlock, matchPlayer.PlayerActions.Block, matchPlayerKeyboard.PlayerActions.Block));
+      buttonDash.onClick.AddListener(() => OnClick(buttonDash, matchPlayer.PlayerActions.Dash, matchPlayerKeyboard.PlayerActions.Dash));
+      buttonGodBlessing.onClick.AddListener(() => OnClick(buttonGodBlessing, matchPlayer.PlayerActions.GodBlessing, matchPlayerKeyboard.PlayerActions.GodBlessing));
+      buttonBasic.onClick.AddListener(() => OnClick(buttonBasic, matchPlayer.PlayerActions.Basic, matchPlayerKeyboard.PlayerActions.Basic));
+      buttonUltimate.onClick.AddListener(() => OnClick(buttonUltimate, matchPlayer.PlayerActions.Ultimate, matchPlayerKeyboard.PlayerActions.Ultimate));
+      buttonModifier.onClick.AddListener(() => OnClick(buttonModifier, matchPlayer.PlayerActions.ModifierAction, null));
+    }
+    // Removed first so a player reloaded here is not told twice.
+    matchPlayer.PlayerActions.PlayerActionChange -= PlayerActionChange;
+    matchPlayer.PlayerActions.PlayerActionChange += PlayerActionChange;
+    if (numPlayer == 1) {
+      matchPlayerKeyboard.PlayerActions.PlayerActionChange -= PlayerActionChange;
+      matchPlayerKeyboard.PlayerActions.PlayerActionChange += PlayerActionChange;
+    }
+    LoadTextControls();
   }
 
   /// <summary>
@@ -324,7 +361,27 @@ public class ChangeControlSettings : MonoBehaviour {
     listeningPAD = action;
   }
 
+  /// <summary>
+  /// A listened binding arrived on the pad or the keyboard: the other one stops listening and gets
+  /// its old binding back, then both maps are saved and the labels rebuilt.
+  /// </summary>
   void PlayerActionChange () {
+    if (listeningPAD != null && listeningPAD.IsListeningForBinding) {
+      listeningPAD.StopListeningForBinding();
+      listeningPAD.AddBinding(bindingPAD);
+    }
+    if (listeningKeyboard != null && listeningKeyboard.IsListeningForBinding) {
+      listeningKeyboard.StopListeningForBinding();
+      listeningKeyboard.AddBinding(bindingKeyboard);
+    }
+    listeningPAD = null;
+    listeningKeyboard = null;
+    savedClickButton = null;
+    matchPlayer.SaveControlMap();
+    if (numPlayer == 1) {
+      matchPlayerKeyboard.SaveControlMap();
+    }
+    LoadTextControls();
   }
   /// <summary>
   /// PlayerPrefs key for each control type. Any other type gives an empty key.

@@ -229,7 +229,15 @@ public class ChatSystemManager : Photon.MonoBehaviour
 
 	void ShowNewText (string username, string newText, Color color)
 	{
-		string fullMessage = "<#FFA41D>" + SaveData.GetCleanUserName (username) + "</color> " + newText;
+		//Check for bad words
+		string lastText = newText;
+		if (System.Convert.ToBoolean(PlayerPrefs.GetInt("BadWordFilter", 1))) {
+			for (int i = 0; i < managers.Length; i++) {
+				lastText = Crosstales.BWF.BWFManager.ReplaceAll (lastText, managers [i], testSources);
+			}
+		}
+
+		string fullMessage = "<#FFA41D>" + SaveData.GetCleanUserName (username) + "</color> " + lastText;
 
 		//Move old texts up.
 		for (int i = texts.Length - 2; i >= 0; --i) {
@@ -242,14 +250,6 @@ public class ChatSystemManager : Photon.MonoBehaviour
 			for (int i = texts.Length - 2; i >= 0; --i) {
 				texts [i + 1].text = texts [i].text;
 				texts [i + 1].color = texts [i].color;
-			}
-		}
-
-		//Check for bad words
-		string lastText = newText;
-		if (System.Convert.ToBoolean(PlayerPrefs.GetInt("BadWordFilter"))) {
-			for (int i = 0; i < managers.Length; i++) {
-				lastText = Crosstales.BWF.BWFManager.ReplaceAll (lastText, managers [i], testSources);
 			}
 		}
 

@@ -18,6 +18,18 @@ public class DebugOnScreen : MonoBehaviour {
 	List<SkillsNature> activeSkills= new List<SkillsNature>();
 	List<Pair> skillDebugs= new List<Pair>();
 	/// <summary>
+	/// Init is retried each frame until gameplay is active; from then on the elements follow
+	/// their targets and show their data.
+	/// </summary>
+	void Update(){
+		Init();
+		if(!Match.Instance.IsGameplayActive())return;
+		UpdateActiveSkills();
+		SyncSizes();
+		SyncData();
+		SyncPositions();
+	}
+	/// <summary>
 	/// Works only while gameplay is active. Existing elements are kept and only null slots are
 	/// created, so calling it again adds no duplicates.
 	/// </summary>

@@ -116,6 +116,7 @@ public class FlowManager : MonoBehaviour
             case MatchmakingManager.PlayerMatchmakingState.None:
                 if (somePlayerLeftAtLoading)
                 {
+                    somePlayerLeftAtLoading = false;
                     UnityEventHelper.InvokeIfNotNull(GameAction.onEnableAlertPopup, new PopupManager.AlertInfo(ScriptLocalization.Popups.LeftGameLoading, 3f));
                 }
 

@@ -18,12 +18,32 @@ public class MatchNetwork : Photon.MonoBehaviour
 
     #region Character selection
 
+    private Coroutine startCharSelectCoroutine;
+
     /// <summary>
-    /// Called when the found match is left. The character selection is started by
-    /// MatchmakingManager, so nothing is pending here.
+    /// Called once every player of a found match has sent the ready signal: after the same 2
+    /// seconds as the match against the computer (MatchmakingManager), the character selection
+    /// starts with its 30 seconds.
+    /// </summary>
+    public void StartCharSelectCoroutine()
+    {
+        startCharSelectCoroutine = StartCoroutine(StartCharSelect());
+    }
+
+    private IEnumerator StartCharSelect()
+    {
+        yield return new WaitForSeconds(2f);
+        startCharSelectCoroutine = null;
+        PixelCustomMenuSystem.GameAction.onStartCharacterSelection.InvokeIfNotNull(30f);
+    }
+
+    /// <summary>
+    /// Called when the found match is left: a pending start of the selection is dropped.
     /// </summary>
     public void StopStartCharSelectCoroutine()
     {
+        if (startCharSelectCoroutine != null)
+            StopCoroutine(startCharSelectCoroutine);
     }
 
     #endregion

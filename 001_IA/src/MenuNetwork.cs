@@ -182,6 +182,12 @@ public class MenuNetwork : Photon.MonoBehaviour
         {
             GameAction.onUpdatePlayerMarks.InvokeIfNotNull(playerNumber);
         }
+
+        // The last player's signal starts the character selection.
+        if (PlayerReadyMatchFoundList.Count == gameNetworkManager.CurrentGlobalSelection.numberOfPlayers)
+        {
+            MatchNetwork.Instance.StartCharSelectCoroutine();
+        }
     }
 
     public void CreateCustomRoom()

@@ -1,6 +1,6 @@
 // Stand-in for BehaviorDesigner.Runtime's tree components: a BehaviorTree holds a root task (set
-// through GetBehaviorSource().RootTask, as the editor's serialized tree would) and runs it one tick
-// per frame while enabled.
+// through GetBehaviorSource().RootTask, as the editor's serialized tree would, or a copy of its
+// ExternalBehavior asset's tree taken when it starts) and runs it one tick per frame while enabled.
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 
@@ -11,8 +11,18 @@ namespace BehaviorDesigner.Runtime
         public Task RootTask { get; set; }
     }
 
+    // A tree kept as an asset; each BehaviorTree using it runs a copy of its own.
+    public class ExternalBehavior : ScriptableObject
+    {
+        readonly BehaviorSource source = new BehaviorSource();
+
+        public BehaviorSource GetBehaviorSource() { return source; }
+    }
+
     public abstract class Behavior : MonoBehaviour
     {
+        // Each instance of a tree has its own tasks: a copy does not share them.
+        [System.NonSerialized]
         readonly BehaviorSource source = new BehaviorSource();
         bool awoken, executing;
 
@@ -21,8 +31,12 @@ namespace BehaviorDesigner.Runtime
 
         public BehaviorSource GetBehaviorSource() { return source; }
 
+        public ExternalBehavior ExternalBehavior { get; set; }
+
         void EnableBehavior()
         {
+            if (source.RootTask == null && ExternalBehavior != null && ExternalBehavior.GetBehaviorSource().RootTask != null)
+                source.RootTask = ExternalBehavior.GetBehaviorSource().RootTask.Copy();
             if (source.RootTask == null || executing)
                 return;
             if (!awoken)

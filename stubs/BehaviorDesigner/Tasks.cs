@@ -65,6 +65,14 @@ namespace BehaviorDesigner.Runtime.Tasks
         }
 
         internal virtual void Complete() { OnBehaviorComplete(); }
+
+        // A fresh copy of this task (and its children) with its field values, not yet run.
+        internal virtual Task Copy()
+        {
+            Task copy = (Task)MemberwiseClone();
+            copy.running = false;
+            return copy;
+        }
     }
 
     public abstract class Action : Task { }
@@ -102,6 +110,13 @@ namespace BehaviorDesigner.Runtime.Tasks
             foreach (Task child in children)
                 child.Complete();
             base.Complete();
+        }
+
+        internal override Task Copy()
+        {
+            ParentTask copy = (ParentTask)base.Copy();
+            copy.children = children.ConvertAll(child => child.Copy());
+            return copy;
         }
     }
 

@@ -133,7 +133,7 @@ namespace InControl
         // True on the updates where a held press repeats: after FirstRepeatDelay, then every RepeatDelay.
         public bool WasRepeated { get { InputManager.UpdateIfNewFrame(); return wasRepeated; } }
 
-        internal bool IsListeningForBinding { get { return Owner.listeningAction == this; } }
+        public bool IsListeningForBinding { get { return Owner.listeningAction == this; } }
 
         public void AddDefaultBinding(InputControlType control) { AddDefaultBinding(new DeviceBindingSource(control)); }
         public void AddDefaultBinding(params Key[] keys) { AddDefaultBinding(new KeyBindingSource(keys)); }
@@ -145,7 +145,7 @@ namespace InControl
             AddBinding(binding);
         }
 
-        internal bool AddBinding(BindingSource binding)
+        public bool AddBinding(BindingSource binding)
         {
             if (binding == null || bindings.Contains(binding))
                 return false;
@@ -184,7 +184,7 @@ namespace InControl
             Owner.listeningAction = this;
         }
 
-        internal void StopListeningForBinding()
+        public void StopListeningForBinding()
         {
             if (IsListeningForBinding)
                 Owner.listeningAction = null;

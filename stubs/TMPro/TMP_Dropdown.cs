@@ -1,7 +1,8 @@
 // Stand-in for TextMesh Pro's dropdown: a list of options and the chosen index (kept inside
 // the options, as the real one). Show copies the template as the open list with one copy of
 // the template's item (the object with its first Toggle) per option, labelled with the
-// option's text; Hide destroys the list. Nothing draws.
+// option's text; Hide destroys the list; the caption shows the chosen option's text. Nothing
+// draws.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,11 +19,13 @@ namespace TMPro
         }
 
         [SerializeField] RectTransform m_Template;
+        [SerializeField] TMP_Text m_CaptionText;
         List<OptionData> m_Options = new List<OptionData>();
         int m_Value;
         GameObject m_Dropdown;
 
         public RectTransform template { get { return m_Template; } set { m_Template = value; } }
+        public TMP_Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; } }
         public List<OptionData> options { get { return m_Options; } }
 
         public int value
@@ -32,18 +35,26 @@ namespace TMPro
             {
                 if (value == m_Value || m_Options.Count == 0) return;
                 m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
+                RefreshShownValue();
             }
         }
 
         public void AddOptions(List<string> options)
         {
             foreach (string text in options) m_Options.Add(new OptionData(text));
+            RefreshShownValue();
         }
 
         public void ClearOptions()
         {
             m_Options.Clear();
             m_Value = 0;
+            RefreshShownValue();
+        }
+
+        public void RefreshShownValue()
+        {
+            if (m_CaptionText != null) m_CaptionText.text = m_Options.Count > 0 ? m_Options[m_Value].text : "";
         }
 
         public void Show()

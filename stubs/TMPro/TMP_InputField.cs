@@ -13,9 +13,12 @@ namespace TMPro
 
         public string text { get; set; } = "";
 
-        public void ActivateInputField() { }
+        // Typed text goes to the focused field.
+        public bool isFocused { get; private set; }
 
-        public void DeactivateInputField() { }
+        public void ActivateInputField() { isFocused = true; }
+
+        public void DeactivateInputField() { isFocused = false; }
 
         public void ForceLabelUpdate()
         {

@@ -1,6 +1,6 @@
 // Stand-in for the UnityEngine.UI controls (Selectable, Button, Slider, Toggle, Scrollbar):
 // they keep their values, clamped as the real ones; the slider raises onValueChanged when its
-// value changes. Nothing draws or takes pointer input.
+// value changes, the button holds the onClick its listeners are added to. Nothing draws or takes pointer input.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -14,6 +14,10 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
 
     // Also marks the item of a dropdown's template (see TMP_Dropdown.Show).

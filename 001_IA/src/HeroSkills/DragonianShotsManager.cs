@@ -4,10 +4,10 @@ namespace HeroSkills
 {
     /// <summary>
     /// Sakara's ultimate offensive, the dragonian shots. The shots controller starts when the
-    /// cast is confirmed on every client, and the action that follows the cast releases Sakara.
-    /// The shots live in SakaraController, which hands its methods in.
+    /// cast is confirmed on every client, and ends the skill after its last shot, which releases
+    /// Sakara. The shots live in SakaraController, which hands its methods in.
     /// </summary>
-    public class DragonianShotsManager : ICasteable, IAction, IFinishSkill, ISkill
+    public class DragonianShotsManager : ICasteable, IFinishSkill, ISkill
     {
         private DragonianShotsSettings settings;
         private HeroCharacter heroCharacter;
@@ -34,17 +34,6 @@ namespace HeroSkills
         public void ConfirmCast(SkillData skillData)
         {
             launch(skillData);
-        }
-
-        public void CustomSendAction(SkillData skillData)
-        {
-        }
-
-        /// <summary>
-        /// The action after the cast only ends the skill; CustomEndSkill releases Sakara.
-        /// </summary>
-        public void CustomConfirmAction(SkillData skillData)
-        {
         }
 
         public void CustomEndSkill()

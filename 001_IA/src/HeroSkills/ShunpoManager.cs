@@ -150,7 +150,7 @@ namespace HeroSkills
                 ball.myRigidbody.position = skillData.targetPosition;
 
                 //Check if we touch ball collider
-                if (heroCharacter.CheckBallImpact(ball))
+                if (heroCharacter.CheckBallImpact(ball, false))
                 {
                     //Confirm impact
                     ball.ballVisual.ResetBall(false);

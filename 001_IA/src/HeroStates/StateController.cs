@@ -461,8 +461,9 @@ namespace HeroStates
 
         public bool IsActive()
         {
-            // An immune controller counts as inactive even when its stack is not empty.
-            return !IsInmune() && states.Count > 0;
+            // An immune controller counts as inactive even when its stack is not empty. A composed
+            // controller keeps no stack: it is active while a module state it created lasts.
+            return !IsInmune() && (states != null ? states.Count > 0 : iComposed != null && stateManager.HasComposedState(iComposed));
         }
 
         public bool CheckAppliyingState(StateData stateData)

@@ -518,6 +518,14 @@ namespace HeroStates
             return FindStateController(stateType).IsActive();
         }
 
+        /// <summary>
+        /// True while a stack of any controller holds a state made by the given composed state.
+        /// </summary>
+        public bool HasComposedState(IComposedState composedState)
+        {
+            return stateControllers.Exists(controller => controller.States != null && controller.States.Exists(state => state.composedState == composedState));
+        }
+
         public bool IsInmune(StateData.Type stateType)
         {
             return FindStateController(stateType).IsInmune();

@@ -3,7 +3,7 @@
 // scripts' magic methods (found by reflection, private and inherited ones too) and runs a
 // frame in the engine's order:
 //   scene loads -> Start -> FixedUpdate steps (+ WaitForFixedUpdate) -> Start -> Update
-//   -> Invoke calls and coroutines -> LateUpdate -> pending Destroy -> WaitForEndOfFrame.
+//   -> Invoke calls and coroutines -> LateUpdate -> OnGUI -> pending Destroy -> WaitForEndOfFrame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,6 +55,9 @@ namespace UnityEngine
         /// <summary>Runs one frame of deltaTime seconds (unscaled).</summary>
         public static void Step(float deltaTime)
         {
+            // Destroys asked for between frames (by the start or a test) are done first, as at the
+            // end of the frame that asked for them.
+            ProcessDestroyQueue();
             SceneManager.ProcessPendingLoads();
 
             Time.s_FrameCount++;
@@ -83,6 +86,7 @@ namespace UnityEngine
             Scheduler.RunInvokes();
             Scheduler.ResumeAfterUpdate();
             CallOnAll("LateUpdate");
+            CallOnAll("OnGUI");
             ProcessDestroyQueue();
             Scheduler.ResumeEndOfFrame();
             ProcessDestroyQueue();
@@ -118,6 +122,7 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             Time.Reset();
             QuitRequested = false;
+            GUI.s_Pressed = null;
         }
 
         // ------------------------------------------------------------------ registry

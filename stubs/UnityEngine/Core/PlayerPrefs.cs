@@ -11,10 +11,10 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { s_Values[key] = value; }
         public static void SetString(string key, string value) { s_Values[key] = value; }
 
-        public static int GetInt(string key)
+        public static int GetInt(string key, int defaultValue = 0)
         {
             object v;
-            return s_Values.TryGetValue(key, out v) && v is int ? (int)v : 0;
+            return s_Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
         public static float GetFloat(string key)

@@ -1,5 +1,6 @@
 // Stand-in for the engine's immediate-mode GUI (GUI, GUIUtility, GUIStyle, GUIContent, Event) and
-// Gizmos: nothing is drawn and nobody clicks, so controls hand back the values they were given.
+// Gizmos: nothing is drawn, so controls hand back the values they were given; a button reports a
+// press the start or a test made by its text (GUI.Press).
 namespace UnityEngine
 {
     public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
@@ -74,7 +75,17 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static bool Button(Rect position, GUIContent content) { return false; }
+        internal static string s_Pressed;
+
+        /// <summary>Presses the button showing this text: the next Button call drawing it reports the press.</summary>
+        public static void Press(string text) { s_Pressed = text; }
+
+        public static bool Button(Rect position, GUIContent content)
+        {
+            if (s_Pressed == null || content.text != s_Pressed) return false;
+            s_Pressed = null;
+            return true;
+        }
 
         public static void Label(Rect position, GUIContent content, GUIStyle style) { }
 

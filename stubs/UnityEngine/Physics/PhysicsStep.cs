@@ -1,6 +1,7 @@
 // Part of the UnityEngine physics stand-in: the step run after each FixedUpdate pass. It moves
 // non-kinematic rigidbodies by their velocity (plus gravity), pushes them out of solid colliders
-// (dropping the velocity into the surface), then sends OnTrigger*/OnCollision* Enter/Stay/Exit
+// (dropping the velocity into the surface), slows those resting on a surface by its friction,
+// then sends OnTrigger*/OnCollision* Enter/Stay/Exit
 // for the pairs in contact, as the engine does: triggers need a rigidbody on one side, collisions
 // a non-kinematic one; pairs whose layers ignore each other are skipped.
 using System.Collections.Generic;
@@ -41,6 +42,8 @@ namespace UnityEngine
 
             foreach (Rigidbody body in bodies)
                 if (!body.isKinematic) PushOut(body, colliders);
+            foreach (Rigidbody body in bodies)
+                if (!body.isKinematic && body.useGravity) Friction(body, colliders, dt);
 
             var shapes = new List<PhysicsShape>();
             foreach (Collider c in colliders) shapes.Add(c.GetWorldShape());
@@ -89,6 +92,31 @@ namespace UnityEngine
                     if (into < 0f) body.velocity -= normal * into;
                 }
             }
+        }
+
+        // A body resting on a surface (touching it from above) slows along it by the surface's
+        // friction: the average of the two materials' dynamic friction times gravity, each second.
+        static void Friction(Rigidbody body, List<Collider> colliders, float dt)
+        {
+            float friction = 0f;
+            foreach (Collider own in colliders)
+            {
+                if (own.isTrigger || own.attachedRigidbody != body) continue;
+                foreach (Collider other in colliders)
+                {
+                    if (other.isTrigger || other.attachedRigidbody == body) continue;
+                    if (GetIgnoreLayerCollision(own.gameObject.layer, other.gameObject.layer)) continue;
+                    Vector3 normal;
+                    if (own.GetWorldShape().Penetration(other.GetWorldShape(), out normal) < -ContactSkin || normal.y < 0.7f) continue;
+                    friction = Mathf.Max(friction, (own.material.dynamicFriction + other.material.dynamicFriction) * 0.5f);
+                }
+            }
+            if (friction <= 0f) return;
+            Vector3 velocity = body.velocity;
+            Vector3 along = new Vector3(velocity.x, 0f, velocity.z);
+            float speed = along.magnitude;
+            float slowed = Mathf.Max(0f, speed - friction * -gravity.y * dt);
+            if (speed > 0f) body.velocity = new Vector3(velocity.x * slowed / speed, velocity.y, velocity.z * slowed / speed);
         }
 
         static long PairKey(Collider a, Collider b)

@@ -11,7 +11,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
         #region Attributes
 
         [SerializeField] private HeroPosesScriptable heroPoses;
-        private ElementSpawner elementSpawner;
+        [SerializeField] private ElementSpawner elementSpawner;
         [SerializeField] private GameObject elementPrefab;
         [SerializeField] private RectTransform parentPanel;
 

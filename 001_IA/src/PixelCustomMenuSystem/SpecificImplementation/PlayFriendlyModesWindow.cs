@@ -130,6 +130,8 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                                 // rebuilds navigation.
                                 currentElement = modeButtons[0];
 
+                                // A disabled button goes through Normal: its table has no Disabled to Hover.
+                                modeButtons[0].ChangeState(VisualElementController.States.Normal);
                                 modeButtons[0].ChangeState(VisualElementController.States.Hover);
                                 modeButtons[2].ChangeState(VisualElementController.States.Normal);
 
@@ -152,6 +154,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
 
                                 currentElement = modeButtons[1];
 
+                                modeButtons[1].ChangeState(VisualElementController.States.Normal);
                                 modeButtons[1].ChangeState(VisualElementController.States.Hover);
                                 modeButtons[3].ChangeState(VisualElementController.States.Normal);
 

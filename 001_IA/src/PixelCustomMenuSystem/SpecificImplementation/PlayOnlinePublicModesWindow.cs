@@ -166,6 +166,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                                 modeCheckBoxes[0].ChangeState(VisualElementController.States.Normal);
                                 modeCheckBoxes[0].ChangeState(VisualElementController.States.Disabled);
 
+                                modeCheckBoxes[1].ChangeState(VisualElementController.States.Normal);
                                 modeCheckBoxes[1].ChangeState(VisualElementController.States.Hover);
                                 currentElement = modeCheckBoxes[1];
                                 break;

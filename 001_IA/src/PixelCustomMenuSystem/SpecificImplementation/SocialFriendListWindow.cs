@@ -28,7 +28,6 @@ namespace PixelCustomMenuSystem.SpecificImplementation {
 
             // Adds a row for each accepted friend in save data that has no row yet, matched on
             // name with tag. Existing rows are never removed here.
-            var changedList = false;
             foreach (var m_friend in SaveDataManager.Data.GetFriends(SaveData.FriendTag.ACCEPTED)) {
                 bool exist = false;
                 foreach (var acceptedFriend in acceptedFriends.friends) {
@@ -40,15 +39,13 @@ namespace PixelCustomMenuSystem.SpecificImplementation {
                 if (!exist)
                 {
                     acceptedFriends.SpawnMissingFriend(m_friend.TitleDisplayName);
-                    changedList = true;
                 }
             }
 
-            // Elements are searched again only when rows were spawned, and only after base.Show,
-            // so the new rows are included.
+            // Elements are searched again before base.Show, so the rows spawned here or while the
+            // window was closed are included and shown.
+            SearchElements();
             base.Show(uiManager);
-            if(changedList)
-                SearchElements();
 
             acceptedConnectedFriendsCounter.RefreshFriendCounter();
             // This loop runs until Unity stops this component's coroutines, for example when the
@@ -82,6 +79,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation {
         void OnNewAcceptedFriend(Friend friend)
         {
             SearchElements();
+            friend.visualElementController.ChangeState(VisualElementController.States.Normal);
             subscribedEvents.AddAndBindToAction(OnInviteFriendPressed, friend.visualElementController.onPressEvent);
         }
 

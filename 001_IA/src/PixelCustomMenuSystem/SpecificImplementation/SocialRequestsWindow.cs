@@ -79,6 +79,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation {
         void OnNewFriendRequest(Friend friend)
         {
             SearchElements();
+            friend.visualElementController.ChangeState(VisualElementController.States.Normal);
             subscribedEvents.AddAndBindToAction(OnRequestFriendButtonPressed, friend.visualElementController.onPressEvent);
         }
 

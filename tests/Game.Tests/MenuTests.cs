@@ -1,0 +1,70 @@
+using System.Reflection;
+using PixelCustomMenuSystem;
+using PixelCustomMenuSystem.SpecificImplementation;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // A party of two forming while the friendly tab is open lets its leader pick a 1v1 mode: the
+    // first one is hovered, the other 1v1 one is enabled.
+    public class MenuTests
+    {
+        [Fact]
+        public void APartyFormingWhileTheFriendlyTabIsOpenEnablesThe1v1Modes()
+        {
+            EngineLoop.Reset();
+            GameSettings settings = ScriptableObject.CreateInstance<GameSettings>();
+            settings.SyncClockSettings.MaxPingToStartMatchmaking = 0.3f;
+            EngineLoop.AddResource(GameSettings.gameSettingsFile, settings);
+            PhotonNetwork.ConnectUsingSettings("test");
+            try
+            {
+                GameNetworkManager network = new GameObject("GameNetworkManager").AddComponent<GameNetworkManager>();
+                GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+                GameObject go = new GameObject("Friendly", typeof(RectTransform));
+                go.SetActive(false);
+                go.transform.SetParent(canvas.transform, false);
+                PlayFriendlyModesWindow window = go.AddComponent<PlayFriendlyModesWindow>();
+                VisualElementController[] buttons = new VisualElementController[4];
+                for (int i = 0; i < 4; i++)
+                {
+                    GameObject button = new GameObject("Mode" + i, typeof(RectTransform));
+                    button.transform.SetParent(go.transform, false);
+                    buttons[i] = button.AddComponent<NavegableButtonVisualElementController>();
+                    Set(buttons[i], "cachedRectTransform", button.transform);
+                }
+                Set(window, "modeButtons", buttons);
+                Set(window, "canvasRectTransform", canvas.transform);
+                Set(window, "canvasCamera", new GameObject("Camera").AddComponent<Camera>());
+                Set(window, "allEllements", buttons);
+                Set(window, "navigableElements", buttons);
+
+                window.Show(null);
+                Assert.Equal(VisualElementController.States.Disabled, buttons[0].GetCurrentState());   // no party yet
+
+                network.PartyManager.IAmInParty = true;
+                network.PartyManager.IAmTheLeader = true;
+                network.PartyManager.PartyMemberInfo.Add(new PartyManager.PlayerPartyInfo());
+                network.PartyManager.PartyMemberInfo.Add(new PartyManager.PlayerPartyInfo());
+                GameAction.onPartySizeChanged.Invoke();
+
+                Assert.Equal(VisualElementController.States.Hover, buttons[0].GetCurrentState());
+                Assert.Equal(VisualElementController.States.Normal, buttons[2].GetCurrentState());
+                Assert.Equal(VisualElementController.States.Disabled, buttons[1].GetCurrentState());
+            }
+            finally
+            {
+                PhotonNetwork.Disconnect();
+                EngineLoop.Reset();
+            }
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            System.Type type = target.GetType();
+            while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null) type = type.BaseType;
+            type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+        }
+    }
+}
