@@ -202,11 +202,17 @@ static partial class Program
 
         foreach (WindowController window in shownWindows)
             foreach (TMP_Text text in window.GetComponentsInChildren<TMP_Text>())
-            {
-                string before;
-                if (shownTexts.TryGetValue(text, out before) && before == text.text) continue;
-                shownTexts[text] = text.text;
-                if (!string.IsNullOrEmpty(text.text)) Say("text in " + window.name + "/" + text.name + ": " + text.text);
-            }
+                WatchText("text in " + window.name + "/", text);
+        // The cards a chest deals, in Menu3D.
+        foreach (TMP_Text text in MenuScene.ChestCardTexts())
+            WatchText("text on card " + text.transform.parent.name + "/", text);
+    }
+
+    static void WatchText(string where, TMP_Text text)
+    {
+        string before;
+        if (shownTexts.TryGetValue(text, out before) && before == text.text) return;
+        shownTexts[text] = text.text;
+        if (!string.IsNullOrEmpty(text.text)) Say(where + text.name + ": " + text.text);
     }
 }
