@@ -59,6 +59,8 @@ static partial class MenuScene
         Component<SettingsApplicator>(cameraObject).general = true;
         Component<EventSystem>(Root("EventSystem", Roots));
         Component<Menu3DLoader>(Root("Menu3DLoader", Roots));
+        // The found match's start of the hero selection runs on the scene's MatchNetwork.
+        Component<PhotonView>(Root("MatchNetwork", Roots)).gameObject.AddComponent<MatchNetwork>();
         AddCoreTerms();
 
         // The alerts (a panel that fades in and out) and the accept/cancel popup.
