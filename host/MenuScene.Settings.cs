@@ -75,9 +75,9 @@ static partial class MenuScene
         GameObject window;
         RectTransform canvas;
         SettingsGeneralWindow general = SettingsTab<SettingsGeneralWindow>("SettingsGeneral", out window, out canvas);
-        NavegableCheckBox filter = CheckBox("BadWordFilter", window);
-        NavegableDropdown difficulty = Dropdown("IADifficulty", window, canvas);
-        NavegableCheckBox crossplay = CheckBox("DisableCrossplay", window);
+        NavegableCheckBox filter = CheckBox("BadWordFilter", window, 300f);
+        NavegableDropdown difficulty = Dropdown("IADifficulty", window, canvas, 0f, 180f);
+        NavegableCheckBox crossplay = CheckBox("DisableCrossplay", window, 60f);
         Window(general, canvas, Camera, filter, difficulty, crossplay);
         Set(general, "badWordFilterComponent", filter);
         Set(general, "iaDifficultyDropdown", difficulty);
@@ -90,9 +90,9 @@ static partial class MenuScene
         GameObject window;
         RectTransform canvas;
         SettingsAudioWindow audio = SettingsTab<SettingsAudioWindow>("SettingsAudio", out window, out canvas);
-        NavegableSlider music = NumberSlider("MusicVolume", window, 0, 10, 1);
-        NavegableSlider fx = NumberSlider("FXVolume", window, 0, 10, 1);
-        NavegableSlider referee = NumberSlider("RefereeVolume", window, 0, 10, 1);
+        NavegableSlider music = NumberSlider("MusicVolume", window, 300f, 0, 10, 1);
+        NavegableSlider fx = NumberSlider("FXVolume", window, 180f, 0, 10, 1);
+        NavegableSlider referee = NumberSlider("RefereeVolume", window, 60f, 0, 10, 1);
         Window(audio, canvas, Camera, music, fx, referee);
         Set(audio, "musicComponent", music);
         Set(audio, "fxComponent", fx);
@@ -105,13 +105,13 @@ static partial class MenuScene
         GameObject window;
         RectTransform canvas;
         SettingsVideoWindow video = SettingsTab<SettingsVideoWindow>("SettingsVideo", out window, out canvas);
-        NavegableDropdown resolution = Dropdown("Resolution", window, canvas);
-        NavegableCheckBox fullScreen = CheckBox("FullScreen", window);
-        NavegableCheckBox anisotropic = CheckBox("Anisotropic", window);
-        NavegableCheckBox shadows = CheckBox("Shadows", window);
-        NavegableCheckBox ambientOcclusion = CheckBox("AmbientOcclusion", window);
-        NavegableCheckBox vsync = CheckBox("Vsync", window);
-        NavegableSlider fps = NumberSlider("FPSLimit", window, 30, 240, 30);
+        NavegableDropdown resolution = Dropdown("Resolution", window, canvas, 0f, 300f);
+        NavegableCheckBox fullScreen = CheckBox("FullScreen", window, 180f);
+        NavegableCheckBox anisotropic = CheckBox("Anisotropic", window, 60f);
+        NavegableCheckBox shadows = CheckBox("Shadows", window, -60f);
+        NavegableCheckBox ambientOcclusion = CheckBox("AmbientOcclusion", window, -180f);
+        NavegableCheckBox vsync = CheckBox("Vsync", window, -300f);
+        NavegableSlider fps = NumberSlider("FPSLimit", window, -420f, 30, 240, 30);
         Window(video, canvas, Camera, resolution, fullScreen, anisotropic, shadows, ambientOcclusion, vsync, fps);
         Set(video, "resolutionComponent", resolution);
         Set(video, "fullScreenComponent", fullScreen);
@@ -170,7 +170,7 @@ static partial class MenuScene
         {
             rows[i] = new SettingsChatWindow.DropDownList { row = new NavegableDropdown[slots.phrases[i].Length] };
             for (int j = 0; j < rows[i].row.Length; j++)
-                elements.Add(rows[i].row[j] = Dropdown("Phrase" + (i + 1) + "-" + (j + 1), window, canvas));
+                elements.Add(rows[i].row[j] = Dropdown("Phrase" + (i + 1) + "-" + (j + 1), window, canvas, -450f + 300f * j, 300f - 120f * i));
         }
         Window(chat, canvas, Camera, elements.ToArray());
         Set(chat, "phrases", Phrases());
@@ -251,10 +251,23 @@ static partial class MenuScene
         return chat;
     }
 
-    static NavegableCheckBox CheckBox(string name, GameObject parent)
+    // The settings' elements go down a column (rows of a grid for the phrases), so the keys and the
+    // pad move between them; the one hovered takes the default action (Return, the pad's Action1).
+    static T Placed<T>(string name, GameObject parent, float x, float y) where T : VisualElementController
     {
         GameObject go = Child(name, parent);
-        NavegableCheckBox box = Element<NavegableCheckBox>(go);
+        RectTransform rect = (RectTransform)go.transform;
+        rect.sizeDelta = new Vector2(240f, 80f);
+        rect.anchoredPosition = new Vector2(x, y);
+        T element = Element<T>(go);
+        element.actionConfig = new[] { new VisualElementController.ActionConfig { stateToGo = VisualElementController.States.Pressed, actionArray = new ActionArray { inputAction = new[] { InputAction.InputActionTypes.OnController1DefaultAction }, triggerAction = new TriggerAction.TriggerActionTypes[0] } } };
+        return element;
+    }
+
+    static NavegableCheckBox CheckBox(string name, GameObject parent, float y)
+    {
+        NavegableCheckBox box = Placed<NavegableCheckBox>(name, parent, 0f, y);
+        GameObject go = box.gameObject;
         GameObject mark = Child("Mark", go);
         Set(box, "checkboxMark", mark);
         SettingsMarkWatcher watcher = parent.GetComponent<SettingsMarkWatcher>() ?? Component<SettingsMarkWatcher>(parent);
@@ -262,10 +275,10 @@ static partial class MenuScene
         return box;
     }
 
-    static NavegableSlider NumberSlider(string name, GameObject parent, int min, int max, int increment)
+    static NavegableSlider NumberSlider(string name, GameObject parent, float y, int min, int max, int increment)
     {
-        GameObject go = Child(name, parent);
-        NavegableSlider slider = Element<NavegableSlider>(go);
+        NavegableSlider slider = Placed<NavegableSlider>(name, parent, 0f, y);
+        GameObject go = slider.gameObject;
         Set(slider, "text", Component<TextMeshProUGUI>(Child("Value", go)));
         Set(slider, "slider", Component<Slider>(Child("Slider", go)));
         Set(slider, "numeric", true);
@@ -277,18 +290,18 @@ static partial class MenuScene
 
     // A dropdown with its list template: the template is a window of its own (inactive) holding
     // the item every option is copied from, a check box named DropdownItem.
-    static NavegableDropdown Dropdown(string name, GameObject parent, RectTransform canvas)
+    static NavegableDropdown Dropdown(string name, GameObject parent, RectTransform canvas, float x, float y)
     {
-        GameObject go = Child(name, parent);
-        NavegableDropdown dropdown = Element<NavegableDropdown>(go);
+        NavegableDropdown dropdown = Placed<NavegableDropdown>(name, parent, x, y);
+        GameObject go = dropdown.gameObject;
         TMP_Dropdown tmp = Component<TMP_Dropdown>(go);
         tmp.captionText = Component<TextMeshProUGUI>(Child("Label", go));
         GameObject template = Child("Template", go);
         template.SetActive(false);
         DropdownWindowController list = Component<DropdownWindowController>(template);
-        GameObject item = Child("DropdownItem", template);
+        NavegableCheckBox itemBox = Placed<NavegableCheckBox>("DropdownItem", template, 0f, 0f);
+        GameObject item = itemBox.gameObject;
         Component<Toggle>(item);
-        NavegableCheckBox itemBox = Element<NavegableCheckBox>(item);
         Set(itemBox, "checkboxMark", Child("Mark", item));
         Component<TextMeshProUGUI>(Child("ItemLabel", item));
         Window(list, canvas, Camera, itemBox);

@@ -363,20 +363,10 @@ public class ChangeControlSettings : MonoBehaviour {
 
   /// <summary>
   /// A listened binding arrived on the pad or the keyboard: the other one stops listening and gets
-  /// its old binding back, then both maps are saved and the labels rebuilt.
+  /// its old binding back (Reset), then both maps are saved and the labels rebuilt.
   /// </summary>
   void PlayerActionChange () {
-    if (listeningPAD != null && listeningPAD.IsListeningForBinding) {
-      listeningPAD.StopListeningForBinding();
-      listeningPAD.AddBinding(bindingPAD);
-    }
-    if (listeningKeyboard != null && listeningKeyboard.IsListeningForBinding) {
-      listeningKeyboard.StopListeningForBinding();
-      listeningKeyboard.AddBinding(bindingKeyboard);
-    }
-    listeningPAD = null;
-    listeningKeyboard = null;
-    savedClickButton = null;
+    Reset();
     matchPlayer.SaveControlMap();
     if (numPlayer == 1) {
       matchPlayerKeyboard.SaveControlMap();
@@ -419,7 +409,22 @@ public class ChangeControlSettings : MonoBehaviour {
     // Unity also calls a method named Reset in the editor when the component is added or reset.
     Reset();
   }
+  /// <summary>
+  /// An action still listening (the screen left while a button waits) stops and gets its old
+  /// binding back.
+  /// </summary>
   void Reset () {
+    if (listeningPAD != null && listeningPAD.IsListeningForBinding) {
+      listeningPAD.StopListeningForBinding();
+      listeningPAD.AddBinding(bindingPAD);
+    }
+    if (listeningKeyboard != null && listeningKeyboard.IsListeningForBinding) {
+      listeningKeyboard.StopListeningForBinding();
+      listeningKeyboard.AddBinding(bindingKeyboard);
+    }
+    listeningPAD = null;
+    listeningKeyboard = null;
+    savedClickButton = null;
   }
   
 }
