@@ -5,7 +5,8 @@
 // for the UI to react. Between frames the host prints what the screen shows: windows shown and
 // hidden, alerts, scenes loaded, the flow state, and at the end of each line the texts of the
 // shown windows that changed.
-//   key <KeyCode>            a key pressed for one frame (Return, Escape, UpArrow, Q, Alpha1, ...)
+//   key <KeyCode>            a key pressed for one frame (Return, Escape, UpArrow, Q, Alpha1, Mouse0, ...)
+//   hold <KeyCode> <seconds> a key held down for that game time (D to walk right, ...)
 //   pad <Control> [value]    a pad control for one frame (Action1, DPadUp, LeftStickX -1, ...)
 //   click <ObjectName>       the active UI element on the object of that name (or path end)
 //   type <text>              text into the focused input field
@@ -29,6 +30,7 @@ static partial class Program
     static readonly HashSet<VisualElementController> hovered = new HashSet<VisualElementController>();
     static readonly HashSet<NavegableCheckBox> ticked = new HashSet<NavegableCheckBox>();
     static FlowManager.FlowState? watchedState;
+    static string profileShown;
     static string alertText;
 
     /// <summary>Reads the player's lines until standard input ends; 0 when it ends.</summary>
@@ -49,8 +51,10 @@ static partial class Program
             string verb = space < 0 ? line : line.Substring(0, space);
             string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
             float seconds = CommandSeconds;
+            string held = null;
 
             if (verb == "key") PressKey(arg);
+            else if (verb == "hold") held = Hold(arg, ref seconds);
             else if (verb == "pad") PressPad(arg);
             else if (verb == "click") Click(arg);
             else if (verb == "type") Type(arg);
@@ -59,6 +63,7 @@ static partial class Program
 
             float end = Time.realtimeSinceStartup + seconds - FrameTime * 0.5f;
             while (Time.realtimeSinceStartup < end) Frame();
+            if (held != null) Input.SetKeyDown(held, false);
             WatchTexts();
         }
         Say("end of input after " + Time.realtimeSinceStartup.ToString("0.00") + " s of game time; flow state " + watchedState);
@@ -71,14 +76,34 @@ static partial class Program
         WatchScreen();
     }
 
-    // The engine's key names: "return", "escape", "up" for UpArrow, "1" for Alpha1, "left shift".
-    static void PressKey(string key)
+    // The engine's key names: "return", "escape", "up" for UpArrow, "1" for Alpha1, "left shift",
+    // "mouse 0" for Mouse0.
+    static string KeyName(string key)
     {
         string name = key.EndsWith("Arrow") ? key.Substring(0, key.Length - 5) : key.StartsWith("Alpha") ? key.Substring(5) : key;
-        name = System.Text.RegularExpressions.Regex.Replace(name, "(?<=[a-z])(?=[A-Z])", " ").ToLowerInvariant();
+        return System.Text.RegularExpressions.Regex.Replace(name, "(?<=[a-z])(?=[A-Z0-9])", " ").ToLowerInvariant();
+    }
+
+    static void PressKey(string key)
+    {
+        string name = KeyName(key);
         Input.SetKeyDown(name, true);
         Frame();
         Input.SetKeyDown(name, false);
+    }
+
+    // A key held down while the line's frames run (released after them).
+    static string Hold(string arg, ref float seconds)
+    {
+        string[] parts = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length != 2 || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+        {
+            Say("hold needs a key and seconds");
+            seconds = CommandSeconds;
+            return null;
+        }
+        Input.SetKeyDown(KeyName(parts[0]), true);
+        return KeyName(parts[0]);
     }
 
     // A control pressed for one frame; a stick axis (LeftStickX/Y, RightStickX/Y) goes to the
@@ -178,6 +203,11 @@ static partial class Program
             alert = Field<TextMeshProUGUI>(popups, "textAlertText").text;
         if (alert != alertText && alert != null) Say("alert shown: " + alert);
         alertText = alert;
+
+        // The avatar and frame the profile holds, which the screen shows as images.
+        string profile = "avatar " + SaveDataManager.Data.ProfileInfo.AvatarSelected + ", frame " + SaveDataManager.Data.ProfileInfo.FrameSelected;
+        if (profile != profileShown) Say("profile: " + profile);
+        profileShown = profile;
     }
 
     // At the end of each line: the element newly hovered, the boxes ticked or not, and the texts of the shown windows that
@@ -189,7 +219,7 @@ static partial class Program
             foreach (VisualElementController element in window.GetComponentsInChildren<VisualElementController>())
             {
                 if (element.GetCurrentState() == VisualElementController.States.Hover && now.Add(element) && !hovered.Contains(element))
-                    Say("hovered: " + element.name);
+                    Say("hovered: " + element.name + CloneNumber(element.transform));
                 NavegableCheckBox box = element as NavegableCheckBox;
                 if (box != null && box.isOn != ticked.Contains(box))
                 {
@@ -206,6 +236,19 @@ static partial class Program
         // The cards a chest deals, in Menu3D.
         foreach (TMP_Text text in MenuScene.ChestCardTexts())
             WatchText("text on card " + text.transform.parent.name + "/", text);
+    }
+
+    // Copies made from one prefab share its name: " #n" tells the nth child of their parent.
+    static string CloneNumber(Transform element)
+    {
+        if (!element.name.EndsWith("(Clone)")) return "";
+        int n = 1;
+        foreach (Transform sibling in element.parent)
+        {
+            if (sibling == element) break;
+            n++;
+        }
+        return " #" + n;
     }
 
     static void WatchText(string where, TMP_Text text)

@@ -39,7 +39,7 @@ static partial class Program
                 Pose = new[] { "Korban", "Sakara" }.Select(hero => hero + "Pose001")
             }
         })))).ToString(Formatting.None);
-        PlayFabBackend.TitleData["Codes"] = "{\"WELCOME\": [{\"CatalogVersion\": \"Chest\", \"ItemId\": \"orangeChest\"}, {\"CatalogVersion\": \"Avatar\", \"ItemId\": \"avatar020\"}]}";
+        PlayFabBackend.TitleData["Codes"] = "{\"WELCOME\": [{\"CatalogVersion\": \"Chest\", \"ItemId\": \"orangeChest\"}, {\"CatalogVersion\": \"Avatar\", \"ItemId\": \"avatar020\"}, {\"CatalogVersion\": \"Frame\", \"ItemId\": \"frame003\"}]}";
 
         PlayFabBackend.Accounts.Add(new PlayFabBackend.Account { CustomId = "made-up-bob", PlayFabId = "B0B0000000000001", DisplayName = "_PC_Bob" });
         PlayFabBackend.Account eve = new PlayFabBackend.Account { CustomId = "made-up-eve", PlayFabId = "E7E0000000000001", DisplayName = "_PC_Eve" };
