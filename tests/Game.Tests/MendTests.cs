@@ -10,44 +10,6 @@ namespace Game.Tests
     // through the game's own code on the ArenaFixture match.
     public class MendTests
     {
-        static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }
-
-        // A hero prefab built as ArenaFixture's Korban: the network object with the visual, and the
-        // local controller it instantiates; the settings asset at its Resources path.
-        static TVisual HeroPrefab<TVisual, TController>(string name, string settingsPath, ScriptableObject settings)
-            where TVisual : HeroVisual where TController : HeroCharacter
-        {
-            GameObject controller = EngineLoop.CreatePrefab(name + "Controller");
-            controller.layer = LayerMask.NameToLayer("Player");
-            CapsuleCollider hands = controller.AddComponent<CapsuleCollider>();
-            hands.isTrigger = true;
-            hands.radius = 1f;
-            hands.height = 2f;
-            controller.AddComponent<Rigidbody>().isKinematic = true;
-            controller.AddComponent<HeroMovement>();
-            controller.AddComponent<HeroCondition>();
-            controller.AddComponent<TController>().body = hands;
-            controller.AddComponent<BehaviorTree>();
-            controller.AddComponent<IAController>();
-            controller.AddComponent<HeroController>().mesh = Child(controller, "Mesh");
-
-            GameObject hero = EngineLoop.CreatePrefab(name);
-            hero.AddComponent<PhotonView>();
-            hero.AddComponent<Rigidbody>().isKinematic = true;
-            hero.AddComponent<HeroNetwork>().heroPrediction = controller.GetComponent<HeroController>();
-            TVisual visual = hero.AddComponent<TVisual>();
-            visual.hands = Child(hero, "Hands");
-            Child(hero, "Model").AddComponent<Animator>();
-            EngineLoop.AddResource(name, hero);
-            EngineLoop.AddResource(settingsPath, settings);
-            return visual;
-        }
-
         static InitHeroSettings Init()
         {
             return new InitHeroSettings { strength = 100, agility = 100, intellect = 100, endurance = 100 };
@@ -70,8 +32,9 @@ namespace Game.Tests
                 shots.launchsNumber = 2;
                 shots.damageIncrementPerShot = new[] { 0f, 0.5f };
                 shots.speedIncrementPerShot = new[] { 0f, 0f };
-                Sakara prefab = HeroPrefab<Sakara, SakaraController>("Sakara", SakaraSettings.gameSettingsFile, settings);
-                prefab.mouthReference = Child(prefab.gameObject, "Mouth").transform;
+                Sakara prefab = ArenaFixture.HeroPrefab<Sakara, SakaraController>("Sakara");
+                EngineLoop.AddResource(SakaraSettings.gameSettingsFile, settings);
+                prefab.mouthReference = ArenaFixture.Child(prefab.gameObject, "Mouth").transform;
                 prefab.mouthReference.localPosition = new Vector3(0f, 0.5f, 0f);
 
                 HeroCharacter sakara = TestCreator.CreateHeroCharacter(HeroNames.Names.Sakara);
@@ -111,8 +74,9 @@ namespace Game.Tests
                 RyunosukeSettings settings = ScriptableObject.CreateInstance<RyunosukeSettings>();
                 settings.initSettings = Init();
                 settings.shunpoSettings.fadeInParticle = settings.shunpoSettings.fadeOutParticle = EngineLoop.CreatePrefab("Fade");
-                Ryunosuke prefab = HeroPrefab<Ryunosuke, RyunosukeController>("Ryunosuke", RyunosukeSettings.gameSettingsFile, settings);
-                prefab.skinContainer = Child(prefab.gameObject, "Skin");
+                Ryunosuke prefab = ArenaFixture.HeroPrefab<Ryunosuke, RyunosukeController>("Ryunosuke");
+                EngineLoop.AddResource(RyunosukeSettings.gameSettingsFile, settings);
+                prefab.skinContainer = ArenaFixture.Child(prefab.gameObject, "Skin");
 
                 HeroCharacter ryu = TestCreator.CreateHeroCharacter(HeroNames.Names.Ryunosuke);
                 ryu.talentManager.build1BasicDefensive = true;
@@ -176,7 +140,7 @@ namespace Game.Tests
                 arena.Settings.HeroSettings.slowCurseParticle.AddComponent<ParticleSystem>();
                 HeroCharacter hero = TestCreator.CreateHeroCharacter();
                 GameObject element = EngineLoop.CreatePrefab("Element");
-                Child(element, "Text").AddComponent<Text>();
+                ArenaFixture.Child(element, "Text").AddComponent<Text>();
                 DebugOnScreen overlay = new GameObject("Overlay").AddComponent<DebugOnScreen>();
                 overlay.elementPrefab = element;
                 overlay.charactersData = null;                              // the engine keeps no array of the unserialized Pair
