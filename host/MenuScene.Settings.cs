@@ -270,8 +270,6 @@ static partial class MenuScene
         GameObject go = box.gameObject;
         GameObject mark = Child("Mark", go);
         Set(box, "checkboxMark", mark);
-        SettingsMarkWatcher watcher = parent.GetComponent<SettingsMarkWatcher>() ?? Component<SettingsMarkWatcher>(parent);
-        watcher.Marks.Add(mark);
         return box;
     }
 
@@ -332,26 +330,5 @@ static partial class MenuScene
         PADButtonTextToImage label = Component<PADButtonTextToImage>(go);
         label.isKeyboard = isKeyboard;
         return label;
-    }
-}
-
-/// <summary>Prints a settings window's check marks as the screen shows them: each one when the
-/// window comes up and whenever it turns on or off while shown.</summary>
-class SettingsMarkWatcher : MonoBehaviour
-{
-    public readonly List<GameObject> Marks = new List<GameObject>();
-    readonly Dictionary<GameObject, bool> shown = new Dictionary<GameObject, bool>();
-
-    void OnDisable() { shown.Clear(); }
-
-    void LateUpdate()
-    {
-        foreach (GameObject mark in Marks)
-        {
-            bool on;
-            if (mark == null || shown.TryGetValue(mark, out on) && on == mark.activeSelf) continue;
-            shown[mark] = mark.activeSelf;
-            Console.WriteLine("[host] check box " + name + "/" + mark.transform.parent.name + ": " + (mark.activeSelf ? "on" : "off"));
-        }
     }
 }

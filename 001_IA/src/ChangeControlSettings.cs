@@ -346,12 +346,11 @@ public class ChangeControlSettings : MonoBehaviour {
     clickButton.GetComponentInChildren<PADButtonTextToImage>().SetText("Waiting button", string.Empty);
     savedClickButton = clickButton;
     // The old first bindings are kept before ClearBindings, which would otherwise lose them.
-    // bindingPAD is only saved on this keyboard path.
+    bindingPAD = action.Bindings.Count > 0 ? action.Bindings[0] : null;
     if (numPlayer == 1 && actionKeyboard != null) {
       // Needs a child named "ControlTextKeyboard" under the button. If it is renamed, this throws.
       clickButton.transform.FindChild("ControlTextKeyboard").GetComponentInChildren<PADButtonTextToImage>().SetText("Waiting button", string.Empty);
       bindingKeyboard = actionKeyboard.Bindings.Count > 0 ? actionKeyboard.Bindings[0] : null;
-      bindingPAD = action.Bindings.Count > 0 ? action.Bindings[0] : null;
       actionKeyboard.ClearBindings();
       actionKeyboard.ListenForBinding();
       listeningKeyboard = actionKeyboard;

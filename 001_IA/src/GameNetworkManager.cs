@@ -6,10 +6,10 @@ using UnityEngine;
 /// <summary>
 /// The persistent manager of the first scene. Awake makes it the Instance, keeps it across scene
 /// loads, reads the game settings and creates and initializes the flow, menu network, matchmaking
-/// and party managers and the game starter on its own object. It holds the selection of the coming match (player count,
-/// arena, every player's hero and profile) and talks to Photon: it connects, joins the lobby,
-/// answers the Photon callbacks, gives every player of a found room a seat (the player number)
-/// and sends the match-wide signals (talents, final signal, rematch) as RPCs.
+/// and party managers and the game starter on its own object. It holds the selection of the coming
+/// match (player count, arena, every player's hero and profile) and talks to Photon: it connects,
+/// joins the lobby, answers the Photon callbacks, gives every player of a found room a seat (the
+/// player number) and sends the match-wide signals (talents, final signal, rematch) as RPCs.
 /// </summary>
 [RequireComponent(typeof(PhotonView))]
 public class GameNetworkManager : Photon.PunBehaviour

@@ -946,7 +946,7 @@ public class Match : MonoBehaviour
                 gameNetworkManager.CurrentGlobalSelection.arena, WoRTools.ConvertGameMode(gameSettings.MatchSettings.CurrentGameType, gameSettings.MatchSettings.CurrentGameMode),
                 score.totalScore, (int)scoreManager.GetMVPScore(), (long)(Time.time - gameNetworkManager.TimeInitLoad),
                 score.damage, score.assist, score.stopBall, score.epicStopBall, score.combo,
-                teamElo[team - 1] / Mathf.Max(1, teamPlayers[team - 1]), teamElo[2 - team] / Mathf.Max(1, teamPlayers[2 - team]),
+                teamElo[team - 1] / teamPlayers[team - 1], teamElo[2 - team] / teamPlayers[2 - team],
                 callback =>
                 {
                     if (callback.isSuccess && guiController != null)

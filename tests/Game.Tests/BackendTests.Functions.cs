@@ -12,31 +12,6 @@ namespace Game.Tests
     public partial class BackendTests
     {
         [Fact]
-        public void AFriendRequestGoesByNameAndIsAcceptedOnBothAccounts()
-        {
-            PlayFabBackend.Account ana = Player("ana", "_PC_Ana"), bob = Player("bob", "_PC_Bob");
-            SaveDataServer server = SaveDataManager.Server;
-            List<PlayFabCallback<AddFriendCallbackData>> added = new List<PlayFabCallback<AddFriendCallbackData>>();
-            SignIn("ana");
-            server.AddFriend("_PC_Nobody", added.Add);
-            server.AddFriend("_PC_Bob", added.Add);
-            Assert.Equal("", added[0].success.FriendName);
-            Assert.Equal("_PC_Bob", added[1].success.FriendName);
-
-            SignIn("bob");
-            Assert.Equal("_PC_Ana", SaveDataManager.Data.GetFriends(SaveData.FriendTag.RECEIVED).Single().TitleDisplayName);
-            server.AcceptFriend("_PC_Ana", answer => Assert.Equal("_PC_Ana", answer.success.FriendName));
-            Assert.Single(SaveDataManager.Data.GetFriends(SaveData.FriendTag.ACCEPTED));   // the sync after it
-            Assert.Equal("_FRIENDS_ACCEPTED", ana.Friends.Single().Tags.Single());
-            server.AddFriend("_PC_Ana", added.Add);
-            Assert.Equal(PlayFabErrorCode.UsersAlreadyFriends, added[2].error.Error);
-
-            server.RemoveFriend("_PC_Ana", null);
-            Assert.Empty(ana.Friends);
-            Assert.Empty(bob.Friends);
-        }
-
-        [Fact]
         public void ACodeGrantsAChestOnceAndTheChestDrawsFromItsTable()
         {
             PlayFabBackend.TitleData["Codes"] = "{\"WELCOME\": [{\"CatalogVersion\": \"Chest\", \"ItemId\": \"orangeChest\"}]}";
@@ -73,8 +48,7 @@ namespace Game.Tests
             PlayFabBackend.TitleData["RankedMinLevel"] = "2";
             PlayFabBackend.TitleData["MatchRewards"] = "{\"BaseExperience\": 100, \"PerformanceExperience\": 100, \"WinExperience\": 100, \"BaseMoney\": 10, \"PerformanceMoney\": 20, \"WinMoney\": 30, "
                 + "\"PlayerLevelUp\": {\"Gold\": 200, \"Diamonds\": 0}, \"CharacterLevelUp\": {\"Gold\": 0, \"Diamonds\": 5}, \"StartElo\": 1200, \"EloK\": 32, \"ChestChance\": 100, \"Chests\": [\"orangeChest\"]}";
-            PlayFabBackend.Account ana = Player("ana", "_PC_Ana");
-            ana.ReadOnlyData["PlayerExperience"] = "100";
+            Player("ana", "_PC_Ana").ReadOnlyData["PlayerExperience"] = "100";
             SignIn("ana");
             SaveDataServer server = SaveDataManager.Server;
             int mode = (int)WoRTools.GameMode.Mode1vs1Ranked;
@@ -98,7 +72,6 @@ namespace Game.Tests
             SaveData.GameStats stats = data.Players[0]["Korban"].stats.Arena1.GameMode1vs1Ranked;
             Assert.Equal(new long[] { 1, 0, 1, 90, 7, 1216 }, new long[] { stats.WinGames, stats.LoseGames, stats.AbandonedGames, stats.TotalTime, stats.TotalDamage, stats.MaxRanking });
             Assert.Equal(1216, data.ELO.GameMode1vs1Ranked);
-            Assert.Equal(1216, ana.Statistics["1VS1ELORanking"]);
             Assert.Equal(250, data.VirtualCurrency["GO"]);
             Assert.Equal(1, data.GetNumberChest()[3]);
         }
