@@ -345,15 +345,10 @@ static partial class MenuScene
         Set(Find<CommonElementsWindow>(), "menuUIManager", manager);
         Set(Find<PlayCharacterSelectionWindow>(), "menuUIManager", manager);
         Set(Find<PlayLocalModesWindow>(), "characterSelectionWindow", Find<PlayCharacterSelectionWindow>());
-        if (Find<SocialPanelWindowController>() != null) Set(Find<CommonElementsWindow>(), "socialPanelWindow", Find<SocialPanelWindowController>());
+        Set(Find<CommonElementsWindow>(), "socialPanelWindow", Find<SocialPanelWindowController>());
 
-        // Home's buttons open the other groups' windows; a button whose window isn't built stays off.
-        HomeWindow home = Find<HomeWindow>();
-        WindowController[] windows = { Find<PanelWindowController>(), Find<ChestWindow>(), Find<HeroPanelWindowController>(), Find<VoucherCodesWindow>(), Find<ProfileTabWindow>(), Find<SettingsPanelWindow>() };
-        VisualElementController[] buttons = (VisualElementController[])Field(home, "buttons").GetValue(home);
-        for (int i = 0; i < windows.Length; i++)
-            if (windows[i] == null) buttons[i].gameObject.SetActive(false);
-        Set(home, "windows", windows);
+        // Home's buttons open the other groups' windows.
+        Set(Find<HomeWindow>(), "windows", new WindowController[] { Find<PanelWindowController>(), Find<ChestWindow>(), Find<HeroPanelWindowController>(), Find<VoucherCodesWindow>(), Find<ProfileTabWindow>(), Find<SettingsPanelWindow>() });
     }
 
     /// <summary>Menu3D, loaded over the MainMenu: the 3D heroes of the hero window and of hero

@@ -25,18 +25,18 @@ namespace Game.Tests
             ProfileInfoScriptable profile = ScriptableObject.CreateInstance<ProfileInfoScriptable>();
             profile.AvatarSprites = new[] { new Sprite(), new Sprite(), new Sprite() };
             GameObject tile = EngineLoop.CreatePrefab("Avatar");
-            Set(tile.AddComponent<NavegableButtonVisualElementController>(), "cachedRectTransform", tile.AddComponent<RectTransform>());
+            ArenaFixture.Set(tile.AddComponent<NavegableButtonVisualElementController>(), "cachedRectTransform", tile.AddComponent<RectTransform>());
             ElementLoader loader = tile.AddComponent<ElementLoader>();
-            Set(loader, "image", tile.AddComponent<Image>());
-            Set(loader, "lockGameObject", Child("Lock", tile));
-            Set(loader, "selectedGameObject", Child("Selected", tile));
+            ArenaFixture.Set(loader, "image", tile.AddComponent<Image>());
+            ArenaFixture.Set(loader, "lockGameObject", Child("Lock", tile));
+            ArenaFixture.Set(loader, "selectedGameObject", Child("Selected", tile));
 
             ProfileAvatarWindow window = Window<ProfileAvatarWindow>();
-            Set(window, "avatarElement", tile);
-            Set(window, "elementsParent", Child("Grid", window.gameObject).transform);
-            Set(window, "profileAssetsContainer", profile);
-            Set(window, "scroll", Child("Scroll", window.gameObject).AddComponent<Scrollbar>());
-            Set(window, "elementsPerRow", 3);
+            ArenaFixture.Set(window, "avatarElement", tile);
+            ArenaFixture.Set(window, "elementsParent", Child("Grid", window.gameObject).transform);
+            ArenaFixture.Set(window, "profileAssetsContainer", profile);
+            ArenaFixture.Set(window, "scroll", Child("Scroll", window.gameObject).AddComponent<Scrollbar>());
+            ArenaFixture.Set(window, "elementsPerRow", 3);
             window.PreloadInfo();
             window.Show(null);
 
@@ -56,10 +56,10 @@ namespace Game.Tests
             GameObject prefab = EngineLoop.CreatePrefab("Poses");
             prefab.SetActive(false);
             HeroPosesWindow original = Window<HeroPosesWindow>(prefab);
-            Set(original, "heroPoses", poses);
-            Set(original, "elementSpawner", prefab.AddComponent<ElementSpawner>());
-            Set(original, "elementPrefab", EngineLoop.CreatePrefab("Pose"));
-            Set(original, "parentPanel", Child("Panel", prefab).transform);
+            ArenaFixture.Set(original, "heroPoses", poses);
+            ArenaFixture.Set(original, "elementSpawner", prefab.AddComponent<ElementSpawner>());
+            ArenaFixture.Set(original, "elementPrefab", EngineLoop.CreatePrefab("Pose"));
+            ArenaFixture.Set(original, "parentPanel", Child("Panel", prefab).transform);
 
             HeroPosesWindow window = Object.Instantiate(original);
             window.Show(null);
@@ -75,8 +75,8 @@ namespace Game.Tests
             GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
             go = go ?? new GameObject("Window", typeof(RectTransform));
             T window = go.AddComponent<T>();
-            Set(window, "canvasRectTransform", canvas.transform);
-            Set(window, "canvasCamera", canvas.AddComponent<Camera>());
+            ArenaFixture.Set(window, "canvasRectTransform", canvas.transform);
+            ArenaFixture.Set(window, "canvasCamera", canvas.AddComponent<Camera>());
             return window;
         }
 
@@ -85,15 +85,6 @@ namespace Game.Tests
             GameObject go = new GameObject(name, typeof(RectTransform));
             go.transform.SetParent(parent.transform, false);
             return go;
-        }
-
-        static void Set(object target, string field, object value)
-        {
-            for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
         }
     }
 }

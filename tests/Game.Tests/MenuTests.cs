@@ -32,13 +32,13 @@ namespace Game.Tests
                     GameObject button = new GameObject("Mode" + i, typeof(RectTransform));
                     button.transform.SetParent(go.transform, false);
                     buttons[i] = button.AddComponent<NavegableButtonVisualElementController>();
-                    Set(buttons[i], "cachedRectTransform", button.transform);
+                    ArenaFixture.Set(buttons[i], "cachedRectTransform", button.transform);
                 }
-                Set(window, "modeButtons", buttons);
-                Set(window, "canvasRectTransform", canvas.transform);
-                Set(window, "canvasCamera", new GameObject("Camera").AddComponent<Camera>());
-                Set(window, "allEllements", buttons);
-                Set(window, "navigableElements", buttons);
+                ArenaFixture.Set(window, "modeButtons", buttons);
+                ArenaFixture.Set(window, "canvasRectTransform", canvas.transform);
+                ArenaFixture.Set(window, "canvasCamera", new GameObject("Camera").AddComponent<Camera>());
+                ArenaFixture.Set(window, "allEllements", buttons);
+                ArenaFixture.Set(window, "navigableElements", buttons);
 
                 window.Show(null);
                 Assert.Equal(VisualElementController.States.Disabled, buttons[0].GetCurrentState());   // no party yet
@@ -58,13 +58,6 @@ namespace Game.Tests
                 PhotonNetwork.Disconnect();
                 EngineLoop.Reset();
             }
-        }
-
-        static void Set(object target, string field, object value)
-        {
-            System.Type type = target.GetType();
-            while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null) type = type.BaseType;
-            type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
         }
     }
 }

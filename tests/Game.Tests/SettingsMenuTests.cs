@@ -18,11 +18,6 @@ namespace Game.Tests
     {
         public SettingsMenuTests() { EngineLoop.Reset(); }
 
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-        }
-
         [Fact]
         public void ShortChatMessageIsFilteredOnAFreshInstall()
         {
@@ -36,12 +31,12 @@ namespace Game.Tests
             ScriptablePhrases phrases = ScriptableObject.CreateInstance<ScriptablePhrases>();
             phrases.phrasesTeamGameplay = phrases.phrasesAllGameplay = phrases.phrasesAllEndGame = new[] { ScriptablePhrases.Phrase.Phrase012 };
             TextMeshProUGUI[] texts = { new GameObject("Line1").AddComponent<TextMeshProUGUI>(), new GameObject("Line2").AddComponent<TextMeshProUGUI>() };
-            Set(chat, "scriptablePhrases", phrases);
-            Set(chat, "badWordFilterPrefab", EngineLoop.CreatePrefab("BWF"));
-            Set(chat, "group", new GameObject("Group").AddComponent<CanvasGroup>());
-            Set(chat, "managers", new[] { ManagerMask.BadWord });
-            Set(chat, "testSources", new[] { "english" });
-            Set(chat, "texts", texts);
+            ArenaFixture.Set(chat, "scriptablePhrases", phrases);
+            ArenaFixture.Set(chat, "badWordFilterPrefab", EngineLoop.CreatePrefab("BWF"));
+            ArenaFixture.Set(chat, "group", new GameObject("Group").AddComponent<CanvasGroup>());
+            ArenaFixture.Set(chat, "managers", new[] { ManagerMask.BadWord });
+            ArenaFixture.Set(chat, "testSources", new[] { "english" });
+            ArenaFixture.Set(chat, "texts", texts);
             go.SetActive(true);
 
             typeof(ChatSystemManager).GetMethod("Rpc025SendChatMessage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chat, new object[] { -1, "Bob", "Phrase012" });

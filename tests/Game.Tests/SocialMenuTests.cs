@@ -37,17 +37,17 @@ namespace Game.Tests
             FriendListManager list = go.AddComponent<FriendListManager>();
             FriendsCounter counter = go.AddComponent<FriendsCounter>();
             GameObject row = EngineLoop.CreatePrefab("FriendRow");
-            Set(row.AddComponent<NavegableButtonVisualElementController>(), "cachedRectTransform", row.AddComponent<RectTransform>());
+            ArenaFixture.Set(row.AddComponent<NavegableButtonVisualElementController>(), "cachedRectTransform", row.AddComponent<RectTransform>());
             Friend friend = row.AddComponent<Friend>();
-            Set(friend, "friendName", new GameObject("Name").AddComponent<TextMeshProUGUI>());
-            Set(friend, "stateIcon", new GameObject("State").AddComponent<Image>());
-            Set(list, "friendPrefab", row);
-            Set(list, "friendsContent", go.transform);
-            Set(counter, "friendList", list);
-            Set(counter, "counterText", new GameObject("Counter").AddComponent<TextMeshProUGUI>());
-            Set(window, "acceptedConnectedFriendsCounter", counter);
-            Set(window, "canvasRectTransform", canvas.transform);
-            Set(window, "canvasCamera", new GameObject("Camera").AddComponent<Camera>());
+            ArenaFixture.Set(friend, "friendName", new GameObject("Name").AddComponent<TextMeshProUGUI>());
+            ArenaFixture.Set(friend, "stateIcon", new GameObject("State").AddComponent<Image>());
+            ArenaFixture.Set(list, "friendPrefab", row);
+            ArenaFixture.Set(list, "friendsContent", go.transform);
+            ArenaFixture.Set(counter, "friendList", list);
+            ArenaFixture.Set(counter, "counterText", new GameObject("Counter").AddComponent<TextMeshProUGUI>());
+            ArenaFixture.Set(window, "acceptedConnectedFriendsCounter", counter);
+            ArenaFixture.Set(window, "canvasRectTransform", canvas.transform);
+            ArenaFixture.Set(window, "canvasCamera", new GameObject("Camera").AddComponent<Camera>());
 
             window.PreloadInfo();
             window.Show(null);
@@ -69,13 +69,6 @@ namespace Game.Tests
             PlayFabBackend.CloudScript["AddFriend"](PlayFabBackend.Accounts.Find(a => a.CustomId == name), new JObject { { "FriendName", "_PC_Ann" } });
             SaveDataManager.Server.AcceptFriend("_PC_" + name, null);
             return list.friends.Find(f => f.FriendNameWithTag == "_PC_" + name);
-        }
-
-        static void Set(object target, string field, object value)
-        {
-            System.Type type = target.GetType();
-            while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null) type = type.BaseType;
-            type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
         }
     }
 }
