@@ -4,12 +4,10 @@
 // skins of the menu's 3D hero models, and the terms these windows show. Each window sits
 // on a canvas of its own and stays off until shown. Art is blank.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using I2.Loc;
 using PixelCustomMenuSystem;
 using PixelCustomMenuSystem.SpecificImplementation;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -46,20 +44,20 @@ static partial class MenuScene
 
         // The hero screen (home opens it): the carousel of heroes, one tab a hero, with a back
         // button; the tab window of the hero's six windows is shown with it.
-        HeroPanelWindowController panel = HeroParts.Window<HeroPanelWindowController>("HeroPanelWindow");
+        HeroPanelWindowController panel = WindowOnCanvas<HeroPanelWindowController>("HeroPanelWindow", Roots, out _);
         VisualElementController back = HeroParts.BackButton("HeroBackButton", panel.gameObject);
         HeroParts.Window(panel, back);
         Set(panel, "tabs", menuHeroes.Select(h => (VisualElementController)HeroParts.Tab("Hero" + h, panel.gameObject)).ToArray());
-        Set(panel, "heroName", HeroParts.Text("HeroName", panel.gameObject));
-        Set(panel, "heroSubtitle", HeroParts.Text("HeroSubtitle", panel.gameObject));
-        Set(panel, "heroPantheon", HeroParts.Text("HeroPantheon", panel.gameObject));
+        Set(panel, "heroName", Label("HeroName", panel.gameObject));
+        Set(panel, "heroSubtitle", Label("HeroSubtitle", panel.gameObject));
+        Set(panel, "heroPantheon", Label("HeroPantheon", panel.gameObject));
         Set(panel, "heroBar", HeroParts.Image("HeroBar", panel.gameObject));
-        Set(panel, "heroLevel", HeroParts.Text("HeroLevel", panel.gameObject));
+        Set(panel, "heroLevel", Label("HeroLevel", panel.gameObject));
         Set(panel, "backButton", back);
-        HeroParts.BackOnPad(panel);
+        BackOnPad(panel);
 
         // The tabs switch with the secondary panel input.
-        HeroTabWindow tabWindow = HeroParts.Window<HeroTabWindow>("HeroTabWindow");
+        HeroTabWindow tabWindow = WindowOnCanvas<HeroTabWindow>("HeroTabWindow", Roots, out _);
         string[] tabNames = { "General", "Skills", "Talents", "Skins", "Poses", "Rewards" };
         Set(tabWindow, "tabs", tabNames.Select(t => (VisualElementController)HeroParts.Tab("HeroTab" + t, tabWindow.gameObject)).ToArray());
         Set(tabWindow, "eventToRightTabs", InputAction.InputActionTypes.OnRightSecondaryPanel);
@@ -67,41 +65,41 @@ static partial class MenuScene
         HeroParts.Window(tabWindow);
         Set(panel, "otherWindowsToShow", new WindowController[] { tabWindow });
 
-        HeroGeneralWindow general = HeroParts.Window<HeroGeneralWindow>("HeroGeneralWindow");
-        Set(general, "storyText", HeroParts.Text("StoryText", general.gameObject));
+        HeroGeneralWindow general = WindowOnCanvas<HeroGeneralWindow>("HeroGeneralWindow", Roots, out _);
+        Set(general, "storyText", Label("StoryText", general.gameObject));
         foreach (string bar in new[] { "difficultyBar", "strenghtBar", "agilityBar", "intellectBar", "enduranceBar" })
             Set(general, bar, HeroParts.Image(char.ToUpper(bar[0]) + bar.Substring(1), general.gameObject));
         HeroParts.Window(general);
 
         // Skill buttons in the order of SkillInfoScriptable.SkillTypes.
-        HeroSkillsWindow skills = HeroParts.Window<HeroSkillsWindow>("HeroSkillsWindow");
-        NavegableButtonVisualElementController[] skillButtons = Enum.GetNames(typeof(SkillInfoScriptable.SkillTypes)).Select((s, i) => HeroParts.Button("Skill" + s, skills.gameObject, -300f + 200f * i, 200f)).ToArray();
+        HeroSkillsWindow skills = WindowOnCanvas<HeroSkillsWindow>("HeroSkillsWindow", Roots, out _);
+        NavegableButtonVisualElementController[] skillButtons = Enum.GetNames(typeof(SkillInfoScriptable.SkillTypes)).Select((s, i) => Button("Skill" + s, skills.gameObject, -300f + 200f * i, 200f, 100f)).ToArray();
         Set(skills, "skillButtons", skillButtons.Cast<VisualElementController>().ToArray());
         Set(skills, "currentSkillImage", HeroParts.Image("CurrentSkillImage", skills.gameObject));
         foreach (string text in new[] { "offensiveSkill1Title", "offensiveSkill2Title", "defensiveSkill1Title", "defensiveSkill2Title", "currentSkillDesc", "infoColumn1", "infoColumn2" })
-            Set(skills, text, HeroParts.Text(char.ToUpper(text[0]) + text.Substring(1), skills.gameObject));
+            Set(skills, text, Label(char.ToUpper(text[0]) + text.Substring(1), skills.gameObject));
         Set(skills, "skillInfo", Resources.Load("SkillInfo", typeof(SkillInfoScriptable)));
         HeroParts.Window(skills, skillButtons);
 
         // Ten talents: the window maps its slots to the talent data's indexes.
-        HeroTalentsWindow talents = HeroParts.Window<HeroTalentsWindow>("HeroTalentsWindow");
-        NavegableButtonVisualElementController[] talentButtons = Enumerable.Range(0, 10).Select(i => HeroParts.Button("Talent" + i, talents.gameObject, -400f + 200f * (i % 5), 200f - 150f * (i / 5))).ToArray();
+        HeroTalentsWindow talents = WindowOnCanvas<HeroTalentsWindow>("HeroTalentsWindow", Roots, out _);
+        NavegableButtonVisualElementController[] talentButtons = Enumerable.Range(0, 10).Select(i => Button("Talent" + i, talents.gameObject, -400f + 200f * (i % 5), 200f - 150f * (i / 5), 100f)).ToArray();
         Set(talents, "talentButtons", talentButtons.Cast<VisualElementController>().ToArray());
         Set(talents, "talentData", Resources.Load("TalentData", typeof(TalentData)));
-        Set(talents, "talentDescr", HeroParts.Text("TalentDescription", talents.gameObject));
+        Set(talents, "talentDescr", Label("TalentDescription", talents.gameObject));
         Set(talents, "talentIconImages", talentButtons.Select(b => HeroParts.Image("Icon", b.gameObject)).ToArray());
-        Set(talents, "talentNameText", talentButtons.Select(b => HeroParts.Text("Name", b.gameObject)).ToArray());
+        Set(talents, "talentNameText", talentButtons.Select(b => Label("Name", b.gameObject)).ToArray());
         HeroParts.Window(talents, talentButtons);
 
         // Skins: one button a piece (in SkinType order), and the window of one piece's sets.
-        HeroSkinsPiecesWindow pieces = HeroParts.Window<HeroSkinsPiecesWindow>("HeroSkinsPiecesWindow");
-        NavegableButtonVisualElementController[] pieceButtons = Enum.GetNames(typeof(HeroSkinning.SkinType)).Select((t, i) => HeroParts.Button("SkinPiece" + t, pieces.gameObject, -500f + 200f * i, 200f)).ToArray();
+        HeroSkinsPiecesWindow pieces = WindowOnCanvas<HeroSkinsPiecesWindow>("HeroSkinsPiecesWindow", Roots, out _);
+        NavegableButtonVisualElementController[] pieceButtons = Enum.GetNames(typeof(HeroSkinning.SkinType)).Select((t, i) => Button("SkinPiece" + t, pieces.gameObject, -500f + 200f * i, 200f, 100f)).ToArray();
         Set(pieces, "pieces", pieceButtons.Select(b => HeroParts.SpawnedElement(b.gameObject)).ToArray());
         Set(pieces, "visualElements", pieceButtons.Cast<VisualElementController>().ToArray());
         HeroParts.Window(pieces, pieceButtons);
 
-        HeroSkinsSetsWindow sets = HeroParts.Window<HeroSkinsSetsWindow>("HeroSkinsSetsWindow");
-        NavegableButtonVisualElementController[] setButtons = Enumerable.Range(0, FirstScene.SkinSets).Select(i => HeroParts.Button("SkinSet" + i, sets.gameObject, -200f + 200f * i, 200f)).ToArray();
+        HeroSkinsSetsWindow sets = WindowOnCanvas<HeroSkinsSetsWindow>("HeroSkinsSetsWindow", Roots, out _);
+        NavegableButtonVisualElementController[] setButtons = Enumerable.Range(0, FirstScene.SkinSets).Select(i => Button("SkinSet" + i, sets.gameObject, -200f + 200f * i, 200f, 100f)).ToArray();
         Set(sets, "pieces", setButtons.Select(b => HeroParts.SpawnedElement(b.gameObject)).ToArray());
         Set(sets, "visualElements", setButtons.Cast<VisualElementController>().ToArray());
         Set(sets, "piecesWindow", pieces);
@@ -109,14 +107,14 @@ static partial class MenuScene
         GameObject price = Child("Price", sets.gameObject);
         price.SetActive(false);
         Set(sets, "showPriceGameObject", price);
-        Set(sets, "priceText", HeroParts.Text("PriceText", price));
+        Set(sets, "priceText", Label("PriceText", price));
         Set(sets, "heroTabWindow", tabWindow);
-        HeroParts.BackOnPad(sets);
+        BackOnPad(sets);
         HeroParts.Window(sets, setButtons);
         Set(pieces, "setsWindow", sets);
 
         // Poses: the window spawns a pose element a pose under its panel.
-        HeroPosesWindow poses = HeroParts.Window<HeroPosesWindow>("HeroPosesWindow");
+        HeroPosesWindow poses = WindowOnCanvas<HeroPosesWindow>("HeroPosesWindow", Roots, out _);
         Set(poses, "heroPoses", Resources.Load("HeroPoses", typeof(HeroPosesScriptable)));
         Set(poses, "elementSpawner", Component<ElementSpawner>(poses.gameObject));
         GameObject poseElement = EngineLoop.CreatePrefab("PoseElement");
@@ -126,8 +124,8 @@ static partial class MenuScene
         Set(poses, "parentPanel", (RectTransform)Child("Poses", poses.gameObject).transform);
         HeroParts.Window(poses);
 
-        HeroRewardsWindow rewards = HeroParts.Window<HeroRewardsWindow>("HeroRewardsWindow");
-        Set(rewards, "levelText", HeroParts.Text("LevelText", rewards.gameObject));
+        HeroRewardsWindow rewards = WindowOnCanvas<HeroRewardsWindow>("HeroRewardsWindow", Roots, out _);
+        Set(rewards, "levelText", Label("LevelText", rewards.gameObject));
         Set(rewards, "levelBar", HeroParts.Image("LevelBar", rewards.gameObject));
         HeroParts.Window(rewards);
 
@@ -145,46 +143,46 @@ static partial class MenuScene
         ProfileInfoScriptable profileInfo = (ProfileInfoScriptable)Resources.Load("ProfileInfo", typeof(ProfileInfoScriptable));
         HeroInfoScriptable heroInfo = (HeroInfoScriptable)Resources.Load("HeroInfo", typeof(HeroInfoScriptable));
 
-        ProfileTabWindow tabWindow = HeroParts.Window<ProfileTabWindow>("ProfileTabWindow");
+        ProfileTabWindow tabWindow = WindowOnCanvas<ProfileTabWindow>("ProfileTabWindow", Roots, out _);
         string[] tabNames = { "Summary", "Avatar", "Frame", "Leagues", "Rewards" };
         TabVisualElementController[] tabs = tabNames.Select(t => HeroParts.Tab("ProfileTab" + t, tabWindow.gameObject)).ToArray();
         VisualElementController back = HeroParts.BackButton("ProfileBackButton", tabWindow.gameObject);
         HeroParts.Window(tabWindow, back);
         Set(tabWindow, "tabs", tabs);
         Set(tabWindow, "backButton", back);
-        HeroParts.BackOnPad(tabWindow);
+        BackOnPad(tabWindow);
 
-        ProfileSummaryWindow summary = HeroParts.Window<ProfileSummaryWindow>("ProfileSummaryWindow");
+        ProfileSummaryWindow summary = WindowOnCanvas<ProfileSummaryWindow>("ProfileSummaryWindow", Roots, out _);
         foreach (string n in new[] { "1", "2" })
         {
             GameObject hero = Child("Hero" + n, summary.gameObject);
             Set(summary, "hero" + n + "GameObject", hero);
-            Set(summary, "totalHero" + n, HeroParts.Text("Total", hero));
-            Set(summary, "ratioHero" + n, HeroParts.Text("Ratio", hero));
-            Set(summary, "nameHero" + n, HeroParts.Text("Name", hero));
+            Set(summary, "totalHero" + n, Label("Total", hero));
+            Set(summary, "ratioHero" + n, Label("Ratio", hero));
+            Set(summary, "nameHero" + n, Label("Name", hero));
             Set(summary, "heroImage" + n, HeroParts.Image("Image", hero));
         }
         Set(summary, "heroImages", heroInfo.HeroPortraits);
         foreach (string text in new[] { "totalText", "winText", "loseText", "abandonedText", "percentageText" })
-            Set(summary, text, HeroParts.Text(char.ToUpper(text[0]) + text.Substring(1), summary.gameObject));
+            Set(summary, text, Label(char.ToUpper(text[0]) + text.Substring(1), summary.gameObject));
         Set(summary, "percentageImage", HeroParts.Image("PercentageImage", summary.gameObject));
         HeroParts.Window(summary);
 
         // Avatars and frames: a tile a sprite, made by the window under its grid.
-        ProfileAvatarWindow avatars = HeroParts.Window<ProfileAvatarWindow>("ProfileAvatarWindow");
+        ProfileAvatarWindow avatars = WindowOnCanvas<ProfileAvatarWindow>("ProfileAvatarWindow", Roots, out _);
         HeroParts.Picker(avatars, "avatarElement", "AvatarElement", profileInfo, tabWindow);
         HeroParts.Window(avatars);
-        ProfileFrameWindow frames = HeroParts.Window<ProfileFrameWindow>("ProfileFrameWindow");
+        ProfileFrameWindow frames = WindowOnCanvas<ProfileFrameWindow>("ProfileFrameWindow", Roots, out _);
         HeroParts.Picker(frames, "frameElement", "FrameElement", profileInfo, tabWindow);
         HeroParts.Window(frames);
 
         // Leagues: the figures of each mode, a shield a league, and the ranking rows around the player.
-        ProfileLeaguesWindow leagues = HeroParts.Window<ProfileLeaguesWindow>("ProfileLeaguesWindow");
+        ProfileLeaguesWindow leagues = WindowOnCanvas<ProfileLeaguesWindow>("ProfileLeaguesWindow", Roots, out _);
         foreach (string mode in new[] { "1vs1", "2vs2" })
         {
             GameObject info = Child("League" + mode, leagues.gameObject);
             foreach (string text in new[] { "actualELO", "bestELO", "win", "lose", "total", "leagueName" })
-                Set(leagues, text + mode, HeroParts.Text(char.ToUpper(text[0]) + text.Substring(1), info));
+                Set(leagues, text + mode, Label(char.ToUpper(text[0]) + text.Substring(1), info));
             Set(leagues, "shields" + mode, Enum.GetNames(typeof(WoRTools.LeagueName)).Select(league =>
             {
                 GameObject shield = Child("Shield" + league, info);
@@ -198,22 +196,22 @@ static partial class MenuScene
             for (int i = 0; i < 12; i++)
             {
                 GameObject row = Child("Row" + i, rows);
-                HeroParts.Text("Position", row);
-                HeroParts.Text("Name", row);
-                HeroParts.Text("Rating", row);
+                Label("Position", row);
+                Label("Name", row);
+                Label("Rating", row);
                 Child("Image", row).SetActive(false);
             }
             Set(leagues, "panelYours" + mode, rows.transform);
         }
         Set(leagues, "shieldSpeed", 1f);
         foreach (string league in new[] { "bronze", "silver", "gold", "platinum", "diamond", "demigod", "god" })
-            Set(leagues, league + "ELOText", HeroParts.Text(char.ToUpper(league[0]) + league.Substring(1) + "ELO", leagues.gameObject));
+            Set(leagues, league + "ELOText", Label(char.ToUpper(league[0]) + league.Substring(1) + "ELO", leagues.gameObject));
         HeroParts.Window(leagues);
 
-        ProfileRewardsWindow profileRewards = HeroParts.Window<ProfileRewardsWindow>("ProfileRewardsWindow");
-        Set(profileRewards, "level", HeroParts.Text("Level", profileRewards.gameObject));
+        ProfileRewardsWindow profileRewards = WindowOnCanvas<ProfileRewardsWindow>("ProfileRewardsWindow", Roots, out _);
+        Set(profileRewards, "level", Label("Level", profileRewards.gameObject));
         Set(profileRewards, "levelBar", HeroParts.Image("LevelBar", profileRewards.gameObject));
-        Set(profileRewards, "levels", Enumerable.Range(0, 8).Select(i => HeroParts.Text("LevelReward" + i, profileRewards.gameObject)).ToArray());
+        Set(profileRewards, "levels", Enumerable.Range(0, 8).Select(i => Label("LevelReward" + i, profileRewards.gameObject)).ToArray());
         Set(profileRewards, "coindRewards", Enumerable.Range(0, 8).Select(i => (100 * (i + 1)).ToString()).ToArray());
         HeroParts.Window(profileRewards);
 
@@ -224,17 +222,7 @@ static partial class MenuScene
     // manager's preload on start), before they are first shown.
     static partial void LinkProfileWindows()
     {
-        MenuUIManager manager = Find<MenuUIManager>();
-        if (manager == null) return;
-        List<UIManager.ActionConfig> configs = new List<UIManager.ActionConfig>((UIManager.ActionConfig[])Field(manager, "actionConfig").GetValue(manager) ?? new UIManager.ActionConfig[0]);
-        foreach (WindowController window in new WindowController[] { Find<ProfileAvatarWindow>(), Find<ProfileFrameWindow>(), Find<ProfileLeaguesWindow>() })
-            configs.Add(new UIManager.ActionConfig
-            {
-                action = new[] { UIManager.UIManagerAction.PreloadInfoOnWindow },
-                window = window,
-                actionArray = new ActionArray { inputAction = new InputAction.InputActionTypes[0], triggerAction = new[] { TriggerAction.TriggerActionTypes.OnStart } }
-            });
-        Set(manager, "actionConfig", configs.ToArray());
+        PreloadOnStart(Find<ProfileAvatarWindow>(), Find<ProfileFrameWindow>(), Find<ProfileLeaguesWindow>());
     }
 
     // The terms the hero and profile windows show (made-up texts); skill and talent texts read the
@@ -282,51 +270,18 @@ static partial class MenuScene
     }
 }
 
-/// <summary>The hero and profile windows' parts: windows on their own canvases, texts, images,
-/// buttons, tabs and the tiles of the avatar and frame pickers.</summary>
+/// <summary>The hero and profile windows' parts: the windows' elements, images, tabs and the tiles
+/// of the avatar and frame pickers.</summary>
 static class HeroParts
 {
-    public static T Window<T>(string name) where T : WindowController
-    {
-        RectTransform canvas = WindowCanvas(name + "Canvas", MenuScene.Roots);
-        GameObject go = Child(name, canvas.gameObject);
-        go.SetActive(false);
-        return Component<T>(go);
-    }
-
     public static void Window(WindowController window, params VisualElementController[] elements)
     {
         SceneFile.Window(window, (RectTransform)window.transform.parent, MenuScene.Camera, elements);
     }
 
-    public static TextMeshProUGUI Text(string name, GameObject parent)
-    {
-        return Component<TextMeshProUGUI>(Child(name, parent));
-    }
-
     public static Image Image(string name, GameObject parent)
     {
         return Component<Image>(Child(name, parent));
-    }
-
-    // A button at a place on its window (navigation goes by place), pressed by the pad's action
-    // while hovered.
-    public static NavegableButtonVisualElementController Button(string name, GameObject parent, float x, float y)
-    {
-        NavegableButtonVisualElementController button = Element<NavegableButtonVisualElementController>(Child(name, parent));
-        ((RectTransform)button.transform).sizeDelta = new Vector2(160f, 100f);
-        ((RectTransform)button.transform).anchoredPosition = new Vector2(x, y);
-        button.actionConfig = PressOnPad();
-        return button;
-    }
-
-    static VisualElementController.ActionConfig[] PressOnPad()
-    {
-        return new[] { new VisualElementController.ActionConfig
-        {
-            stateToGo = VisualElementController.States.Pressed,
-            actionArray = new ActionArray { inputAction = new[] { InputAction.InputActionTypes.OnController1DefaultAction }, triggerAction = new TriggerAction.TriggerActionTypes[0] }
-        } };
     }
 
     // A back button: the mouse presses it, the pad goes back through the window's back input.
@@ -345,7 +300,7 @@ static class HeroParts
     {
         MenuSpawnedElement element = Component<MenuSpawnedElement>(go);
         Set(element, "elementImage", Image("Image", go));
-        Set(element, "elementName", Text("Name", go));
+        Set(element, "elementName", Label("Name", go));
         GameObject blocked = Child("Blocked", go);
         blocked.SetActive(false);
         Set(element, "blockedGameObject", blocked);
@@ -353,16 +308,6 @@ static class HeroParts
         selected.SetActive(false);
         Set(element, "selectedItem", selected);
         return element;
-    }
-
-    // The pad's back input goes back from the window.
-    public static void BackOnPad(GenericWindowController window)
-    {
-        Set(window, "actionConfig", new[] { new WindowController.ActionConfig
-        {
-            action = new[] { WindowController.WindowControllerAction.Back },
-            actionArray = new ActionArray { inputAction = new[] { InputAction.InputActionTypes.OnController1Back }, triggerAction = new TriggerAction.TriggerActionTypes[0] }
-        } });
     }
 
     // A window the panel hides with its tab (PanelWindowController's additionalWindowsToHide).
@@ -385,7 +330,7 @@ static class HeroParts
         const int perRow = 6;
         GameObject element = EngineLoop.CreatePrefab(elementName);
         element.AddComponent<RectTransform>().sizeDelta = new Vector2(100f, 100f);
-        Element<NavegableButtonVisualElementController>(element).actionConfig = PressOnPad();
+        Pressed(Element<NavegableButtonVisualElementController>(element));
         ElementLoader loader = Component<ElementLoader>(element);
         Set(loader, "image", Image("Image", element));
         Set(loader, "lockGameObject", Child("Lock", element));

@@ -35,9 +35,8 @@ static partial class MenuScene
         AddSettingsTerms();
 
         RectTransform canvas = WindowCanvas("SettingsCanvas", Roots);
-        GameObject panelObject = Child("SettingsWindow", canvas.gameObject);
-        panelObject.SetActive(false);
-        SettingsPanelWindow panel = Component<SettingsPanelWindow>(panelObject);
+        SettingsPanelWindow panel = HiddenWindow<SettingsPanelWindow>("SettingsWindow", canvas.gameObject);
+        GameObject panelObject = panel.gameObject;
         string[] tabNames = { "General", "Audio", "Video", "Controls", "Chat" };
         VisualElementController[] tabs = new VisualElementController[tabNames.Length];
         for (int i = 0; i < tabs.Length; i++)
@@ -45,36 +44,15 @@ static partial class MenuScene
         VisualElementController back = Element<VisualElementController>(Child("SettingsBack", panelObject));
         Window(panel, canvas, Camera, back);
         Set(panel, "backButton", back);
-        Set(panel, "actionConfig", BackOn(InputAction.InputActionTypes.OnController1Back));
+        BackOnPad(panel);
         Set(panel, "tabs", tabs);
         Set(panel, "windows", new WindowController[] { BuildGeneral(), BuildAudio(), BuildVideo(), BuildControls(), BuildChatTab(panel) });
     }
 
-    static WindowController.ActionConfig[] BackOn(InputAction.InputActionTypes input)
-    {
-        return new[]
-        {
-            new WindowController.ActionConfig
-            {
-                action = new[] { WindowController.WindowControllerAction.Back },
-                actionArray = new ActionArray { inputAction = new[] { input }, triggerAction = new TriggerAction.TriggerActionTypes[0] }
-            }
-        };
-    }
-
-    static T SettingsTab<T>(string name, out GameObject window, out RectTransform canvas) where T : WindowController
-    {
-        canvas = WindowCanvas(name + "Canvas", Roots);
-        window = Child(name, canvas.gameObject);
-        window.SetActive(false);
-        return Component<T>(window);
-    }
-
     static WindowController BuildGeneral()
     {
-        GameObject window;
-        RectTransform canvas;
-        SettingsGeneralWindow general = SettingsTab<SettingsGeneralWindow>("SettingsGeneral", out window, out canvas);
+        SettingsGeneralWindow general = WindowOnCanvas<SettingsGeneralWindow>("SettingsGeneral", Roots, out RectTransform canvas);
+        GameObject window = general.gameObject;
         NavegableCheckBox filter = CheckBox("BadWordFilter", window, 300f);
         NavegableDropdown difficulty = Dropdown("IADifficulty", window, canvas, 0f, 180f);
         NavegableCheckBox crossplay = CheckBox("DisableCrossplay", window, 60f);
@@ -87,9 +65,8 @@ static partial class MenuScene
 
     static WindowController BuildAudio()
     {
-        GameObject window;
-        RectTransform canvas;
-        SettingsAudioWindow audio = SettingsTab<SettingsAudioWindow>("SettingsAudio", out window, out canvas);
+        SettingsAudioWindow audio = WindowOnCanvas<SettingsAudioWindow>("SettingsAudio", Roots, out RectTransform canvas);
+        GameObject window = audio.gameObject;
         NavegableSlider music = NumberSlider("MusicVolume", window, 300f, 0, 10, 1);
         NavegableSlider fx = NumberSlider("FXVolume", window, 180f, 0, 10, 1);
         NavegableSlider referee = NumberSlider("RefereeVolume", window, 60f, 0, 10, 1);
@@ -102,9 +79,8 @@ static partial class MenuScene
 
     static WindowController BuildVideo()
     {
-        GameObject window;
-        RectTransform canvas;
-        SettingsVideoWindow video = SettingsTab<SettingsVideoWindow>("SettingsVideo", out window, out canvas);
+        SettingsVideoWindow video = WindowOnCanvas<SettingsVideoWindow>("SettingsVideo", Roots, out RectTransform canvas);
+        GameObject window = video.gameObject;
         NavegableDropdown resolution = Dropdown("Resolution", window, canvas, 0f, 300f);
         NavegableCheckBox fullScreen = CheckBox("FullScreen", window, 180f);
         NavegableCheckBox anisotropic = CheckBox("Anisotropic", window, 60f);
@@ -127,9 +103,8 @@ static partial class MenuScene
     // of pads. Each remap button holds its pad label first, then the keyboard label where it has one.
     static WindowController BuildControls()
     {
-        GameObject window;
-        RectTransform canvas;
-        GenericWindowController controls = SettingsTab<GenericWindowController>("SettingsControls", out window, out canvas);
+        GenericWindowController controls = WindowOnCanvas<GenericWindowController>("SettingsControls", Roots, out RectTransform canvas);
+        GameObject window = controls.gameObject;
         Window(controls, canvas, Camera);
         ControlsSizeAndPosition layout = Component<ControlsSizeAndPosition>(window);
         layout.size1 = layout.size2 = layout.size3 = layout.size4 = 1f;
@@ -160,9 +135,8 @@ static partial class MenuScene
 
     static WindowController BuildChatTab(SettingsPanelWindow panel)
     {
-        GameObject window;
-        RectTransform canvas;
-        SettingsChatWindow chat = SettingsTab<SettingsChatWindow>("SettingsChat", out window, out canvas);
+        SettingsChatWindow chat = WindowOnCanvas<SettingsChatWindow>("SettingsChat", Roots, out RectTransform canvas);
+        GameObject window = chat.gameObject;
         SavedPhrases slots = new SavedPhrases();
         SettingsChatWindow.DropDownList[] rows = new SettingsChatWindow.DropDownList[slots.phrases.Length];
         List<VisualElementController> elements = new List<VisualElementController>();
@@ -251,22 +225,16 @@ static partial class MenuScene
         return chat;
     }
 
-    // The settings' elements go down a column (rows of a grid for the phrases), so the keys and the
-    // pad move between them; the one hovered takes the default action (Return, the pad's Action1).
-    static T Placed<T>(string name, GameObject parent, float x, float y) where T : VisualElementController
+    // The settings' elements (240 wide) go down a column (rows of a grid for the phrases), so the
+    // keys and the pad move between them; the one hovered takes the default action.
+    static T Setting<T>(string name, GameObject parent, float x, float y) where T : VisualElementController
     {
-        GameObject go = Child(name, parent);
-        RectTransform rect = (RectTransform)go.transform;
-        rect.sizeDelta = new Vector2(240f, 80f);
-        rect.anchoredPosition = new Vector2(x, y);
-        T element = Element<T>(go);
-        element.actionConfig = new[] { new VisualElementController.ActionConfig { stateToGo = VisualElementController.States.Pressed, actionArray = new ActionArray { inputAction = new[] { InputAction.InputActionTypes.OnController1DefaultAction }, triggerAction = new TriggerAction.TriggerActionTypes[0] } } };
-        return element;
+        return Pressed(Element<T>(Placed(name, parent, x, y, 240f)));
     }
 
     static NavegableCheckBox CheckBox(string name, GameObject parent, float y)
     {
-        NavegableCheckBox box = Placed<NavegableCheckBox>(name, parent, 0f, y);
+        NavegableCheckBox box = Setting<NavegableCheckBox>(name, parent, 0f, y);
         GameObject go = box.gameObject;
         GameObject mark = Child("Mark", go);
         Set(box, "checkboxMark", mark);
@@ -275,7 +243,7 @@ static partial class MenuScene
 
     static NavegableSlider NumberSlider(string name, GameObject parent, float y, int min, int max, int increment)
     {
-        NavegableSlider slider = Placed<NavegableSlider>(name, parent, 0f, y);
+        NavegableSlider slider = Setting<NavegableSlider>(name, parent, 0f, y);
         GameObject go = slider.gameObject;
         Set(slider, "text", Component<TextMeshProUGUI>(Child("Value", go)));
         Set(slider, "slider", Component<Slider>(Child("Slider", go)));
@@ -290,14 +258,13 @@ static partial class MenuScene
     // the item every option is copied from, a check box named DropdownItem.
     static NavegableDropdown Dropdown(string name, GameObject parent, RectTransform canvas, float x, float y)
     {
-        NavegableDropdown dropdown = Placed<NavegableDropdown>(name, parent, x, y);
+        NavegableDropdown dropdown = Setting<NavegableDropdown>(name, parent, x, y);
         GameObject go = dropdown.gameObject;
         TMP_Dropdown tmp = Component<TMP_Dropdown>(go);
         tmp.captionText = Component<TextMeshProUGUI>(Child("Label", go));
-        GameObject template = Child("Template", go);
-        template.SetActive(false);
-        DropdownWindowController list = Component<DropdownWindowController>(template);
-        NavegableCheckBox itemBox = Placed<NavegableCheckBox>("DropdownItem", template, 0f, 0f);
+        DropdownWindowController list = HiddenWindow<DropdownWindowController>("Template", go);
+        GameObject template = list.gameObject;
+        NavegableCheckBox itemBox = Setting<NavegableCheckBox>("DropdownItem", template, 0f, 0f);
         GameObject item = itemBox.gameObject;
         Component<Toggle>(item);
         Set(itemBox, "checkboxMark", Child("Mark", item));
@@ -311,18 +278,18 @@ static partial class MenuScene
     static Button RemapButton(string name, GameObject parent)
     {
         GameObject go = Child(name, parent);
-        Label("ControlText", go, false);
+        ControlLabel("ControlText", go, false);
         return Component<Button>(go);
     }
 
     static Button RemapButton(string name, GameObject parent, out PADButtonTextToImage keyboard)
     {
         Button button = RemapButton(name, parent);
-        keyboard = Label("ControlTextKeyboard", button.gameObject, true);
+        keyboard = ControlLabel("ControlTextKeyboard", button.gameObject, true);
         return button;
     }
 
-    static PADButtonTextToImage Label(string name, GameObject parent, bool isKeyboard)
+    static PADButtonTextToImage ControlLabel(string name, GameObject parent, bool isKeyboard)
     {
         GameObject go = Child(name, parent);
         Component<TextMeshProUGUI>(go);

@@ -27,17 +27,7 @@ static partial class MenuScene
     // windows it preloads when it starts.
     static partial void LinkSocialWindows()
     {
-        MenuUIManager manager = Find<MenuUIManager>();
-        if (manager != null)
-        {
-            List<UIManager.ActionConfig> configs = new List<UIManager.ActionConfig>(Field(manager, "actionConfig").GetValue(manager) as UIManager.ActionConfig[] ?? new UIManager.ActionConfig[0]);
-            foreach (WindowController window in new WindowController[] { Find<SocialFriendListWindow>(), Find<SocialRequestsWindow>() })
-            {
-                ActionArray onStart = new ActionArray { inputAction = new InputAction.InputActionTypes[0], triggerAction = new[] { TriggerAction.TriggerActionTypes.OnStart } };
-                configs.Add(new UIManager.ActionConfig { action = new[] { UIManager.UIManagerAction.PreloadInfoOnWindow }, window = window, actionArray = onStart });
-            }
-            Set(manager, "actionConfig", configs.ToArray());
-        }
+        PreloadOnStart(Find<SocialFriendListWindow>(), Find<SocialRequestsWindow>());
     }
 
     /// <summary>The social panel: a tab for the friend list and one for the requests, the party
@@ -45,49 +35,45 @@ static partial class MenuScene
     static void BuildSocialPanel()
     {
         RectTransform canvas = WindowCanvas("SocialCanvas", Roots);
-        GameObject panelObject = Child("SocialPanel", canvas.gameObject);
-        panelObject.SetActive(false);
-        SocialPanelWindowController panel = Component<SocialPanelWindowController>(panelObject);
+        SocialPanelWindowController panel = HiddenWindow<SocialPanelWindowController>("SocialPanel", canvas.gameObject);
+        GameObject panelObject = panel.gameObject;
         TabVisualElementController friendsTab = Element<TabVisualElementController>(Child("FriendsTab", panelObject));
         TabVisualElementController requestsTab = Element<TabVisualElementController>(Child("RequestsTab", panelObject));
         VisualElementController back = BackButton("SocialBackButton", panelObject);
 
         // The friend list: its rows, the count of friends online.
-        GameObject listObject = Child("SocialFriendList", panelObject);
-        listObject.SetActive(false);
-        SocialFriendListWindow list = Component<SocialFriendListWindow>(listObject);
+        SocialFriendListWindow list = HiddenWindow<SocialFriendListWindow>("SocialFriendList", panelObject);
+        GameObject listObject = list.gameObject;
         FriendListManager accepted = SocialList(listObject, SaveData.FriendTag.ACCEPTED, "FriendRow");
         FriendsCounter counter = Component<FriendsCounter>(listObject);
         Set(counter, "friendList", accepted);
-        Set(counter, "counterText", SocialText("OnlineFriends", listObject, "0"));
+        Set(counter, "counterText", Label("OnlineFriends", listObject, "0"));
         Set(list, "acceptedConnectedFriendsCounter", counter);
         Window(list, canvas, Camera);
 
         // The requests: the platform and name a new request goes to, the add button, the rows.
-        GameObject requestsObject = Child("SocialRequests", panelObject);
-        requestsObject.SetActive(false);
-        SocialRequestsWindow requests = Component<SocialRequestsWindow>(requestsObject);
+        SocialRequestsWindow requests = HiddenWindow<SocialRequestsWindow>("SocialRequests", panelObject);
+        GameObject requestsObject = requests.gameObject;
         SocialList(requestsObject, SaveData.FriendTag.RECEIVED, "RequestRow");
         TMP_Dropdown platform = Component<TMP_Dropdown>(Child("PlatformDropdown", requestsObject));
         platform.AddOptions(new List<string> { "PS4", "PC" });
         platform.value = 1;
         NavegableInput nameInput = SocialInput("FriendNameInput", requestsObject, 0f, 200f);
-        NavegableButtonVisualElementController addFriend = SocialButton("AddFriendButton", requestsObject, 0f, 100f);
+        NavegableButtonVisualElementController addFriend = Button("AddFriendButton", requestsObject, 0f, 100f);
         Set(requests, "platformDropdown", platform);
         Set(requests, "friendName", Field(nameInput, "input").GetValue(nameInput));
         Set(requests, "addFriendBtn", addFriend);
         Window(requests, canvas, Camera, nameInput, addFriend);
 
         // The party: a slot a member and the leave button.
-        GameObject partyObject = Child("SocialParty", panelObject);
-        partyObject.SetActive(false);
-        SocialPartyWindow party = Component<SocialPartyWindow>(partyObject);
+        SocialPartyWindow party = HiddenWindow<SocialPartyWindow>("SocialParty", panelObject);
+        GameObject partyObject = party.gameObject;
         GameObject[] members = new GameObject[4];
         for (int i = 0; i < members.Length; i++)
         {
             members[i] = Child("PartyMember" + (i + 1), partyObject);
             PartyMember member = Component<PartyMember>(members[i]);
-            member.FriendName = SocialText("Name", members[i], "");
+            member.FriendName = Label("Name", members[i]);
             member.FriendAvatar = Component<Image>(Child("Avatar", members[i]));
             member.FriendFrame = Component<Image>(Child("Frame", members[i]));
             member.Platform = Component<Image>(Child("Platform", members[i]));
@@ -114,9 +100,9 @@ static partial class MenuScene
     {
         GameObject row = EngineLoop.CreatePrefab(rowName);
         row.AddComponent<RectTransform>().sizeDelta = new Vector2(160f, 80f);
-        PressedByAction(Element<NavegableButtonVisualElementController>(row));
+        Pressed(Element<NavegableButtonVisualElementController>(row));
         Friend friend = Component<Friend>(row);
-        Set(friend, "friendName", SocialText("Name", row, ""));
+        Set(friend, "friendName", Label("Name", row));
         Set(friend, "stateIcon", Component<Image>(Child("State", row)));
         Set(friend, "stateColors", new[] { Color.black, Color.green, Color.yellow });
 
@@ -133,15 +119,14 @@ static partial class MenuScene
     static void BuildChestWindow()
     {
         RectTransform canvas = WindowCanvas("ChestCanvas", Roots);
-        GameObject windowObject = Child("ChestWindow", canvas.gameObject);
-        windowObject.SetActive(false);
-        ChestWindow window = Component<ChestWindow>(windowObject);
+        ChestWindow window = HiddenWindow<ChestWindow>("ChestWindow", canvas.gameObject);
+        GameObject windowObject = window.gameObject;
 
         GameObject sliderObject = Placed("ChestAmount", windowObject, 0f, 0f);
         NavegableSlider slider = Element<NavegableSlider>(sliderObject);
-        NavegableButtonVisualElementController more = SocialButton("ChestMoreButton", sliderObject, 200f, 0f);
-        NavegableButtonVisualElementController less = SocialButton("ChestLessButton", sliderObject, -200f, 0f);
-        Set(slider, "text", SocialText("Amount", sliderObject, "1"));
+        NavegableButtonVisualElementController more = Button("ChestMoreButton", sliderObject, 200f, 0f);
+        NavegableButtonVisualElementController less = Button("ChestLessButton", sliderObject, -200f, 0f);
+        Set(slider, "text", Label("Amount", sliderObject, "1"));
         Set(slider, "falseSlider", true);
         Set(slider, "incrementButton", more);
         Set(slider, "decrementButton", less);
@@ -150,12 +135,12 @@ static partial class MenuScene
         Set(slider, "maxValue", 10);
         Set(slider, "increment", 1);
 
-        NavegableButtonVisualElementController buy = SocialButton("BuyChestButton", windowObject, 0f, -100f);
-        NavegableButtonVisualElementController open = SocialButton("OpenChestButton", windowObject, 0f, -200f);
+        NavegableButtonVisualElementController buy = Button("BuyChestButton", windowObject, 0f, -100f);
+        NavegableButtonVisualElementController open = Button("OpenChestButton", windowObject, 0f, -200f);
         VisualElementController back = BackButton("ChestBackButton", windowObject);
         Set(window, "numberOfChestToBuy", slider);
-        Set(window, "priceText", SocialText("Price", windowObject, ""));
-        Set(window, "currentChestsQuantity", SocialText("ChestsHeld", windowObject, "0"));
+        Set(window, "priceText", Label("Price", windowObject));
+        Set(window, "currentChestsQuantity", Label("ChestsHeld", windowObject, "0"));
         Set(window, "buyNumberParticle", Component<ParticleSystem>(Child("BuyParticle", windowObject)));
         Set(window, "buyButton", buy);
         Set(window, "openButton", open);
@@ -167,18 +152,17 @@ static partial class MenuScene
     static void BuildVoucherWindow()
     {
         RectTransform canvas = WindowCanvas("VoucherCanvas", Roots);
-        GameObject windowObject = Child("VoucherWindow", canvas.gameObject);
-        windowObject.SetActive(false);
-        VoucherCodesWindow window = Component<VoucherCodesWindow>(windowObject);
+        VoucherCodesWindow window = HiddenWindow<VoucherCodesWindow>("VoucherWindow", canvas.gameObject);
+        GameObject windowObject = window.gameObject;
         NavegableInput input = SocialInput("VoucherInput", windowObject, 0f, 100f);
-        NavegableButtonVisualElementController redeem = SocialButton("RedeemButton", windowObject, 0f, 0f);
+        NavegableButtonVisualElementController redeem = Button("RedeemButton", windowObject, 0f, 0f);
         VisualElementController back = BackButton("VoucherBackButton", windowObject);
         GameObject infoPanel = Child("InfoPanel", windowObject);
         infoPanel.SetActive(false);
         Set(window, "redeemButton", redeem);
         Set(window, "input", input);
         Set(window, "infoPanel", infoPanel);
-        Set(window, "infoText", SocialText("InfoText", infoPanel, ""));
+        Set(window, "infoText", Label("InfoText", infoPanel));
         Set(window, "errorColor", Color.red);
         Set(window, "successColor", Color.green);
         Window(window, canvas, Camera, input, redeem, back);
@@ -267,7 +251,7 @@ static partial class MenuScene
         Set(controller, "profileInfo", Resources.Load("ProfileInfo", typeof(ProfileInfoScriptable)));
         Set(controller, "coin3D", Child("Coin3D", currency));
         Set(controller, "diamond3D", Child("Diamond3D", currency));
-        Set(controller, "amount", SocialText("Amount", currency, ""));
+        Set(controller, "amount", Label("Amount", currency));
         Set(controller, "typeIcon", Component<Image>(Child("TypeIcon", reward)));
         Set(controller, "typeSprites", BlankSprites("Avatar", "Frame", "Chat", "Pose", "Skin"));
         Set(controller, "triangle", Component<Image>(Child("Triangle", reward)));
@@ -276,8 +260,8 @@ static partial class MenuScene
         Set(controller, "genericPhraseSprite", new Sprite { name = "Phrase" });
         Set(controller, "characterSprites", BlankSprites("Korban", "Ryunosuke", "Mendelae", "Pryckon", "Ylwa", "Zythrall", "Darcey", "Sakara"));
         Set(controller, "repeatedParticle", repeated);
-        Set(controller, "txtType", SocialText("Type", reward, ""));
-        Set(controller, "txtExtra", SocialText("Extra", reward, ""));
+        Set(controller, "txtType", Label("Type", reward));
+        Set(controller, "txtExtra", Label("Extra", reward));
         return card;
     }
 
@@ -297,36 +281,12 @@ static partial class MenuScene
         return System.Array.ConvertAll(names, name => new Sprite { name = name });
     }
 
-    static NavegableButtonVisualElementController SocialButton(string name, GameObject parent, float x, float y)
-    {
-        return PressedByAction(Element<NavegableButtonVisualElementController>(Placed(name, parent, x, y)));
-    }
-
     // A back button the mouse clicks (the pad and the keyboard go back with Back / Escape); the
     // window it sits on takes Back too.
     static VisualElementController BackButton(string name, GameObject window)
     {
-        ActionArray back = new ActionArray { inputAction = new[] { InputAction.InputActionTypes.OnController1Back }, triggerAction = new TriggerAction.TriggerActionTypes[0] };
-        Set(window.GetComponent<GenericWindowController>(), "actionConfig", new[] { new WindowController.ActionConfig { action = new[] { WindowController.WindowControllerAction.Back }, actionArray = back } });
+        BackOnPad(window.GetComponent<GenericWindowController>());
         return Element<VisualElementController>(Placed(name, window, -800f, -450f));
-    }
-
-    // An element's place on its window (navigation goes by place).
-    static GameObject Placed(string name, GameObject parent, float x, float y)
-    {
-        GameObject go = Child(name, parent);
-        RectTransform rect = (RectTransform)go.transform;
-        rect.sizeDelta = new Vector2(160f, 80f);
-        rect.anchoredPosition = new Vector2(x, y);
-        return go;
-    }
-
-    // Pressed by the pad's or keyboard's action while hovered, as well as by a click.
-    static T PressedByAction<T>(T element) where T : VisualElementController
-    {
-        ActionArray press = new ActionArray { inputAction = new[] { InputAction.InputActionTypes.OnController1DefaultAction }, triggerAction = new TriggerAction.TriggerActionTypes[0] };
-        element.actionConfig = new[] { new VisualElementController.ActionConfig { stateToGo = VisualElementController.States.Pressed, actionArray = press } };
-        return element;
     }
 
     // An input the player presses to write in (as the name panel's): its field and the mark it
@@ -334,7 +294,7 @@ static partial class MenuScene
     static NavegableInput SocialInput(string name, GameObject parent, float x, float y)
     {
         GameObject go = Placed(name, parent, x, y);
-        NavegableInput input = PressedByAction(Element<NavegableInput>(go));
+        NavegableInput input = Pressed(Element<NavegableInput>(go));
         GameObject equipped = Child("Equipped", go);
         equipped.SetActive(false);
         Set(Component<GenericVisualElementView>(go), "equippedGameObject", equipped);
@@ -342,13 +302,6 @@ static partial class MenuScene
         field.textComponent = Component<TextMeshProUGUI>(Child("Text", go));
         Set(input, "input", field);
         return input;
-    }
-
-    static TextMeshProUGUI SocialText(string name, GameObject parent, string text)
-    {
-        TextMeshProUGUI label = Component<TextMeshProUGUI>(Child(name, parent));
-        label.text = text;
-        return label;
     }
 
     // The texts these windows show, on the term table InitReduced made.

@@ -68,19 +68,18 @@ static partial class MenuScene
         Component<Canvas>(popupObject);
         GameObject alert = Child("Alert", popupObject);
         Component<CanvasGroup>(alert).alpha = 0f;
-        RectTransform popupCanvas;
-        PopupDisplayWindow popup = CoreWindow<PopupDisplayWindow>("PopUpDisplayWindow", out popupCanvas);
-        VisualElementController accept = CoreButton<NavegableButtonVisualElementController>("AcceptButton", popup.gameObject, -150f, -200f, InputAction.InputActionTypes.OnController1DefaultAction);
-        VisualElementController cancel = CoreButton<NavegableButtonVisualElementController>("CancelButton", popup.gameObject, 150f, -200f, InputAction.InputActionTypes.OnController1DefaultAction);
+        PopupDisplayWindow popup = WindowOnCanvas<PopupDisplayWindow>("PopUpDisplayWindow", Roots, out RectTransform popupCanvas);
+        VisualElementController accept = Button("AcceptButton", popup.gameObject, -150f, -200f);
+        VisualElementController cancel = Button("CancelButton", popup.gameObject, 150f, -200f);
         Window(popup, popupCanvas, Camera, accept, cancel);
         Set(popup, "acceptButton", accept);
-        Set(popup, "acceptText", CoreText("Text", accept.gameObject));
+        Set(popup, "acceptText", Label("Text", accept.gameObject));
         Set(popup, "cancelButton", cancel);
-        Set(popup, "cancelText", CoreText("Text", cancel.gameObject));
-        Set(popup, "textDisplay", CoreText("PopupText", popup.gameObject));
+        Set(popup, "cancelText", Label("Text", cancel.gameObject));
+        Set(popup, "textDisplay", Label("PopupText", popup.gameObject));
         PopupManager popups = Component<PopupManager>(popupObject);
         Set(popups, "alertGo", alert);
-        Set(popups, "textAlertText", CoreText("AlertText", alert));
+        Set(popups, "textAlertText", Label("AlertText", alert));
         Set(popups, "displayWindow", popup);
 
         BuildHeader();
@@ -104,13 +103,12 @@ static partial class MenuScene
     // panels and the match-found panel. It takes no arrows: the window under it does.
     static void BuildHeader()
     {
-        RectTransform canvas;
-        CommonElementsWindow header = CoreWindow<CommonElementsWindow>("CommonElementsWindow", out canvas);
+        CommonElementsWindow header = WindowOnCanvas<CommonElementsWindow>("CommonElementsWindow", Roots, out RectTransform canvas);
         GameObject go = header.gameObject;
         Set(header, "activeControllers", (WindowController.ControllerNumber)0);
-        VisualElementController social = CoreButton<VisualElementController>("OpenSocialButton", go, 800f, 480f, InputAction.InputActionTypes.OnController1Triangle);
+        VisualElementController social = Pressed(Element<VisualElementController>(Placed("OpenSocialButton", go, 800f, 480f)), InputAction.InputActionTypes.OnController1Triangle);
         GameObject search = Child("SearchGamePanel", go);
-        VisualElementController cancel = CoreButton<VisualElementController>("CancelMatchmakingButton", search, 600f, 480f, InputAction.InputActionTypes.OnController1Square);
+        VisualElementController cancel = Pressed(Element<VisualElementController>(Placed("CancelMatchmakingButton", search, 600f, 480f)), InputAction.InputActionTypes.OnController1Square);
         Window(header, canvas, Camera, social, cancel);
         Set(header, "menuUIManager", null);
         Set(header, "persisentElements", new[] { Child("UserPanel", go), Child("Currencies", go), social.gameObject, search });
@@ -121,21 +119,20 @@ static partial class MenuScene
         Set(header, "openSocialPanelBtn", social);
         Set(header, "cancelMatchmakingBtn", cancel);
         Set(header, "friendInvitationGameObject", Child("FriendInvitation", go));
-        Set(header, "userNameText", CoreText("UserName", go));
-        Set(header, "goldCounter", CoreText("Gold", go));
-        Set(header, "diamondCounter", CoreText("Diamonds", go));
+        Set(header, "userNameText", Label("UserName", go));
+        Set(header, "goldCounter", Label("Gold", go));
+        Set(header, "diamondCounter", Label("Diamonds", go));
         Set(header, "experienceBar", Component<Image>(Child("ExperienceBar", go)));
-        Set(header, "experiencePercentage", CoreText("ExperiencePercentage", go));
-        Set(header, "levelText", CoreText("Level", go));
+        Set(header, "experiencePercentage", Label("ExperiencePercentage", go));
+        Set(header, "levelText", Label("Level", go));
         Set(header, "avatar", Component<Image>(Child("Avatar", go)));
         Set(header, "frame", Component<Image>(Child("Frame", go)));
         Set(header, "profileData", Resources.Load("ProfileInfo", typeof(ProfileInfoScriptable)));
-        Set(header, "versionText", CoreText("Version", go));
+        Set(header, "versionText", Label("Version", go));
         Set(header, "versionInfo", Resources.Load(ScriptableVersionInfo.path, typeof(ScriptableVersionInfo)));
 
         // The match-found panel: a slot a player with the in-room mark, avatar, frame, platform.
-        RectTransform foundCanvas;
-        MatchFoundPanel found = CoreWindow<MatchFoundPanel>("MatchFoundPanel", out foundCanvas);
+        MatchFoundPanel found = WindowOnCanvas<MatchFoundPanel>("MatchFoundPanel", Roots, out RectTransform foundCanvas);
         Window(found, foundCanvas, Camera);
         GameObject[] slots = new GameObject[4];
         Image[] marks = new Image[4], frames = new Image[4], avatars = new Image[4], platforms = new Image[4];
@@ -161,18 +158,17 @@ static partial class MenuScene
     // the three tutorial panels on the right, the exit button.
     static void BuildHome()
     {
-        RectTransform canvas;
-        HomeWindow home = CoreWindow<HomeWindow>("HomeWindow", out canvas);
+        HomeWindow home = WindowOnCanvas<HomeWindow>("HomeWindow", Roots, out RectTransform canvas);
         GameObject go = home.gameObject;
         string[] names = { "PlayButton", "ChestsButton", "HeroesButton", "VoucherButton", "ProfileButton", "SettingsButton" };
         List<VisualElementController> elements = new List<VisualElementController>();
         VisualElementController[] buttons = new VisualElementController[names.Length];
         for (int i = 0; i < names.Length; i++)
-            elements.Add(buttons[i] = CoreButton<NavegableButtonVisualElementController>(names[i], go, -700f, 300f - 120f * i, InputAction.InputActionTypes.OnController1DefaultAction));
+            elements.Add(buttons[i] = Button(names[i], go, -700f, 300f - 120f * i));
         VisualElementController[] tutorials = new VisualElementController[3];
         for (int i = 0; i < 3; i++)
-            elements.Add(tutorials[i] = CoreButton<NavegableButtonVisualElementController>("Tutorial" + (i + 1), go, 500f, 300f - 200f * i, InputAction.InputActionTypes.OnController1DefaultAction));
-        VisualElementController exit = CoreButton<NavegableButtonVisualElementController>("ExitButton", go, -700f, -450f, InputAction.InputActionTypes.OnController1DefaultAction);
+            elements.Add(tutorials[i] = Button("Tutorial" + (i + 1), go, 500f, 300f - 200f * i));
+        VisualElementController exit = Button("ExitButton", go, -700f, -450f);
         elements.Add(exit);
         Window(home, canvas, Camera, elements.ToArray());
         Set(home, "newsPanels", new VisualElementController[0]);
@@ -182,7 +178,7 @@ static partial class MenuScene
         Set(home, "exitButton", exit);
         GameObject chests = Child("ChestNumbers", go);
         Set(home, "chestNumbersElement", chests);
-        Set(home, "chestNumbers", CoreText("Count", chests));
+        Set(home, "chestNumbers", Label("Count", chests));
         GameObject overlay = Child("Tutorials", go);
         Set(home, "tutorialCommon", overlay);
         Set(home, "tutorial1", Child("Tutorial1Guide", overlay));
@@ -194,39 +190,35 @@ static partial class MenuScene
     // window of its own.
     static void BuildPlayWindows()
     {
-        RectTransform canvas;
-        PanelWindowController panel = CoreWindow<PanelWindowController>("PlayPanel", out canvas);
+        PanelWindowController panel = WindowOnCanvas<PanelWindowController>("PlayPanel", Roots, out RectTransform canvas);
         string[] tabNames = { "LocalTab", "OnlineTab", "FriendlyTab" };
         VisualElementController[] tabs = new VisualElementController[3];
-        for (int i = 0; i < 3; i++) tabs[i] = CoreButton<TabVisualElementController>(tabNames[i], panel.gameObject, -300f + 300f * i, 400f);
-        VisualElementController back = CoreButton<VisualElementController>("PlayBackButton", panel.gameObject, -800f, -450f);
+        for (int i = 0; i < 3; i++) tabs[i] = Element<TabVisualElementController>(Placed(tabNames[i], panel.gameObject, -300f + 300f * i, 400f));
+        VisualElementController back = Element<VisualElementController>(Placed("PlayBackButton", panel.gameObject, -800f, -450f));
         Window(panel, canvas, Camera, back);
-        CoreBack(panel);
+        BackOnPad(panel);
 
-        RectTransform localCanvas;
-        PlayLocalModesWindow local = CoreWindow<PlayLocalModesWindow>("PlayLocalModesWindow", out localCanvas);
+        PlayLocalModesWindow local = WindowOnCanvas<PlayLocalModesWindow>("PlayLocalModesWindow", Roots, out RectTransform localCanvas);
         VisualElementController[] localModes = CoreModeButtons("Local", local.gameObject);
         Window(local, localCanvas, Camera, localModes);
         Set(local, "modeButtons", localModes);
         Set(local, "characterSelectionWindow", null);
 
-        RectTransform publicCanvas;
-        PlayOnlinePublicModesWindow online = CoreWindow<PlayOnlinePublicModesWindow>("PlayOnlinePublicModesWindow", out publicCanvas);
+        PlayOnlinePublicModesWindow online = WindowOnCanvas<PlayOnlinePublicModesWindow>("PlayOnlinePublicModesWindow", Roots, out RectTransform publicCanvas);
         NavegableCheckBox[] boxes = new NavegableCheckBox[2];
         for (int i = 0; i < 2; i++)
         {
-            boxes[i] = CoreButton<NavegableCheckBox>(i == 0 ? "OneVsOneCheckBox" : "TwoVsTwoCheckBox", online.gameObject, -200f + 400f * i, 100f, InputAction.InputActionTypes.OnController1DefaultAction);
+            boxes[i] = Pressed(Element<NavegableCheckBox>(Placed(i == 0 ? "OneVsOneCheckBox" : "TwoVsTwoCheckBox", online.gameObject, -200f + 400f * i, 100f)));
             GameObject mark = Child("Mark", boxes[i].gameObject);
             mark.SetActive(false);
             Set(boxes[i], "checkboxMark", mark);
         }
-        VisualElementController searchButton = CoreButton<NavegableButtonVisualElementController>("SearchButton", online.gameObject, 0f, -200f, InputAction.InputActionTypes.OnController1DefaultAction);
+        VisualElementController searchButton = Button("SearchButton", online.gameObject, 0f, -200f);
         Window(online, publicCanvas, Camera, boxes[0], boxes[1], searchButton);
         Set(online, "modeCheckBoxes", boxes);
         Set(online, "searchButton", searchButton);
 
-        RectTransform friendlyCanvas;
-        PlayFriendlyModesWindow friendly = CoreWindow<PlayFriendlyModesWindow>("PlayFriendlyModesWindow", out friendlyCanvas);
+        PlayFriendlyModesWindow friendly = WindowOnCanvas<PlayFriendlyModesWindow>("PlayFriendlyModesWindow", Roots, out RectTransform friendlyCanvas);
         VisualElementController[] friendlyModes = CoreModeButtons("Friendly", friendly.gameObject);
         Window(friendly, friendlyCanvas, Camera, friendlyModes);
         Set(friendly, "modeButtons", friendlyModes);
@@ -241,7 +233,7 @@ static partial class MenuScene
         string[] names = { "Divine1vs1", "Divine2vs2", "Volcano1vs1", "Volcano2vs2" };
         VisualElementController[] buttons = new VisualElementController[4];
         for (int i = 0; i < 4; i++)
-            buttons[i] = CoreButton<NavegableButtonVisualElementController>(prefix + names[i], parent, i < 2 ? -200f : 200f, i % 2 == 0 ? 100f : -100f, InputAction.InputActionTypes.OnController1DefaultAction);
+            buttons[i] = Button(prefix + names[i], parent, i < 2 ? -200f : 200f, i % 2 == 0 ? 100f : -100f);
         return buttons;
     }
 
@@ -250,8 +242,7 @@ static partial class MenuScene
     // four computer difficulties a slot, the timer; the picks, the network side, and the back button.
     static void BuildCharacterSelection()
     {
-        RectTransform canvas;
-        PlayCharacterSelectionWindow window = CoreWindow<PlayCharacterSelectionWindow>("PlayCharacterSelectionWindow", out canvas);
+        PlayCharacterSelectionWindow window = WindowOnCanvas<PlayCharacterSelectionWindow>("PlayCharacterSelectionWindow", Roots, out RectTransform canvas);
         GameObject go = window.gameObject;
         CharacterSelectionManager manager = Component<CharacterSelectionManager>(go);
         Component<CharacterSelectionNetwork>(go);
@@ -262,7 +253,7 @@ static partial class MenuScene
         Transform[] heroTransforms = new Transform[8];
         for (int i = 0; i < 8; i++)
         {
-            heroButtons[i] = CoreButton<VisualElementController>(HeroNames.GetHeroNameWithRandomAtEnd(i), grid, -700f + 200f * i, -400f);
+            heroButtons[i] = Element<VisualElementController>(Placed(HeroNames.GetHeroNameWithRandomAtEnd(i), grid, -700f + 200f * i, -400f));
             heroTransforms[i] = heroButtons[i].transform;
         }
 
@@ -282,15 +273,15 @@ static partial class MenuScene
             GameObject top = Child(player + "TopInfo", go);
             topInfo[i] = (RectTransform)top.transform;
             markBgTop[i] = Component<Image>(top);
-            userNames[i] = CoreText("UserName", top);
-            heroNames[i] = CoreText("HeroName", top);
+            userNames[i] = Label("UserName", top);
+            heroNames[i] = Label("HeroName", top);
             ready[i] = Child("Ready", top);
             GameObject slot = Child(player + "Slot", go);
             slots[i] = (RectTransform)slot.transform;
-            joinButtons[i] = CoreButton<VisualElementController>(player + "Join", slot, 0f, 0f);
+            joinButtons[i] = Element<VisualElementController>(Placed(player + "Join", slot, 0f, 0f));
             joins[i] = joinButtons[i].gameObject;
             arrowBg[i] = Component<Image>(Child("Arrow", joins[i]));
-            addIAButtons[i] = CoreButton<VisualElementController>(player + "AddIA", slot, 0f, -100f, InputAction.InputActionTypes.OnController1Square);
+            addIAButtons[i] = Pressed(Element<VisualElementController>(Placed(player + "AddIA", slot, 0f, -100f)), InputAction.InputActionTypes.OnController1Square);
             addIA[i] = addIAButtons[i].gameObject;
             elements.Add(joinButtons[i]);
             elements.Add(addIAButtons[i]);
@@ -298,15 +289,14 @@ static partial class MenuScene
             // The difficulty panel shows inside the slot's selector, on the selection's canvas.
             GameObject selector = Child(player + "IASelector", go);
             selectors[i] = (RectTransform)selector.transform;
-            GameObject panelObject = Child(player + "IAPanel", selector);
-            panelObject.SetActive(false);
-            iaPanels[i] = Component<GenericWindowController>(panelObject);
+            iaPanels[i] = HiddenWindow<GenericWindowController>(player + "IAPanel", selector);
+            GameObject panelObject = iaPanels[i].gameObject;
             VisualElementController[] buttons = new VisualElementController[4];
             for (int d = 0; d < 4; d++)
-                difficulties[i * 4 + d] = buttons[d] = CoreButton<NavegableButtonVisualElementController>(player + levels[d], panelObject, 0f, 150f - 100f * d, InputAction.InputActionTypes.OnController1DefaultAction);
+                difficulties[i * 4 + d] = buttons[d] = Button(player + levels[d], panelObject, 0f, 150f - 100f * d);
             Window(iaPanels[i], canvas, Camera, buttons);
         }
-        VisualElementController back = CoreButton<VisualElementController>("CharacterSelectionBackButton", go, -800f, 450f);
+        VisualElementController back = Element<VisualElementController>(Placed("CharacterSelectionBackButton", go, -800f, 450f));
         elements.Add(back);
         Window(window, canvas, Camera, elements.ToArray());
         Set(window, "heroButtons", heroButtons);
@@ -326,12 +316,12 @@ static partial class MenuScene
         Set(manager, "_readyArray", ready);
         Set(manager, "playerMarkBgTop", markBgTop);
         Set(manager, "_slotSelectionArray", slots);
-        Set(manager, "_arenaSelectedName", CoreText("ArenaName", go));
+        Set(manager, "_arenaSelectedName", Label("ArenaName", go));
         Set(manager, "_joinElements", joins);
         Set(manager, "_addIAElements", addIA);
         Set(manager, "_IADropdownSelector", selectors);
         Set(manager, "IAPanelsWindows", iaPanels);
-        Set(manager, "_timerText", CoreText("Timer", go));
+        Set(manager, "_timerText", Label("Timer", go));
         Set(manager, "infiniteImage", Child("Infinite", go));
         Set(manager, "playerJoinArrowBg", arrowBg);
         Set(manager, "_characterListParent", grid.transform);
@@ -410,39 +400,17 @@ static partial class MenuScene
         foreach (GameObject root in roots) root.SetActive(true);
     }
 
-    // A window on a canvas of its own; the window object stays off until shown.
-    static T CoreWindow<T>(string name, out RectTransform canvas) where T : WindowController
+    // The windows the menu's UI manager fills once when it starts, before they are first shown.
+    static void PreloadOnStart(params WindowController[] windows)
     {
-        canvas = WindowCanvas(name + "Canvas", Roots);
-        GameObject go = Child(name, canvas.gameObject);
-        go.SetActive(false);
-        return Component<T>(go);
-    }
-
-    // A window that goes back on Escape / B.
-    static void CoreBack(GenericWindowController window)
-    {
-        ActionArray back = new ActionArray { inputAction = new[] { InputAction.InputActionTypes.OnController1Back }, triggerAction = new TriggerAction.TriggerActionTypes[0] };
-        Set(window, "actionConfig", new[] { new WindowController.ActionConfig { action = new[] { WindowController.WindowControllerAction.Back }, actionArray = back } });
-    }
-
-    // A UI element at a place on its window (navigation goes by place), pressed by the given input
-    // while hovered (navigable elements) or by a click.
-    static T CoreButton<T>(string name, GameObject parent, float x, float y, params InputAction.InputActionTypes[] press) where T : VisualElementController
-    {
-        GameObject go = Child(name, parent);
-        RectTransform rect = (RectTransform)go.transform;
-        rect.sizeDelta = new Vector2(160f, 80f);
-        rect.anchoredPosition = new Vector2(x, y);
-        T element = Element<T>(go);
-        if (press.Length > 0)
-            element.actionConfig = new[] { new VisualElementController.ActionConfig { stateToGo = VisualElementController.States.Pressed, actionArray = new ActionArray { inputAction = press, triggerAction = new TriggerAction.TriggerActionTypes[0] } } };
-        return element;
-    }
-
-    static TextMeshProUGUI CoreText(string name, GameObject parent)
-    {
-        return Component<TextMeshProUGUI>(Child(name, parent));
+        MenuUIManager manager = Find<MenuUIManager>();
+        List<UIManager.ActionConfig> configs = new List<UIManager.ActionConfig>((UIManager.ActionConfig[])Field(manager, "actionConfig").GetValue(manager));
+        foreach (WindowController window in windows)
+        {
+            ActionArray onStart = new ActionArray { inputAction = new InputAction.InputActionTypes[0], triggerAction = new[] { TriggerAction.TriggerActionTypes.OnStart } };
+            configs.Add(new UIManager.ActionConfig { action = new[] { UIManager.UIManagerAction.PreloadInfoOnWindow }, window = window, actionArray = onStart });
+        }
+        Set(manager, "actionConfig", configs.ToArray());
     }
 
     // The terms the core windows show.
