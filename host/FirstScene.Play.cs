@@ -37,8 +37,9 @@ static partial class FirstScene
         hero.dashMinSpeed = 15f;
         hero.dashMaxSpeed = 40f;
         hero.dashPrefab = EngineLoop.CreatePrefab("DashEffect");
-        // The hero weighs 1 (the recoil prediction counts on it): 1000 lifts it at 20 m/s.
-        hero.jumpForce = 1000f;
+        // The hero weighs 1 (the recoil prediction counts on it) and the force acts for one 0.02 s
+        // step: 300 lifts it at 6 m/s, about 1.8 m high.
+        hero.jumpForce = 300f;
         hero.blessingsNumber = 1;
         hero.blessingCooldown = 20f;
         hero.blessingRecharge = 50f;
@@ -75,8 +76,9 @@ static partial class FirstScene
         hero.energyRecoveryReceptionCoef1vs1 = hero.energyRecoveryReceptionCoef2vs2 = 0.5f;
         hero.staminaMax = 100f;
         hero.regenerationCoef = 10f;
-        hero.recoilCoef1vs1 = 1f;
-        hero.recoilCoef2vs2 = 1.2f;
+        // The recoil of a catch is the ball's speed over (coef x endurance / 100): about 0.4 of it.
+        hero.recoilCoef1vs1 = 2f;
+        hero.recoilCoef2vs2 = 2.4f;
         hero.recoilReductionBlockPosition = 2f;
         hero.recoilStopCoef = 1f;
         hero.heroBallImpactFloor = effect.transform;

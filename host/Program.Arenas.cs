@@ -52,16 +52,19 @@ static partial class Program
         Wall(arena, "WallDown", new Vector3(0, 0, -field.y - 0.5f), new Vector3(2 * field.x + 2, 4, 1));
         Wall(arena, "WallLeft", new Vector3(-field.x - 0.5f, 0, 0), new Vector3(1, 4, 2 * field.y + 2));
         Wall(arena, "WallRight", new Vector3(field.x + 0.5f, 0, 0), new Vector3(1, 4, 2 * field.y + 2));
+        // The middle line: only the heroes meet it (the layer matrix), so each keeps to its half.
+        Wall(arena, "MidWall", Vector3.zero, new Vector3(0.2f, 4, 2 * field.y)).layer = LayerMask.NameToLayer("MidWall");
         return arena.AddComponent<ArenaCollidersInitialize>();
     }
 
-    static void Wall(GameObject arena, string name, Vector3 center, Vector3 size)
+    static GameObject Wall(GameObject arena, string name, Vector3 center, Vector3 size)
     {
         GameObject wall = new GameObject(name);
         wall.transform.SetParent(arena.transform, false);
         wall.layer = LayerMask.NameToLayer("Wall");
         wall.transform.localPosition = center;
         wall.AddComponent<BoxCollider>().size = size;
+        return wall;
     }
 
     // A blank particle effect prefab.
@@ -181,6 +184,18 @@ static partial class Program
 
     static void BuildArena(bool volcano, Vector2 field)
     {
+        // The texts the end of the match shows (made-up texts).
+        I2.Loc.LanguageSource source = UnityEngine.Object.FindObjectOfType<I2.Loc.LanguageSource>();
+        Term(source, "UIButtons/GeneralTeamRevenge", "Team Revenge wins");
+        Term(source, "UIButtons/GeneralTeamSalvation", "Team Salvation wins");
+        Term(source, "Gameplay/RewardsVictory", "Victory");
+        Term(source, "Gameplay/RewardsDefeat", "Defeat");
+        Term(source, "Gameplay/RewardsMode", "for the mode");
+        Term(source, "Gameplay/RewardsPerformance", "for the performance");
+        Term(source, "Gameplay/RewardsWin", "for the victory");
+        Term(source, "Gameplay/RewardsGold", "for the level up");
+        Term(source, "Gameplay/RewardsLucky", "A chest for you!");
+
         List<GameObject> roots = new List<GameObject>();
         Camera camera = Component<Camera>(Root("Main Camera", roots));
         camera.tag = "MainCamera";
@@ -194,6 +209,7 @@ static partial class Program
         Component<PhotonView>(Root("MatchNetwork", roots)).gameObject.AddComponent<MatchNetwork>();
         Component<MatchObserver>(Root("MatchObserver", roots));
         Component<AFPSCounter>(Root("AFPSCounter", roots));
+        Component<MetricsController>(Root("MetricsController", roots));
 
         BuildMatch(roots, volcano, field);
         BuildScores(roots);
@@ -226,6 +242,7 @@ static partial class Program
         {
             GameObject zone = SceneFile.Child("CapturePoint" + (i + 1), go);
             zone.transform.position = new Vector3((i - 1) * field.x / 2, 0, 0);
+            zone.layer = LayerMask.NameToLayer("Ignore Raycast");
             SphereCollider trigger = Component<SphereCollider>(zone);
             trigger.isTrigger = true;
             trigger.radius = 2f;
@@ -414,7 +431,7 @@ static partial class Program
         Set(announce, "flare", Component<Image>(SceneFile.Child("Flare", winner)));
         Set(announce, "redColor", Color.red);
         Set(announce, "blueColor", Color.blue);
-        GameObject rewards = SceneFile.Child("RewardsPanel", endPhase);
+        GameObject rewards = RewardsPanel(endPhase, heroInfo, profileInfo);
         Set(endGame, "_winnerPanel", winner);
         Set(endGame, "_rewardsPanel", rewards);
         Set(endGame, "_teamCameras", Many(2, i =>
@@ -425,9 +442,9 @@ static partial class Program
         }));
         Set(endGame, "_mainCamera", camera);
         Set(endGame, "gameUIManager", uiManager);
-        VisualElementController endMenu, endRestart;
-        Set(endGame, "_statsPanel", StatsWindow(roots, camera, out endMenu, out endRestart).gameObject);
-        Set(gui, "returnMenuButtons", new[] { pauseMenu, endMenu });
+        VisualElementController endMenu, endRestart, endOnlineMenu;
+        Set(endGame, "_statsPanel", StatsWindow(roots, camera, out endMenu, out endRestart, out endOnlineMenu).gameObject);
+        Set(gui, "returnMenuButtons", new[] { pauseMenu, endMenu, endOnlineMenu });
         Set(gui, "restartButtons", new[] { restart, endRestart });
 
         // HUD: a life bar per goal, the stamina, energy, state and blessings per player.
@@ -494,6 +511,49 @@ static partial class Program
         return gui;
     }
 
+    // The rewards of a ranked game: experience (the player's and the hero's bars and levels), gold
+    // with its four lines, diamonds and a chest.
+    static GameObject RewardsPanel(GameObject endPhase, HeroInfoScriptable heroInfo, ProfileInfoScriptable profileInfo)
+    {
+        GameObject go = SceneFile.Child("RewardsPanel", endPhase);
+        RewardScreenController rewards = Component<RewardScreenController>(go);
+        ChestInfoScriptable chests = Asset<ChestInfoScriptable>();
+        chests.chestSprites = Many(4, i => new Sprite { name = "chest" + i });
+        Set(rewards, "heroInfo", heroInfo);
+        Set(rewards, "chestInfoContainer", chests);
+        Set(rewards, "profileInfo", profileInfo);
+        Set(rewards, "experienceWonPanel", SceneFile.Child("ExperienceWonPanel", go));
+        Set(rewards, "experienceWonText", Label("ExperienceWon", go));
+        foreach (string owner in new[] { "user", "hero" })
+        {
+            GameObject panel = SceneFile.Child(owner + "Panel", go);
+            Set(rewards, owner + "Panel", panel);
+            Set(rewards, owner + "LevelText", Label(owner + "Level", panel));
+            string part = owner == "user" ? "User" : "Hero";
+            Set(rewards, "current" + part + "ExperienceBar", Component<Image>(SceneFile.Child("ExperienceBar", panel)));
+            GameObject levelUp = SceneFile.Child("LevelUp", panel);
+            LevelUpEffectController effect = Component<LevelUpEffectController>(levelUp);
+            Set(effect, "levelUpLabel", SceneFile.Child("LevelUpLabel", levelUp));
+            Set(effect, "levelUpParticles", new[] { Component<ParticleSystem>(levelUp) });
+            Set(rewards, "current" + part + "LevelUpEffectController", effect);
+        }
+        Set(rewards, "userAvatar", Component<Image>(SceneFile.Child("UserAvatar", go)));
+        Set(rewards, "userFrame", Component<Image>(SceneFile.Child("UserFrame", go)));
+        Set(rewards, "currentHeroImage", Component<Image>(SceneFile.Child("HeroImage", go)));
+        GameObject gold = SceneFile.Child("GoldRewardPanel", go);
+        Set(rewards, "goldRewardPanel", gold);
+        Set(rewards, "goldTotalWonText", Label("GoldTotal", gold));
+        Set(rewards, "goldRewardResumeTexts", Many(4, i => Label("GoldLine" + i, gold)));
+        GameObject diamonds = SceneFile.Child("DiamondRewardPanel", go);
+        Set(rewards, "diamondRewardPanel", diamonds);
+        Set(rewards, "diamondRewardText", Label("Diamonds", diamonds));
+        GameObject chest = SceneFile.Child("ChestPanel", go);
+        Set(rewards, "chestPanel", chest);
+        Set(rewards, "chestPanelImage", Component<Image>(SceneFile.Child("ChestImage", chest)));
+        Set(rewards, "chestPanelDesc", Label("ChestDescription", chest));
+        return go;
+    }
+
     // The loading screen: six slots (two for 1vs1, the other four for 2vs2).
     static LoadingController Loading(GameObject gui, HeroInfoScriptable heroInfo, ProfileInfoScriptable profileInfo)
     {
@@ -522,14 +582,18 @@ static partial class Program
 
     // The end screen's stats window: a panel per player with 6 stat cells and 5 talent icons, the
     // rematch entries, and its buttons (EndMenuButton goes back to the main menu).
-    static EndGameStatsController StatsWindow(List<GameObject> roots, Camera camera, out VisualElementController menu, out VisualElementController restart)
+    static EndGameStatsController StatsWindow(List<GameObject> roots, Camera camera, out VisualElementController menu, out VisualElementController restart,
+        out VisualElementController onlineMenu)
     {
         RectTransform canvas;
         EndGameStatsController stats = ArenaWindow<EndGameStatsController>(roots, "StatsWindow", out canvas);
         GameObject go = stats.gameObject;
         menu = Button("EndMenuButton", go, 0);
         restart = Button("EndRestartButton", go, 1);
-        Window(stats, canvas, camera, menu, restart);
+        // The buttons of a game with other players (or the computer): back to the menu.
+        GameObject online = SceneFile.Child("OnlineButtons", go);
+        onlineMenu = Button("EndMenuButton", online, 0);
+        Window(stats, canvas, camera, menu, restart, onlineMenu);
         Set(stats, "_talentData", Resources.Load("TalentData", typeof(TalentData)));
         Set(stats, "profileInfoContainer", Resources.Load("ProfileInfo", typeof(ProfileInfoScriptable)));
         Set(stats, "platformInfo", Resources.Load("PlatformInfo", typeof(PlatformInfoScriptable)));
@@ -547,7 +611,7 @@ static partial class Program
         }
         Set(stats, "_missingTalentSprite", new Sprite { name = "MissingTalent" });
         Set(stats, "offlineBtns", new[] { menu.gameObject, restart.gameObject });
-        Set(stats, "onlineBtns", new[] { SceneFile.Child("OnlineButtons", go) });
+        Set(stats, "onlineBtns", new[] { online });
         Set(stats, "_topTeamText", Label("TopTeam", go));
         Set(stats, "_botTeamText", Label("BottomTeam", go));
         Set(stats, "_playerRematchReferences", Many(4, i => SceneFile.Child("Rematch" + (i + 1), go)));
@@ -604,8 +668,10 @@ class ArenaScreen : MonoBehaviour
     Match match;
     RoundsManager rounds;
     TextMeshProUGUI[] hpTexts;
-    GameObject loading, winner;
-    bool described, loadingShown, winnerShown;
+    GameObject loading, winner, rewards, stats;
+    bool described, loadingShown, winnerShown, statsShown;
+    readonly Dictionary<TMP_Text, string> rewardTexts = new Dictionary<TMP_Text, string>();
+    readonly HashSet<HeroCharacter> skilling = new HashSet<HeroCharacter>();
     Match.GameState state;
     string[] hp = new string[2];
     int holder = -1;
@@ -619,6 +685,9 @@ class ArenaScreen : MonoBehaviour
         hpTexts = (TextMeshProUGUI[])SceneFile.Field(gui, "hpText").GetValue(gui);
         loading = ((LoadingController)SceneFile.Field(gui, "loadingController").GetValue(gui)).gameObject;
         winner = ((GameObject)SceneFile.Field(gui, "endPhaseCanvas").GetValue(gui)).transform.Find("WinnerPanel").gameObject;
+        rewards = ((GameObject)SceneFile.Field(gui, "endPhaseCanvas").GetValue(gui)).transform.Find("RewardsPanel").gameObject;
+        EndGameController endGame = ((GameObject)SceneFile.Field(gui, "endPhaseCanvas").GetValue(gui)).GetComponent<EndGameController>();
+        stats = (GameObject)SceneFile.Field(endGame, "_statsPanel").GetValue(endGame);
         state = match.CurrentGameState;
     }
 
@@ -657,6 +726,12 @@ class ArenaScreen : MonoBehaviour
                 + match.ball.myTransform.position + ", velocity " + match.ball.myRigidbody.velocity);
             holder = holding;
         }
+        foreach (HeroCharacter hero in heroes)
+        {
+            if (hero == null || hero.IsSkilling() == skilling.Contains(hero)) continue;
+            if (hero.IsSkilling()) Say(hero.GetCharacterName() + " (player " + hero.GetPlayerNumber() + ") casts a skill");
+            if (hero.IsSkilling()) skilling.Add(hero); else skilling.Remove(hero);
+        }
         if (rounds.roundsScorer != null)
             for (int team = 1; team <= 2; team++)
             {
@@ -668,6 +743,22 @@ class ArenaScreen : MonoBehaviour
         {
             winnerShown = winner.activeInHierarchy;
             if (winnerShown) Say("winner shown: " + winner.GetComponentInChildren<TextMeshProUGUI>().text);
+        }
+        if (rewards.activeInHierarchy)
+            foreach (TextMeshProUGUI text in rewards.GetComponentsInChildren<TextMeshProUGUI>())
+            {
+                string before;
+                if (text.text == "" || rewardTexts.TryGetValue(text, out before) && before == text.text) continue;
+                rewardTexts[text] = text.text;
+                Say("rewards panel: " + text.name + ": " + text.text);
+            }
+        if (stats.activeInHierarchy != statsShown)
+        {
+            statsShown = stats.activeInHierarchy;
+            if (statsShown)
+                foreach (string row in new[] { "player1Talents", "player3Talents" })
+                    Say("end stats " + row + ": " + string.Join(", ", Array.ConvertAll((Image[])SceneFile.Field(stats.GetComponent<PixelCustomMenuSystem.SpecificImplementation.EndGameStatsController>(), row)
+                        .GetValue(stats.GetComponent<PixelCustomMenuSystem.SpecificImplementation.EndGameStatsController>()), image => image.sprite != null ? image.sprite.name : "-")));
         }
     }
 

@@ -26,8 +26,12 @@ static partial class Program
         ExternalBehavior tree = ComputerTree();
         HeroPrefab<KorbanController, Korban>("Korban", tree);
         HeroPrefab<RyunosukeController, Ryunosuke>("Ryunosuke", tree).skinContainer = ModelChild("Skin", "Model");
+        ModelChild("BallReference", "Model/Skin");
         HeroPrefab<MendelaeController, Mendelae>("Mendelae", tree);
         HeroPrefab<PryckonController, Pryckon>("Pryckon", tree).barrelReference = ModelChild("BarrelReference", "Model").transform;
+        // Pryckon's barrel is the item of his skin, which his Drunk Barrels shows and hides.
+        HeroSkinning skinning = lastHeroPrefab.transform.Find("Model").gameObject.AddComponent<HeroSkinning>();
+        skinning.Pieces = new[] { new HeroSkinning.SkinPiece { type = HeroSkinning.SkinType.Item, PieceName = "", Sets = new System.Collections.Generic.List<HeroSkinning.SkinSet> { new HeroSkinning.SkinSet { SetObject = ModelChild("Barrel", "Model") } } } };
         HeroPrefab<YlwaController, Ylwa>("Ylwa", tree);
         Zythrall zythrall = HeroPrefab<ZythrallController, Zythrall>("Zythrall", tree);
         zythrall.coreReference = ModelChild("CoreReference", "Model").transform;
@@ -200,9 +204,13 @@ static partial class Program
     {
         RyunosukeSettings s = Asset<RyunosukeSettings>();
         s.initSettings = HeroInit(130, 180, 120, 120);
-        s.clonePrefab = SkillPrefab("RyunosukeClone", typeof(RyunosukeSkills.RyunosukeCloneController)).transform;
+        s.clonePrefab = SkillPrefab("RyunosukeClone", typeof(Animator), typeof(ParticleSystem), typeof(RyunosukeSkills.RyunosukeCloneController)).transform;
+        Set(s.clonePrefab.GetComponent<RyunosukeSkills.RyunosukeCloneController>(), "destroyYureiDamaParticle", s.clonePrefab.GetComponent<ParticleSystem>());
         s.alphaClones = 0.5f;
-        s.ballDestroyEffect = SkillPrefab("RyunosukeCloneBallDestroy", typeof(RyunosukeCloneBallDestroyEffect)).GetComponent<RyunosukeCloneBallDestroyEffect>();
+        s.ballDestroyEffect = SkillPrefab("RyunosukeCloneBallDestroy", typeof(ParticleSystem), typeof(RyunosukeCloneBallDestroyEffect)).GetComponent<RyunosukeCloneBallDestroyEffect>();
+        Set(s.ballDestroyEffect, "particleEffect", s.ballDestroyEffect.GetComponent<ParticleSystem>());
+        Set(s.ballDestroyEffect, "distortion", SceneFile.Child("Distortion", s.ballDestroyEffect.gameObject));
+        Set(s.ballDestroyEffect, "Light", SceneFile.Child("Light", s.ballDestroyEffect.gameObject));
         YureiDamaSettings yurei = s.yureiDamaSettings;
         yurei.numberOfClones = 2;
         yurei.castTime = 0.5f;
@@ -569,7 +577,7 @@ static partial class Program
         shots.controllerPrefab = SkillPrefab("SakaraDragonianShots", typeof(DragonianShotsController));
         shots.summonParticle = SkillPrefab("SakaraDragonianSummon").transform;
         shots.ballPrefab = SkillPrefab("SakaraDragonianBall");
-        shots.ballTrail = SkillPrefab("SakaraDragonianTrail");
+        shots.ballTrail = SkillPrefab("SakaraDragonianTrail", typeof(DragonianShootBallEffect));
         shots.ballImpactEffect = SkillPrefab("SakaraDragonianImpact");
         shots.launchsNumber = 3;
         shots.damageIncrementPerShot = new[] { 0f, 0.1f, 0.2f, 0.3f, 0.4f };

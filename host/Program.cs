@@ -20,6 +20,7 @@ static partial class Program
     static string nameArg;
     static string serverArg;
     static float maxSeconds = 60f;
+    static int seed = 2;
     static bool stdinClosed;
     static bool nameTyped;
 
@@ -30,7 +31,11 @@ static partial class Program
             if (args[i] == "--name") nameArg = args[++i];
             else if (args[i] == "--server") serverArg = args[++i];
             else if (args[i] == "--seconds") maxSeconds = float.Parse(args[++i]);
+            else if (args[i] == "--seed") seed = int.Parse(args[++i]);
         }
+        // The engine's random numbers start from a fixed seed (--seed), so a run starts its match the
+        // same way each time (the game's own clock-seeded rolls still vary).
+        UnityEngine.Random.InitState(seed);
 
         RegisterTitleData();
         FirstScene.AddResources();

@@ -154,7 +154,11 @@ namespace UnityEngine
         {
             m_Pass++;
             foreach (Coroutine co in m_Coroutines.ToArray())
-                if (!co.m_Done && co.m_LastPass != m_Pass && ready(co)) Advance(co);
+            {
+                // A destroyed behaviour's coroutines never run again.
+                if (co.m_Owner.m_Destroyed) Finish(co);
+                else if (!co.m_Done && co.m_LastPass != m_Pass && ready(co)) Advance(co);
+            }
         }
 
         internal void ResumeAfterUpdate() { Resume(ReadyAfterUpdate); }
