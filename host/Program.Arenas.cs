@@ -407,6 +407,7 @@ static partial class Program
         VisualElementController pauseMenu = Button("PauseMenuButton", pause.gameObject, 3);
         Window(pause, pauseCanvas, camera, resume, options, restart, pauseMenu);
         Set(gui, "pauseCanvas", pause);
+        MenuScene.BuildChat(roots, pause.gameObject);
         Set(gui, "resumeButton", resume);
         Set(gui, "optionButton", options);
         RectTransform settingsCanvas;
