@@ -400,7 +400,7 @@ static partial class Program
 
         // Pause: resume, options, restart and back to the menu.
         RectTransform pauseCanvas;
-        GenericWindowController pause = ArenaWindow<GenericWindowController>(roots, "PauseWindow", out pauseCanvas);
+        GenericWindowController pause = WindowOnCanvas<GenericWindowController>("PauseWindow", roots, out pauseCanvas);
         VisualElementController resume = Button("ResumeButton", pause.gameObject, 0);
         VisualElementController options = Button("OptionsButton", pause.gameObject, 1);
         VisualElementController restart = Button("RestartButton", pause.gameObject, 2);
@@ -411,7 +411,7 @@ static partial class Program
         Set(gui, "resumeButton", resume);
         Set(gui, "optionButton", options);
         RectTransform settingsCanvas;
-        GenericWindowController settings = ArenaWindow<GenericWindowController>(roots, "GameSettingsWindow", out settingsCanvas);
+        GenericWindowController settings = WindowOnCanvas<GenericWindowController>("GameSettingsWindow", roots, out settingsCanvas);
         Window(settings, settingsCanvas, camera);
         Set(gui, "settingsWindow", settings);
 
@@ -587,7 +587,7 @@ static partial class Program
         out VisualElementController onlineMenu)
     {
         RectTransform canvas;
-        EndGameStatsController stats = ArenaWindow<EndGameStatsController>(roots, "StatsWindow", out canvas);
+        EndGameStatsController stats = WindowOnCanvas<EndGameStatsController>("StatsWindow", roots, out canvas);
         GameObject go = stats.gameObject;
         menu = Button("EndMenuButton", go, 0);
         restart = Button("EndRestartButton", go, 1);
@@ -624,35 +624,15 @@ static partial class Program
         return stats;
     }
 
-    // A window on a canvas of its own; the window object stays off until shown.
-    static T ArenaWindow<T>(List<GameObject> roots, string name, out RectTransform canvas) where T : WindowController
-    {
-        canvas = WindowCanvas(name + "Canvas", roots);
-        GameObject go = SceneFile.Child(name, canvas.gameObject);
-        go.SetActive(false);
-        return Component<T>(go);
-    }
-
     // A button of a window, one under the other.
     static VisualElementController Button(string name, GameObject window, int row)
     {
-        GameObject go = SceneFile.Child(name, window);
-        RectTransform rect = (RectTransform)go.transform;
-        rect.sizeDelta = new Vector2(160f, 80f);
-        rect.anchoredPosition = new Vector2(0f, -100f * row);
-        return Element<NavegableButtonVisualElementController>(go);
+        return Element<NavegableButtonVisualElementController>(Placed(name, window, 0f, -100f * row));
     }
 
     static GUIControlller.ImageVector Bars(string name, GameObject parent)
     {
         return new GUIControlller.ImageVector { imageVector = new[] { Component<Image>(SceneFile.Child(name, parent)) } };
-    }
-
-    static TextMeshProUGUI Label(string name, GameObject parent, string text = "")
-    {
-        TextMeshProUGUI label = Component<TextMeshProUGUI>(SceneFile.Child(name, parent));
-        label.text = text;
-        return label;
     }
 
     static T[] Many<T>(int count, Func<int, T> make)
