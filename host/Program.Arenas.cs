@@ -159,6 +159,8 @@ static partial class Program
         settings.rainObjectHeight = 10f;
         settings.rainObjectfallVelocity = 15f;
         GameObject floor = EngineLoop.CreatePrefab("FloorObject");
+        // The meteor's slowing zone meets only the heroes' bodies, as the capture zones do.
+        floor.layer = LayerMask.NameToLayer("Ignore Raycast");
         floor.AddComponent<SphereCollider>().isTrigger = true;
         FloorObject floorObject = floor.AddComponent<FloorObject>();
         floorObject.explosion = floor.AddComponent<ParticleSystem>();
@@ -290,7 +292,9 @@ static partial class Program
         box.isTrigger = true;
         box.size = new Vector3(1, 4, 2 * halfWidth);
         BlockingGoal blocking = Component<BlockingGoal>(go);
-        Set(blocking, "walls", new[] { Component<FadeMaterialValue>(SceneFile.Child("Wall", go)) });
+        GameObject wall = SceneFile.Child("Wall", go);
+        Component<MeshRenderer>(wall).sharedMaterial = new Material(Shader.Find("Blank"));
+        Set(blocking, "walls", new[] { Component<FadeMaterialValue>(wall) });
         return blocking;
     }
 
