@@ -89,6 +89,7 @@ static partial class FirstScene
         hero.consumptionReductionDash = hero.consumptionReductionJump = hero.consumptionReductionBlock = 5f;
         hero.heroUIHeight = 2.5f;
         hero.slowCurseParticle = EngineLoop.CreatePrefab("SlowCurse");
+        hero.slowCurseParticle.AddComponent<ParticleSystem>();
         hero.rootCurseParticle = EngineLoop.CreatePrefab("RootCurse").AddComponent<ParticleSystem>();
         hero.stateDefaultTime = 1.5f;
         hero.playerBodyMask = body;
@@ -96,10 +97,10 @@ static partial class FirstScene
         hero.whatCollidesWithDestructible = (1 << ball) | (1 << body) | (1 << skill) | (1 << wall) | (1 << goal);
         hero.whatCollidesWithHardy = (1 << ball) | (1 << skill);
         // A skill's projectile prediction: the marker (child 0) and the body that carries the copy
-        // of its collider.
+        // of its collider, flying (without gravity) at the velocity the prediction gives it.
         GameObject prediction = EngineLoop.CreatePrefab("SkillPrediction");
         new GameObject("Marker").transform.SetParent(prediction.transform, false);
-        prediction.AddComponent<Rigidbody>().isKinematic = true;
+        prediction.AddComponent<Rigidbody>().useGravity = false;
         prediction.AddComponent<ColliderPrediction>();
         hero.predictionSkillPrefab = prediction;
 
@@ -221,6 +222,9 @@ static partial class FirstScene
         ball.AddComponent<SphereCollider>().isTrigger = true;
         ball.AddComponent<Rigidbody>().useGravity = false;
         ball.AddComponent<BallCondition>();
+        // Its network part, which the skills' reflections go through.
+        ball.AddComponent<PhotonView>();
+        ball.AddComponent<BallNetwork>();
         GameObject prediction = new GameObject("Prediction");
         prediction.transform.SetParent(ball.transform, false);
         prediction.AddComponent<MeshRenderer>();

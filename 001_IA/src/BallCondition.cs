@@ -95,6 +95,7 @@ public class BallCondition : SkillsNature
         modifierData.idBall = ballController.idBall;
         modifierData.position = myTransform.position;
         modifierData.destroyType = goal != null ? ModifierData.DestroyType.Goal : ModifierData.DestroyType.Reception;
+        modifierData.isNextToLastBall = match.manageBall.IsNextToLastBall();
         if (goal != null)
             modifierData.goalData = goal.LoadGoalData(ballController);
         ballController.ConfirmDestroy(modifierData);
