@@ -19,7 +19,8 @@ namespace PathologicalGames
 
     public class SpawnPool : MonoBehaviour
     {
-        // Keyed by prefab name.
+        // Keyed by prefab name; a copy of the pool starts its own, as the engine doesn't serialize it.
+        [System.NonSerialized]
         public Dictionary<string, PrefabPool> prefabPools = new Dictionary<string, PrefabPool>();
 
         public Transform Spawn(Transform prefab)
