@@ -104,15 +104,17 @@ static partial class Program
         return visual;
     }
 
-    /// <summary>The computer's tree, of the game's own tasks: while the ball is in play, a hero with
-    /// the ball lets its recoil end, casts its basic offensive skill when it can, or aims at the
-    /// goal and throws; without it, it runs to where the ball will land on its side, or stands.</summary>
+    /// <summary>The computer's tree, of the game's own tasks: while the ball is in play, a hero held
+    /// by Mendelae's trap works its combination; a hero with the ball lets its recoil end, casts its
+    /// basic offensive skill when it can, or aims at the goal and throws; without it, it runs to
+    /// where the ball will land on its side, or stands.</summary>
     static ExternalBehavior ComputerTree()
     {
+        Sequence release = TreeSequence(new DoIHaveMendelaeRoot(), new ReleaseMendelaeBlock());
         Sequence recoil = TreeSequence(new DoIHaveBallon(), TreeDecorated(new UntilStopReceding(), new StopMovement()));
         Sequence skill = TreeSequence(new DoIHaveBallon(), new CanUseBasicSkill(), new UseBasicOfensive());
         Sequence shoot = TreeSequence(new DoIHaveBallon(), new AimToGoal(), new ThrowNormalBall());
-        Selector play = TreeSelector(recoil, skill, shoot, new MoveTowardsNextBallImpact(), new StopMovement());
+        Selector play = TreeSelector(release, recoil, skill, shoot, new MoveTowardsNextBallImpact(), new StopMovement());
         ExternalBehavior tree = Asset<ExternalBehavior>();
         tree.GetBehaviorSource().RootTask = TreeSelector(TreeSequence(new HasMatchStarted(), play), new StopMovement());
         return tree;
