@@ -1,9 +1,10 @@
 /// <summary>
-/// How a player drives its hero: the keyboard alone, the keyboard with the mouse, or a pad.
+/// How a player drives its hero: the keyboard with the mouse (the combination HUD calls it
+/// Keyboard), or a pad.
 /// </summary>
 public enum ControlTypes
 {
-    Keyboard,
     KeyboardMouse,
+    Keyboard = KeyboardMouse,
     Pad
 }
