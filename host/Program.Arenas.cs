@@ -299,7 +299,7 @@ static partial class Program
     }
 
     // The score board: 7 cells a row (total, damage, passes, stops, epic stops, combo, objective),
-    // texts starting at "0".
+    // texts starting at "0"; six player slots (two for 1vs1, the other four for 2vs2).
     static void BuildScores(List<GameObject> roots)
     {
         GameObject go = Root("ScoreManager", roots);
@@ -315,12 +315,12 @@ static partial class Program
         Set(scores, "bestScoreColor", Color.yellow);
         foreach (string row in new[] { "player1Score", "player2Score", "player3Score", "player4Score", "team1SummaryScore", "team2SummaryScore" })
             Set(scores, row, Many(7, i => Label(row + i, scores.scoreCanvas, "0")));
-        Set(scores, "_playerUserName", Many(4, i => Label("UserName" + i, scores.scoreCanvas)));
-        Set(scores, "_playerAvatars", Many(4, i => Component<Image>(SceneFile.Child("Avatar" + i, scores.scoreCanvas))));
-        Set(scores, "_playerFrames", Many(4, i => Component<Image>(SceneFile.Child("Frame" + i, scores.scoreCanvas))));
-        Set(scores, "playerPlatforms", Many(4, i => Component<Image>(SceneFile.Child("Platform" + i, scores.scoreCanvas))));
-        Set(scores, "_playerExp", Many(4, i => Label("Exp" + i, scores.scoreCanvas)));
-        Set(scores, "_levelPanels", Many(4, i => SceneFile.Child("LevelPanel" + i, scores.scoreCanvas)));
+        Set(scores, "_playerUserName", Many(6, i => Label("UserName" + i, scores.scoreCanvas)));
+        Set(scores, "_playerAvatars", Many(6, i => Component<Image>(SceneFile.Child("Avatar" + i, scores.scoreCanvas))));
+        Set(scores, "_playerFrames", Many(6, i => Component<Image>(SceneFile.Child("Frame" + i, scores.scoreCanvas))));
+        Set(scores, "playerPlatforms", Many(6, i => Component<Image>(SceneFile.Child("Platform" + i, scores.scoreCanvas))));
+        Set(scores, "_playerExp", Many(6, i => Label("Exp" + i, scores.scoreCanvas)));
+        Set(scores, "_levelPanels", Many(6, i => SceneFile.Child("LevelPanel" + i, scores.scoreCanvas)));
     }
 
     // The rounds: the countdown's cameras, the fade, the labels, a round pip per round to win on
