@@ -9,6 +9,7 @@
 //   hold <KeyCode> <seconds> a key held down for that game time (D to walk right, ...)
 //   pad <Control> [value]    a pad control for one frame (Action1, DPadUp, LeftStickX -1, ...)
 //   click <ObjectName>       the active UI element on the object of that name (or path end)
+//   point <x> <y>            the pointer moved to that screen point (pixels from the bottom left)
 //   type <text>              text into the focused input field
 //   wait <seconds>           frames for that game time
 //   # anything               a comment
@@ -57,6 +58,7 @@ static partial class Program
             else if (verb == "hold") held = Hold(arg, ref seconds);
             else if (verb == "pad") PressPad(arg);
             else if (verb == "click") Click(arg);
+            else if (verb == "point") Point(arg);
             else if (verb == "type") Type(arg);
             else if (verb == "wait" && float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) { }
             else Say("not understood: " + line);
@@ -152,6 +154,26 @@ static partial class Program
             return;
         }
         Say("nothing to click named " + name);
+    }
+
+    // The pointer moves to a screen point: the engine's mousePosition, and the mouse axes for one frame.
+    static void Point(string arg)
+    {
+        string[] parts = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        float x = 0f, y = 0f;
+        if (parts.Length != 2 || !float.TryParse(parts[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
+            || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y))
+        {
+            Say("point needs a screen x and y");
+            return;
+        }
+        Vector3 from = Input.mousePosition;
+        Input.mousePosition = new Vector3(x, y, 0f);
+        Input.SetAxis("Mouse X", x - from.x);
+        Input.SetAxis("Mouse Y", y - from.y);
+        Frame();
+        Input.SetAxis("Mouse X", 0f);
+        Input.SetAxis("Mouse Y", 0f);
     }
 
     static bool Named(Transform t, string name)

@@ -201,12 +201,19 @@ static partial class Program
         List<GameObject> roots = new List<GameObject>();
         Camera camera = Component<Camera>(Root("Main Camera", roots));
         camera.tag = "MainCamera";
+        // It looks straight down on the field from 20 above: the screen's middle is the field's.
+        camera.transform.position = new Vector3(0, 20, 0);
+        camera.transform.rotation = Quaternion.Euler(90, 0, 0);
 
         GameObject floor = Root("Floor", roots);
         floor.layer = LayerMask.NameToLayer("Floor");
         BoxCollider floorBox = Component<BoxCollider>(floor);
         floorBox.center = new Vector3(0, -0.5f, 0);
         floorBox.size = new Vector3(2 * field.x + 10, 1, 2 * field.y + 10);
+        // The plane the pointer's ray meets to aim (HeroController.MouseMovement).
+        GameObject mouseReference = Root("MouseReference", roots);
+        mouseReference.layer = LayerMask.NameToLayer("MouseReference");
+        Component<BoxCollider>(mouseReference).size = new Vector3(2 * field.x + 10, 0, 2 * field.y + 10);
 
         Component<PhotonView>(Root("MatchNetwork", roots)).gameObject.AddComponent<MatchNetwork>();
         Component<MatchObserver>(Root("MatchObserver", roots));

@@ -14,17 +14,19 @@ namespace UnityEngine
         static readonly bool[,] s_IgnoreLayers = ProjectLayerMatrix();
 
         // The project's collision matrix: the capture zones (on "Ignore Raycast") meet only the
-        // heroes' bodies (PlayerBody), the middle wall only the heroes (Player); every other pair
-        // of layers meets.
+        // heroes' bodies (PlayerBody), the middle wall only the heroes (Player), the pointer's plane
+        // (MouseReference) nothing; every other pair of layers meets.
         static bool[,] ProjectLayerMatrix()
         {
             bool[,] ignore = new bool[32, 32];
             int zones = LayerMask.NameToLayer("Ignore Raycast"), body = LayerMask.NameToLayer("PlayerBody");
             int midWall = LayerMask.NameToLayer("MidWall"), player = LayerMask.NameToLayer("Player");
+            int mouse = LayerMask.NameToLayer("MouseReference");
             for (int layer = 0; layer < 32; layer++)
             {
                 ignore[zones, layer] = ignore[layer, zones] = layer != body;
                 ignore[midWall, layer] = ignore[layer, midWall] = layer != player;
+                ignore[mouse, layer] = ignore[layer, mouse] = true;
             }
             return ignore;
         }
