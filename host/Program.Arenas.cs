@@ -223,7 +223,12 @@ static partial class Program
         BuildMatch(roots, volcano, field);
         BuildScores(roots);
         GUIControlller gui = BuildGUI(roots, camera, volcano);
-        BuildRounds(roots, camera, gui);
+        // The talent panels' canvases are seen through a camera of their own as the screen: a canvas
+        // unit a pixel, as the menu's.
+        Camera canvasCamera = Component<Camera>(Root("CanvasCamera", roots));
+        canvasCamera.orthographic = true;
+        canvasCamera.orthographicSize = 540f;
+        BuildRounds(roots, canvasCamera, gui);
         Component<ArenaScreen>(Root("HostArenaScreen", roots));
 
         foreach (GameObject root in roots) root.SetActive(true);
@@ -375,8 +380,7 @@ static partial class Program
         PanelTalentSelector panel = Component<PanelTalentSelector>(go);
         VisualElementController[] buttons = Many(6, i =>
         {
-            GameObject button = SceneFile.Child("Talent" + player + "_" + (i + 1), go);
-            ((RectTransform)button.transform).anchoredPosition = new Vector2(200f * (i % 2), -100f * (i / 2));
+            GameObject button = Placed("Talent" + player + "_" + (i + 1), go, 200f * (i % 2), -100f * (i / 2));
             GameObject equipped = SceneFile.Child("Equipped", button);
             equipped.SetActive(false);
             Set(Component<GenericVisualElementView>(button), "equippedGameObject", equipped);
