@@ -304,6 +304,8 @@ static partial class Program
         box.isTrigger = true;
         box.size = new Vector3(1, 4, 2 * halfWidth);
         BlockingGoal blocking = Component<BlockingGoal>(go);
+        // While up it sends back every ball that meets it.
+        blocking.skillNatureParameters.reflect = true;
         GameObject wall = SceneFile.Child("Wall", go);
         Component<MeshRenderer>(wall).sharedMaterial = new Material(Shader.Find("Blank"));
         Set(blocking, "walls", new[] { Component<FadeMaterialValue>(wall) });
@@ -658,7 +660,8 @@ static partial class Program
 
 // The host's eyes on the arena (not a game script): it prints what the arena's screen shows as
 // "[host]" lines: the heroes, the ball and the goals once the battle is set, the match's state,
-// the goals' hp on the HUD, who holds the ball, the rounds won, the loading screen and the winner.
+// the goals' hp on the HUD, Volcano's goal blocks going up and down, who holds the ball, the rounds
+// won, the loading screen and the winner.
 class ArenaScreen : MonoBehaviour
 {
     Match match;
@@ -670,6 +673,7 @@ class ArenaScreen : MonoBehaviour
     readonly HashSet<HeroCharacter> skilling = new HashSet<HeroCharacter>();
     Match.GameState state;
     string[] hp = new string[2];
+    bool[] blocked = new bool[2];
     int holder = -1;
     int[] roundsWon = new int[2];
 
@@ -712,6 +716,12 @@ class ArenaScreen : MonoBehaviour
             if (hpTexts[i].text == hp[i]) continue;
             hp[i] = hpTexts[i].text;
             Say("HUD goal " + (i + 1) + " hp: " + hp[i]);
+        }
+        for (int goal = 1; goal <= 2 && match is Match2; goal++)
+        {
+            if (((Match2)match).IsBlockingGoal(goal) == blocked[goal - 1]) continue;
+            blocked[goal - 1] = !blocked[goal - 1];
+            Say("goal " + goal + (blocked[goal - 1] ? " blocked" : " open") + ", HUD hp " + hp[goal - 1]);
         }
         HeroCharacter[] heroes = match.GetAllPlayers();
         int holding = Array.FindIndex(heroes, hero => hero != null && hero.HaveBall());
