@@ -59,5 +59,17 @@ namespace Game.Tests
                 EngineLoop.Reset();
             }
         }
+
+        // The menu's chest controller listens to the static chest events; once its scene is gone
+        // they no longer reach it.
+        [Fact]
+        public void AChestControllerOfAnUnloadedMenuNoLongerHearsTheChestEvents()
+        {
+            EngineLoop.Reset();
+            Object.Destroy(new GameObject("Menu3DChests").AddComponent<Menu3DChestController>().gameObject);
+            EngineLoop.Step(0.02f);
+
+            GameAction.onChangeChest.Invoke(1);
+        }
     }
 }

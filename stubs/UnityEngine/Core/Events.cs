@@ -24,7 +24,8 @@ namespace UnityEngine.Events
             if (i >= 0) m_Listeners.RemoveAt(i);
         }
 
-        protected Delegate[] Listeners() { return m_Listeners.ToArray(); }
+        // As the engine, a listener whose target object was destroyed is not called.
+        protected Delegate[] Listeners() { return m_Listeners.FindAll(d => !(d.Target is Object) || (Object)d.Target != null).ToArray(); }
 
         public void RemoveAllListeners() { m_Listeners.Clear(); }
 
