@@ -23,6 +23,7 @@ static partial class Program
     static int seed = 2;
     static bool stdinClosed;
     static bool nameTyped;
+    static bool errorShown;
 
     static int Main(string[] args)
     {
@@ -55,7 +56,7 @@ static partial class Program
         };
         SceneManager.LoadScene("InitReduced");
 
-        bool panelShown = false, serversShown = false, errorShown = false, askName = false, askServer = false;
+        bool panelShown = false, serversShown = false, askName = false, askServer = false;
         string message = null;
         FlowManager.FlowState? state = null;
 
@@ -152,6 +153,7 @@ static partial class Program
         NavegableInput input = Field<NavegableInput>(FirstScene.UsernamePanel, "input");
         Field<TMP_InputField>(input, "input").text = name;
         Say("typed name \"" + name + "\" and pressed the create button");
+        errorShown = false;   // the press hides the error box; a refusal shows it again
         Field<VisualElementController>(FirstScene.UsernamePanel, "createButton").onPressEvent.Invoke();
     }
 
