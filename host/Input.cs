@@ -34,7 +34,7 @@ static partial class Program
     static string profileShown;
     static string alertText;
 
-    /// <summary>Reads the player's lines until standard input ends; 0 when it ends.</summary>
+    /// <summary>Reads the player's lines until standard input ends or the game quits; 0 then.</summary>
     static int RunInput()
     {
         InputManager.AttachDevice(pad);
@@ -67,6 +67,11 @@ static partial class Program
             while (Time.realtimeSinceStartup < end) Frame();
             if (held != null) Input.SetKeyDown(held, false);
             WatchTexts();
+            if (EngineLoop.QuitRequested)
+            {
+                Say("the game quit after " + Time.realtimeSinceStartup.ToString("0.00") + " s of game time");
+                return 0;
+            }
         }
         Say("end of input after " + Time.realtimeSinceStartup.ToString("0.00") + " s of game time; flow state " + watchedState);
         return 0;

@@ -3,8 +3,8 @@
 // loop. What the person gives (a name, a server) comes from --name / --server or, when a window
 // asks and no argument is left, from a line of standard input. It prints the game's log and a
 // "[host]" line for each step it sees. Once the MainMenu scene is loaded with the flow in MainMenu
-// it takes the player's input from standard input (Input.cs) and stops at its end; it stops with 1
-// when the main menu isn't reached within a bounded time of game time.
+// it takes the player's input from standard input (Input.cs) and stops at its end or when the game
+// quits; it stops with 1 when the main menu isn't reached within a bounded time of game time.
 using System;
 using System.Collections.Generic;
 using PixelCustomMenuSystem;
