@@ -33,6 +33,7 @@ static partial class Program
     static FlowManager.FlowState? watchedState;
     static string profileShown;
     static string alertText;
+    static InputAction.DevicePlatformType? promptsShown;
 
     /// <summary>Reads the player's lines until standard input ends or the game quits; 0 then.</summary>
     static int RunInput()
@@ -235,6 +236,10 @@ static partial class Program
         string profile = "avatar " + SaveDataManager.Data.ProfileInfo.AvatarSelected + ", frame " + SaveDataManager.Data.ProfileInfo.FrameSelected;
         if (profile != profileShown) Say("profile: " + profile);
         profileShown = profile;
+
+        // The button prompts follow the device last used (PC, Xbox, Playstation).
+        if (InputAction.platformType != promptsShown) Say("prompts: " + InputAction.platformType);
+        promptsShown = InputAction.platformType;
     }
 
     // At the end of each line: the element newly hovered, the boxes ticked or not, and the texts of the shown windows that

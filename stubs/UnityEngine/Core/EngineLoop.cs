@@ -86,6 +86,7 @@ namespace UnityEngine
             Scheduler.RunInvokes();
             Scheduler.ResumeAfterUpdate();
             CallOnAll("LateUpdate");
+            Event.current.type = Input.keyboardKeyDown ? EventType.KeyDown : EventType.Layout;
             CallOnAll("OnGUI");
             ProcessDestroyQueue();
             Scheduler.ResumeEndOfFrame();

@@ -9,7 +9,7 @@ namespace UnityEngine
 
     public class Event
     {
-        // The event being handled; a test may set it.
+        // The event being handled: the frame loop makes it a KeyDown on a frame a key is down (Layout otherwise).
         public static Event current { get; set; } = new Event { type = EventType.Layout };
 
         public EventType type { get; set; }

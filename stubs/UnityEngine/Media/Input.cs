@@ -27,6 +27,9 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString().ToLowerInvariant()); }
 
+        // A key, not a mouse button, is down: the GUI's event on this frame is a KeyDown.
+        internal static bool keyboardKeyDown { get { foreach (string k in s_KeysDown) if (!k.StartsWith("mouse")) return true; return false; } }
+
         public static bool anyKeyDown { get { return s_KeysDown.Count > 0 || s_ButtonsDown.Count > 0; } }
 
         public static void SetAxis(string axisName, float value) { s_Axes[axisName] = value; }
