@@ -11,6 +11,7 @@
 //   click <ObjectName>       the active UI element on the object of that name (or path end)
 //   point <x> <y>            the pointer moved to that screen point (pixels from the bottom left)
 //   type <text>              text into the focused input field
+//   drop                     the network connection is lost (the Photon stand-in disconnects)
 //   wait <seconds>           frames for that game time
 //   # anything               a comment
 using System;
@@ -34,6 +35,7 @@ static partial class Program
     static string profileShown;
     static string alertText;
     static InputAction.DevicePlatformType? promptsShown;
+    static bool connectingShown;
 
     /// <summary>Reads the player's lines until standard input ends or the game quits; 0 then.</summary>
     static int RunInput()
@@ -61,6 +63,7 @@ static partial class Program
             else if (verb == "click") Click(arg);
             else if (verb == "point") Point(arg);
             else if (verb == "type") Type(arg);
+            else if (verb == "drop") PhotonNetwork.Disconnect();
             else if (verb == "wait" && float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) { }
             else Say("not understood: " + line);
 
@@ -240,6 +243,12 @@ static partial class Program
         // The button prompts follow the device last used (PC, Xbox, Playstation).
         if (InputAction.platformType != promptsShown) Say("prompts: " + InputAction.platformType);
         promptsShown = InputAction.platformType;
+
+        // The header's "Connecting" panel, on while the network connection is down.
+        CommonElementsWindow header = UnityEngine.Object.FindObjectOfType<CommonElementsWindow>();
+        bool connecting = header != null && Field<GameObject[]>(header, "connectionPanels")[1].activeSelf;
+        if (connecting != connectingShown) Say((connecting ? "shown" : "hidden") + " in the header: Connecting");
+        connectingShown = connecting;
     }
 
     // At the end of each line: the element newly hovered, the boxes ticked or not, and the texts of the shown windows that
