@@ -349,7 +349,7 @@ static partial class MenuScene
         GameObject go = Root("Menu3DManager", roots);
         Component<PathologicalGames.SpawnPool>(go);
         Component<Menu3DCharacterSelection>(go);
-        Component<Menu3DHeroWindow>(go);
+        Set(Component<Menu3DHeroWindow>(go), "baseDecoration", Child("BaseDecoration", go).transform);
         Component<Menu3DCamera>(go);
         Menu3DManager manager = Component<Menu3DManager>(go);
         GameObject[] cameras = { Child("MainCamera3D", go), Child("CharacterSelectionCamera", go), Child("ChestCamera", go) };
