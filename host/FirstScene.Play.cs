@@ -15,6 +15,16 @@ static partial class FirstScene
         int ball = LayerMask.NameToLayer("Ball"), skill = LayerMask.NameToLayer("Skill");
         int goal = LayerMask.NameToLayer("Goal"), wall = LayerMask.NameToLayer("Wall");
         GameObject effect = PlayEffect();
+        // The project's layer matrix: the capture zones (on "Ignore Raycast") meet only the heroes'
+        // bodies, the middle wall only the heroes, the pointer's plane nothing; every other pair meets.
+        int zones = LayerMask.NameToLayer("Ignore Raycast"), midWall = LayerMask.NameToLayer("MidWall");
+        int mouse = LayerMask.NameToLayer("MouseReference");
+        for (int layer = 0; layer < 32; layer++)
+        {
+            Physics.IgnoreLayerCollision(zones, layer, layer != body);
+            Physics.IgnoreLayerCollision(midWall, layer, layer != player);
+            Physics.IgnoreLayerCollision(mouse, layer, true);
+        }
 
         HeroCharacter.Settings hero = gameSettings.HeroSettings;
         hero.normalLaunchHeight = 1f;
@@ -203,7 +213,7 @@ static partial class FirstScene
     }
 
     // One blank effect for every effect slot: impact sizes, goal colours and ball trails.
-    static GameObject PlayEffect()
+    internal static GameObject PlayEffect()
     {
         GameObject effect = EngineLoop.CreatePrefab("Effect");
         Set(effect.AddComponent<BallImpactSize>(), "particleSystemCore", effect.AddComponent<ParticleSystem>());
@@ -214,7 +224,7 @@ static partial class FirstScene
         return effect;
     }
 
-    static GameObject PlayBallPrefab()
+    internal static GameObject PlayBallPrefab()
     {
         GameObject ball = EngineLoop.CreatePrefab("Ball");
         ball.layer = LayerMask.NameToLayer("Ball");
@@ -232,7 +242,7 @@ static partial class FirstScene
         return ball;
     }
 
-    static BallVisual PlayBallVisualPrefab()
+    internal static BallVisual PlayBallVisualPrefab()
     {
         GameObject ball = EngineLoop.CreatePrefab("BallVisual");
         ball.AddComponent<SphereCollider>().isTrigger = true;

@@ -187,9 +187,9 @@ static partial class MenuScene
     }
 
     /// <summary>The match chat as an arena scene holds it, among that scene's roots: the message
-    /// lines, the phrases panel the hot keys open, the pause menu's canvas it checks (one of its own,
-    /// off, when none is given) and the bad-word filter over a made-up word list.</summary>
-    public static ChatSystemManager BuildChat(List<GameObject> roots, GameObject pauseCanvas = null)
+    /// lines, the phrases panel the hot keys open, the pause menu's canvas it checks and the bad-word
+    /// filter over a made-up word list.</summary>
+    public static void BuildChat(List<GameObject> roots, GameObject pauseCanvas)
     {
         BWFManager.BadWordFilter = new BadWordFilter(new Dictionary<string, string[]> { { "english", new[] { "darn" } } });
         GameObject chatObject = Root("ChatSystem", roots);
@@ -206,11 +206,6 @@ static partial class MenuScene
         TextMeshProUGUI[] phraseTexts = new TextMeshProUGUI[4];
         for (int i = 0; i < phraseTexts.Length; i++)
             phraseTexts[i] = Component<TextMeshProUGUI>(Child("ChatPhrase" + (i + 1), phrasesPanel));
-        if (pauseCanvas == null)
-        {
-            pauseCanvas = Child("PauseCanvas", canvas.gameObject);
-            pauseCanvas.SetActive(false);
-        }
         Set(chat, "badWordFilterPrefab", EngineLoop.CreatePrefab("BadWordFilter"));
         Set(chat, "managers", new[] { ManagerMask.BadWord });
         Set(chat, "testSources", new[] { "english" });
@@ -222,7 +217,6 @@ static partial class MenuScene
         Set(chat, "typeLabel", Component<TextMeshProUGUI>(Child("ChatType", group)));
         Set(chat, "phrases", phraseTexts);
         Set(chat, "phrasesPanel", phrasesPanel);
-        return chat;
     }
 
     // The settings' elements (240 wide) go down a column (rows of a grid for the phrases), so the

@@ -24,13 +24,11 @@ static partial class Program
     static readonly Vector2 Field1vs1 = new Vector2(12f, 5f);
     static readonly Vector2 Field2vs2 = new Vector2(15f, 7f);
 
-    static partial void AddArenaScenes()
+    internal static partial void AddArenaScenes()
     {
         GameSettings gameSettings = (GameSettings)Resources.Load(GameSettings.gameSettingsFile, typeof(GameSettings));
-        if (gameSettings.MatchSettings.arenaColliders1vs1 == null)
-            gameSettings.MatchSettings.arenaColliders1vs1 = ArenaWalls("Arena1vs1", Field1vs1);
-        if (gameSettings.MatchSettings.arenaColliders2vs2 == null)
-            gameSettings.MatchSettings.arenaColliders2vs2 = ArenaWalls("Arena2vs2", Field2vs2);
+        gameSettings.MatchSettings.arenaColliders1vs1 = ArenaWalls("Arena1vs1", Field1vs1);
+        gameSettings.MatchSettings.arenaColliders2vs2 = ArenaWalls("Arena2vs2", Field2vs2);
 
         EngineLoop.AddResource(GUISettings.guiSettingsFile, ArenaGUISettings());
         EngineLoop.AddResource(GoalSettings.goalSettingsFile, ArenaGoalSettings());
@@ -635,7 +633,6 @@ static partial class Program
         Set(stats, "_playerRematchReferences", Many(4, i => SceneFile.Child("Rematch" + (i + 1), go)));
         Set(stats, "_playerRematchNames", Many(4, i => Label("RematchName" + (i + 1), go)));
         Set(stats, "_playerRematchStatus", Many(4, i => Component<Image>(SceneFile.Child("RematchStatus" + (i + 1), go))));
-        Set(stats, "_playerWantRematch", new Sprite { name = "WantRematch" });
         Set(stats, "_playerNotAnswered", new Sprite { name = "NotAnswered" });
         Set(stats, "_playerLeft", new Sprite { name = "Left" });
         return stats;

@@ -1,7 +1,7 @@
-// The heroes' assets of the Resources folders: Hero/<Name>Settings for the eight heroes (their
-// attributes, energy costs and skill values) with the skills' prefabs, each a blank object carrying
-// the components the skill code looks up on it; and the eight hero prefabs, loaded by the hero's
-// name, with the computer's behavior tree. Art is a blank placeholder.
+// The heroes' assets of the Resources folders: Hero/<Name>Settings for the seven heroes a start can
+// reach (their attributes, energy costs and skill values) with the skills' prefabs, each a blank
+// object carrying the components the skill code looks up on it; and the seven hero prefabs, loaded
+// by the hero's name, with the computer's behavior tree. Art is a blank placeholder.
 using System;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
@@ -12,7 +12,7 @@ using static SceneFile;
 
 static partial class Program
 {
-    static partial void AddHeroResources()
+    internal static partial void AddHeroResources()
     {
         EngineLoop.AddResource(KorbanSettings.gameSettingsFile, KorbanSettingsAsset());
         EngineLoop.AddResource(RyunosukeSettings.gameSettingsFile, RyunosukeSettingsAsset());
@@ -21,7 +21,6 @@ static partial class Program
         EngineLoop.AddResource(YlwaSettings.gameSettingsFile, YlwaSettingsAsset());
         EngineLoop.AddResource(ZythrallSettings.gameSettingsFile, ZythrallSettingsAsset());
         EngineLoop.AddResource(DarceySettings.gameSettingsFile, DarceySettingsAsset());
-        EngineLoop.AddResource(SakaraSettings.gameSettingsFile, SakaraSettingsAsset());
 
         ExternalBehavior tree = ComputerTree();
         HeroPrefab<KorbanController, Korban>("Korban", tree);
@@ -37,9 +36,6 @@ static partial class Program
         zythrall.coreReference = ModelChild("CoreReference", "Model").transform;
         zythrall.secondHand = ModelChild("SecondHand", "Model");
         HeroPrefab<DarceyController, Darcey>("Darcey", tree).chestReference = ModelChild("ChestReference", "Model").transform;
-        Sakara sakara = HeroPrefab<SakaraController, Sakara>("Sakara", tree);
-        sakara.mouthReference = ModelChild("MouthReference", "Model").transform;
-        sakara.cleanseReference = ModelChild("CleanseReference", "Model").transform;
     }
 
     static GameObject lastHeroPrefab;
@@ -55,7 +51,7 @@ static partial class Program
     /// <summary>The hero prefab loaded by its name: the network object with the hero's visual, and
     /// the local controller it makes (hands, body, movement, condition, the hero's character, the
     /// computer's tree and its controller), as HeroNetwork.InitializeLocal expects them.</summary>
-    static TVisual HeroPrefab<TCharacter, TVisual>(string name, ExternalBehavior tree) where TCharacter : HeroCharacter where TVisual : HeroVisual
+    internal static TVisual HeroPrefab<TCharacter, TVisual>(string name, ExternalBehavior tree) where TCharacter : HeroCharacter where TVisual : HeroVisual
     {
         // The controller stands on the floor on its hands collider (whose friction its recoil
         // predicts with); its body, on PlayerBody, is what skills, capture points and blocking goals meet.
@@ -954,60 +950,5 @@ static partial class Program
         trail.sharedMaterial = new Material(Shader.Find("Blank"));
         Set(controller, "trails", new[] { trail });
         return bat;
-    }
-
-    static SakaraSettings SakaraSettingsAsset()
-    {
-        SakaraSettings s = Asset<SakaraSettings>();
-        s.initSettings = HeroInit(120, 150, 170, 110);
-        UnstableBreathSettings breath = s.unstableBreathSettings;
-        breath.prefab = SkillPrefab("SakaraBreath", typeof(UnstableBreathController));
-        breath.castTime = 0.5f;
-        breath.actionAngle = 60f;
-        breath.actionRadious = 4f;
-        breath.fearDurationMax = 2f;
-        breath.fearDurationMin = 0.5f;
-        breath.despawnEffectTime = 1f;
-        breath.radiousIncrement = 20f;
-        breath.slowDuration = 2f;
-        breath.slowCoef = 0.3f;
-        CleanseSettings cleanse = s.cleanseSettings;
-        cleanse.prefab = SkillPrefab("SakaraCleanse", typeof(CleanseController));
-        cleanse.inmunityDuration = 2f;
-        cleanse.accelerationCoef = 0.3f;
-        cleanse.accelerationDuration = 2f;
-        StellarRainSettings rain = s.stellarRainSettings;
-        rain.castEffect = SkillPrefab("SakaraRainCast");
-        rain.rainPrefab = SkillPrefab("SakaraRain", typeof(StellarRainController));
-        rain.metheorPrefab = SkillPrefab("SakaraMetheor", typeof(SphereCollider), typeof(StellarMetheorController));
-        rain.metheorPrefab.GetComponent<SphereCollider>().isTrigger = true;
-        rain.metheorExplosionPrefab = SkillPrefab("SakaraMetheorExplosion");
-        rain.castTime = 0.5f;
-        rain.despawnTime = 0.5f;
-        rain.duration = 5f;
-        rain.frequency = 2f;
-        rain.fallSpeed = 8f;
-        rain.stunDuration = 1f;
-        rain.strIncrement = 10;
-        rain.agiIncrement = 10;
-        rain.incrementDuration = 5;
-        rain.rainDestroyTime = 1f;
-        rain.stunTalentIncrement = 0.5f;
-        rain.statsTalentIncrementFactor = 0.2f;
-        s.specialTalentsSettings.ccReduction = 0.3f;
-        s.specialTalentsSettings.starminaConsumptionReduction = 0.2f;
-        DragonianShotsSettings shots = s.dragonianShotsSettings;
-        shots.controllerPrefab = SkillPrefab("SakaraDragonianShots", typeof(DragonianShotsController));
-        shots.summonParticle = SkillPrefab("SakaraDragonianSummon").transform;
-        shots.ballPrefab = SkillPrefab("SakaraDragonianBall");
-        shots.ballTrail = SkillPrefab("SakaraDragonianTrail", typeof(DragonianShootBallEffect));
-        shots.ballImpactEffect = SkillPrefab("SakaraDragonianImpact");
-        shots.launchsNumber = 3;
-        shots.damageIncrementPerShot = new[] { 0f, 0.1f, 0.2f, 0.3f, 0.4f };
-        shots.speedIncrementPerShot = new[] { 0f, 0.1f, 0.2f, 0.3f, 0.4f };
-        shots.effectSizes = new[] { 1f, 1.2f, 1.4f, 1.6f, 1.8f };
-        shots.explosionSizes = new[] { 1f, 1.2f, 1.4f, 1.6f, 1.8f };
-        shots.lifeSteal = 0.1f;
-        return s;
     }
 }

@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 
 static partial class Program
 {
-    static partial void RegisterTitleData()
+    internal static partial void RegisterTitleData()
     {
         PlayFabBackend.TitleData["Version"] = "01.00";
         PlayFabBackend.TitleData["RedirectVersions"] = "{\"PC\": {\"Version\": \"01.00\", \"Port\": \"5056\"}}";

@@ -131,10 +131,10 @@ static partial class Program
     }
 
     // Parts of the start kept in files of their own (Program.<Part>.cs).
-    static partial void RegisterTitleData();
+    internal static partial void RegisterTitleData();
     static partial void StartMetricsService();
-    static partial void AddHeroResources();
-    static partial void AddArenaScenes();
+    internal static partial void AddHeroResources();
+    internal static partial void AddArenaScenes();
 
     // The name goes into the panel's input field and the create button is pressed.
     static void TypeName()

@@ -1,14 +1,16 @@
 using System;
-using System.Reflection;
+using PixelCustomMenuSystem;
 using PixelCustomMenuSystem.SpecificImplementation;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
     // A local 1vs1 started as the flow starts it: the selections are set, the gameplay scene is
     // loaded (GamePlaySceneLoaded) and GameStarter sets up the arena ArenaFixture holds, with the
-    // scene's HUD, score board, rounds and observer.
+    // parts of the scene's HUD, score board and rounds it reads, and the observer.
     public class GameStarterTests
     {
         [Fact]
@@ -19,13 +21,26 @@ namespace Game.Tests
                 arena.Settings.MatchSettings.CurrentGameType = Match.Settings.GameType.Local;
                 arena.Settings.RoundsSettings = new RoundsManager.RoundsSettings { numberOfRounds = 3, fadeTime = 0.5f, selectionTalentTime = 30, cameraTransitionDuration = 1 };
                 EngineLoop.AddResource("GUISettings", ScriptableObject.CreateInstance<GUISettings>());
-                GUIControlller gui = Scene<GUIControlller>();
-                gui.gameObject.AddComponent<PathologicalGames.SpawnPool>();
-                GameObject endPhase = (GameObject)Field(gui, "endPhaseCanvas").GetValue(gui);
-                EndGameController endGame = Fill(endPhase.AddComponent<EndGameController>(), 1);
-                Fill(((GameObject)Field(endGame, "_winnerPanel").GetValue(endGame)).AddComponent<WinnerAnnounceController>(), 1);
-                Scene<ScoreManager>();
-                Scene<RoundsManager>();
+                ProfileInfoScriptable profiles = ScriptableObject.CreateInstance<ProfileInfoScriptable>();
+                profiles.AvatarSprites = profiles.FrameSprites = new[] { new Sprite() };
+                Hud(profiles);
+                ScoreManager scores = ArenaFixture.Scores();
+                PlatformInfoScriptable platforms = ScriptableObject.CreateInstance<PlatformInfoScriptable>();
+                platforms.platformSprites = new[] { new Sprite() };
+                ArenaFixture.Set(scores, "_profileInfoContainer", profiles);
+                ArenaFixture.Set(scores, "platformInfo", platforms);
+                foreach (string row in new[] { "_playerUserName", "_playerExp" })
+                    ArenaFixture.Set(scores, row, Two<TextMeshProUGUI>(row));
+                foreach (string row in new[] { "_playerAvatars", "_playerFrames", "playerPlatforms" })
+                    ArenaFixture.Set(scores, row, Two<Image>(row));
+                RoundsManager rounds = Part<RoundsManager>("Rounds");
+                ArenaFixture.Set(rounds, "fadeSprite", Part<Image>("Fade"));
+                ArenaFixture.Set(rounds, "roundPanelBackgrounds", Two<Image>("RoundPanel"));
+                foreach (string label in new[] { "playersLabel", "onlineModeLabel", "roundNumberLabel", "timeRemaining" })
+                    ArenaFixture.Set(rounds, label, Part<TextMeshProUGUI>(label));
+                foreach (string part in new[] { "scoreCanvas", "pjCanvas", "topHudCanvas", "roundsGUI" })
+                    ArenaFixture.Set(rounds, part, new GameObject(part));
+                ArenaFixture.Set(rounds, "talentsCamera", Part<Camera>("TalentsCamera"));
                 new GameObject("Observer").AddComponent<MatchObserver>();
 
                 GameNetworkManager network = new GameObject("GameNetworkManager").AddComponent<GameNetworkManager>();
@@ -53,54 +68,74 @@ namespace Game.Tests
             }
         }
 
-        static T Scene<T>() where T : Component
+        // The HUD's parts the start of a 1vs1 reads: its end phase (hidden), the players' panels,
+        // the loading screen, the buttons, the goals' hp and the heroes' avatars, bars and texts.
+        static void Hud(ProfileInfoScriptable profiles)
         {
-            return Fill(new GameObject(typeof(T).Name).AddComponent<T>(), 2);
+            GUIControlller gui = Part<GUIControlller>("GUI");
+            gui.gameObject.AddComponent<PathologicalGames.SpawnPool>();
+            EndGameController endGame = Part<EndGameController>("EndPhase");
+            WinnerAnnounceController winner = Part<WinnerAnnounceController>("Winner");
+            ArenaFixture.Set(winner, "flare", Part<Image>("Flare"));
+            ArenaFixture.Set(endGame, "_winnerPanel", winner.gameObject);
+            ArenaFixture.Set(endGame, "_rewardsPanel", new GameObject("Rewards"));
+            ArenaFixture.Set(endGame, "_statsPanel", new GameObject("Stats"));
+            ArenaFixture.Set(gui, "endPhaseCanvas", endGame.gameObject);
+            PjCanvasController players = Part<PjCanvasController>("Players");
+            foreach (string slot in new[] { "pj1", "pj2", "pj3", "pj4" })
+                ArenaFixture.Set(players, slot, Part<RectTransform>(slot));
+            ArenaFixture.Set(players, "pj2Decoration", Part<Image>("Decoration"));
+            ArenaFixture.Set(players, "playerNames", Two<TextMeshProUGUI>("Name"));
+            ArenaFixture.Set(gui, "_pjCanvasController", players);
+            ArenaFixture.Set(gui, "topCanvas", new GameObject("Top"));
+            ArenaFixture.Set(gui, "scoreResumeCanvas", new GameObject("ScoreResume"));
+            ArenaFixture.Set(gui, "lifeBarController", new LifeBarController[0]);
+            ArenaFixture.Set(gui, "resumeButton", Part<NavegableButtonVisualElementController>("Resume"));
+            ArenaFixture.Set(gui, "optionButton", Part<NavegableButtonVisualElementController>("Options"));
+            ArenaFixture.Set(gui, "returnMenuButtons", new VisualElementController[0]);
+            ArenaFixture.Set(gui, "restartButtons", new[] { Part<NavegableButtonVisualElementController>("Restart") });
+            ArenaFixture.Set(gui, "netStatsGO", Part<NetStatsController>("NetStats"));
+            ArenaFixture.Set(gui, "myFPS", Part<TextMeshProUGUI>("FPS"));
+            ArenaFixture.Set(gui, "streakGroup", Part<CanvasGroup>("Streak"));
+            ArenaFixture.Set(gui, "specialGroup", Part<CanvasGroup>("Special"));
+
+            LoadingController loading = Part<LoadingController>("Loading");
+            loading.pj2 = new GameObject("Pj2");
+            loading.pj4 = new GameObject("Pj4");
+            LeagueInfoScriptable leagues = ScriptableObject.CreateInstance<LeagueInfoScriptable>();
+            leagues.leagueSprites = new[] { new Sprite() };   // both start Bronze
+            ArenaFixture.Set(loading, "profileInfo", profiles);
+            ArenaFixture.Set(loading, "leagueInfo", leagues);
+            foreach (string slots in new[] { "_heroNames", "_userNames", "_playerLevel" })
+                ArenaFixture.Set(loading, slots, Two<TextMeshProUGUI>(slots));
+            foreach (string slots in new[] { "_frames", "_avatars", "_rangeImages" })
+                ArenaFixture.Set(loading, slots, Two<Image>(slots));
+            ArenaFixture.Set(gui, "loadingController", loading);
+
+            ArenaFixture.Set(gui, "hpBar", Two<Image>("HpBar"));
+            ArenaFixture.Set(gui, "hpShieldBar", Two<Image>("HpShieldBar"));
+            ArenaFixture.Set(gui, "hpText", Two<TextMeshProUGUI>("HpText"));
+            HeroInfoScriptable heroes = ScriptableObject.CreateInstance<HeroInfoScriptable>();
+            heroes.HeroAvatars = new[] { new Sprite() };   // Korban's
+            ArenaFixture.Set(gui, "heroInfo", heroes);
+            ArenaFixture.Set(gui, "avatarsReference", Two<Image>("Avatar"));
+            GUIControlller.ImageVector bars = new GUIControlller.ImageVector { imageVector = new Image[0] };
+            gui.staminaBars = gui.energyBars = gui.maxEnergyBars = new[] { bars, bars };
+            ArenaFixture.Set(gui, "staminaText", Two<TextMeshProUGUI>("Stamina"));
+            ArenaFixture.Set(gui, "energyText", Two<TextMeshProUGUI>("Energy"));
+            gui.statePanel = new GameObject[2];
+            GUIControlller.GodBlessing blessing = new GUIControlller.GodBlessing { full = new GUIControlller.ImageVector[0] };
+            gui.godBlessings = new[] { blessing, blessing };
         }
 
-        static FieldInfo Field(object target, string name)
+        static T[] Two<T>(string name) where T : Component
         {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return f;
-            }
-            return null;
+            return new[] { Part<T>(name + 1), Part<T>(name + 2) };
         }
 
-        // The scene file's part: every serialized object, component, asset or sprite field left
-        // empty gets a blank one (arrays get 7), and what is made is filled in turn, depth levels down.
-        static T Fill<T>(T target, int depth)
+        static T Part<T>(string name) where T : Component
         {
-            for (Type t = target.GetType(); t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
-                    Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                    object value = f.GetValue(target);
-                    if (!f.FieldType.IsArray && value != null && type.IsClass && type.IsSerializable && type.DeclaringType == typeof(GUIControlller))
-                        Fill(value, depth);
-                    if (!Makeable(type) || (f.FieldType.IsArray ? value != null && ((Array)value).Length > 0 : value as UnityEngine.Object != null)) continue;
-                    if (!f.FieldType.IsArray) { f.SetValue(target, Make(type, depth)); continue; }
-                    Array array = Array.CreateInstance(type, 7);
-                    for (int i = 0; i < array.Length; i++) array.SetValue(Make(type, depth), i);
-                    f.SetValue(target, array);
-                }
-            return target;
-        }
-
-        static bool Makeable(Type type)
-        {
-            return !type.IsAbstract && (type == typeof(GameObject) || type == typeof(Sprite) || typeof(Component).IsAssignableFrom(type)
-                || typeof(ScriptableObject).IsAssignableFrom(type) || (type.IsSerializable && type.DeclaringType == typeof(GUIControlller)));
-        }
-
-        static object Make(Type type, int depth)
-        {
-            object made = type == typeof(GameObject) ? new GameObject() : type == typeof(Sprite) ? new Sprite()
-                : type == typeof(Transform) ? new GameObject().transform : typeof(Component).IsAssignableFrom(type) ? new GameObject(type.Name).AddComponent(type)
-                : typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Activator.CreateInstance(type);
-            return depth > 0 && !(made is GameObject) && !(made is Sprite) ? Fill(made, depth - 1) : made;
+            return new GameObject(name).AddComponent<T>();
         }
     }
 }

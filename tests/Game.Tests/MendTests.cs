@@ -32,7 +32,7 @@ namespace Game.Tests
                 shots.launchsNumber = 2;
                 shots.damageIncrementPerShot = new[] { 0f, 0.5f };
                 shots.speedIncrementPerShot = new[] { 0f, 0f };
-                Sakara prefab = ArenaFixture.HeroPrefab<Sakara, SakaraController>("Sakara");
+                Sakara prefab = Program.HeroPrefab<SakaraController, Sakara>("Sakara", null);
                 EngineLoop.AddResource(SakaraSettings.gameSettingsFile, settings);
                 prefab.mouthReference = ArenaFixture.Child(prefab.gameObject, "Mouth").transform;
                 prefab.mouthReference.localPosition = new Vector3(0f, 0.5f, 0f);
@@ -74,7 +74,7 @@ namespace Game.Tests
                 RyunosukeSettings settings = ScriptableObject.CreateInstance<RyunosukeSettings>();
                 settings.initSettings = Init();
                 settings.shunpoSettings.fadeInParticle = settings.shunpoSettings.fadeOutParticle = EngineLoop.CreatePrefab("Fade");
-                Ryunosuke prefab = ArenaFixture.HeroPrefab<Ryunosuke, RyunosukeController>("Ryunosuke");
+                Ryunosuke prefab = Program.HeroPrefab<RyunosukeController, Ryunosuke>("Ryunosuke", null);
                 EngineLoop.AddResource(RyunosukeSettings.gameSettingsFile, settings);
                 prefab.skinContainer = ArenaFixture.Child(prefab.gameObject, "Skin");
 

@@ -51,16 +51,17 @@ namespace Game.Tests
 
             window.PreloadInfo();
             window.Show(null);
-            Friend bob = Befriend("Bob", list);
+            Hovered(Befriend("Bob", list));
             window.Hide();
             Friend cid = Befriend("Cid", list);
             window.Show(null);
+            Hovered(cid);
+        }
 
-            foreach (Friend arrived in new[] { bob, cid })
-            {
-                InputAction.mouseEnter.Invoke(arrived.visualElementController);
-                Assert.Equal(VisualElementController.States.Hover, arrived.visualElementController.GetCurrentState());
-            }
+        static void Hovered(Friend friend)
+        {
+            InputAction.mouseEnter.Invoke(friend.visualElementController);
+            Assert.Equal(VisualElementController.States.Hover, friend.visualElementController.GetCurrentState());
         }
 
         // The player sends Ann a request and Ann accepts it; the sync after it brings the new friend.

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Physics: queries answered from the enabled colliders of the live scene
 // objects, each taken as a simple shape in world space. Triggers are hit, as with the engine's
-// default settings. Also holds gravity and the table of layers that ignore each other (the
-// project's collision matrix, changed by IgnoreLayerCollision).
+// default settings. Also holds gravity and the table of layers that ignore each other (every layer
+// meets every other until IgnoreLayerCollision says otherwise).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,25 +11,7 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~(1 << 2);   // all but "Ignore Raycast"
         public const int AllLayers = -1;
 
-        static readonly bool[,] s_IgnoreLayers = ProjectLayerMatrix();
-
-        // The project's collision matrix: the capture zones (on "Ignore Raycast") meet only the
-        // heroes' bodies (PlayerBody), the middle wall only the heroes (Player), the pointer's plane
-        // (MouseReference) nothing; every other pair of layers meets.
-        static bool[,] ProjectLayerMatrix()
-        {
-            bool[,] ignore = new bool[32, 32];
-            int zones = LayerMask.NameToLayer("Ignore Raycast"), body = LayerMask.NameToLayer("PlayerBody");
-            int midWall = LayerMask.NameToLayer("MidWall"), player = LayerMask.NameToLayer("Player");
-            int mouse = LayerMask.NameToLayer("MouseReference");
-            for (int layer = 0; layer < 32; layer++)
-            {
-                ignore[zones, layer] = ignore[layer, zones] = layer != body;
-                ignore[midWall, layer] = ignore[layer, midWall] = layer != player;
-                ignore[mouse, layer] = ignore[layer, mouse] = true;
-            }
-            return ignore;
-        }
+        static readonly bool[,] s_IgnoreLayers = new bool[32, 32];
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 

@@ -304,12 +304,11 @@ namespace PixelCustomMenuSystem.SpecificImplementation
         }
 
         /// <summary>
-        /// player is the 0-based slot (player number - 1); a player who left shows the left sprite,
-        /// any other status the rematch wish.
+        /// player is the 0-based slot (player number - 1); a player who left shows the left sprite.
         /// </summary>
         public void ChangeRematchStatus(int player, int statusType)
         {
-            _playerRematchStatus[player].sprite = statusType == (int)GUIControlller.PlayerStatusRematchPanel.Disconnected ? _playerLeft : _playerWantRematch;
+            _playerRematchStatus[player].sprite = _playerLeft;
         }
 
         /// <summary>
