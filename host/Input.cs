@@ -85,6 +85,7 @@ static partial class Program
     {
         EngineLoop.Step(FrameTime);
         WatchScreen();
+        WatchSound();
     }
 
     // The engine's key names: "return", "escape", "up" for UpArrow, "1" for Alpha1, "left shift",

@@ -228,6 +228,7 @@ static partial class Program
         canvasCamera.orthographicSize = 540f;
         BuildRounds(roots, canvasCamera, gui);
         Component<ArenaScreen>(Root("HostArenaScreen", roots));
+        Component<ArenaWatch>(Root("HostArenaWatch", roots));
 
         foreach (GameObject root in roots) root.SetActive(true);
     }
@@ -667,7 +668,6 @@ class ArenaScreen : MonoBehaviour
     GameObject loading, winner, rewards, stats;
     bool described, loadingShown, winnerShown, statsShown;
     readonly Dictionary<TMP_Text, string> rewardTexts = new Dictionary<TMP_Text, string>();
-    readonly HashSet<HeroCharacter> skilling = new HashSet<HeroCharacter>();
     Match.GameState state;
     string[] hp = new string[2];
     bool[] blocked = new bool[2];
@@ -722,18 +722,14 @@ class ArenaScreen : MonoBehaviour
         }
         HeroCharacter[] heroes = match.GetAllPlayers();
         int holding = Array.FindIndex(heroes, hero => hero != null && hero.HaveBall());
+        // In play a throw's line waits for the speed the launch gives the ball a few frames later.
+        if (holding < 0 && match.CurrentGameState == Match.GameState.Playing && match.ball.myRigidbody.velocity == Vector3.zero) holding = holder;
         if (holding != holder)
         {
             if (holding >= 0) Say(heroes[holding].GetCharacterName() + " (player " + (holding + 1) + ") holds the ball at " + heroes[holding].myTransform.position);
             else if (holder >= 0) Say(heroes[holder].GetCharacterName() + " (player " + (holder + 1) + ") lets the ball go: ball at "
                 + match.ball.myTransform.position + ", velocity " + match.ball.myRigidbody.velocity);
             holder = holding;
-        }
-        foreach (HeroCharacter hero in heroes)
-        {
-            if (hero == null || hero.IsSkilling() == skilling.Contains(hero)) continue;
-            if (hero.IsSkilling()) Say(hero.GetCharacterName() + " (player " + hero.GetPlayerNumber() + ") casts a skill");
-            if (hero.IsSkilling()) skilling.Add(hero); else skilling.Remove(hero);
         }
         if (rounds.roundsScorer != null)
             for (int team = 1; team <= 2; team++)

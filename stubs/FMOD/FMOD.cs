@@ -98,6 +98,13 @@ namespace FMOD.Studio
             this.volume = volume;
             return RESULT.OK;
         }
+
+        // No bus above it here: the final volume is its own.
+        public RESULT getVolume(out float volume, out float finalvolume)
+        {
+            volume = finalvolume = this.volume;
+            return RESULT.OK;
+        }
     }
 
     public class System
