@@ -2,8 +2,8 @@
 // when it changes, a hero's states, each skill he casts (the game's launch-skill event, raised by
 // HeroController's Basic or Ultimate) and the skill objects in the arena, the HUD's countdown,
 // streak, multiplier, combination and goals' life bars, and on the Volcano the capture zones, the
-// points, the capture, the blocked goals and the meteors landing; in every scene the music event
-// and the buses' volumes.
+// points, the capture and the meteors landing (ArenaScreen prints the blocked goals); in every
+// scene the music event and the buses' volumes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,8 +92,6 @@ static partial class Program
             int[] points = { int.Parse(gui.scoreTeam1.text), int.Parse(gui.scoreTeam2.text) };
             Show("capture points: ", points[0] / 10 + " - " + points[1] / 10, "0 - 0", points[0] + " - " + points[1]);
             Show("capture zones ", volcano.matchEventState == Match2.EventStates.Alligned ? "captured by team " + (points[0] >= points[1] ? 1 : 2) : null);
-            for (int goal = 1; goal <= 2; goal++)
-                Show("goal " + goal + " ", volcano.IsBlockingGoal(goal) ? "blocked" : "freed", "freed");
             Appearing<FloorObject>(floor => true, floor => "meteor lands at " + floor.transform.position);
         }
 
