@@ -86,10 +86,12 @@ public class BallCondition : SkillsNature
 
     /// <summary>
     /// A decoy ends on what it reached (SkillsNature.CheckFake); at a goal of the other team a
-    /// scorer decoy still deals its hit.
+    /// scorer decoy still deals its hit. It ends once: it may reach two things in one physics step.
     /// </summary>
     public override void DestroyObject(GameObject impactedObject = null, Vector3 position = default)
     {
+        if (ballController.ballReferenceRemove)
+            return;
         Goal goal = impactedObject.GetComponent<Goal>();
         ModifierData modifierData = new ModifierData();
         modifierData.idBall = ballController.idBall;

@@ -294,12 +294,13 @@ public class ChestController : MonoBehaviour
     }
 
     /// <summary>
-    /// Open only acts in the Show state; any other state drops the call silently. itemRepeated is
-    /// reset for each opening.
+    /// Open acts in the Show state, or while the last opening still closes (Renew), as the answer
+    /// may come before; any other state drops the call silently. itemRepeated is reset for each
+    /// opening.
     /// </summary>
     public void Open(OpenChestCallbackData data)
     {
-        if (state == ChestState.Show)
+        if (state == ChestState.Show || state == ChestState.Renewing)
         {
             state = ChestState.Opening;
             savedData = data;

@@ -175,6 +175,7 @@ public class Match : MonoBehaviour
 
         manageBall = new ManageBall(this, gameSettings, soundManager, scoreManager, guiController, spawnPool);
         ball = manageBall.CreateBall(Vector3.zero);
+        ball.SetTestLauncher(metricsController);
         manageBall.AddCurrentIDBall();
 
         lastTeamPass = 0;
@@ -669,7 +670,7 @@ public class Match : MonoBehaviour
 
     /// <summary>
     /// Start of a round, after the countdown: the goal modifiers, the passes and the possession
-    /// start empty and the heroes regain stamina and energy again.
+    /// start empty.
     /// </summary>
     public virtual void InitGame()
     {
@@ -682,7 +683,6 @@ public class Match : MonoBehaviour
         lastPassPlayer = 0;
         possessionTeam = 0;
         possessionActive = false;
-        SetHeroStatsGeneration(true);
     }
 
     /// <summary>
@@ -747,7 +747,7 @@ public class Match : MonoBehaviour
     public virtual void GoalImpact(GoalData goalData, BallController ball)
     {
         bool lastGoal = goalData.hp <= 0;
-        bool ownGoal = goalData.teamNumber == goalData.goalNumber;
+        bool ownGoal = (goalData.playerNumber > 0 ? GetPlayer(goalData.playerNumber).GetTeam() : goalData.teamNumber) == goalData.goalNumber;
 
         if (guiController != null)
         {
@@ -768,6 +768,13 @@ public class Match : MonoBehaviour
         if (soundManager != null)
         {
             soundManager.PlayOneShotSound(ownGoal ? SoundManager.SoundType.RefereeAutogoal : SoundManager.SoundType.RefereePJMakesGoal, refereeReference);
+        }
+
+        // A decoy ends at the goal it hit, as one that deals no hit ends there
+        // (BallController.ConfirmDestroy).
+        if (goalData.isFake)
+        {
+            ball.FinalDestroy(goalData.position, 0);
         }
 
         // A decoy's hit, or a late hit once the round is decided, leads to no serve.
@@ -840,12 +847,17 @@ public class Match : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Last of a round's start, after the heroes' state is reset: their special talents start and
+    /// they regain stamina and energy again.
+    /// </summary>
     public void InitSpecialTalents()
     {
         foreach (HeroCharacter hero in Heroes())
         {
             hero.InitSpecialTalents();
         }
+        SetHeroStatsGeneration(true);
     }
 
     /// <summary>
@@ -869,6 +881,7 @@ public class Match : MonoBehaviour
     {
         manageBall.BallReferenceClear();
         ball = manageBall.CreateBall(Vector3.zero);
+        ball.SetTestLauncher(metricsController);
         manageBall.AddCurrentIDBall();
 
         foreach (Goal goal in new[] { goal1, goal2 })

@@ -253,7 +253,8 @@ public class SaveDataServer : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces the friend list and tells who is newly requesting or newly a friend.
+    /// Replaces the friend list and tells who is newly requesting or newly a friend; a friend
+    /// whose request this player accepted was told at the accept.
     /// </summary>
     private void FillFriends(List<PlayFab.ClientModels.FriendInfo> friends)
     {
@@ -269,7 +270,7 @@ public class SaveDataServer : MonoBehaviour
         }).ToArray();
 
         string[] newRequests = data.GetFriends(SaveData.FriendTag.RECEIVED).Select(friend => friend.TitleDisplayName).Where(name => !requested.Contains(name)).ToArray();
-        string[] newFriends = data.GetFriends(SaveData.FriendTag.ACCEPTED).Select(friend => friend.TitleDisplayName).Where(name => !accepted.Contains(name)).ToArray();
+        string[] newFriends = data.GetFriends(SaveData.FriendTag.ACCEPTED).Select(friend => friend.TitleDisplayName).Where(name => !accepted.Contains(name) && !requested.Contains(name)).ToArray();
 
         if (newRequests.Length > 0 && OnNewFriendsRequest != null)
             OnNewFriendsRequest(newRequests);

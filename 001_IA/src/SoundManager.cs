@@ -880,13 +880,13 @@ public class SoundManager : MonoBehaviour
 	private List<SoundManagerMovingSound> positionEvents;
 
 	/// <summary>
-	/// This is 0 until ChangeAndSaveFXVolume is first called, so calling RestoreFXVolume before
-	/// that silences FX.
+	/// The level the audio settings last set (ChangeFXVolume), or the one ChangeAndSaveFXVolume
+	/// saved since; RestoreFXVolume brings it back at each round's start.
 	/// </summary>
 	private float savedFXVolume;
 	public void ChangeFXVolume(float newVolume)
 	{
-		fxVolume = newVolume;
+		fxVolume = savedFXVolume = newVolume;
 	}
 	/// <summary>
 	/// Saves the current level before overwriting it. Calling this twice before RestoreFXVolume

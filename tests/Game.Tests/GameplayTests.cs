@@ -210,6 +210,34 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void HeroesGainEnergyAgainInTheSecondRound()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                arena.Settings.GameNetworkSettings.testMode = arena.Settings.GameNetworkSettings.skipTalentSelection = true;
+                arena.Settings.RoundsSettings = new RoundsManager.RoundsSettings { numberOfRounds = 3 };
+                arena.Settings.HeroSettings.energyRecoveryBase = 10f;
+                HeroCharacter hero = TestCreator.CreateHeroCharacter();
+                TestCreator.CreateHeroCharacter(playerNumber: 2, team: 2, padIndex: 2);
+                new GameObject("GameNetworkManager").AddComponent<GameNetworkManager>().CurrentHeroSelections = new GameNetworkManager.HeroSelection[0];
+                RoundsManager rounds = new GameObject("Rounds").AddComponent<RoundsManager>();
+                ArenaFixture.Set(rounds, "fadeSprite", new GameObject().AddComponent<UnityEngine.UI.Image>());
+                ArenaFixture.Set(rounds, "playersLabel", new GameObject().AddComponent<TMPro.TextMeshProUGUI>());
+                ArenaFixture.Set(rounds, "onlineModeLabel", new GameObject().AddComponent<TMPro.TextMeshProUGUI>());
+                ArenaFixture.Set(rounds, "roundPanelBackgrounds", new[] { new GameObject().AddComponent<UnityEngine.UI.Image>(), new GameObject().AddComponent<UnityEngine.UI.Image>() });
+                rounds.Initialize(arena.Match, arena.Settings, soundManager: SoundManager.Instance);
+                EngineLoop.RunSeconds(1f, 0.02f);
+
+                rounds.AssignRoundsWinnerOffline(2);                     // round 1 to the computer
+                rounds.StartCoroutine(rounds.EndRound());
+                EngineLoop.RunSeconds(1f, 0.02f);
+                Assert.Equal(2, rounds.roundsScorer.currentRound);
+                Assert.True(hero.currentEnergy > 5f);                    // 10 a second, from the round's start
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
         // ---- the rules those jobs rest on
 
         [Fact]
@@ -287,6 +315,48 @@ namespace Game.Tests
                 Throw(receiver, 1f, 0f);                                  // a shot is still allowed
                 EngineLoop.RunFrames(10, 0.02f);
                 Assert.False(receiver.HaveBall());
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
+        [Fact]
+        public void BallHeldFromTheServeIntoTheHoldersGoalIsAnOwnGoal()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                ScoreManager scores = arena.InitializeWithScores();
+                HeroCharacter hero = TestCreator.CreateHeroCharacter();
+                BallController ball = arena.Match.ball;
+                Match.Settings serve = arena.Settings.MatchSettings;
+                serve.serveSpeed = serve.serveDamage = 10f;
+                serve.serveMinAngle = serve.serveMaxAngle = 45f;
+                serve.serveDistance = 7.07f;                                // from (0, 1, 5) into his hands at (-5, 0, 0)
+                arena.Match.SendServe(new ServeData { goal = 1 });
+                EngineLoop.RunSeconds(4f, 0.02f);
+                Assert.True(hero.HaveBall());
+
+                arena.Match.goal1.BallImpactChecks(ball);                    // carried into his own goal
+                Assert.True(arena.Match.goal1.hp < 100f);
+                Assert.True(scores.GetPlayerScore(1).damage < 0);             // taken off, not credited
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
+        [Fact]
+        public void DecoyReachingTheHeroAndTheGoalInOneStepEndsOnce()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                arena.Settings.HeroSettings.whatCollidesWithFake = (1 << LayerMask.NameToLayer("Player")) | (1 << LayerMask.NameToLayer("Goal"));
+                HeroCharacter hero = TestCreator.CreateHeroCharacter();
+                hero.myTransform.position = new Vector3(-9f, 0f, 0f);        // in front of his goal
+                BallController decoy = arena.Match.ball;
+                arena.Match.manageBall.ChangeParametersRealToFake(decoy.ballCondition, SkillData.SkillType.UltimateOffensive, false);
+                decoy.ballCondition.skillNatureParameters.team = 2;
+                decoy.myTransform.position = new Vector3(-9.6f, 0f, 0f);     // in his hands and the goal
+                EngineLoop.RunFrames(5, 0.02f);
+
+                Assert.Equal(0, arena.Match.manageBall.BallReferenceCount());
                 Assert.DoesNotContain("[Exception]", arena.Log);
             }
         }

@@ -72,9 +72,10 @@ namespace HeroSkills
 
             CalculateCloneDirections(skillData);
 
-            // One placeholder ball id per clone. GenerateClones reads groupIdBalls[i] for every
-            // position, so this count must equal the number of positions.
-            skillData.groupIdBalls = new List<int>(Enumerable.Repeat(0, CalculateClonesNumber()));
+            // One new ball id per clone, as each decoy is found and removed by its id. GenerateClones
+            // reads groupIdBalls[i] for every position, so this count must equal the number of
+            // positions.
+            skillData.groupIdBalls = Enumerable.Range(0, CalculateClonesNumber()).Select(i => { match.manageBall.AddCurrentIDBall(); return match.manageBall.GetCurrentIDBall(); }).ToList();
         }
 
         /// <summary>
