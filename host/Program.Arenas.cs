@@ -220,12 +220,12 @@ static partial class Program
 
         BuildMatch(roots, volcano, field);
         BuildScores(roots);
-        GUIControlller gui = BuildGUI(roots, camera, volcano);
-        // The talent panels' canvases are seen through a camera of their own as the screen: a canvas
-        // unit a pixel, as the menu's.
+        // The windows' canvases (talents, pause, settings, stats) are seen through a camera of their
+        // own as the screen: a canvas unit a pixel, as the menu's.
         Camera canvasCamera = Component<Camera>(Root("CanvasCamera", roots));
         canvasCamera.orthographic = true;
         canvasCamera.orthographicSize = 540f;
+        GUIControlller gui = BuildGUI(roots, camera, canvasCamera, volcano);
         BuildRounds(roots, canvasCamera, gui);
         Component<ArenaScreen>(Root("HostArenaScreen", roots));
         Component<ArenaWatch>(Root("HostArenaWatch", roots));
@@ -342,7 +342,8 @@ static partial class Program
     {
         GameObject go = Root("RoundsManager", roots);
         RoundsManager rounds = Component<RoundsManager>(go);
-        Set(rounds, "gameUiManager", Component<GenericUIManager>(SceneFile.Child("RoundsUIManager", go)));
+        // One UI manager (and so one InputAction) for the arena's windows, the HUD's.
+        Set(rounds, "gameUiManager", SceneFile.Field(gui, "gameUiManager").GetValue(gui));
         foreach (string name in new[] { "teamOneCamera", "teamTwoCamera", "refereeCamera", "talentsCamera" })
         {
             Camera roundCamera = Component<Camera>(SceneFile.Child(name, go));
@@ -404,7 +405,7 @@ static partial class Program
     }
 
     // The HUD and its windows.
-    static GUIControlller BuildGUI(List<GameObject> roots, Camera camera, bool volcano)
+    static GUIControlller BuildGUI(List<GameObject> roots, Camera camera, Camera canvasCamera, bool volcano)
     {
         GameObject go = Root("GUIControlller", roots);
         GUIControlller gui = Component<GUIControlller>(go);
@@ -421,14 +422,14 @@ static partial class Program
         VisualElementController options = Button("OptionsButton", pause.gameObject, 1);
         VisualElementController restart = Button("RestartButton", pause.gameObject, 2);
         VisualElementController pauseMenu = Button("PauseMenuButton", pause.gameObject, 3);
-        Window(pause, pauseCanvas, camera, resume, options, restart, pauseMenu);
+        Window(pause, pauseCanvas, canvasCamera, resume, options, restart, pauseMenu);
         Set(gui, "pauseCanvas", pause);
         MenuScene.BuildChat(roots, pause.gameObject);
         Set(gui, "resumeButton", resume);
         Set(gui, "optionButton", options);
         RectTransform settingsCanvas;
         GenericWindowController settings = WindowOnCanvas<GenericWindowController>("GameSettingsWindow", roots, out settingsCanvas);
-        Window(settings, settingsCanvas, camera);
+        Window(settings, settingsCanvas, canvasCamera);
         Set(gui, "settingsWindow", settings);
 
         GameObject top = SceneFile.Child("TopCanvas", go);
@@ -460,7 +461,7 @@ static partial class Program
         Set(endGame, "_mainCamera", camera);
         Set(endGame, "gameUIManager", uiManager);
         VisualElementController endMenu, endRestart, endOnlineMenu;
-        Set(endGame, "_statsPanel", StatsWindow(roots, camera, out endMenu, out endRestart, out endOnlineMenu).gameObject);
+        Set(endGame, "_statsPanel", StatsWindow(roots, canvasCamera, out endMenu, out endRestart, out endOnlineMenu).gameObject);
         Set(gui, "returnMenuButtons", new[] { pauseMenu, endMenu, endOnlineMenu });
         Set(gui, "restartButtons", new[] { restart, endRestart });
 
