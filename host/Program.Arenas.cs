@@ -343,7 +343,7 @@ static partial class Program
         GameObject go = Root("RoundsManager", roots);
         RoundsManager rounds = Component<RoundsManager>(go);
         // One UI manager (and so one InputAction) for the arena's windows, the HUD's.
-        Set(rounds, "gameUiManager", SceneFile.Field(gui, "gameUiManager").GetValue(gui));
+        Set(rounds, "gameUiManager", Field<GenericUIManager>(gui, "gameUiManager"));
         foreach (string name in new[] { "teamOneCamera", "teamTwoCamera", "refereeCamera", "talentsCamera" })
         {
             Camera roundCamera = Component<Camera>(SceneFile.Child(name, go));
