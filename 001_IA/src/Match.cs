@@ -648,11 +648,12 @@ public class Match : MonoBehaviour
     }
 
     /// <summary>
-    /// No catch once a goal has ended the point or the game is over, nor from behind the goal.
+    /// No catch once a goal has ended the point (until the referee serves again) or the game is
+    /// over, nor from behind the goal.
     /// </summary>
     public bool CheckCaughtBallRules(Transform heroTransform, int team)
     {
-        return CurrentGameState != GameState.AfterGoal && CurrentGameState != GameState.Ended && !IsPositionBehindGoal(heroTransform.position, team);
+        return CurrentGameState != GameState.AfterGoal && CurrentGameState != GameState.Serve && CurrentGameState != GameState.Ended && !IsPositionBehindGoal(heroTransform.position, team);
     }
 
     #endregion
@@ -769,6 +770,9 @@ public class Match : MonoBehaviour
         {
             soundManager.PlayOneShotSound(ownGoal ? SoundManager.SoundType.RefereeAutogoal : SoundManager.SoundType.RefereePJMakesGoal, refereeReference);
         }
+
+        // A real hit cuts the ball's streak (a decoy's carries it unchanged).
+        ball.SetCurrentStreak(goalData.currentStreak);
 
         // A decoy ends at the goal it hit, as one that deals no hit ends there
         // (BallController.ConfirmDestroy).

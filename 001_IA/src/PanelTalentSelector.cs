@@ -111,7 +111,7 @@ public class PanelTalentSelector : GenericWindowController
 			SelectTalent(TalentButtonTypes.Special2);
 		}, talentButtons[5].onPressEvent);
 
-		if (currentTalents == TalentsToShow.Basics || currentTalents == TalentsToShow.Special)
+		if (currentTalents == TalentsToShow.Basics || currentTalents == TalentsToShow.Ultimates)
 		{
 			HighlightTalent(TalentButtonTypes.Offensive1);
 		}

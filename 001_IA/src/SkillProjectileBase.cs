@@ -137,7 +137,12 @@ public abstract class SkillProjectileBase : SkillsNature, IControllerMobile, ICu
 
         ActionDestroy();
 
-        spawnPool.Despawn(colliderPrediction.myTransform, spawnPool.transform);
+        // Only a prediction made in this life goes back: a zurg ended while it digs has none yet.
+        if (colliderPrediction != null)
+        {
+            spawnPool.Despawn(colliderPrediction.myTransform, spawnPool.transform);
+            colliderPrediction = null;
+        }
     }
 
     protected virtual void HeroOwnerLocal(HeroCondition heroOwner) { }

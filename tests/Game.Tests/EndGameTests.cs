@@ -12,8 +12,9 @@ using Xunit;
 namespace Game.Tests
 {
     // A ranked 1vs1 against the computer in the start's Arena1, with the start's assets, heroes and
-    // title data: Ann's Korban (team 1) against the computer's Ryunosuke. Its rounds end it with
-    // team 1 the winner and the end screen runs its sequence to the stats.
+    // title data: Ann's Korban (team 1) against the computer's Ryunosuke. A round ends (the talent
+    // panels open), or the rounds end it with team 1 the winner and the end screen runs its
+    // sequence to the stats.
     public class EndGameTests
     {
         [Fact]
@@ -42,6 +43,18 @@ namespace Game.Tests
             GameNetworkManager.Instance.FlowManager.OtherPlayerDisconnectedBehaviour(new PhotonPlayer(false, 2, "_PC_Cpu"));
             Assert.Equal("Left", stats.Find("RematchStatus2").GetComponent<Image>().sprite.name);
             Assert.Equal("NotAnswered", stats.Find("RematchStatus1").GetComponent<Image>().sprite.name);
+        }
+
+        [Fact]
+        public void TheSecondRoundsTalentPanelOpensOnItsFirstUltimateTalent()
+        {
+            StartRankedGame();
+            RoundsManager rounds = Object.FindObjectOfType<RoundsManager>();
+            rounds.AssignRoundsWinnerOffline(2);
+            rounds.StartCoroutine(rounds.EndRound());
+            EngineLoop.RunSeconds(3f, 0.02f);
+            Transform panel = GameObject.Find("TalentPanel1").transform;
+            Assert.Equal("HeroTalents/KorbanOffensiveUltimateBuild1Desc", panel.Find("Description").GetComponent<TextMeshProUGUI>().text);
         }
 
         static void StartRankedGame()

@@ -58,10 +58,13 @@ namespace Game.Tests
             using (var arena = new ArenaFixture())
             {
                 ScoreManager scores = arena.InitializeWithScores();
+                arena.Settings.BallSettings.maxStreakSpeed = 5;
+                arena.Settings.BallSettings.goalStreakReduction = 2;
                 HeroCharacter hero = TestCreator.CreateHeroCharacter();
                 arena.Match.goalManager.AddModifier(GoalManager.GoalModifierData.ModifierType.Damage, 5f, 2);
                 Catch(hero, arena.Match.ball);
-                Throw(hero, 1f, 0f);
+                arena.Match.ball.SetCurrentStreak(3);
+                Throw(hero, 1f, 0f);                                      // streak 4
                 EngineLoop.RunFrames(50, 0.02f);
 
                 Assert.Equal(85f, arena.Match.goal2.hp);                  // 100 - (10 of the throw + 5 of the modifier)
@@ -69,6 +72,7 @@ namespace Game.Tests
                 Assert.Equal(150, scores.GetPlayerScore(1).damageScore);  // 15 damage x 1 point x 10
                 Assert.Equal(150, scores.GetPlayerScore(1).totalScore);
                 Assert.Equal(0, scores.GetPlayerScore(2).totalScore);
+                Assert.Equal(2, arena.Match.ball.GetCurrentStreak());      // cut by the goal's reduction
                 Assert.Equal(Match.GameState.Serve, arena.Match.CurrentGameState);
                 Assert.False(hero.HaveBall());
                 Assert.DoesNotContain("[Exception]", arena.Log);
@@ -252,6 +256,10 @@ namespace Game.Tests
                 EngineLoop.RunFrames(5, 0.02f);
                 Assert.False(hero.HaveBall());
 
+                arena.Match.CurrentGameState = Match.GameState.Serve;      // the wait for the referee's serve
+                EngineLoop.RunFrames(5, 0.02f);
+                Assert.False(hero.HaveBall());
+
                 arena.Match.CurrentGameState = Match.GameState.Playing;
                 hero.myTransform.position = new Vector3(-0.4f, 0f, 0f);
                 ball.myTransform.position = new Vector3(0.4f, 0f, 0f);    // past the middle line
@@ -357,6 +365,30 @@ namespace Game.Tests
                 EngineLoop.RunFrames(5, 0.02f);
 
                 Assert.Equal(0, arena.Match.manageBall.BallReferenceCount());
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
+        [Fact]
+        public void RoundEndingOverMendelaesTrapsWithTheZurgTalentEndsTheirZurgs()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                Program.AddHeroResources();
+                ((MendelaeSettings)Resources.Load(MendelaeSettings.gameSettingsFile)).doradusPrisonSettings.zurgSpawnChance = 1f;
+                HeroCharacter hero = TestCreator.CreateHeroCharacter(HeroNames.Names.Mendelae);
+                hero.talentManager.build2BasicOffensive = true;           // a trap that catches nobody raises a zurg
+                hero.SetCurrentEnergy(100f);
+                Catch(hero, arena.Match.ball);
+                hero.heroController.SetActiveHeroControls(true);
+                hero.heroController.Basic();                              // with the ball: Doradus Prison's traps
+                EngineLoop.RunFrames(20, 0.02f);
+
+                arena.Match.CustomEndRound();                             // the traps end: their zurgs come and go
+                EngineLoop.RunSeconds(1f, 0.02f);                         // past the zurgs' dig
+                MendelaeSkills.ZurgController[] zurgs = Object.FindObjectsOfType<MendelaeSkills.ZurgController>();
+                Assert.Equal(3, zurgs.Length);
+                Assert.All(zurgs, zurg => Assert.Equal(Vector3.zero, zurg.myRigidbody.velocity));
                 Assert.DoesNotContain("[Exception]", arena.Log);
             }
         }

@@ -95,6 +95,9 @@ namespace MendelaeSkills
 
         protected override void VisualDestroy(SkillData skillData)
         {
+            // Ended before it came out (its launch still pending, or digging in Ready), it stays in.
+            retardedFrames = -1;
+            StopAllCoroutines();
             if (soundManager != null)
             {
                 soundManager.PlayOneShotSound(SoundManager.SoundType.MendelaeZurgAttack, myTransform.position);
