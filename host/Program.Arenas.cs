@@ -640,10 +640,10 @@ static partial class Program
         return stats;
     }
 
-    // A button of a window, one under the other.
+    // A button of a window, one under the other, pressed by the default action or a click.
     static VisualElementController Button(string name, GameObject window, int row)
     {
-        return Element<NavegableButtonVisualElementController>(Placed(name, window, 0f, -100f * row));
+        return Pressed(Element<NavegableButtonVisualElementController>(Placed(name, window, 0f, -100f * row)));
     }
 
     static GUIControlller.ImageVector Bars(string name, GameObject parent)
