@@ -1,6 +1,6 @@
-// The MainMenu's settings windows: the settings panel with its tabs (general, audio, video, the
-// controls remap screen, chat phrases), each tab a window on a canvas of its own that stays off
-// until shown; the phrases asset the chat tab and the match chat share; and the match chat
+// The settings windows (MainMenu's, and an arena's for the pause window's Options): the settings
+// panel with its tabs (general, audio, video, the controls remap screen, chat phrases), each tab a
+// window on a canvas of its own that stays off until shown; the phrases asset the chat tab and the match chat share; and the match chat
 // (BuildChat) for the arena scenes to place. Just the objects and fields the code looks up or
 // binds; art is blank.
 using System;
@@ -33,8 +33,14 @@ static partial class MenuScene
     static partial void BuildSettingsWindows()
     {
         AddSettingsTerms();
+        BuildSettingsPanel(Roots, Camera);
+    }
 
-        RectTransform canvas = WindowCanvas("SettingsCanvas", Roots);
+    /// <summary>The settings panel with its tabs among a scene's roots, seen through its camera: the
+    /// main menu's, and the arena's that the pause window's Options opens.</summary>
+    public static SettingsPanelWindow BuildSettingsPanel(List<GameObject> roots, Camera camera)
+    {
+        RectTransform canvas = WindowCanvas("SettingsCanvas", roots);
         SettingsPanelWindow panel = HiddenWindow<SettingsPanelWindow>("SettingsWindow", canvas.gameObject);
         GameObject panelObject = panel.gameObject;
         string[] tabNames = { "General", "Audio", "Video", "Controls", "Chat" };
@@ -42,53 +48,54 @@ static partial class MenuScene
         for (int i = 0; i < tabs.Length; i++)
             tabs[i] = Element<TabVisualElementController>(Child("Tab" + tabNames[i], panelObject));
         VisualElementController back = Element<VisualElementController>(Child("SettingsBack", panelObject));
-        Window(panel, canvas, Camera, back);
+        Window(panel, canvas, camera, back);
         Set(panel, "backButton", back);
         BackOnPad(panel);
         Set(panel, "tabs", tabs);
-        Set(panel, "windows", new WindowController[] { BuildGeneral(), BuildAudio(), BuildVideo(), BuildControls(), BuildChatTab(panel) });
+        Set(panel, "windows", new WindowController[] { BuildGeneral(roots, camera), BuildAudio(roots, camera), BuildVideo(roots, camera), BuildControls(roots, camera), BuildChatTab(panel, roots, camera) });
+        return panel;
     }
 
-    static WindowController BuildGeneral()
+    static WindowController BuildGeneral(List<GameObject> roots, Camera camera)
     {
-        SettingsGeneralWindow general = WindowOnCanvas<SettingsGeneralWindow>("SettingsGeneral", Roots, out RectTransform canvas);
+        SettingsGeneralWindow general = WindowOnCanvas<SettingsGeneralWindow>("SettingsGeneral", roots, out RectTransform canvas);
         GameObject window = general.gameObject;
         NavegableCheckBox filter = CheckBox("BadWordFilter", window, 300f);
-        NavegableDropdown difficulty = Dropdown("IADifficulty", window, canvas, 0f, 180f);
+        NavegableDropdown difficulty = Dropdown("IADifficulty", window, canvas, camera, 0f, 180f);
         NavegableCheckBox crossplay = CheckBox("DisableCrossplay", window, 60f);
-        Window(general, canvas, Camera, filter, difficulty, crossplay);
+        Window(general, canvas, camera, filter, difficulty, crossplay);
         Set(general, "badWordFilterComponent", filter);
         Set(general, "iaDifficultyDropdown", difficulty);
         Set(general, "disableCrossplay", crossplay);
         return general;
     }
 
-    static WindowController BuildAudio()
+    static WindowController BuildAudio(List<GameObject> roots, Camera camera)
     {
-        SettingsAudioWindow audio = WindowOnCanvas<SettingsAudioWindow>("SettingsAudio", Roots, out RectTransform canvas);
+        SettingsAudioWindow audio = WindowOnCanvas<SettingsAudioWindow>("SettingsAudio", roots, out RectTransform canvas);
         GameObject window = audio.gameObject;
         NavegableSlider music = NumberSlider("MusicVolume", window, 300f, 0, 10, 1);
         NavegableSlider fx = NumberSlider("FXVolume", window, 180f, 0, 10, 1);
         NavegableSlider referee = NumberSlider("RefereeVolume", window, 60f, 0, 10, 1);
-        Window(audio, canvas, Camera, music, fx, referee);
+        Window(audio, canvas, camera, music, fx, referee);
         Set(audio, "musicComponent", music);
         Set(audio, "fxComponent", fx);
         Set(audio, "refereeComponent", referee);
         return audio;
     }
 
-    static WindowController BuildVideo()
+    static WindowController BuildVideo(List<GameObject> roots, Camera camera)
     {
-        SettingsVideoWindow video = WindowOnCanvas<SettingsVideoWindow>("SettingsVideo", Roots, out RectTransform canvas);
+        SettingsVideoWindow video = WindowOnCanvas<SettingsVideoWindow>("SettingsVideo", roots, out RectTransform canvas);
         GameObject window = video.gameObject;
-        NavegableDropdown resolution = Dropdown("Resolution", window, canvas, 0f, 300f);
+        NavegableDropdown resolution = Dropdown("Resolution", window, canvas, camera, 0f, 300f);
         NavegableCheckBox fullScreen = CheckBox("FullScreen", window, 180f);
         NavegableCheckBox anisotropic = CheckBox("Anisotropic", window, 60f);
         NavegableCheckBox shadows = CheckBox("Shadows", window, -60f);
         NavegableCheckBox ambientOcclusion = CheckBox("AmbientOcclusion", window, -180f);
         NavegableCheckBox vsync = CheckBox("Vsync", window, -300f);
         NavegableSlider fps = NumberSlider("FPSLimit", window, -420f, 30, 240, 30);
-        Window(video, canvas, Camera, resolution, fullScreen, anisotropic, shadows, ambientOcclusion, vsync, fps);
+        Window(video, canvas, camera, resolution, fullScreen, anisotropic, shadows, ambientOcclusion, vsync, fps);
         Set(video, "resolutionComponent", resolution);
         Set(video, "fullScreenComponent", fullScreen);
         Set(video, "anisotropicComponent", anisotropic);
@@ -101,11 +108,11 @@ static partial class MenuScene
 
     // The remap screen of player 1 (pad 1 and the keyboard); the panel is laid out for the number
     // of pads. Each remap button holds its pad label first, then the keyboard label where it has one.
-    static WindowController BuildControls()
+    static WindowController BuildControls(List<GameObject> roots, Camera camera)
     {
-        GenericWindowController controls = WindowOnCanvas<GenericWindowController>("SettingsControls", Roots, out RectTransform canvas);
+        GenericWindowController controls = WindowOnCanvas<GenericWindowController>("SettingsControls", roots, out RectTransform canvas);
         GameObject window = controls.gameObject;
-        Window(controls, canvas, Camera);
+        Window(controls, canvas, camera);
         ControlsSizeAndPosition layout = Component<ControlsSizeAndPosition>(window);
         layout.size1 = layout.size2 = layout.size3 = layout.size4 = 1f;
 
@@ -133,9 +140,9 @@ static partial class MenuScene
         return controls;
     }
 
-    static WindowController BuildChatTab(SettingsPanelWindow panel)
+    static WindowController BuildChatTab(SettingsPanelWindow panel, List<GameObject> roots, Camera camera)
     {
-        SettingsChatWindow chat = WindowOnCanvas<SettingsChatWindow>("SettingsChat", Roots, out RectTransform canvas);
+        SettingsChatWindow chat = WindowOnCanvas<SettingsChatWindow>("SettingsChat", roots, out RectTransform canvas);
         GameObject window = chat.gameObject;
         SavedPhrases slots = new SavedPhrases();
         SettingsChatWindow.DropDownList[] rows = new SettingsChatWindow.DropDownList[slots.phrases.Length];
@@ -144,9 +151,9 @@ static partial class MenuScene
         {
             rows[i] = new SettingsChatWindow.DropDownList { row = new NavegableDropdown[slots.phrases[i].Length] };
             for (int j = 0; j < rows[i].row.Length; j++)
-                elements.Add(rows[i].row[j] = Dropdown("Phrase" + (i + 1) + "-" + (j + 1), window, canvas, -450f + 300f * j, 300f - 120f * i));
+                elements.Add(rows[i].row[j] = Dropdown("Phrase" + (i + 1) + "-" + (j + 1), window, canvas, camera, -450f + 300f * j, 300f - 120f * i));
         }
-        Window(chat, canvas, Camera, elements.ToArray());
+        Window(chat, canvas, camera, elements.ToArray());
         Set(chat, "phrases", Phrases());
         Set(chat, "rows", rows);
         Set(chat, "settingsTabWindow", panel);
@@ -250,7 +257,7 @@ static partial class MenuScene
 
     // A dropdown with its list template: the template is a window of its own (inactive) holding
     // the item every option is copied from, a check box named DropdownItem.
-    static NavegableDropdown Dropdown(string name, GameObject parent, RectTransform canvas, float x, float y)
+    static NavegableDropdown Dropdown(string name, GameObject parent, RectTransform canvas, Camera camera, float x, float y)
     {
         NavegableDropdown dropdown = Setting<NavegableDropdown>(name, parent, x, y);
         GameObject go = dropdown.gameObject;
@@ -263,7 +270,7 @@ static partial class MenuScene
         Component<Toggle>(item);
         Set(itemBox, "checkboxMark", Child("Mark", item));
         Component<TextMeshProUGUI>(Child("ItemLabel", item));
-        Window(list, canvas, Camera, itemBox);
+        Window(list, canvas, camera, itemBox);
         tmp.template = (RectTransform)template.transform;
         Set(dropdown, "dropdown", tmp);
         return dropdown;

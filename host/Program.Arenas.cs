@@ -427,10 +427,7 @@ static partial class Program
         MenuScene.BuildChat(roots, pause.gameObject);
         Set(gui, "resumeButton", resume);
         Set(gui, "optionButton", options);
-        RectTransform settingsCanvas;
-        GenericWindowController settings = WindowOnCanvas<GenericWindowController>("GameSettingsWindow", roots, out settingsCanvas);
-        Window(settings, settingsCanvas, canvasCamera);
-        Set(gui, "settingsWindow", settings);
+        Set(gui, "settingsWindow", MenuScene.BuildSettingsPanel(roots, canvasCamera));
 
         GameObject top = SceneFile.Child("TopCanvas", go);
         Set(gui, "topCanvas", top);
