@@ -166,7 +166,8 @@ static partial class Program
         Say("nothing to click named " + name);
     }
 
-    // The pointer moves to a screen point: the engine's mousePosition, and the mouse axes for one frame.
+    // The pointer moves to a screen point: the engine's mousePosition, and the mouse axes for one frame
+    // ("Mouse X"/"Mouse Y" the pad stand-in reads, "mouse x"/"mouse y" the menus' MouseInput reads).
     static void Point(string arg)
     {
         string[] parts = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -181,9 +182,13 @@ static partial class Program
         Input.mousePosition = new Vector3(x, y, 0f);
         Input.SetAxis("Mouse X", x - from.x);
         Input.SetAxis("Mouse Y", y - from.y);
+        Input.SetAxis("mouse x", x - from.x);
+        Input.SetAxis("mouse y", y - from.y);
         Frame();
         Input.SetAxis("Mouse X", 0f);
         Input.SetAxis("Mouse Y", 0f);
+        Input.SetAxis("mouse x", 0f);
+        Input.SetAxis("mouse y", 0f);
     }
 
     static bool Named(Transform t, string name)
