@@ -302,6 +302,8 @@ static partial class Program
         BoxCollider box = Component<BoxCollider>(go);
         box.isTrigger = true;
         box.size = new Vector3(1, 4, 2 * halfWidth);
+        // Down (its collider off) until the game raises it.
+        box.enabled = false;
         BlockingGoal blocking = Component<BlockingGoal>(go);
         // While up it sends back every ball that meets it.
         blocking.skillNatureParameters.reflect = true;
