@@ -755,9 +755,14 @@ class ArenaScreen : MonoBehaviour
         {
             statsShown = stats.activeInHierarchy;
             if (statsShown)
-                foreach (string row in new[] { "player1Talents", "player3Talents" })
-                    Say("end stats " + row + ": " + string.Join(", ", Array.ConvertAll((Image[])SceneFile.Field(stats.GetComponent<PixelCustomMenuSystem.SpecificImplementation.EndGameStatsController>(), row)
-                        .GetValue(stats.GetComponent<PixelCustomMenuSystem.SpecificImplementation.EndGameStatsController>()), image => image.sprite != null ? image.sprite.name : "-")));
+                foreach (string row in new[] { "player1Talents", "player2Talents", "player3Talents", "player4Talents" })
+                {
+                    Image[] images = (Image[])SceneFile.Field(stats.GetComponent<PixelCustomMenuSystem.SpecificImplementation.EndGameStatsController>(), row)
+                        .GetValue(stats.GetComponent<PixelCustomMenuSystem.SpecificImplementation.EndGameStatsController>());
+                    // The rows the game filled: a 1vs1 fills player1's and player3's, a 2vs2 all four.
+                    if (Array.TrueForAll(images, image => image.sprite == null)) continue;
+                    Say("end stats " + row + ": " + string.Join(", ", Array.ConvertAll(images, image => image.sprite != null ? image.sprite.name : "-")));
+                }
         }
     }
 
