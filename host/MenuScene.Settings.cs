@@ -1,8 +1,8 @@
 // The settings windows (MainMenu's, and an arena's for the pause window's Options): the settings
 // panel with its tabs (general, audio, video, the controls remap screen, chat phrases), each tab a
-// window on a canvas of its own that stays off until shown; the phrases asset the chat tab and the match chat share; and the match chat
-// (BuildChat) for the arena scenes to place. Just the objects and fields the code looks up or
-// binds; art is blank.
+// window on a canvas of its own that stays off until shown; the phrases asset the chat tab and the
+// match chat share; and the match chat (BuildChat) for the arena scenes to place. Just the objects
+// and fields the code looks up or binds; art is blank.
 using System;
 using System.Collections.Generic;
 using Crosstales.BWF;

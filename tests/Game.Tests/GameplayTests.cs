@@ -370,24 +370,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RoundEndingOverMendelaesTrapsWithTheZurgTalentEndsTheirZurgs()
+        public void RoundEndingOverMendelaesTrapsLetsTheirHeroGoAndEndsTheirZurgs()
         {
             using (var arena = new ArenaFixture())
             {
                 Program.AddHeroResources();
                 ((MendelaeSettings)Resources.Load(MendelaeSettings.gameSettingsFile)).doradusPrisonSettings.zurgSpawnChance = 1f;
-                HeroCharacter hero = TestCreator.CreateHeroCharacter(HeroNames.Names.Mendelae);
-                hero.talentManager.build2BasicOffensive = true;           // a trap that catches nobody raises a zurg
-                hero.SetCurrentEnergy(100f);
-                Catch(hero, arena.Match.ball);
-                hero.heroController.SetActiveHeroControls(true);
-                hero.heroController.Basic();                              // with the ball: Doradus Prison's traps
+                HeroCharacter korban = TestCreator.CreateHeroCharacter();
+                HeroCharacter mendelae = TestCreator.CreateHeroCharacter(HeroNames.Names.Mendelae, playerNumber: 2, team: 2, padIndex: 2);
+                mendelae.talentManager.build2BasicOffensive = true;       // a trap that catches nobody raises a zurg
+                mendelae.SetCurrentEnergy(100f);
+                arena.Match.ball.myTransform.position = mendelae.myTransform.position + new Vector3(-4f, 0f, 0f);
+                arena.Match.ball.myRigidbody.velocity = new Vector3(10f, 0f, 0f);
+                EngineLoop.RunFrames(30, 0.02f);
+                mendelae.heroController.SetActiveHeroControls(true);
+                mendelae.heroController.Basic();                          // with the ball: three traps on Korban's side
                 EngineLoop.RunFrames(20, 0.02f);
+                korban.myTransform.position = Object.FindObjectOfType<MendelaeSkills.DoradussPrisonController>().transform.position;
+                EngineLoop.RunSeconds(1f, 0.02f);
+                Assert.True(korban.heroCondition.StateManager.IsActive(StateData.Type.Root));
 
-                arena.Match.CustomEndRound();                             // the traps end: their zurgs come and go
+                arena.Match.CustomEndRound();                             // the traps end, the other two's zurgs come and go
                 EngineLoop.RunSeconds(1f, 0.02f);                         // past the zurgs' dig
+                Assert.False(korban.heroCondition.StateManager.IsActive(StateData.Type.Root));
                 MendelaeSkills.ZurgController[] zurgs = Object.FindObjectsOfType<MendelaeSkills.ZurgController>();
-                Assert.Equal(3, zurgs.Length);
+                Assert.Equal(2, zurgs.Length);
                 Assert.All(zurgs, zurg => Assert.Equal(Vector3.zero, zurg.myRigidbody.velocity));
                 Assert.DoesNotContain("[Exception]", arena.Log);
             }

@@ -158,6 +158,8 @@ namespace MendelaeSkills
         public void FinishAction(SkillData skillData)
         {
             DisableAction();
+            // The trap's end lets go a hero it still holds, as its tentacle's UnRoot shows.
+            ReleaseRootedHero();
         }
 
         public void FinishVisualEffect(SkillData skillData)
@@ -267,6 +269,11 @@ namespace MendelaeSkills
                 soundManager.PlayOneShotSound(SoundManager.SoundType.MendelaeDoradussPrisonRelease, myTransform.position, string.Empty, string.Empty);
             }
 
+            ReleaseRootedHero();
+        }
+
+        void ReleaseRootedHero()
+        {
            if (heroRootedCondition != null)
             {
                 heroRootedCondition.StateManager.Disable(StateData.Type.Root, idRootState, true);
