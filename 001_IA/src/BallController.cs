@@ -1149,7 +1149,7 @@ public class BallController : BallBase
             return TimeToReachPoint(point);
         }
 
-        var timeToReach = TimeToReachPoint(impactPoints[0].point);
+        var timeToReach = (new Vector2(myRigidbody.position.x, myRigidbody.position.z) - new Vector2(impactPoints[0].point.x, impactPoints[0].point.z)).sqrMagnitude;
 
         for (int i = 0; i < impactPoints.Count - 1; i++)
         {
@@ -2116,7 +2116,7 @@ public class BallController : BallBase
     {
         if (!ballVisual.isActiveAndEnabled)
         {
-            gameObject.SetActive(ballVisual);
+            ballVisual.gameObject.SetActive(true);
         }
 
         var advanceFrames = 0;
