@@ -207,7 +207,7 @@ public class BallVisual : BallBase
             
             if (ballBaseParameters.ballState == ModifierData.BallState.Normal)
             {
-                NormalMoveLoop(tripDelayFrames - i);
+                NormalMoveLoop(tripDelayFrames - i - 1);
                 break;
             }
 
@@ -229,7 +229,7 @@ public class BallVisual : BallBase
             
             if (ballBaseParameters.ballState == ModifierData.BallState.Normal)
             {
-                NormalMoveLoop(tripDelayFrames - i);
+                NormalMoveLoop(tripDelayFrames - i - 1);
                 break;
             }
 
@@ -595,8 +595,9 @@ public class BallVisual : BallBase
     {
         // The marker is placed at y 0.1, just above the floor, and faces along the horizontal
         // velocity from before the bounce.
-        soundManager.PlayOneShotSound(SoundManager.SoundType.BallImpactFloor, myTransform.position, string.Empty,
-            string.Empty);
+        if (soundManager != null)
+            soundManager.PlayOneShotSound(SoundManager.SoundType.BallImpactFloor, myTransform.position, string.Empty,
+                string.Empty);
         var impactEffect =
             ballPool.Spawn(gameSettings.BallSettings.ballImpactFloor,
                 new Vector3(myTransform.position.x, 0.1f, myTransform.position.z),
@@ -618,8 +619,9 @@ public class BallVisual : BallBase
         switch (collisionType)
         {
             case BallActions.CollisionType.UpZ:
-                soundManager.PlayOneShotSound(SoundManager.SoundType.BallImpactWall, myTransform.position,
-                    string.Empty, string.Empty);
+                if (soundManager != null)
+                    soundManager.PlayOneShotSound(SoundManager.SoundType.BallImpactWall, myTransform.position,
+                        string.Empty, string.Empty);
                 if (newVelocity.z > 0)
                     impactEffect.transform.eulerAngles = new Vector3(0, 180, 0);
                 break;
