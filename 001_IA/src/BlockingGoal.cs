@@ -80,7 +80,7 @@ public class BlockingGoal : SkillsNature {
     public void ActivateBlockingGoal(bool active) {
 		// Lowering a goal that is already lowered does nothing. Any other call restarts the fade
 		// and replaces one still running.
-		if (!active && !blockCollider.enabled) {
+		if (!active && !blockCollider.enabled && blockingGoalRoutine == null) {
 			return;
 		}
 		if (blockingGoalRoutine != null) {
@@ -107,9 +107,13 @@ public class BlockingGoal : SkillsNature {
     }
 
 	void CallExitCollider() {
-		// Each pass relies on OnTriggerExit removing the first entry, or this loop never ends.
+		// Each pass takes the first entry off the list before calling OnTriggerExit on it.
 		while (listHeroBodyCollider.Count > 0) {
-			OnTriggerExit (listHeroBodyCollider [0]);
+			Collider body = listHeroBodyCollider [0];
+			listHeroBodyCollider.RemoveAt (0);
+			if (body != null) {
+				OnTriggerExit (body);
+			}
 		}
     }
 
