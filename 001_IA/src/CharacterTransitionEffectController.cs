@@ -60,7 +60,7 @@ public class CharacterTransitionEffectController : MonoBehaviour
         {
             // secondTween is only assigned once the 0.3 s diffuse fade completes. Until then it
             // still holds the previous tween or null.
-            tween = DOTween.To(() => mat.materials[materialsLastPosition].GetFloat("_Diffuse"), x => mat.materials[materialsLastPosition].SetFloat("_Diffuse", x), 0f, 0.3f).OnComplete(() => secondTween = DOTween.To(() => mat.materials[materialsLastPosition].GetFloat("_DissolveAmount"), x => mat.materials[materialsLastPosition].SetFloat("_DissolveAmount", x), 0f, speedTransition));
+            tween = DOTween.To(() => mat.materials[materialsLastPosition].GetFloat("_Diffuse"), x => mat.materials[materialsLastPosition].SetFloat("_Diffuse", x), 0f, 0.3f).SetId(this).OnComplete(() => secondTween = DOTween.To(() => mat.materials[materialsLastPosition].GetFloat("_DissolveAmount"), x => mat.materials[materialsLastPosition].SetFloat("_DissolveAmount", x), 0f, speedTransition).SetId(this));
         }
         else
         {
@@ -69,6 +69,8 @@ public class CharacterTransitionEffectController : MonoBehaviour
 
             if (secondTween != null)
                 secondTween.Kill();
+
+            DOTween.Kill(this);
         }
 
     }

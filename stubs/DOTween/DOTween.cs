@@ -22,6 +22,9 @@ namespace DG.Tweening
         }
 
         public static Sequence Sequence() { return new Sequence(); }
+
+        // Kills the tweens whose target or id is the given object.
+        public static void Kill(object targetOrId) { TweenManager.KillTarget(targetOrId); }
     }
 
     public static class TweenSettingsExtensions
@@ -29,6 +32,12 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             t.onComplete = action;
+            return t;
+        }
+
+        public static T SetId<T>(this T t, object id) where T : Tween
+        {
+            t.id = id;
             return t;
         }
 

@@ -12,6 +12,7 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal object target;
+        internal object id;
         internal float delay;
         internal float duration;
         internal bool isIndependentUpdate;
@@ -155,7 +156,7 @@ namespace DG.Tweening
         {
             foreach (Tween t in tweens.ToArray())
             {
-                if (Equals(t.target, target)) t.Kill();
+                if (Equals(t.target, target) || Equals(t.id, target)) t.Kill();
             }
         }
     }
