@@ -447,11 +447,12 @@ public class ChestController : MonoBehaviour
 
             openParticles.SetActive(false);
 
-            // Hides every card from the last opening. savedCards is always filled by then because
-            // the Open state follows ShowCards.
+            // Hides every card from the last opening. savedCards is set by then because the Open
+            // state follows ShowCards; slots left empty by a failed deal are skipped.
             for (int i = 0; i < savedCards.Length; i++)
             {
-                savedCards[i].GetComponent<CardController>().HideCard();
+                if (savedCards[i] != null)
+                    savedCards[i].GetComponent<CardController>().HideCard();
             }
 
             Invoke("DelayRenew", 0.5f);
