@@ -69,7 +69,7 @@ public class ChestParticleEffectController : MonoBehaviour {
             ParticleSystem.MainModule mainModule = particleSystems[i].main;
             mainModule.startColor = new Color(colors[i].r, colors[i].g, colors[i].b, colors[i].a);
 		}
-		shaderGradient.SetColor("_ColorDetail", lightColor);
+		shaderGradient.SetColor("_ColorDetail", shaderColor);
 		lightComponent.color = lightColor;
 		volumetricLightMat.SetColor ("_TintColor", lightColor);
 	}
