@@ -14,6 +14,7 @@ public class ColliderPrediction : MonoBehaviour
 	public  int         launchApplyFrameDelay; 
 	private Vector3 newVelocity;
 	private bool init;
+	private Collider registeredCollider;
 
 	/// <summary>
 	/// -1 means idle. A positive value counts down one step per FixedUpdate. For example,
@@ -64,6 +65,7 @@ public class ColliderPrediction : MonoBehaviour
 		mySkill        = skill;
 		myCollider     = collider;
 		PredictionTool.AddNewObject(mySkill,myCollider);
+		registeredCollider = myCollider;
 		myTransform.position = position;
 		newVelocity          = velocity;
 		launchApplyFrameDelay      = applyFrameDelay;
@@ -132,7 +134,7 @@ public class ColliderPrediction : MonoBehaviour
     /// </summary>
     private void OnDisable()
     {
-        PredictionTool.RemoveObject(mySkill,myCollider);
+        PredictionTool.RemoveObject(mySkill,registeredCollider);
         Destroy(myCollider);
         init = false;
     }
