@@ -190,7 +190,7 @@ public class CustomDebug : MonoBehaviour {
 
     void OnDisable()
     {
-        if (!disable)
+        if (!disable && instance == this)
         {
             if (process != null)
             {
