@@ -51,9 +51,9 @@ public class DevourController : SkillProjectileBase
             this.skillNatureParameters.player = skillData.playerAffected;
             this.skillNatureParameters.team = skillData.teamAffected;
 
-            // A return bat faces along x: +90 for team 1, -90 otherwise. Its actual velocity is
-            // set in Sincronization.
-            float rotation = heroCharacter.GetTeam() == 1 ? 90 : -90;
+            // A return bat faces along x: +90 when the drained enemy is on team 1, -90 otherwise.
+            // Its actual velocity is set in Sincronization.
+            float rotation = skillData.teamAffected == 1 ? 90 : -90;
             this.myTransform.localEulerAngles = new UnityEngine.Vector3(0, rotation, 0);
         }
     }
