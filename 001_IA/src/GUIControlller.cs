@@ -120,6 +120,7 @@ public partial class GUIControlller : MonoBehaviour {
 
     #region Start Config
     private List<GoalInfoController> goalInfoControllers = null;
+    private bool buttonListenersAdded = false;
 
     public void Initialize(GameSettings gameSettings, SoundManager soundManager, GameNetworkManager gameNetworkManager, Match match = null) {
 
@@ -172,18 +173,21 @@ public partial class GUIControlller : MonoBehaviour {
 
         _pjCanvasController.Initialize(gameSettings, gameNetworkManager);
 
-        // Listeners are added on every call, so each button fires once per Initialize call.
-        resumeButton.onPressEvent.AddListener(delegate { Resume(); });
-        optionButton.onPressEvent.AddListener(delegate { Options(); });
+        // Listeners are added on the first call only, so each button fires once per press.
+        if (!buttonListenersAdded) {
+            buttonListenersAdded = true;
+            resumeButton.onPressEvent.AddListener(delegate { Resume(); });
+            optionButton.onPressEvent.AddListener(delegate { Options(); });
 
-        for (int i = 0; i < returnMenuButtons.Length; i++)
-        {
-            returnMenuButtons[i].onPressEvent.AddListener(delegate { Menu(); });
-        }
+            for (int i = 0; i < returnMenuButtons.Length; i++)
+            {
+                returnMenuButtons[i].onPressEvent.AddListener(delegate { Menu(); });
+            }
 
-        for (int i = 0; i < restartButtons.Length; i++)
-        {
-            restartButtons[i].onPressEvent.AddListener(delegate { Restart(); });
+            for (int i = 0; i < restartButtons.Length; i++)
+            {
+                restartButtons[i].onPressEvent.AddListener(delegate { Restart(); });
+            }
         }
         if (GameSettings.MatchSettings.CurrentGameType != Match.Settings.GameType.Single)
         {
@@ -416,12 +420,13 @@ public partial class GUIControlller : MonoBehaviour {
             float actualShield = Mathf.Round(shield * 10f);
             if (prevHpShieldGoal[goalNumber - 1] != actualShield) {
                 prevHpShieldGoal[goalNumber - 1] = actualShield;
+                prevHpGoal[goalNumber - 1] = float.NaN;
             }
 
             hpBar[goalNumber - 1].fillAmount = hp / 100; // 100 is the max of hp if sometime is changed change this
 
             float actualHp = Mathf.Round(hp * 10f);
-            // Without shield, the text is rebuilt only when the scaled, rounded hp changes, so
+            // Without shield, the text is rebuilt only when the scaled, rounded hp or shield changes, so
             // repeated calls with the same hp cost no TextMeshPro update.
             if (prevHpGoal[goalNumber - 1] != actualHp) {
                 prevHpGoal[goalNumber - 1] = actualHp;
