@@ -242,6 +242,7 @@ public class Goal : MonoBehaviour {
 
         //Updatear al shield la vida
 
+        bool hadShield = shield > 0;
         if (shield > 0)//Si no hay escudo, la vida perdida siempre será la de daño
         {
             shield -= goalData.damage; //Si queda algo de vida en el escudo, comprobamos si tambien arranca vida
@@ -252,7 +253,7 @@ public class Goal : MonoBehaviour {
         {
             hp -= Mathf.Abs(shield); //El daño restante se parte
             shield = 0;
-        } else if (shield == 0) //Si no nos quedo el escudo justo a 0 o no hay escudo, restamos normal
+        } else if (shield == 0 && !hadShield) //Si no nos quedo el escudo justo a 0 o no hay escudo, restamos normal
         {
             // With no shield at the start, the full damage comes off hp.
             hp -= goalData.damage;
