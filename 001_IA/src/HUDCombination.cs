@@ -235,7 +235,7 @@ public class HUDCombination : MonoBehaviour
     {
         // Input is ignored when there is no sequence, when it is already finished, or when
         // padIndex is below 1. This check applies to keyboard mode too.
-        if (currentCombination == null|| pointer >= currentCombination.Length || padIndex-1<0 || InputManager.Devices!=null && padIndex - 1 > InputManager.Devices.Count)
+        if (currentCombination == null|| pointer >= currentCombination.Length || padIndex-1<0 || InputManager.Devices!=null && controlType != ControlTypes.Keyboard && padIndex - 1 >= InputManager.Devices.Count)
         {
             return;
         }
