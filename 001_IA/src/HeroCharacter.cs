@@ -967,7 +967,7 @@ public abstract class HeroCharacter : MonoBehaviour
         float wallUpZ = match.WallUp.z;
 
         float dist = Mathf.Abs(myTransform.position.x - projectilePosition.x);
-        float timeToImpact = velocity.x / dist;
+        float timeToImpact = dist / Mathf.Abs(velocity.x);
 
 
         float yImpact = projectilePosition.y + (velocity.y * timeToImpact);
@@ -987,7 +987,7 @@ public abstract class HeroCharacter : MonoBehaviour
         }
         // Fin control de las pareces del campo
 
-        if (myTransform.position.y > yImpact) { return Vector2.up; }
+        if (myTransform.position.z > yImpact) { return Vector2.up; }
         else { return Vector2.down; }
     }
 
@@ -1531,7 +1531,7 @@ public abstract class HeroCharacter : MonoBehaviour
                     speed = openEffectSpeed;
                 }
 
-                damage = normalLaunchDamage;
+                damage = effectLaunchDamage;
 
             }
             else if (launchData.GetType() == typeof(HeroParabolicLaunchData))
