@@ -380,12 +380,14 @@ public class HeroCondition : MonoBehaviour
                     launchData.isRecoilGoal = true;
 
                 //Patada crítica
+                bool wasCritic = launchData.isCritic;
                 launchData.isCritic = true;
                 heroMovement.CalculateBaseAnimationTime(Vector2.zero, launchData);
                 animationTime = Mathf.RoundToInt(launchData.baseAnimationTime / Time.fixedDeltaTime);
 
                 if (heroMovement.PredictRecoil(launchData.team, animationTime - 1))
                     launchData.isRecoilGoalCritic = true;
+                launchData.isCritic = wasCritic;
             }
         }
 
@@ -457,7 +459,7 @@ public class HeroCondition : MonoBehaviour
         launchData.localDelay = SyncClock.Instance.GetDelayTime();
 
         // When offline, skill modifiers are applied here. Online, this call is not made.
-        if (!gameSettings.GameNetworkSettings.onlineMode)
+        if (!isOnline)
         {
             match.skillManagerClient.GetListModifiersSkill(launchData);
         }
@@ -577,7 +579,7 @@ public class HeroCondition : MonoBehaviour
             return;
 
         // Achievement counters change only for the local player in online mode.
-        if (!heroNetwork.isLocalPlayer || !gameSettings.GameNetworkSettings.onlineMode)
+        if (!heroNetwork.isLocalPlayer || !isOnline)
             return;
 
         if (newBonusType != 0)
