@@ -537,6 +537,7 @@ public class HeroLaunchData : Data
         {
             // A pass by any other team restarts the count at 1.
             currentCountPass = 1;
+            lastTeamPass = team;
         }
         return currentCountPass;
     }
