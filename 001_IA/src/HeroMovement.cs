@@ -180,7 +180,7 @@ public class HeroMovement : MonoBehaviour
             return;
         }
 
-        else if (ValidDirection(dashDirection))
+        else if (ValidDirection(new Vector2(dashDirection.x, dashDirection.z)))
         {
             if (speed <= 0)
             {
