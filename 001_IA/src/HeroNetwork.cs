@@ -669,7 +669,7 @@ public class HeroNetwork : Photon.MonoBehaviour
 
     public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
-        if (!init && !heroController.active)
+        if (!init && (heroController == null || !heroController.active))
         {
             return;
         }
@@ -770,7 +770,7 @@ public class HeroNetwork : Photon.MonoBehaviour
         
         if (finalTripTime < delayExpected)
         {
-            listJump.Add(Mathf.CeilToInt((delayExpected - finalTripTime) * Time.fixedDeltaTime));
+            listJump.Add(Mathf.CeilToInt((delayExpected - finalTripTime) / Time.fixedDeltaTime));
         }
         else
         {
@@ -817,7 +817,7 @@ public class HeroNetwork : Photon.MonoBehaviour
             
             // The entry is a countdown that CheckActionDelay lowers by one each FixedUpdate; the
             // dash fires once it reaches zero or below.
-            listDash.Add(Mathf.CeilToInt((delayExpected - finalTripTime) * Time.fixedDeltaTime));
+            listDash.Add(Mathf.CeilToInt((delayExpected - finalTripTime) / Time.fixedDeltaTime));
         }
         else
         {
@@ -859,7 +859,7 @@ public class HeroNetwork : Photon.MonoBehaviour
         
         if (finalTripTime < delayExpected)
         {
-            listGoodBlessing.Add(Mathf.CeilToInt((delayExpected - finalTripTime) * Time.fixedDeltaTime));
+            listGoodBlessing.Add(Mathf.CeilToInt((delayExpected - finalTripTime) / Time.fixedDeltaTime));
         }
         else
         {
@@ -900,7 +900,7 @@ public class HeroNetwork : Photon.MonoBehaviour
         {
             BlockPositions blockPosition = new BlockPositions();
             blockPosition.blockDirection = direction;
-            blockPosition.steps = Mathf.CeilToInt((delayExpected - tripTime) * Time.fixedDeltaTime);
+            blockPosition.steps = Mathf.CeilToInt((delayExpected - tripTime) / Time.fixedDeltaTime);
             blockPosition.finalSpeedMovement = finalSpeedMovement;
             listBlock.Add(blockPosition);
         }
