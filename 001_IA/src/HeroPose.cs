@@ -22,6 +22,7 @@ public class HeroPose
         if (pose > -1)
         {
             this.pose = pose;
+            poseClip = null;
             if (GetPose() == null)
                 this.pose = -1;
 
