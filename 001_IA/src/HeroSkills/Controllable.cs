@@ -437,11 +437,15 @@ namespace HeroSkills
 
         private void DespawnController(SkillData skillData)
         {
-            // Each index must match a live controller. The visual effect ends now; the action ends
-            // after the pre-finish wait.
+            // Indexes with no live controller are skipped. The visual effect ends now; the action
+            // ends after the pre-finish wait.
             for (int i = 0; i < skillData.groupIndex.Count; i++)
             {
                 IController controller = FindControllerIndex(skillData.groupIndex[i]);
+                if (controller == null)
+                {
+                    continue;
+                }
                 controller.FinishVisualEffect(skillData);
                 SyncClock.Instance.StartCoroutine(FinishAction(controller, skillData.CloneSerialized()));
             }
