@@ -64,13 +64,16 @@ namespace HeroSkills
         {
             HeroCharacter[] teamPlayers = heroCharacter.match.GetAllPlayers(heroCharacter.GetTeam()); //Devuelve todos los jugadores del equipo
 
-            for (int i = 0; i < specialRegenerationIds.Count; i++)
+            int idIndex = 0;
+            for (int i = 0; i < teamPlayers.Length && idIndex < specialRegenerationIds.Count; i++)
             {
                 if (teamPlayers[i].heroNetwork.isLocalPlayer)
                 {
-                    teamPlayers[i].heroCondition.StateManager.Disable(StateData.Type.EnergyRegMod, specialRegenerationIds[i], true);
+                    teamPlayers[i].heroCondition.StateManager.Disable(StateData.Type.EnergyRegMod, specialRegenerationIds[idIndex], true);
+                    idIndex++;
                 }
             }
+            specialRegenerationIds.Clear();
         }
     }
 }
