@@ -13,13 +13,17 @@ namespace HeroSkills
 		TimerController timerController;
 
 		/// <summary>
-		/// One shared StartSkill message that SpawnControllers reuses, changing only skillType.
+		/// One shared StartSkill message that SpawnControllers falls back on when no held-back
+		/// message is stored for the slot.
 		/// </summary>
 		SkillData skillData;
+
+		SkillData[] heldStarts;
 
 		public Skills(HeroCharacter heroCharacter, int numberOfSkills)
 		{
 			controllers = new SkillController[numberOfSkills];
+			heldStarts = new SkillData[numberOfSkills];
 			this.heroCharacter = heroCharacter;
 			timerController = new TimerController(this);
 
@@ -117,6 +121,7 @@ namespace HeroSkills
 
                 if (skillData.eventType == SkillData.EventType.StartSkill)
                 {
+                    heldStarts[(int)skillController.type - 1] = skillData;
                     return false;
                 }
             }
@@ -135,6 +140,7 @@ namespace HeroSkills
 			// Cleared after the controllers end the round, so no held-back start fires in the next
 			// round.
 			timerController.Clear();
+			System.Array.Clear(heldStarts, 0, heldStarts.Length);
 		}
 
 		public void Stop(SkillData skillData)
@@ -178,8 +184,12 @@ namespace HeroSkills
 			// Goes to ManageEvents directly, not through Event, so the start is not held back
 			// again.
 			var skill = controllers[timerFinishIndex];
-			skillData.skillType = skill.type;
-			skill.ManageEvents(skillData);
+			SkillData data = heldStarts[timerFinishIndex] ?? skillData;
+			heldStarts[timerFinishIndex] = null;
+			data.skillType = skill.type;
+			data.teamOwner = heroCharacter.GetTeam();
+			data.playerOwner = heroCharacter.GetPlayerNumber();
+			skill.ManageEvents(data);
 		}
 
 		public void ExpandTime()
