@@ -223,9 +223,10 @@ namespace HeroSkills
                 launchData = skillData.parabolicLaunchData;
 
             //Lanzamos
-            clone.Launch(launchData, skillData.targetPosition, skillData.singleVector3);
+            RyunosukeCloneController ownClone = copyTransform.GetComponent<RyunosukeCloneController>();
+            ownClone.Launch(launchData, skillData.targetPosition, skillData.singleVector3);
             //Lo destruimos poco despues de lanzar
-            clone.DestroyClone(0.7f);
+            ownClone.DestroyClone(0.7f);
 
         }
         #endregion
