@@ -134,7 +134,7 @@ namespace HeroStates
             stateData.eventType = StateData.StateEvent.Enable;
 
             stateData = rootController.Enable(stateData, this);
-            stateData.notify = false;
+            stateData.notify = true;
             rootFrostID = stateData.id;
         }
 
