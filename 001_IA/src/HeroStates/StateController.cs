@@ -730,7 +730,7 @@ namespace HeroStates
 
             for (int i = 0; i < states.Count; i++)
             {
-                if (ReturnState.coef < states[i].time)
+                if (ReturnState.coef < states[i].coef)
                 {
                     ReturnState.coef = states[i].coef;
                     ReturnState.duration = states[i].time;
