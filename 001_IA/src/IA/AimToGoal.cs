@@ -60,14 +60,15 @@ namespace IA
                 // A z gap over 2 uses the midpoint: z 1 and 5 give 3. Otherwise it is the sum
                 // times 5: z 1 and 2 give 15.
                 if(Mathf.Abs(enemy1.z-enemy2.z)>2){
-                    // direction.x holds a z value and direction.y an x value. OnDrawGizmos swaps
-                    // them back when drawing.
+                    // direction.x holds a z value and direction.y an x value until they are
+                    // turned into a direction from the hero below.
                     direction.x = (enemy1.z+enemy2.z)/2;
                 }else{
                     direction.x = (enemy1.z+enemy2.z)*5;                
                 }
                 direction.y = (enemy1.x+enemy2.x)/2;
-                direction+=marginError;
+                tempDirection = new Vector3(direction.y,0,direction.x)-heroCharacter.myTransform.position;
+                direction = (new Vector2(tempDirection.x,tempDirection.z)+marginError).normalized;
                 heroCharacter.SetLastDirection(direction);
                 heroCharacter.SetSecondaryLastDirection(direction);
             }
@@ -76,7 +77,7 @@ namespace IA
         }
 
         public override void OnDrawGizmos(){
-            Gizmos.DrawRay(transform.position,new Vector3(direction.y,0,direction.x));
+            Gizmos.DrawRay(transform.position,new Vector3(direction.x,0,direction.y));
         }
 
     }
