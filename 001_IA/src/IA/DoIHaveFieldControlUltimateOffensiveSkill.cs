@@ -10,7 +10,7 @@ namespace IA
 		/// </summary>
 		public override TaskStatus OnUpdate()
 		{
-			if(heroCharacter.HasFieldControlUltimateDefensiveSkill())
+			if(heroCharacter.HasFieldControlUltimateOfensiveSkill())
 			{
 				return TaskStatus.Success;
 			}
