@@ -193,10 +193,13 @@ public class InitializeRemoteData : Data
         set { internalData.SkinData = value.GetInternal(); }
     }
 
+    // The message holds no pose, so it stays with this wrapper and is not sent.
+    private int pose;
+
     public int Pose
     {
-        get { return internalData.Agility; }
-        set { internalData.Agility = value; }
+        get { return pose; }
+        set { pose = value; }
     }
 
     public MessageData.InitializeRemoteData GetInternal()
