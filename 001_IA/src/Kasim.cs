@@ -174,6 +174,7 @@ public class Kasim : HeroCharacter
         //Kasim reaparece en un espíritu
         if(getGo == null)
         {
+            ChangeToKasim();
             return;
         }else
         {
