@@ -112,12 +112,12 @@ public class LaunchSkill {
     }
 
     /// <summary>
-    /// A launch seen at number 0 computes the new streak and caches it. Any other launch keeps
+    /// A launch seen at number 1 computes the new streak and caches it. Any other launch keeps
     /// increaseStreak off and reuses the cached streak, so balls of one volley share it.
     /// </summary>
     private void ApplyMultiShotStreakRestriction(HeroLaunchData launchData) {
         if (iMultishot != null) {
-            if (manageMultishot.GetCurrentLaunchNumber() == 0) {
+            if (manageMultishot.GetCurrentLaunchNumber() == 1) {
                 launchData.increaseStreak = true;
                 currentStreak = launchData.CalcNewStreak(heroCharacter.ballController.GetCurrentStreak(), 
                                                          heroCharacter.gameSettings.BallSettings.maxStreakSpeed);
