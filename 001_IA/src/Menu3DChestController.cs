@@ -23,6 +23,14 @@ public class Menu3DChestController : MonoBehaviour
         GameAction.onDisableChestModel.AddListener(DisableCurrentChest);
     }
 
+    private void OnDestroy()
+    {
+        GameAction.onChangeChest.RemoveListener(ChangeChest);
+        GameAction.onOpenCurrentChest.RemoveListener(OpenChest);
+        GameAction.onOpenChestCallback.RemoveListener(OpenChestCallbackSuccess);
+        GameAction.onDisableChestModel.RemoveListener(DisableCurrentChest);
+    }
+
     /// <summary>
     /// Needs at least four entries. Only the first four are used, in order, as chests 1 to 4.
     /// </summary>
