@@ -63,10 +63,18 @@ public class Menu3DManager : MonoBehaviour
         LoadMenu3DReferences();
 
         // The event argument is ignored.
-        GameAction.onStartCharacterSelection.AddListener((dummyObject) => DisableLateralSmoke());
+        GameAction.onStartCharacterSelection.AddListener(DisableLateralSmoke);
         GameAction.onOpenChestWindow.AddListener(DisableLateralSmoke);
         GameAction.onHideChestWindow.AddListener(EnableLateralSmoke);
         GameAction.onLeaveCharacterSelection.AddListener(EnableLateralSmoke);
+    }
+
+    private void OnDestroy()
+    {
+        GameAction.onStartCharacterSelection.RemoveListener(DisableLateralSmoke);
+        GameAction.onOpenChestWindow.RemoveListener(DisableLateralSmoke);
+        GameAction.onHideChestWindow.RemoveListener(EnableLateralSmoke);
+        GameAction.onLeaveCharacterSelection.RemoveListener(EnableLateralSmoke);
     }
 
     void LoadMenu3DReferences()
