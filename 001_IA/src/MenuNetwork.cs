@@ -460,15 +460,16 @@ public class MenuNetwork : Photon.MonoBehaviour
     {
         EditorTools.EditorDebug.Log("PartyTargetConfirmInvite");
 
-        GameAction.onEnableAlertPopup.InvokeIfNotNull(new PopupManager.AlertInfo(ScriptLocalization.Popups.PartyAccepted, 2f));
-
         var refusalReason = PlayerCandHandlePartyEvents(true);
 
         if (refusalReason != 0)
         {
             PhotonNetwork.networkingPeer.OpInviteRequestInvalid(targetID, refusalReason);
+            partyManager.PartyRequestSent.Remove(targetID);
             return;
         }
+
+        GameAction.onEnableAlertPopup.InvokeIfNotNull(new PopupManager.AlertInfo(ScriptLocalization.Popups.PartyAccepted, 2f));
 
         // Not yet in a party: one is created with the local player added before the target, so the
         // local player is the first member.
