@@ -134,7 +134,7 @@ public class OnlineBallTrace : MonoBehaviour
 
         // Sets the replay origin as a side effect. It must run before replay starts, or step times
         // are compared against 0.
-        initialTime = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
+        initialTime = float.Parse(str, System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
 
         float result = float.Parse(aux.GetAttribute("photonTime"), System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
@@ -541,11 +541,11 @@ public class OnlineBallTrace : MonoBehaviour
 
         // Drops the first and last characters, the parentheses of Vector3.ToString, then splits on
         // commas. For example, "(1.000, 2.500, -3.000)" gives 1, 2.5 and -3. float.Parse uses the
-        // current culture.
+        // invariant culture.
         string[] vectorStrings = vector.Substring(1, vector.Length - 2).Split(',');
-        float x = float.Parse(vectorStrings[0]);
-        float y = float.Parse(vectorStrings[1]);
-        float z = float.Parse(vectorStrings[2]);
+        float x = float.Parse(vectorStrings[0], CultureInfo.InvariantCulture);
+        float y = float.Parse(vectorStrings[1], CultureInfo.InvariantCulture);
+        float z = float.Parse(vectorStrings[2], CultureInfo.InvariantCulture);
 
         return new Vector3(x, y, z);
     }
