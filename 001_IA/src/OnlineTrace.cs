@@ -186,7 +186,7 @@ public class OnlineTrace : MonoBehaviour {
 
         // After the loop the reader sits on the first qualifying action, so its own "time" is the
         // one read.
-        initialTime = float.Parse( tempReader.GetAttribute( "time" ), System.Globalization.CultureInfo.InvariantCulture.NumberFormat );
+        initialTime = float.Parse( tempReader.GetAttribute( "time" ), System.Globalization.CultureInfo.CurrentCulture.NumberFormat );
         tempReader.Close();
 
         return initialTime;
@@ -741,13 +741,22 @@ public class OnlineTrace : MonoBehaviour {
         currentState.speedCoef = float.Parse(xmlReader.GetAttribute("speedCoef"), System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
         currentState.isMoveBlocked = bool.Parse(xmlReader.GetAttribute("isMoveBlocked"));
 
-        // Uses the position already held in currentState, since this method does not parse "pos".
+        // Takes the position from the "pos" attribute of this line.
+        currentState.position = ParseVector3(xmlReader.GetAttribute("pos"));
         heroController.transform.position = currentState.position;
 
         heroController.TraceEnqueueGameState( currentState );
 
         // A fresh state is started so flags from one movement step do not carry into the next.
         currentState = new HeroController.FinalGameState();
+    }
+
+    private Vector3 ParseVector3(string value)
+    {
+        string[] parts = value.Trim('(', ')', ' ').Split(',');
+        return new Vector3(float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture.NumberFormat),
+                           float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture.NumberFormat),
+                           float.Parse(parts[2], System.Globalization.CultureInfo.InvariantCulture.NumberFormat));
     }
 
     //Método de la escritura del traceo local de la posición del local player
@@ -1243,6 +1252,8 @@ public class OnlineTrace : MonoBehaviour {
         {
             xmlWriter.WriteAttributeString( "type", TraceType.RSkillLaunch.ToString() );
         }
+
+        xmlWriter.WriteEndElement();        //Se cierra la etiqueta s~
     }
 
     private void ReadSkillEvent( bool isLocal )
@@ -1258,6 +1269,8 @@ public class OnlineTrace : MonoBehaviour {
             xmlWriter.WriteAttributeString( "type", TraceType.LSkillEvent.ToString() );
             xmlWriter.WriteAttributeString( "time", skillData.localClock.ToString( "F3" ) );
         }
+
+        xmlWriter.WriteEndElement();        //Se cierra la etiqueta s~
     }
 
     /// <summary>
