@@ -208,7 +208,7 @@ public class PADVibrationController : MonoBehaviour {
 
 	private void InternalVibrate (int id, float left, float right) {
 		if (InputManager.Devices != null && InputManager.Devices.Count > id) {
-			InputManager.Devices [id].Vibrate (255f, 255f);
+			InputManager.Devices [id].Vibrate (left, right);
 		}
 	}
 
