@@ -298,6 +298,7 @@ public class PartyManager : MonoBehaviour
             for (int i = 0; i < PhotonNetwork.Friends.Count; i++)
             {
                 FriendInfo nextFriendInParty = PhotonNetwork.Friends[i];
+                if (PartyMemberInfo.Count < 1) yield break;
                 if (nextFriendInParty.Name != PartyMemberInfo[0].Name) continue;
                 if (!nextFriendInParty.IsInRoom) continue;
 
@@ -391,6 +392,7 @@ public class PartyManager : MonoBehaviour
             }
         }
 
+        bool leaderLeft = leaverMember.Name == this.PartyMemberInfo[0].Name;
         PartyMemberInfo.Remove(leaverMember);
         this.CleanPartyPanel();
         this.RefreshParty(this.PartyMemberInfo.ToArray());
@@ -401,7 +403,7 @@ public class PartyManager : MonoBehaviour
             this.PartyDisband();
             return;
         }
-        if (leaverMember.Name == this.PartyMemberInfo[0].Name)
+        if (leaderLeft)
         {
             this.PartyDisband();
         }
