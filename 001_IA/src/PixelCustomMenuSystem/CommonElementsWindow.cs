@@ -169,6 +169,7 @@ namespace PixelCustomMenuSystem
             MatchNetwork.Instance.StopStartCharSelectCoroutine();
             GameNetworkManager.Instance.MatchmakingManager.CurrentMatchmakingState = MatchmakingManager.PlayerMatchmakingState.None;
             searchGamePanelGameObject.SetActive(false);
+            openFriendPanelButtonGo.SetActive(true);
             UnityEventHelper.InvokeIfNotNull(GameAction.onRefreshPlayWindow);
         }
 
