@@ -95,7 +95,10 @@ namespace PixelCustomMenuSystem
                     // active.
                     for (int i = 0; i < gameObjects.Length; i++)
                     {
-                        gameObjects[i].SetActive(false);
+                        if (gameObjects[i] != null)
+                        {
+                            gameObjects[i].SetActive(false);
+                        }
                     }
                     gameObjects[index].SetActive(true);
                     break;
