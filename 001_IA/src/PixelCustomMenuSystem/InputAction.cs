@@ -418,12 +418,14 @@ namespace PixelCustomMenuSystem
         /// </summary>
         static void BindDevice(MappingActions map, int index)
         {
+            map.ExcludeDevices.Clear();
             if (InputManager.Devices.Count > index)
             {
                 map.Device = InputManager.Devices[index];
             }
             else
             {
+                map.Device = null;
                 map.ExcludeDevices.AddRange(InputManager.Devices);
             }
         }
