@@ -44,6 +44,12 @@ namespace PixelCustomMenuSystem
         }
 
 
+        private void OnDestroy()
+        {
+            GameAction.onStartCharacterSelection.RemoveListener(OnShowCharacterSelection);
+            subscribedEvents.UnsuscribeAndClear();
+        }
+
         private void OnShowCharacterSelectionOnline(float time)
         {
             // The time is set before Show, so the window already has it when it is pushed and
