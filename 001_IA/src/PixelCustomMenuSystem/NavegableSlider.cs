@@ -65,10 +65,13 @@ namespace PixelCustomMenuSystem
             if (numeric)
             {
                 // Example: min 0, max 10, increment 5 gives 0, 5, 10. Max 9 gives 0, 5. An
-                // increment of 0 or less never ends the loop.
+                // increment of 0 or less gives only minValue.
                 for (int i = minValue; i <= maxValue; i += increment)
                 {
                     privateArray.Add(i);
+
+                    if (increment <= 0)
+                        break;
                 }
             }
             else
@@ -141,8 +144,10 @@ namespace PixelCustomMenuSystem
                 slider.value = pointer;
             }
 
-            // Every entry must parse as an int, or int.Parse throws FormatException.
-            onValueChanged?.InvokeIfNotNull(int.Parse(privateArray[pointer].ToString()));
+            // The event is raised only for entries that parse as an int.
+            int parsedValue;
+            if (int.TryParse(privateArray[pointer].ToString(), out parsedValue))
+                onValueChanged?.InvokeIfNotNull(parsedValue);
         }
 
         /// <summary>
