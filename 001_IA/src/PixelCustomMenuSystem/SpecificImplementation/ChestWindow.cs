@@ -230,7 +230,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
 		void OpenNow()
 		{
 			UnityEventHelper.InvokeIfNotNull(GameAction.onOpenCurrentChest);
-			SaveDataManager.Server.OpenChest(chestCatalogRefs[3].ItemId, OpenCallback);
+			SaveDataManager.Server.OpenChest("orangeChest", OpenCallback);
 		}
 
 		void OpenCallback(PlayFabCallback<OpenChestCallbackData> result)
@@ -333,7 +333,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
 		void ServerBuyChest()
 		{
 			int numChestToBuy = int.Parse(numberOfChestToBuy.GetValue());
-			SaveDataManager.Server.Buy("Chest", chestCatalogRefs[3].ItemId, numChestToBuy, BuyCallback);
+			SaveDataManager.Server.Buy("Chest", "orangeChest", numChestToBuy, BuyCallback);
 		}
 
 		void BuyCallback(PlayFabCallback<BuyCallbackData> callback)
