@@ -141,7 +141,8 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             }
 
             //Buttons
-            EventActionListHelper.AddAndBindToAction(subscribedEvents, () => { ReceivedArrowEvent(1, 0); }, InputAction.onController1SelectedPlayer1);
+            if (gameNetworkManager.GameSettings.MatchSettings.CurrentGameType != Match.Settings.GameType.Local)
+                EventActionListHelper.AddAndBindToAction(subscribedEvents, () => { ReceivedArrowEvent(1, 0); }, InputAction.onController1SelectedPlayer1);
 
             // Join buttons act as pad 1 pressing the arrow for slot 0 to 3.
             EventActionListHelper.AddAndBindToAction(subscribedEvents, () => { ReceivedArrowEvent(1, 0); }, joinElementsBtns[0].onPressEvent);
