@@ -77,6 +77,13 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                 {
                     modeButton.ChangeState(VisualElementController.States.Disabled);
                 }
+                return;
+            }
+
+            foreach (VisualElementController modeButton in modeButtons)
+            {
+                if (modeButton.GetCurrentState() == VisualElementController.States.Disabled)
+                    modeButton.ChangeState(VisualElementController.States.Normal);
             }
         }
 
