@@ -107,6 +107,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             };
 
 
+            synced = false;
             if (!SaveDataManager.Server.ForceSync())
             {
                 // When ForceSync returns false, synced is set at once so ShowRanking does not
@@ -359,6 +360,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     }
                     else
                     {
+                        child.FindChild("Image").gameObject.SetActive(false);
                         positionText.color = new Color(0.71f, 0.922f, 1f, 1f);
                         nameText.color = new Color(0.71f, 0.922f, 1f, 1f);
                         ratingText.color = new Color(0.71f, 0.922f, 1f, 1f);
@@ -388,6 +390,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     }
                     else
                     {
+                        child.FindChild("Image").gameObject.SetActive(false);
                         positionText.color = new Color(0.71f, 0.922f, 1f, 1f);
                         nameText.color = new Color(0.71f, 0.922f, 1f, 1f);
                         ratingText.color = new Color(0.71f, 0.922f, 1f, 1f);
