@@ -4,7 +4,7 @@ using UnityEngine.Events;
 namespace PixelCustomMenuSystem
 {
     /// <summary>
-    /// onStart is static, so every TriggerAction's Start raises it for all listeners.
+    /// onStart is static; each TriggerAction's Start raises it for the listeners added so far, then clears them.
     /// </summary>
     public class TriggerAction : MonoBehaviour
     {
@@ -16,6 +16,7 @@ namespace PixelCustomMenuSystem
         private void Start()
         {
             UnityEventHelper.InvokeIfNotNull(onStart);
+            onStart.RemoveAllListeners();
         }
 
         public static UnityEvent onStart = new UnityEvent();
