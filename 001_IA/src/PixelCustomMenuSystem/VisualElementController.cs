@@ -306,7 +306,7 @@ namespace PixelCustomMenuSystem
 
 		protected virtual bool IsValidPress()
 		{
-			return this.stateMachine.State == States.Hover || this.stateMachine.State == States.Normal;
+			return this.GetCurrentState() == States.Hover || this.GetCurrentState() == States.Normal;
 		}
 
 		protected virtual bool IsValidHover()
@@ -435,7 +435,7 @@ namespace PixelCustomMenuSystem
 		public void OnPointerEnter(PointerEventData eventData)
 		{
 			// Disabled elements don't broadcast pointer enter or exit.
-			if (this.stateMachine.State == States.Disabled)
+			if (this.GetCurrentState() == States.Disabled)
 			{
 				return;
 			}
@@ -445,7 +445,7 @@ namespace PixelCustomMenuSystem
 
 		public void OnPointerExit(PointerEventData eventData)
 		{
-			if (this.stateMachine.State == States.Disabled)
+			if (this.GetCurrentState() == States.Disabled)
 			{
 				return;
 			}
