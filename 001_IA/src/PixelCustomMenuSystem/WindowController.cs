@@ -161,7 +161,7 @@ namespace PixelCustomMenuSystem {
             }
             else {
                 gameObject.SetActive(false);
-                if(disableCanvas) {
+                if(disableCanvas && parentCanvas != null) {
                     parentCanvas.enabled = false;
                 }
             }
@@ -172,7 +172,7 @@ namespace PixelCustomMenuSystem {
             }
 
             for(int i = 0; i < allEllements.Length; i++) {
-                if(allEllements[i] != null)
+                if(allEllements[i] != null && allEllements[i].GetCurrentState() != VisualElementController.States.Disabled)
                     allEllements[i].ChangeState(VisualElementController.States.Hide);
             }
             // Clearing the highlight means the next Show starts again from firstElement or the
