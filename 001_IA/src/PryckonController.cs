@@ -309,7 +309,7 @@ public class PryckonController : HeroCharacter
     {
         SupportDroidController supportDroid = GetSupportDroidHaveBall();
         if (supportDroid == null)
-            base.Dash();
+            base.Dash(consumeStamina);
         else
             supportDroid.PrepareLaunch(lastDirection, new HeroNormalLaunchData());
 
