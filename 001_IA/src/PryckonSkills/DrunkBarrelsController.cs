@@ -59,6 +59,7 @@ namespace PryckonSkills
         int index;
         Vector3 launchPosition;
         Pryckon heroVisual;
+        Coroutine animationCoroutine;
         #endregion
         #region UNITY_CALLS
         /// <summary>
@@ -88,6 +89,11 @@ namespace PryckonSkills
 
         protected override void VisualDestroy(SkillData skillData)
         {
+            if (animationCoroutine != null)
+            {
+                StopCoroutine(animationCoroutine);
+                animationCoroutine = null;
+            }
             myRigidbody.velocity = Vector3.zero;
             // The transform is moved before the sound and particles fire, so the explosion plays
             // at skillData.sourcePosition.
@@ -146,7 +152,7 @@ namespace PryckonSkills
             barrelMesh.enabled = true;
             // The coroutine reads sourceVelocity only after the delay, so it is given the
             // CloneSerialized result instead of the passed skillData.
-            StartCoroutine(WaitAnimationTime(skillData.CloneSerialized()));
+            animationCoroutine = StartCoroutine(WaitAnimationTime(skillData.CloneSerialized()));
         }
 
         IEnumerator WaitAnimationTime(SkillData skillData)
