@@ -108,8 +108,8 @@ namespace PryckonSkills
             collidersManager.Remove(other);
 
             BallCondition ball = other.GetComponent<BallCondition>();
-            // Balls last held by this field's team are left alone, matching the entry check.
-            if(ball && ball.ballController.GetLastTeam()== skillNatureParameters.team)
+            // Balls last held by this field's team are left alone unless they were slowed on entry.
+            if(ball && ball.ballController.GetLastTeam()== skillNatureParameters.team && Exist(other.gameObject) == null)
                 return;
 
             SlowObject slowObject = Exist(other.gameObject);
