@@ -270,7 +270,7 @@ public class RoundsManager : MonoBehaviour
 
     IEnumerator StartRound()
     {   
-        soundManager.RestoreFXVolume();
+        soundManager?.RestoreFXVolume();
         //Si no es test o es test pero no se salta la selección de talento
         if (!gameSettings.GameNetworkSettings.testMode || !gameSettings.GameNetworkSettings.skipTalentSelection)
         {
@@ -318,7 +318,7 @@ public class RoundsManager : MonoBehaviour
             teamOneCamera.gameObject.SetActive(true);
 
             //Música ambiente arena
-            soundManager.PlayMusic(SoundManager.SoundType.MusicArena, match.arenaAudioReference);
+            soundManager?.PlayMusic(SoundManager.SoundType.MusicArena, match.arenaAudioReference);
 
             fadeSprite.DOFade(0, gameSettings.RoundsSettings.fadeTime);
 
@@ -337,7 +337,7 @@ public class RoundsManager : MonoBehaviour
             // negative. Example: 1.5 gives 0.7 + 0.8.
             yield return new WaitForSeconds(0.7f);      
 
-            soundManager.PlayOneShotSound(SoundManager.SoundType.Referee3, match.refereeReference);
+            soundManager?.PlayOneShotSound(SoundManager.SoundType.Referee3, match.refereeReference);
             PADVibrationController.Instance.StartVibration(PADVibrationController.PADIndexType.All, 0.3f, 1f, 1f); //Vibration
             yield return SyncClock.Instance.WaitForRealSeconds(gameSettings.RoundsSettings.cameraTransitionDuration - 0.7f);
 
@@ -351,7 +351,7 @@ public class RoundsManager : MonoBehaviour
             
             yield return new WaitForSeconds(0.7f);
             
-            soundManager.PlayOneShotSound(SoundManager.SoundType.Referee2, match.refereeReference);
+            soundManager?.PlayOneShotSound(SoundManager.SoundType.Referee2, match.refereeReference);
             PADVibrationController.Instance.StartVibration(PADVibrationController.PADIndexType.All, 0.3f, 1f, 1f); //Vibration
             yield return SyncClock.Instance.WaitForRealSeconds(gameSettings.RoundsSettings.cameraTransitionDuration - 0.7f);
 
@@ -365,7 +365,7 @@ public class RoundsManager : MonoBehaviour
             
             yield return new WaitForSeconds(0.7f);
             
-            soundManager.PlayOneShotSound(SoundManager.SoundType.Referee1, match.refereeReference);
+            soundManager?.PlayOneShotSound(SoundManager.SoundType.Referee1, match.refereeReference);
             PADVibrationController.Instance.StartVibration(PADVibrationController.PADIndexType.All, 0.3f, 1f, 1f); //Vibration
             yield return SyncClock.Instance.WaitForRealSeconds(gameSettings.RoundsSettings.cameraTransitionDuration - 0.7f);
 
@@ -381,7 +381,7 @@ public class RoundsManager : MonoBehaviour
             
             yield return new WaitForSeconds(0.7f);
 
-            soundManager.PlayOneShotSound(SoundManager.SoundType.RefereeRedemption, match.refereeReference);
+            soundManager?.PlayOneShotSound(SoundManager.SoundType.RefereeRedemption, match.refereeReference);
             PADVibrationController.Instance.StartVibration(PADVibrationController.PADIndexType.All, 1.4f, 0.3f, 0.3f); //Vibration
             
         }
