@@ -231,7 +231,8 @@ namespace RyunosukeSkills
                 //Esperamos a que se cumpla el tiempo ideal
                 yield return SyncClock.Instance.WaitForRealSeconds(launchData.baseAnimationTime);
             //Realizamos el lanzamiento de la bola puesto que le corresponde
-            ballController.ballCondition.Launch(launchData);
+            if (ballController != null)
+                ballController.ballCondition.Launch(launchData);
             //Forzamos la destrucción para que no vuelva a estar cargada la bola
             ballController = null;
         }
@@ -262,6 +263,7 @@ namespace RyunosukeSkills
                 ballController.ballVisual.RemoveDestroyEffect();
                 match.manageBall.DespawnFakeBall(ballController);
                 match.manageBall.RemoveBall(ballController.idBall);
+                ballController = null;
             }
             //Realizamos el efecto de partículas correspondiente
             destroyYureiDamaParticle.Play();
