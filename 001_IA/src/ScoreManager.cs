@@ -346,19 +346,19 @@ public class ScoreManager : MonoBehaviour
         
         for (int i = 0; i < player1Score.Length; i++) // LIMPIAR TEXTO PUNTUACION TEAM 1 (Jugador 1)
         {
-            player1Score[i].text = string.Empty;
+            player1Score[i].text = "0";
         }
         for (int i = 0; i < player2Score.Length; i++) // LIMPIAR TEXTO PUNTUACION TEAM 2 (Jugador 1)
         {
-            player2Score[i].text = string.Empty;
+            player2Score[i].text = "0";
         }
         for (int i = 0; i < player3Score.Length; i++) // LIMPIAR TEXTO PUNTUACION TEAM 1 (Jugador 2)
         {
-            player3Score[i].text = string.Empty;
+            player3Score[i].text = "0";
         }
         for (int i = 0; i < player4Score.Length; i++) // LIMPIAR TEXTO PUNTUACION TEAM 2 (Jugador 2)
         {
-            player4Score[i].text = string.Empty;
+            player4Score[i].text = "0";
         }
         for (int i = 0; i < team1SummaryScore.Length; i++) // LIMPIAR TEXTO PUNTUACION TEAM 1
         {
@@ -586,18 +586,33 @@ public class ScoreManager : MonoBehaviour
         playersData[playerWhoScored - 1].objetivoArena += (int)gameNetworkManager.GameSettings.ScoreSettings.addPointsToScore;
         playersData[playerWhoScored - 1].totalScore += (int)gameNetworkManager.GameSettings.ScoreSettings.addPointsToScore;
 
-        // Only players 1 and 2 are refreshed here. They are written to the player1 and player3
-        // columns, the single-mode layout. The summary row is not updated.
+        // Each player's cells are refreshed here, using the same column layout as ShowScore.
+        // The summary row is not updated.
         if (playerWhoScored == 1)
         {
             player1Score[objetiveArenaNum].text = playersData[playerWhoScored - 1].objetivoArena.ToString();
             player1Score[totalScoreNum].text = playersData[playerWhoScored - 1].totalScore.ToString();
         }
 
-        if (playerWhoScored == 2)
+        if (singleMode && playerWhoScored == 2)
         {
             player3Score[objetiveArenaNum].text = playersData[playerWhoScored - 1].objetivoArena.ToString();
             player3Score[totalScoreNum].text = playersData[playerWhoScored - 1].totalScore.ToString();
+        }
+        else if (playerWhoScored == 2)
+        {
+            player2Score[objetiveArenaNum].text = playersData[playerWhoScored - 1].objetivoArena.ToString();
+            player2Score[totalScoreNum].text = playersData[playerWhoScored - 1].totalScore.ToString();
+        }
+        else if (!singleMode && playerWhoScored == 3)
+        {
+            player3Score[objetiveArenaNum].text = playersData[playerWhoScored - 1].objetivoArena.ToString();
+            player3Score[totalScoreNum].text = playersData[playerWhoScored - 1].totalScore.ToString();
+        }
+        else if (!singleMode && playerWhoScored == 4)
+        {
+            player4Score[objetiveArenaNum].text = playersData[playerWhoScored - 1].objetivoArena.ToString();
+            player4Score[totalScoreNum].text = playersData[playerWhoScored - 1].totalScore.ToString();
         }
     }
 
