@@ -246,16 +246,16 @@ public abstract class SkillManager {
 						launchData.criticDamageModificator = oldListCriticDamageMod;
 						break;
 					case SkillModificatorRef.ModifierType.Stun:
-						ApplyBoolState(launchData.stun);
+						launchData.stun = true;
 						break;
 					case SkillModificatorRef.ModifierType.Pierce:
-						ApplyBoolState(launchData.pierce);
+						launchData.pierce = true;
 						break;
 					case SkillModificatorRef.ModifierType.Unstoppable:
-						ApplyBoolState(launchData.unstoppable);
+						launchData.unstoppable = true;
 						break;
 					case SkillModificatorRef.ModifierType.Unblockable:
-						ApplyBoolState(launchData.unblockable);
+						launchData.unblockable = true;
 						break;
 				}
 			}	
