@@ -182,7 +182,7 @@ public abstract class SkillsNature : MonoBehaviour
 
         var goal = GO.GetComponent<Goal>();
 
-        if (goal != null && gameSettings.isOnline)
+        if (goal != null && gameSettings != null && gameSettings.isOnline)
         {
             if (match == null)
             {
@@ -324,7 +324,7 @@ public abstract class SkillsNature : MonoBehaviour
                  !otherSkill.skillNatureParameters.ethereal)
         {
             ModifierData modifierData2 = new ModifierData(skillNatureParameters.player, skillNatureParameters.team,
-                otherSkill.skillNatureParameters.type, otherSkill.skillNatureParameters.index, speedModifier);
+                otherSkill.skillNatureParameters.type, otherSkill.skillNatureParameters.index, otherSkill.GetSpeedModifier());
             var id2 = modifierData2.AddSpeedIncrement(-appliedSlow);
             // The other skill's position and velocity at the moment of contact travel with the
             // modifier.
