@@ -527,8 +527,8 @@ public class SoundManager : MonoBehaviour
 
 		conversionSoundTypeToPath.Add(SoundType.MusicMenu, "event:/Music/Menu/Menu");
 		conversionSoundTypeToPath.Add(SoundType.MusicTutorial, "event:/Music/Menu/Tutorial");
-		// Only PlayMusic replaces the arena placeholder. Nothing in PlayMusic replaces **player**,
-		// so this path reaches FMOD with the placeholder still in it.
+		// PlayMusic replaces **player** here with its arena argument, which carries the hero name
+		// for this track.
 		conversionSoundTypeToPath.Add(SoundType.MusicHero, "event:/Music/Hero/**player**");
 		conversionSoundTypeToPath.Add(SoundType.MusicArena, "event:/Music/Arena/**arena**/Main");
 		conversionSoundTypeToPath.Add(SoundType.MusicArenaRound, "event:/Music/Arena/**arena**/Round");
@@ -811,6 +811,10 @@ public class SoundManager : MonoBehaviour
 		if (path.Contains(arenaWildcard))
 		{
 			path = path.Replace(arenaWildcard, arena);
+		}
+		if (path.Contains(playerWildcard))
+		{
+			path = path.Replace(playerWildcard, arena);
 		}
 
 		if (lastMusic == path)
