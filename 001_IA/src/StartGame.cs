@@ -291,8 +291,9 @@ public class StartGame : GenericUIManager
         }
         else
         {
-            // On failure only the error is logged, and no window is opened.
+            // On failure the error is logged and the menu loads after 1 s without a server choice.
             Debug.LogError(PlayFabSimpleJson.SerializeObject(callback.error.ErrorDetails));
+            Invoke(nameof(LoadMenu), 1);
         }
     }
 }
