@@ -87,9 +87,12 @@ public class StellarMetheorController : SkillsNature
 
     public override void DestroyObject(GameObject obj = null, Vector3 position = new Vector3())
     {
-        // Only clears init. DestroyMetheor does the despawn.
+        // Starts DestroyMetheor, which does the despawn, then clears init.
         if(init)
+        {
+            StartCoroutine(DestroyMetheor(myTransform.position, 0f));
             init = false;
+        }
     }
 
     public IEnumerator DestroyMetheor(Vector3 position,float delay)
