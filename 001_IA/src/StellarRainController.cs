@@ -38,6 +38,7 @@ public class StellarRainController : SkillsNature
         metheorReferences = new List<StellarMetheorController>();
 
         spawnPool = pool;
+        this.talentManager = talentManager;
         this.heroNetwork = heroNetwork;
         this.match = match;
         settings = skillSettings;
