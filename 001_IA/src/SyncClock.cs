@@ -216,7 +216,7 @@ public class SyncClock : MonoBehaviour {
         }
         else if (!PredictionTool.ExistAnyMobileObject())
         {
-            if (IsMyPingAllowedToPlay())
+            if (averagePing < gameSettings.SyncClockSettings.MaxPingInGameplay)
             {
                 delay = averagePing;
                 _currentPlayerLatencies.playerAvg[player - 1] = Mathf.RoundToInt(delay * 1000);
