@@ -181,25 +181,25 @@ namespace TestAnimationScene
                     default: break;
                 }
             }
-            // Only one camera is hidden per call: the first, in Top, Front, Left, Right order,
-            // that no dropdown selects. Three dropdowns for four cameras always leave at least one
+            // Every camera that no dropdown selects is hidden on each call. Three dropdowns for
+            // four cameras always leave at least one
             // unselected.
             if (listEntry1 != 0 && listEntry2 != 0 && listEntry3 != 0)
             {
                 topCamera.rect = new Rect(0f, 0f, 0f, 0f);
                 topCameraPosition = new Rect(-100f, -100f, 10f, 10f);
             }
-            else if (listEntry1 != 1 && listEntry2 != 1 && listEntry3 != 1)
+            if (listEntry1 != 1 && listEntry2 != 1 && listEntry3 != 1)
             {
                 frontCamera.rect = new Rect(0f, 0f, 0f, 0f);
                 frontCameraPosition = new Rect(-100f, -100f, 10f, 10f);
             }
-            else if (listEntry1 != 2 && listEntry2 != 2 && listEntry3 != 2)
+            if (listEntry1 != 2 && listEntry2 != 2 && listEntry3 != 2)
             {
                 leftCamera.rect = new Rect(0f, 0f, 0f, 0f);
                 leftCameraPosition = new Rect(-100f, -100f, 10f, 10f);
             }
-            else if (listEntry1 != 3 && listEntry2 != 3 && listEntry3 != 3)
+            if (listEntry1 != 3 && listEntry2 != 3 && listEntry3 != 3)
             {
                 rightCamera.rect = new Rect(0f, 0f, 0f, 0f);
                 rightCameraPosition = new Rect(-100f, -100f, 10f, 10f);
