@@ -672,6 +672,8 @@ public static class TestCreator
 		// A skill counts as local exactly when its hero's network object is the local player.
 		currentSkillData.isLocal = heroCharacter.heroNetwork.isLocalPlayer;
 
+        currentSkillData.localClock = localClock;
+        currentSkillData.localDelay = localDelay;
         currentSkillData.remoteClock = remoteClock;
         currentSkillData.remoteDelay = remoteDelay;
 
@@ -691,7 +693,7 @@ public static class TestCreator
         out heroChar remotePlayer,
         ref Match match) where heroChar : HeroCharacter {
         GameSettings gameSettings = Resources.Load("GameSettings", typeof(GameSettings)) as GameSettings;
-        match = CreateMatch(gameSettings);
+        match = CreateMatch(gameSettings, false);
 
         // These flags are written to the shared GameSettings asset, so they stay in force for
         // later tests that load it. They are set before the heroes are created, so the heroes are
@@ -724,7 +726,7 @@ public static class TestCreator
         ref Match match,
         float posX = 7f) where heroChar : HeroCharacter {
         GameSettings gameSettings = Resources.Load("GameSettings", typeof(GameSettings)) as GameSettings;
-        match = CreateMatch(gameSettings);
+        match = CreateMatch(gameSettings, false);
 
         // Same as the two-hero overload: the shared asset is switched to 2v2 online with
         // prediction before any hero is created.
