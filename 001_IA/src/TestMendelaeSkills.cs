@@ -142,7 +142,8 @@ public class TestMendelaeSkills : MonoBehaviour
 			settings = (MendelaeSettings)Resources.Load ("Hero/MendelaeSettings", typeof(MendelaeSettings));
 			yield return SyncClock.Instance.WaitForRealSeconds (settings.doradusPrisonSettings.duration);
 		}
-		IntegrationTest.Fail ("desaparecieron todas las minas?");
+		if (activeZurgs <= 0)
+			IntegrationTest.Fail ("desaparecieron todas las minas?");
 		heroes [0].heroCharacter.gameObject.AddComponent<ImpactCheck> ().onInteracted += x => {
 			StartCoroutine (CheckBasicOffensiveZurgImpact (x, mendelae));
 		};
