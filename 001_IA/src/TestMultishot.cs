@@ -8,6 +8,7 @@ public class TestMultishot : TestOnlineSkills
 	ZythrallController zythrallLocal;
 	ZythrallController zythrallRemote;
 	SkillManagerClient skillManager;
+	bool eventRejected;
 	/// <summary>
 	/// Public, so each scene can choose how long the balls fly before the stop.
 	/// </summary>
@@ -166,9 +167,10 @@ public class TestMultishot : TestOnlineSkills
 			// target.
 			if (data.eventType == SkillData.EventType.StopSkill && targets!=PhotonTargets.AllViaServer)
 				return;
+			eventRejected = false;
 			ManageMultiball (data);
 			EditorDebug.Log ("skill type after manage: "+data.eventType);
-		if (data != null) {
+		if (data != null && !eventRejected) {
 			if (targets == PhotonTargets.Others)
 				StartCoroutine (LaunchRemoteSkillEvent (data));
 			else {
@@ -201,8 +203,10 @@ public class TestMultishot : TestOnlineSkills
 	private void ManageMultiball(SkillData skillData){
 		switch (skillData.eventType) {
 		case SkillData.EventType.Destroy:
-			if (!skillManager.RemoveSkill (skillData))
+			if (!skillManager.RemoveSkill (skillData)) {
 				skillData = null;
+				eventRejected = true;
+			}
 			else {
 				int count = skillManager.GetSkillCount (skillData.skillType, skillData.playerOwner);
 				// Channeling is set when one or no balls remain after the removal.
