@@ -172,8 +172,10 @@ public abstract class TestOnlineSkills : MonoBehaviour
 
     public virtual void EndTestDestroy()
     {
-        Destroy(heroLocal.heroVisual.gameObject);
-        Destroy(heroRemote.heroVisual.gameObject);
+        if (heroLocal != null)
+            Destroy(heroLocal.heroVisual.gameObject);
+        if (heroRemote != null)
+            Destroy(heroRemote.heroVisual.gameObject);
         if (heroLocal != null)
         {
             DestroyImmediate(heroLocal.gameObject);
@@ -269,7 +271,7 @@ public abstract class TestOnlineSkills : MonoBehaviour
         var error = Mathf.Abs(localProjectile.position.x - remoteProjectile.position.x);
         // Allows one physics step of remote travel on top of the margin. Example: velocity 10 and
         // fixedDeltaTime 0.02 give 0.02 + 0.2 = 0.22.
-        var speedError = remoteProjectile.velocity.x * Time.fixedDeltaTime;
+        var speedError = Mathf.Abs(remoteProjectile.velocity.x) * Time.fixedDeltaTime;
         if (error > positionErrorMargin + speedError)
         {
             IntegrationTest.Fail("distancia entre visuales de: " + Mathf.Abs(localProjectile.position.x - remoteProjectile.position.x) + " Local: " + localProjectile.position.x + " Remote: " + remoteProjectile.position.x);
