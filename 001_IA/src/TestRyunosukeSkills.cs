@@ -152,8 +152,8 @@ public class TestRyunosukeSkills : MonoBehaviour
             Fail();
         }
         HeroNormalLaunchData heroLaunch = new HeroNormalLaunchData();
-        launch.type = HeroLaunchData.LaunchType.normal;
-        launch.direction = Vector2.right;
+        heroLaunch.type = HeroLaunchData.LaunchType.normal;
+        heroLaunch.direction = Vector2.right;
         ryu.PrepareLaunch(heroLaunch);
         yield return SyncClock.Instance.WaitForRealSeconds(1f);
         // Expected damage of the hero's own throw after the catch. It is also an exact float, so
@@ -187,12 +187,12 @@ public class TestRyunosukeSkills : MonoBehaviour
         }
         yield return SyncClock.Instance.WaitForRealSeconds(0.5f);
         HeroNormalLaunchData heroLaunch = new HeroNormalLaunchData();
-        launch.type = HeroLaunchData.LaunchType.normal;
-        launch.team = 2;
-        launch.player = 2;
-        launch.direction = Vector2.right;
-        launch.speed = 20f;
-        launch.damage = 20f;
+        heroLaunch.type = HeroLaunchData.LaunchType.normal;
+        heroLaunch.team = 2;
+        heroLaunch.player = 2;
+        heroLaunch.direction = Vector2.right;
+        heroLaunch.speed = 20f;
+        heroLaunch.damage = 20f;
         ryu.PrepareLaunch(heroLaunch);
         yield return SyncClock.Instance.WaitForRealSeconds(1f);
         if (!Mathf.Approximately(ballController.GetDamage(), 2.00935f))
