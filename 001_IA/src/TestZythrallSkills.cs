@@ -148,6 +148,7 @@ public class TestZythrallSkills : MonoBehaviour {
         {
             Debug.LogError("El enemigo no esta siendo atraido");
             IntegrationTest.Fail();
+            yield break;
         }
         
         IntegrationTest.Pass();
@@ -168,6 +169,7 @@ public class TestZythrallSkills : MonoBehaviour {
         {
             Debug.LogError("El enemigo no esta siendo atraido");
             IntegrationTest.Fail();
+            yield break;
         }
         yield return SyncClock.Instance.WaitForRealSeconds(2f);
         // The stun must still be active at the 3.5 s mark, not just at some earlier point.
@@ -175,6 +177,7 @@ public class TestZythrallSkills : MonoBehaviour {
         {
             Debug.LogError("El enemigo no esta estuneado");
             IntegrationTest.Fail();
+            yield break;
         }
         IntegrationTest.Pass();
     }
@@ -266,6 +269,7 @@ public class TestZythrallSkills : MonoBehaviour {
         if(ballController.GetDamage()/dmg1-(1+0.3f) > 0.01f)
         {
             IntegrationTest.Fail("El daño " + ballController.GetDamage() + " no esta incrementado en 25%");
+            yield break;
         }
         enemy.heroCharacter.heroController.Jump();
         yield return SyncClock.Instance.WaitForRealSeconds(0.5f);
