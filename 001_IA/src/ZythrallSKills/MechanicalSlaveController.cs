@@ -123,6 +123,7 @@ namespace ZythrallSKills
 
         public void FinishVisualEffect(SkillData skillData)
         {
+            StopAllCoroutines();
             anim.SetBool("isWorking", false);
 
             if (soundManager != null)
