@@ -58,7 +58,7 @@ namespace ZythrallSkills
             // Moved under the pool so it isn't carried along with this controller while the
             // destroy animation plays.
             goalShield.transform.SetParent(spawnPool.transform);
-            Destroy(goalShield, 5);
+            spawnPool.Despawn(goalShield.transform, 5);
             goalShield = null;
         }
 
