@@ -299,6 +299,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GoalShieldAsBigAsTheThrowTakesItAllAndLeavesTheHp()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                HeroCharacter hero = TestCreator.CreateHeroCharacter();
+                arena.Match.goal2.SetShield(10f);                         // one throw's damage
+                Catch(hero, arena.Match.ball);
+                Throw(hero, 1f, 0f);
+                EngineLoop.RunFrames(50, 0.02f);
+                Assert.Equal(0f, arena.Match.goal2.shield);
+                Assert.Equal(100f, arena.Match.goal2.hp);
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
+        [Fact]
+        public void BlockingGoalLoweredWhileItRisesEndsOpen()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                GameObject go = new GameObject("BlockingGoal1");
+                go.AddComponent<BoxCollider>().enabled = false;           // down until raised
+                BlockingGoal blocking = go.AddComponent<BlockingGoal>();
+                ArenaFixture.Set(blocking, "walls", new FadeMaterialValue[0]);
+                blocking.Initialize(1, arena.Match);                      // a capture raises it
+                blocking.ActivateBlockingGoal(false);                     // the round ends at once
+                EngineLoop.RunSeconds(1f, 0.02f);
+                Assert.False(blocking.isBlocking());
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
+        [Fact]
         public void TeamChainsNoMorePassesThanTheMatchAllows()
         {
             using (var arena = new ArenaFixture())
