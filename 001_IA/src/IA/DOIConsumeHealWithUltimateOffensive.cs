@@ -10,7 +10,7 @@ namespace IA
 		/// </summary>
 		public override TaskStatus OnUpdate()
 		{
-			if(heroCharacter.MyBasicOffensiveTakesHP())
+			if(heroCharacter.MyUltimateOffensiveTakesHP())
 			{
 				return TaskStatus.Success;
 			}
