@@ -215,6 +215,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BotAimsAtTheGoalBehindTwoEnemies()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                arena.Settings.GameNetworkSettings.singleMode = false;
+                TestCreator.CreateHeroCharacter(playerNumber: 1, singleMode: false);     // (-5, 0, -3)
+                TestCreator.CreateHeroCharacter(playerNumber: 2, singleMode: false);     // (-5, 0, 3)
+                HeroNetwork bot = Object.Instantiate((GameObject)Resources.Load("Korban")).GetComponent<HeroNetwork>();
+                bot.transform.position = new Vector3(5f, 0f, 0f);
+                bot.Initialize(arena.Settings, 3, 2, 3, arena.Match, true, HeroController.EntityTypes.AIInfernal);   // no margin error
+                bot.heroCharacter.GetComponent<BehaviorTree>().GetBehaviorSource().RootTask = new IA.AimToGoal();
+                EngineLoop.RunFrames(2, 0.02f);
+                Assert.True(bot.heroCharacter.GetLastDirection().x < -0.9f);             // toward team 1's goal
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
+        [Fact]
         public void HeroesGainEnergyAgainInTheSecondRound()
         {
             using (var arena = new ArenaFixture())
@@ -429,6 +447,27 @@ namespace Game.Tests
                 MendelaeSkills.ZurgController[] zurgs = Object.FindObjectsOfType<MendelaeSkills.ZurgController>();
                 Assert.Equal(2, zurgs.Length);
                 Assert.All(zurgs, zurg => Assert.Equal(Vector3.zero, zurg.myRigidbody.velocity));
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
+        [Fact]
+        public void MendelaesEnragedRegenerationEndsWithEachRound()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                Program.AddHeroResources();
+                HeroCharacter mendelae = TestCreator.CreateHeroCharacter(HeroNames.Names.Mendelae);
+                mendelae.talentManager.build1Special = true;
+                for (int round = 0; round < 2; round++)
+                {
+                    mendelae.InitSpecialTalents();
+                    EngineLoop.RunFrames(2, 0.02f);
+                    Assert.True(mendelae.heroCondition.StateManager.IsActive(StateData.Type.EnergyRegMod));
+                    arena.Match.CustomEndRound();
+                    EngineLoop.RunFrames(2, 0.02f);
+                    Assert.False(mendelae.heroCondition.StateManager.IsActive(StateData.Type.EnergyRegMod));
+                }
                 Assert.DoesNotContain("[Exception]", arena.Log);
             }
         }

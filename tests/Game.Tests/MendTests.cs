@@ -67,6 +67,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStellarMeteorThatLandsGoesBackToThePool()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                GameObject prefab = EngineLoop.CreatePrefab("Metheor");
+                prefab.AddComponent<StellarMetheorController>();
+                Transform metheor = arena.Match.spawnPool.Spawn(prefab.transform);
+                StellarRainSettings settings = new StellarRainSettings { fallSpeed = 5f, rainDestroyTime = 0.5f };
+                metheor.GetComponent<StellarMetheorController>().Initialize(settings, arena.Settings, null, arena.Match.spawnPool, null, arena.Match, null);
+                GameObject floor = new GameObject("Floor") { layer = LayerMask.NameToLayer("Floor") };
+                metheor.GetComponent<StellarMetheorController>().OnTriggerEnter(floor.AddComponent<BoxCollider>());
+                EngineLoop.RunSeconds(1f, 0.02f);
+                Assert.False(arena.Match.spawnPool.IsSpawned(metheor));
+            }
+        }
+
+        [Fact]
         public void ShunpoWithTalentOneCatchesTheBallAndBringsRyunosukeBack()
         {
             using (var arena = new ArenaFixture())
