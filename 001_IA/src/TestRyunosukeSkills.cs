@@ -143,6 +143,7 @@ public class TestRyunosukeSkills : MonoBehaviour
         {
             Debug.LogError("No se teletransporto, pos: "+ hero.heroCharacter.myTransform.position.x);
             Fail();
+            yield break;
         }
         // Need to wait some frames, sometimes the ball is not launched in a previous frame
         yield return SyncClock.Instance.WaitForRealSeconds(0.2f);
@@ -150,6 +151,7 @@ public class TestRyunosukeSkills : MonoBehaviour
         {
             Debug.LogError("No se recepciono la bola");
             Fail();
+            yield break;
         }
         HeroNormalLaunchData heroLaunch = new HeroNormalLaunchData();
         heroLaunch.type = HeroLaunchData.LaunchType.normal;
@@ -162,6 +164,7 @@ public class TestRyunosukeSkills : MonoBehaviour
         {
             EditorDebug.Log("El daño deberia ser 1.68 pero es " + ballController.GetDamage());
             Fail();
+            yield break;
         }
         Pass();
     }
@@ -184,6 +187,7 @@ public class TestRyunosukeSkills : MonoBehaviour
         {
             Debug.LogError("no volvio a la posicion original, pos: "+ hero.heroCharacter.myTransform.position.x + " original pos: "+ -5.5f);
             Fail();
+            yield break;
         }
         yield return SyncClock.Instance.WaitForRealSeconds(0.5f);
         HeroNormalLaunchData heroLaunch = new HeroNormalLaunchData();
@@ -199,6 +203,7 @@ public class TestRyunosukeSkills : MonoBehaviour
         {
             EditorDebug.Log("El daño deberia ser  2  pero es " + ballController.GetDamage());
             Fail();
+            yield break;
         }
         Pass();
     }
@@ -241,6 +246,7 @@ public class TestRyunosukeSkills : MonoBehaviour
         {
             EditorDebug.Log("No se modificaron atributos");
             Fail();
+            yield break;
         }
         
         var launch = new HeroNormalLaunchData();
@@ -253,12 +259,14 @@ public class TestRyunosukeSkills : MonoBehaviour
         {
             Debug.LogError("Daño equivocado, se esperaba 2.71 y se recibio "+ballController.GetDamage());
             Fail();
+            yield break;
         }
 
         if (!Mathf.Approximately(ballController.GetSpeed(), 14.028f))
         {
             Debug.LogError("Velocidad equivocada, se esperaba 14.02 y se recibio "+ballController.GetSpeed());
             Fail();
+            yield break;
         }
         Pass();
     }
@@ -279,6 +287,7 @@ public class TestRyunosukeSkills : MonoBehaviour
         {
             EditorDebug.Log("No se modificaron atributos");
             Fail();
+            yield break;
         }
 
         var launch = new HeroNormalLaunchData();
@@ -293,18 +302,21 @@ public class TestRyunosukeSkills : MonoBehaviour
         {
             EditorDebug.Log("No se creo el modificador de critico");
             Fail();
+            yield break;
         }
 
         if (!Mathf.Approximately(ballController.GetDamage(), 3.235f ))
         {
             Debug.LogError("Daño equivocado, se esperaba 3.235 y se recibio "+ballController.GetDamage());
             Fail();
+            yield break;
         }
 
         if (!Mathf.Approximately(ballController.GetSpeed(), 16.7f))
         {
             Debug.LogError("Velocidad equivocada, se esperaba 16.7f y se recibio "+ballController.GetSpeed());
             Fail();
+            yield break;
         }
         Pass();
     }
