@@ -77,10 +77,11 @@ public class TestMendelaeSkills : MonoBehaviour
 			}
 			if (!heroes [0].heroCondition.StateManager.IsActive (StateData.Type.Root))
 				IntegrationTest.Fail ("el heroe oponente no esta root");
+			else
+				IntegrationTest.Pass ();
 		}
 		DestroyImmediate (heroes [0].gameObject);
 		DestroyImmediate (heroes [1].gameObject);
-		IntegrationTest.Pass ();
 	}
 
 	/// <summary>
@@ -90,6 +91,7 @@ public class TestMendelaeSkills : MonoBehaviour
 	IEnumerator TestBasicOffensiveTalent1(){
 		match = TestCreator.CreateMatch (null, true);
 		HeroNetwork[] heroes = new HeroNetwork[2];
+		bool failed = false;
 		heroes[0] = TestCreator.CreateHeroCharacter (HeroNames.Names.Korban, 1,1,1, true,null,true,null,null,  5).heroNetwork;
 		heroes[1] = TestCreator.CreateHeroCharacter (HeroNames.Names.Mendelae,2,2,1, true,null,true,null,null, 5).heroNetwork;
 		yield return SyncClock.Instance.WaitForRealSeconds (3f);
@@ -108,17 +110,20 @@ public class TestMendelaeSkills : MonoBehaviour
 				// The prison duration plus 0.3 s margin. Durations come from the loaded settings
 				// asset, not from the caster's own settings object.
 				yield return SyncClock.Instance.WaitForRealSeconds (settings.doradusPrisonSettings.duration + 0.3f);
-				if (!heroes [0].heroCondition.StateManager.IsActive (StateData.Type.Fear))
+				if (!heroes [0].heroCondition.StateManager.IsActive (StateData.Type.Fear)) {
 					IntegrationTest.Fail ("heroe no esta fear");
+					failed = true;
+				}
 				yield return SyncClock.Instance.WaitForRealSeconds (settings.doradusPrisonSettings.fearDuration);
 			}
 			if (heroes [0].heroCondition.StateManager.IsActive (StateData.Type.Fear))
 				IntegrationTest.Fail ("heroe sigue fear");
+			else if (!failed)
+				IntegrationTest.Pass ();
 
 		}
 		DestroyImmediate (heroes [0].gameObject);
 		DestroyImmediate (heroes [1].gameObject);
-		IntegrationTest.Pass ();
 	}
 
 	/// <summary>
