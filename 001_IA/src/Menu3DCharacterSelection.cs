@@ -38,6 +38,17 @@ public class Menu3DCharacterSelection : MonoBehaviour
         pickEffectCoroutine = new Coroutine[6];
     }
 
+    private void OnDestroy()
+    {
+        PixelCustomMenuSystem.GameAction.onEnableHeroModelCharSelect.RemoveListener(EnableModel);
+        PixelCustomMenuSystem.GameAction.onDisableHeroModelCharSelect.RemoveListener(DisableModel);
+        PixelCustomMenuSystem.GameAction.onLeaveCharacterSelection.RemoveListener(DisableAllModels);
+        PixelCustomMenuSystem.GameAction.onInitializeOfflineSkins.RemoveListener(InitializeOfflineSkinSets);
+        PixelCustomMenuSystem.GameAction.onMatchFoundOnMenu.RemoveListener(InitializeOnlineCharacterSelectionSkins);
+        PixelCustomMenuSystem.GameAction.onPickHero.RemoveListener(PickHeroEffect);
+        PixelCustomMenuSystem.GameAction.onUnPickHero.RemoveListener(DisablePickHeroEffect);
+    }
+
     public void Initialize(GameObject[,] characterSelectionModels, ParticleSystem[] transitionParticleSystems, GameObject[] pickParticleRefs)
     {
         this.characterSelectionModels = characterSelectionModels;
