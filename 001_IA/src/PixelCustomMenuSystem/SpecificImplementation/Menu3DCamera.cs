@@ -24,6 +24,11 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             GameAction.onChangeCamera.AddListener(EnableCamera);
         }
 
+        private void OnDestroy()
+        {
+            GameAction.onChangeCamera.RemoveListener(EnableCamera);
+        }
+
         /// <summary>
         /// Must run before any onChangeCamera event, because EnableCamera uses all three
         /// references.
