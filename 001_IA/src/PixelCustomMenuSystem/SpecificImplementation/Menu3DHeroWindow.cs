@@ -52,6 +52,15 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             GameAction.onDisableHeroWindowModel.AddListener(DisableCurrentHero);
         }
 
+        void OnDestroy()
+        {
+            WindowAction.onChangeHeroAtHeroWindow.RemoveListener(OnChangeHero);
+            InputAction.onRotateLeft.RemoveListener(RotateLeft);
+            InputAction.onRotateRight.RemoveListener(RotateRight);
+
+            GameAction.onDisableHeroWindowModel.RemoveListener(DisableCurrentHero);
+        }
+
         void DisableCurrentHero()
         {
             heroModelReferences[HeroPanelWindowController.GetCurrentHeroIndex()].SetActive(false);
