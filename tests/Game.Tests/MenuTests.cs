@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using PixelCustomMenuSystem;
 using PixelCustomMenuSystem.SpecificImplementation;
@@ -55,6 +56,38 @@ namespace Game.Tests
             }
             finally
             {
+                PhotonNetwork.Disconnect();
+                EngineLoop.Reset();
+            }
+        }
+
+        // The leader leaving a party of three disbands it; a friend's accept that comes while the
+        // inviter is out of the main menu is refused, with no "accepted" alert, and can be sent again.
+        [Fact]
+        public void ALeaderLeavingDisbandsThePartyAndARefusedAcceptCanBeInvitedAgain()
+        {
+            EngineLoop.Reset();
+            PhotonNetwork.ConnectUsingSettings("test");
+            List<PopupManager.AlertInfo> alerts = new List<PopupManager.AlertInfo>();
+            try
+            {
+                GameNetworkManager network = new GameObject("GameNetworkManager").AddComponent<GameNetworkManager>();
+                PartyManager party = network.PartyManager;
+                party.IAmInParty = true;
+                foreach (string name in new[] { "Bob", "Ann", "Eve" })
+                    party.PartyMemberInfo.Add(new PartyManager.PlayerPartyInfo(name, 0, 0));
+                party.MemberLeft("Bob");
+                Assert.False(party.IAmInParty);
+
+                GameAction.onEnableAlertPopup.AddListener(alerts.Add);
+                party.PartyRequestSent.Add("Bob");
+                network.MenuNetwork.PartyTargetConfirmInvite("Bob", 0);
+                Assert.Empty(alerts);
+                Assert.DoesNotContain("Bob", party.PartyRequestSent);
+            }
+            finally
+            {
+                GameAction.onEnableAlertPopup.RemoveListener(alerts.Add);
                 PhotonNetwork.Disconnect();
                 EngineLoop.Reset();
             }
