@@ -49,7 +49,7 @@ namespace PixelCustomMenuSystem
         /// </summary>
         protected override bool IsValidPress()
         {
-            return stateMachine.State == States.Hover && !(stateMachine.State == States.Disabled);
+            return GetCurrentState() == States.Hover && !(GetCurrentState() == States.Disabled);
         }
     }
 }
