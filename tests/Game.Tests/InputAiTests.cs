@@ -60,6 +60,39 @@ namespace Game.Tests
             }
         }
 
+        // Two pads, the first one unplugged: the second is player 1's now, and player 2 no longer
+        // reads it too.
+        [Fact]
+        public void UnpluggingTheFirstPadLeavesTheSecondToPlayerOneAlone()
+        {
+            var first = new InputDevice("Xbox One Controller");
+            var second = new InputDevice("Xbox One Controller");
+            second.AddControl(InputControlType.Action1, "A");
+            InputManager.AttachDevice(first);
+            InputManager.AttachDevice(second);
+            GameObject menu = new GameObject("Menu");
+            menu.AddComponent<InputAction>();
+            int player1 = 0, player2 = 0;
+            UnityEngine.Events.UnityAction press1 = () => player1++, press2 = () => player2++;
+            InputAction.onController1DefaultAction.AddListener(press1);
+            InputAction.onController2DefaultAction.AddListener(press2);
+            try
+            {
+                InputManager.DetachDevice(first);
+                second.UpdateWithValue(InputControlType.Action1, 1f);
+                EngineLoop.RunSeconds(1f, 0.02f);             // held for a second: one press
+                Assert.Equal(1, player1);
+                Assert.Equal(0, player2);
+            }
+            finally
+            {
+                InputAction.onController1DefaultAction.RemoveListener(press1);
+                InputAction.onController2DefaultAction.RemoveListener(press2);
+                Object.Destroy(menu);
+                InputManager.DetachDevice(second);
+            }
+        }
+
         // Records when the tree reached it.
         class RecordTime : Action
         {

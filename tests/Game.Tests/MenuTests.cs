@@ -93,6 +93,45 @@ namespace Game.Tests
             }
         }
 
+        // The local modes, disabled while the player is in a party, are usable again once the party
+        // is gone.
+        [Fact]
+        public void TheLocalModesOpenAgainWhenThePartyIsGone()
+        {
+            EngineLoop.Reset();
+            EngineLoop.AddResource(GameSettings.gameSettingsFile, ScriptableObject.CreateInstance<GameSettings>());
+            try
+            {
+                GameNetworkManager network = new GameObject("GameNetworkManager").AddComponent<GameNetworkManager>();
+                GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+                GameObject go = new GameObject("Local", typeof(RectTransform));
+                go.SetActive(false);
+                go.transform.SetParent(canvas.transform, false);
+                PlayLocalModesWindow window = go.AddComponent<PlayLocalModesWindow>();
+                GameObject button = new GameObject("Mode0", typeof(RectTransform));
+                button.transform.SetParent(go.transform, false);
+                VisualElementController[] buttons = { button.AddComponent<NavegableButtonVisualElementController>() };
+                ArenaFixture.Set(buttons[0], "cachedRectTransform", button.transform);
+                ArenaFixture.Set(window, "modeButtons", buttons);
+                ArenaFixture.Set(window, "canvasRectTransform", canvas.transform);
+                ArenaFixture.Set(window, "canvasCamera", new GameObject("Camera").AddComponent<Camera>());
+                ArenaFixture.Set(window, "allEllements", buttons);
+                ArenaFixture.Set(window, "navigableElements", buttons);
+
+                network.PartyManager.IAmInParty = true;
+                window.Show(null);
+                Assert.Equal(VisualElementController.States.Disabled, buttons[0].GetCurrentState());
+
+                network.PartyManager.IAmInParty = false;
+                GameAction.onPartySizeChanged.Invoke();
+                Assert.Equal(VisualElementController.States.Normal, buttons[0].GetCurrentState());
+            }
+            finally
+            {
+                EngineLoop.Reset();
+            }
+        }
+
         // The menu's chest controller listens to the static chest events; once its scene is gone
         // they no longer reach it.
         [Fact]
