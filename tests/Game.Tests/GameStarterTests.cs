@@ -64,6 +64,10 @@ namespace Game.Tests
                 Assert.Equal(100f, match.goal2.hp);
                 Assert.Equal(Match.GameState.SelectTalents, match.CurrentGameState);
                 Assert.Equal(FlowManager.FlowState.Gameplay, network.FlowManager.currentFlowState);
+
+                GUIControlller.Instance.RefreshHP(1, 80f, 25f);            // a shield goes down, the hp alone shows
+                GUIControlller.Instance.RefreshHP(1, 80f, 0f);
+                Assert.Equal("800", GameObject.Find("HpText1").GetComponent<TextMeshProUGUI>().text);
                 Assert.DoesNotContain("[Exception]", arena.Log);
             }
         }

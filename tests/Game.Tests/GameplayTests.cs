@@ -163,6 +163,25 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void OnlineARemoteHerosDashWaitsTheDelayItsMessageGives()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                arena.Settings.GameNetworkSettings.onlineMode = true;
+                arena.Settings.HeroSettings.dashDistance = 5f;
+                arena.Settings.HeroSettings.dashPrefab = FirstScene.PlayEffect();
+                HeroCharacter hero = TestCreator.CreateHeroCharacter(gameSettings: arena.Settings, isLocalPlayer: false);
+                EngineLoop.RunFrames(2, 0.02f);
+                hero.heroNetwork.Rpc013Dash(0, PhotonNetwork.timeFloat, 0.2f, 10f, Vector3.right, hero.myTransform.position);
+                EngineLoop.RunFrames(5, 0.02f);
+                Assert.False(hero.heroMovement.IsDashing());              // 0.2 s is ten steps
+                EngineLoop.RunFrames(10, 0.02f);
+                Assert.True(hero.heroMovement.IsDashing());
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
         // Notes the branch a bot's tree took on each tick.
         class Mark : Action
         {
@@ -345,6 +364,24 @@ namespace Game.Tests
                 blocking.ActivateBlockingGoal(false);                     // the round ends at once
                 EngineLoop.RunSeconds(1f, 0.02f);
                 Assert.False(blocking.isBlocking());
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
+        [Fact]
+        public void EffectThrowIntoTheGoalTakesTheEffectDamage()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                arena.Settings.HeroSettings.effectDamageBase = 6f;
+                arena.Settings.HeroSettings.effectOpenSpeedBase1vs1 = 20f;
+                HeroCharacter hero = TestCreator.CreateHeroCharacter();
+                Catch(hero, arena.Match.ball);
+                hero.heroController.SetActiveHeroControls(true);
+                hero.heroController.PADMovement(1f, 0f);
+                hero.heroController.EffectLaunch();
+                EngineLoop.RunFrames(50, 0.02f);
+                Assert.Equal(94f, arena.Match.goal2.hp);                  // the effect's 6, not a normal throw's 10
                 Assert.DoesNotContain("[Exception]", arena.Log);
             }
         }
