@@ -11,77 +11,77 @@ public sealed partial class MessageDataSerializer : TypeModel
 	/// registers each new object with the reader so that reference tracking can resolve it. The
 	/// same check repeats in every branch because any field may come first.
 	/// </summary>
-	private static HeroLaunchData Read(HeroLaunchData a, ProtoReader b)
+	private static HeroLaunchData Read(HeroLaunchData value, ProtoReader source)
 	{
 		// These start at the enum default. Each switch below assigns them before use, because its
 		// default case throws.
 		HeroLaunchData.LaunchType defaultValue = default(HeroLaunchData.LaunchType);
 		SkillData.SkillType skillValue = default(SkillData.SkillType);
-		while (b.ReadFieldHeader() > 0)
+		while (source.ReadFieldHeader() > 0)
 		{
-			if (b.FieldNumber == 1)
+			if (source.FieldNumber == 1)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int player = b.ReadInt32();
-				a.player = player;
+				int player = source.ReadInt32();
+				value.player = player;
 			}
-			else if (b.FieldNumber == 2)
+			else if (source.FieldNumber == 2)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int team = b.ReadInt32();
-				a.team = team;
+				int team = source.ReadInt32();
+				value.team = team;
 			}
-			else if (b.FieldNumber == 3)
+			else if (source.FieldNumber == 3)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
 				// The current value is passed in so that the nested reader can merge into it. It
 				// is only replaced when the reader returns a non-null result.
-				Vector3 vector = a.position;
-				SubItemToken token = ProtoReader.StartSubItem(b);
-				Vector3 vector2 = Read(vector, b);
-				ProtoReader.EndSubItem(token, b);
+				Vector3 vector = value.position;
+				SubItemToken token = ProtoReader.StartSubItem(source);
+				Vector3 vector2 = Read(vector, source);
+				ProtoReader.EndSubItem(token, source);
 				if (vector2 != null)
 				{
-					a.position = vector2;
+					value.position = vector2;
 				}
 			}
-			else if (b.FieldNumber == 4)
+			else if (source.FieldNumber == 4)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
 				// Nested message that merges into the existing direction, as with position.
-				Vector2 vector4 = a.direction;
-				SubItemToken token2 = ProtoReader.StartSubItem(b);
-				Vector2 vector5 = Read(vector4, b);
-				ProtoReader.EndSubItem(token2, b);
+				Vector2 vector4 = value.direction;
+				SubItemToken token2 = ProtoReader.StartSubItem(source);
+				Vector2 vector5 = Read(vector4, source);
+				ProtoReader.EndSubItem(token2, source);
 				if (vector5 != null)
 				{
-					a.direction = vector5;
+					value.direction = vector5;
 				}
 			}
-			else if (b.FieldNumber == 5)
+			else if (source.FieldNumber == 5)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int num = b.ReadInt32();
+				int num = source.ReadInt32();
 				// Wire values map to LaunchType members one by one. There is no member for 4, so 4
 				// and any other unlisted value throw instead of being stored. When adding a
 				// member, add its case here and in the matching writer, or such messages stop
@@ -107,527 +107,527 @@ public sealed partial class MessageDataSerializer : TypeModel
 					defaultValue = HeroLaunchData.LaunchType.breakLaunch;
 					break;
 				default:
-					b.ThrowEnumException(typeof(HeroLaunchData.LaunchType), num);
+					source.ThrowEnumException(typeof(HeroLaunchData.LaunchType), num);
 					break;
 				}
 				HeroLaunchData.LaunchType type = defaultValue;
-				a.type = type;
+				value.type = type;
 			}
-			else if (b.FieldNumber == 6)
+			else if (source.FieldNumber == 6)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool isJumping = b.ReadBoolean();
-				a.isJumping = isJumping;
+				bool isJumping = source.ReadBoolean();
+				value.isJumping = isJumping;
 			}
-			else if (b.FieldNumber == 7)
+			else if (source.FieldNumber == 7)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool isLaunchHero = b.ReadBoolean();
-				a.isLaunchHero = isLaunchHero;
+				bool isLaunchHero = source.ReadBoolean();
+				value.isLaunchHero = isLaunchHero;
 			}
-			else if (b.FieldNumber == 8)
+			else if (source.FieldNumber == 8)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool isImproved = b.ReadBoolean();
-				a.isImproved = isImproved;
+				bool isImproved = source.ReadBoolean();
+				value.isImproved = isImproved;
 			}
-			else if (b.FieldNumber == 9)
+			else if (source.FieldNumber == 9)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int bonusType = b.ReadInt32();
-				a.bonusType = bonusType;
+				int bonusType = source.ReadInt32();
+				value.bonusType = bonusType;
 			}
-			else if (b.FieldNumber == 10)
+			else if (source.FieldNumber == 10)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool isPass = b.ReadBoolean();
-				a.isPass = isPass;
+				bool isPass = source.ReadBoolean();
+				value.isPass = isPass;
 			}
-			else if (b.FieldNumber == 11)
+			else if (source.FieldNumber == 11)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool isSkill = b.ReadBoolean();
-				a.isSkill = isSkill;
+				bool isSkill = source.ReadBoolean();
+				value.isSkill = isSkill;
 			}
-			else if (b.FieldNumber == 12)
+			else if (source.FieldNumber == 12)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool haveEffect = b.ReadBoolean();
-				a.haveEffect = haveEffect;
+				bool haveEffect = source.ReadBoolean();
+				value.haveEffect = haveEffect;
 			}
-			else if (b.FieldNumber == 13)
+			else if (source.FieldNumber == 13)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool withAnimation = b.ReadBoolean();
-				a.withAnimation = withAnimation;
+				bool withAnimation = source.ReadBoolean();
+				value.withAnimation = withAnimation;
 			}
-			else if (b.FieldNumber == 14)
+			else if (source.FieldNumber == 14)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float animationDuration = b.ReadSingle();
-				a.animationDuration = animationDuration;
+				float animationDuration = source.ReadSingle();
+				value.animationDuration = animationDuration;
 			}
-			else if (b.FieldNumber == 15)
+			else if (source.FieldNumber == 15)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool playSound = b.ReadBoolean();
-				a.playSound = playSound;
+				bool playSound = source.ReadBoolean();
+				value.playSound = playSound;
 			}
-			else if (b.FieldNumber == 16)
+			else if (source.FieldNumber == 16)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float normalDistance = b.ReadSingle();
-				a.normalDistance = normalDistance;
+				float normalDistance = source.ReadSingle();
+				value.normalDistance = normalDistance;
 			}
-			else if (b.FieldNumber == 17)
+			else if (source.FieldNumber == 17)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float criticDistance = b.ReadSingle();
-				a.criticDistance = criticDistance;
+				float criticDistance = source.ReadSingle();
+				value.criticDistance = criticDistance;
 			}
-			else if (b.FieldNumber == 18)
+			else if (source.FieldNumber == 18)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool isCritic = b.ReadBoolean();
-				a.isCritic = isCritic;
+				bool isCritic = source.ReadBoolean();
+				value.isCritic = isCritic;
 			}
-			else if (b.FieldNumber == 19)
+			else if (source.FieldNumber == 19)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float criticalFactor = b.ReadSingle();
-				a.criticalFactor = criticalFactor;
+				float criticalFactor = source.ReadSingle();
+				value.criticalFactor = criticalFactor;
 			}
-			else if (b.FieldNumber == 20)
+			else if (source.FieldNumber == 20)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float basicCriticProbability = b.ReadSingle();
-				a.basicCriticProbability = basicCriticProbability;
+				float basicCriticProbability = source.ReadSingle();
+				value.basicCriticProbability = basicCriticProbability;
 			}
-			else if (b.FieldNumber == 21)
+			else if (source.FieldNumber == 21)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
 				// Repeated field. TryReadFieldHeader keeps reading consecutive entries with the
 				// same number, and each item is appended after any items the target already holds.
 				// For example, three entries in a row add three items in one pass.
-				List<SkillsNatureStackState> list = a.criticProbabilityModificator ?? new List<SkillsNatureStackState>();
-				int fieldNumber = b.FieldNumber;
+				List<SkillsNatureStackState> list = value.criticProbabilityModificator ?? new List<SkillsNatureStackState>();
+				int fieldNumber = source.FieldNumber;
 				do
 				{
 					List<SkillsNatureStackState> list2 = list;
-					SubItemToken token3 = ProtoReader.StartSubItem(b);
-					SkillsNatureStackState item = Read((SkillsNatureStackState)null, b);
-					ProtoReader.EndSubItem(token3, b);
+					SubItemToken token3 = ProtoReader.StartSubItem(source);
+					SkillsNatureStackState item = Read((SkillsNatureStackState)null, source);
+					ProtoReader.EndSubItem(token3, source);
 					list2.Add(item);
 				}
-				while (b.TryReadFieldHeader(fieldNumber));
+				while (source.TryReadFieldHeader(fieldNumber));
 			}
-			else if (b.FieldNumber == 22)
+			else if (source.FieldNumber == 22)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
 				// Repeated field, read in the same way as field 21.
-				List<SkillsNatureStackState> list3 = a.criticDamageModificator ?? new List<SkillsNatureStackState>();
-				int fieldNumber2 = b.FieldNumber;
+				List<SkillsNatureStackState> list3 = value.criticDamageModificator ?? new List<SkillsNatureStackState>();
+				int fieldNumber2 = source.FieldNumber;
 				do
 				{
 					List<SkillsNatureStackState> list4 = list3;
-					SubItemToken token4 = ProtoReader.StartSubItem(b);
-					SkillsNatureStackState item2 = Read((SkillsNatureStackState)null, b);
-					ProtoReader.EndSubItem(token4, b);
+					SubItemToken token4 = ProtoReader.StartSubItem(source);
+					SkillsNatureStackState item2 = Read((SkillsNatureStackState)null, source);
+					ProtoReader.EndSubItem(token4, source);
 					list4.Add(item2);
 				}
-				while (b.TryReadFieldHeader(fieldNumber2));
+				while (source.TryReadFieldHeader(fieldNumber2));
 			}
-			else if (b.FieldNumber == 23)
+			else if (source.FieldNumber == 23)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float speed = b.ReadSingle();
-				a.speed = speed;
+				float speed = source.ReadSingle();
+				value.speed = speed;
 			}
-			else if (b.FieldNumber == 24)
+			else if (source.FieldNumber == 24)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float speedBonificationCombo = b.ReadSingle();
-				a.speedBonificationCombo = speedBonificationCombo;
+				float speedBonificationCombo = source.ReadSingle();
+				value.speedBonificationCombo = speedBonificationCombo;
 			}
-			else if (b.FieldNumber == 25)
+			else if (source.FieldNumber == 25)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
 				// Repeated field, read in the same way as field 21.
-				List<SkillsNatureStackState> list5 = a.listSpeedModificatorSkill ?? new List<SkillsNatureStackState>();
-				int fieldNumber3 = b.FieldNumber;
+				List<SkillsNatureStackState> list5 = value.listSpeedModificatorSkill ?? new List<SkillsNatureStackState>();
+				int fieldNumber3 = source.FieldNumber;
 				do
 				{
 					List<SkillsNatureStackState> list6 = list5;
-					SubItemToken token5 = ProtoReader.StartSubItem(b);
-					SkillsNatureStackState item3 = Read((SkillsNatureStackState)null, b);
-					ProtoReader.EndSubItem(token5, b);
+					SubItemToken token5 = ProtoReader.StartSubItem(source);
+					SkillsNatureStackState item3 = Read((SkillsNatureStackState)null, source);
+					ProtoReader.EndSubItem(token5, source);
 					list6.Add(item3);
 				}
-				while (b.TryReadFieldHeader(fieldNumber3));
+				while (source.TryReadFieldHeader(fieldNumber3));
 			}
-			else if (b.FieldNumber == 26)
+			else if (source.FieldNumber == 26)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float damage = b.ReadSingle();
-				a.damage = damage;
+				float damage = source.ReadSingle();
+				value.damage = damage;
 			}
-			else if (b.FieldNumber == 27)
+			else if (source.FieldNumber == 27)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float damageBonificationCombo = b.ReadSingle();
-				a.damageBonificationCombo = damageBonificationCombo;
+				float damageBonificationCombo = source.ReadSingle();
+				value.damageBonificationCombo = damageBonificationCombo;
 			}
-			else if (b.FieldNumber == 28)
+			else if (source.FieldNumber == 28)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
 				// Repeated field, read in the same way as field 21.
-				List<SkillsNatureStackState> list7 = a.listDamageModificatorSkill ?? new List<SkillsNatureStackState>();
-				int fieldNumber4 = b.FieldNumber;
+				List<SkillsNatureStackState> list7 = value.listDamageModificatorSkill ?? new List<SkillsNatureStackState>();
+				int fieldNumber4 = source.FieldNumber;
 				do
 				{
 					List<SkillsNatureStackState> list8 = list7;
-					SubItemToken token6 = ProtoReader.StartSubItem(b);
-					SkillsNatureStackState item4 = Read((SkillsNatureStackState)null, b);
-					ProtoReader.EndSubItem(token6, b);
+					SubItemToken token6 = ProtoReader.StartSubItem(source);
+					SkillsNatureStackState item4 = Read((SkillsNatureStackState)null, source);
+					ProtoReader.EndSubItem(token6, source);
 					list8.Add(item4);
 				}
-				while (b.TryReadFieldHeader(fieldNumber4));
+				while (source.TryReadFieldHeader(fieldNumber4));
 			}
-			else if (b.FieldNumber == 29)
+			else if (source.FieldNumber == 29)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
 				// Repeated field, read in the same way as field 21.
-				List<SkillsNatureStackState> list9 = a.listSlowSkill ?? new List<SkillsNatureStackState>();
-				int fieldNumber5 = b.FieldNumber;
+				List<SkillsNatureStackState> list9 = value.listSlowSkill ?? new List<SkillsNatureStackState>();
+				int fieldNumber5 = source.FieldNumber;
 				do
 				{
 					List<SkillsNatureStackState> list10 = list9;
-					SubItemToken token7 = ProtoReader.StartSubItem(b);
-					SkillsNatureStackState item5 = Read((SkillsNatureStackState)null, b);
-					ProtoReader.EndSubItem(token7, b);
+					SubItemToken token7 = ProtoReader.StartSubItem(source);
+					SkillsNatureStackState item5 = Read((SkillsNatureStackState)null, source);
+					ProtoReader.EndSubItem(token7, source);
 					list10.Add(item5);
 				}
-				while (b.TryReadFieldHeader(fieldNumber5));
+				while (source.TryReadFieldHeader(fieldNumber5));
 			}
-			else if (b.FieldNumber == 30)
+			else if (source.FieldNumber == 30)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
 				// Repeated field, read in the same way as field 21.
-				List<SkillsNatureStackState> list11 = a.listLifeStealSkill ?? new List<SkillsNatureStackState>();
-				int fieldNumber6 = b.FieldNumber;
+				List<SkillsNatureStackState> list11 = value.listLifeStealSkill ?? new List<SkillsNatureStackState>();
+				int fieldNumber6 = source.FieldNumber;
 				do
 				{
 					List<SkillsNatureStackState> list12 = list11;
-					SubItemToken token8 = ProtoReader.StartSubItem(b);
-					SkillsNatureStackState item6 = Read((SkillsNatureStackState)null, b);
-					ProtoReader.EndSubItem(token8, b);
+					SubItemToken token8 = ProtoReader.StartSubItem(source);
+					SkillsNatureStackState item6 = Read((SkillsNatureStackState)null, source);
+					ProtoReader.EndSubItem(token8, source);
 					list12.Add(item6);
 				}
-				while (b.TryReadFieldHeader(fieldNumber6));
+				while (source.TryReadFieldHeader(fieldNumber6));
 			}
-			else if (b.FieldNumber == 31)
+			else if (source.FieldNumber == 31)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
 				// Nested message that merges into the existing frostState. A null result leaves
 				// the field unchanged.
-				FrostStateData frostState = a.frostState;
-				SubItemToken token9 = ProtoReader.StartSubItem(b);
-				FrostStateData frostStateData = Read(frostState, b);
-				ProtoReader.EndSubItem(token9, b);
+				FrostStateData frostState = value.frostState;
+				SubItemToken token9 = ProtoReader.StartSubItem(source);
+				FrostStateData frostStateData = Read(frostState, source);
+				ProtoReader.EndSubItem(token9, source);
 				if (frostStateData != null)
 				{
-					a.frostState = frostStateData;
+					value.frostState = frostStateData;
 				}
 			}
-			else if (b.FieldNumber == 32)
+			else if (source.FieldNumber == 32)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool stun = b.ReadBoolean();
-				a.stun = stun;
+				bool stun = source.ReadBoolean();
+				value.stun = stun;
 			}
-			else if (b.FieldNumber == 33)
+			else if (source.FieldNumber == 33)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool pierce = b.ReadBoolean();
-				a.pierce = pierce;
+				bool pierce = source.ReadBoolean();
+				value.pierce = pierce;
 			}
-			else if (b.FieldNumber == 34)
+			else if (source.FieldNumber == 34)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool unblockable = b.ReadBoolean();
-				a.unblockable = unblockable;
+				bool unblockable = source.ReadBoolean();
+				value.unblockable = unblockable;
 			}
-			else if (b.FieldNumber == 35)
+			else if (source.FieldNumber == 35)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool unstoppable = b.ReadBoolean();
-				a.unstoppable = unstoppable;
+				bool unstoppable = source.ReadBoolean();
+				value.unstoppable = unstoppable;
 			}
-			else if (b.FieldNumber == 36)
+			else if (source.FieldNumber == 36)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int currentCountPass = b.ReadInt32();
-				a.currentCountPass = currentCountPass;
+				int currentCountPass = source.ReadInt32();
+				value.currentCountPass = currentCountPass;
 			}
-			else if (b.FieldNumber == 37)
+			else if (source.FieldNumber == 37)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int currentStreak = b.ReadInt32();
-				a.currentStreak = currentStreak;
+				int currentStreak = source.ReadInt32();
+				value.currentStreak = currentStreak;
 			}
-			else if (b.FieldNumber == 38)
+			else if (source.FieldNumber == 38)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool isSend = b.ReadBoolean();
-				a.isSend = isSend;
+				bool isSend = source.ReadBoolean();
+				value.isSend = isSend;
 			}
-			else if (b.FieldNumber == 39)
+			else if (source.FieldNumber == 39)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float yVelocity = b.ReadSingle();
-				a.yVelocity = yVelocity;
+				float yVelocity = source.ReadSingle();
+				value.yVelocity = yVelocity;
 			}
-			else if (b.FieldNumber == 40)
+			else if (source.FieldNumber == 40)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
 				// Nested message that merges into the existing defaultDirection.
-				Vector2 defaultDirection = a.defaultDirection;
-				SubItemToken token10 = ProtoReader.StartSubItem(b);
-				Vector2 vector8 = Read(defaultDirection, b);
-				ProtoReader.EndSubItem(token10, b);
+				Vector2 defaultDirection = value.defaultDirection;
+				SubItemToken token10 = ProtoReader.StartSubItem(source);
+				Vector2 vector8 = Read(defaultDirection, source);
+				ProtoReader.EndSubItem(token10, source);
 				if (vector8 != null)
 				{
-					a.defaultDirection = vector8;
+					value.defaultDirection = vector8;
 				}
 			}
-			else if (b.FieldNumber == 41)
+			else if (source.FieldNumber == 41)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float baseAnimationTime = b.ReadSingle();
-				a.baseAnimationTime = baseAnimationTime;
+				float baseAnimationTime = source.ReadSingle();
+				value.baseAnimationTime = baseAnimationTime;
 			}
-			else if (b.FieldNumber == 42)
+			else if (source.FieldNumber == 42)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool increaseStreak = b.ReadBoolean();
-				a.increaseStreak = increaseStreak;
+				bool increaseStreak = source.ReadBoolean();
+				value.increaseStreak = increaseStreak;
 			}
-			else if (b.FieldNumber == 43)
+			else if (source.FieldNumber == 43)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				float correctLaunchHeight = b.ReadSingle();
-				a.correctLaunchHeight = correctLaunchHeight;
+				float correctLaunchHeight = source.ReadSingle();
+				value.correctLaunchHeight = correctLaunchHeight;
 			}
-			else if (b.FieldNumber == 44)
+			else if (source.FieldNumber == 44)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int confirmationCompensation = b.ReadInt32();
-				a.confirmationCompensation = confirmationCompensation;
+				int confirmationCompensation = source.ReadInt32();
+				value.confirmationCompensation = confirmationCompensation;
 			}
-			else if (b.FieldNumber == 45)
+			else if (source.FieldNumber == 45)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool isMultishot = b.ReadBoolean();
-				a.isMultishot = isMultishot;
+				bool isMultishot = source.ReadBoolean();
+				value.isMultishot = isMultishot;
 			}
-			else if (b.FieldNumber == 46)
+			else if (source.FieldNumber == 46)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int index = b.ReadInt32();
-				a.index = index;
+				int index = source.ReadInt32();
+				value.index = index;
 			}
-			else if (b.FieldNumber == 47)
+			else if (source.FieldNumber == 47)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool lastBall = b.ReadBoolean();
-				a.lastBall = lastBall;
+				bool lastBall = source.ReadBoolean();
+				value.lastBall = lastBall;
 			}
-			else if (b.FieldNumber == 48)
+			else if (source.FieldNumber == 48)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int count = b.ReadInt32();
-				a.count = count;
+				int count = source.ReadInt32();
+				value.count = count;
 			}
-			else if (b.FieldNumber == 49)
+			else if (source.FieldNumber == 49)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int num2 = b.ReadInt32();
+				int num2 = source.ReadInt32();
 				// Wire values for SkillType cover 0 to 10, then jump to 20, with -1 for Disabled.
 				// Values 11 to 19 and any other unlisted value throw.
 				switch (num2)
@@ -672,214 +672,214 @@ public sealed partial class MessageDataSerializer : TypeModel
 					skillValue = SkillData.SkillType.Arena;
 					break;
 				default:
-					b.ThrowEnumException(typeof(SkillData.SkillType), num2);
+					source.ThrowEnumException(typeof(SkillData.SkillType), num2);
 					break;
 				}
 				SkillData.SkillType multishotSkillType = skillValue;
-				a.multishotSkillType = multishotSkillType;
+				value.multishotSkillType = multishotSkillType;
 			}
-			else if (b.FieldNumber == 50)
+			else if (source.FieldNumber == 50)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool isRecoilGoal = b.ReadBoolean();
-				a.isRecoilGoal = isRecoilGoal;
+				bool isRecoilGoal = source.ReadBoolean();
+				value.isRecoilGoal = isRecoilGoal;
 			}
-			else if (b.FieldNumber == 51)
+			else if (source.FieldNumber == 51)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool isRecoilGoalCritic = b.ReadBoolean();
-				a.isRecoilGoalCritic = isRecoilGoalCritic;
+				bool isRecoilGoalCritic = source.ReadBoolean();
+				value.isRecoilGoalCritic = isRecoilGoalCritic;
 			}
-			else if (b.FieldNumber == 52)
+			else if (source.FieldNumber == 52)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool rareLaunch = b.ReadBoolean();
-				a.rareLaunch = rareLaunch;
+				bool rareLaunch = source.ReadBoolean();
+				value.rareLaunch = rareLaunch;
 			}
-			else if (b.FieldNumber == 53)
+			else if (source.FieldNumber == 53)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				GoalData currentGoalData = a.goalData;
-				SubItemToken token11 = ProtoReader.StartSubItem(b);
+				GoalData currentGoalData = value.goalData;
+				SubItemToken token11 = ProtoReader.StartSubItem(source);
 				// Read through the Data reader, which may return another Data subtype. The cast to
 				// GoalData throws if the stream holds a different one.
-				GoalData goalData = (GoalData)Read((Data)currentGoalData, b);
-				ProtoReader.EndSubItem(token11, b);
+				GoalData goalData = (GoalData)Read((Data)currentGoalData, source);
+				ProtoReader.EndSubItem(token11, source);
 				if (goalData != null)
 				{
-					a.goalData = goalData;
+					value.goalData = goalData;
 				}
 			}
-			else if (b.FieldNumber == 54)
+			else if (source.FieldNumber == 54)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				int idBall = b.ReadInt32();
-				a.idBall = idBall;
+				int idBall = source.ReadInt32();
+				value.idBall = idBall;
 			}
-			else if (b.FieldNumber == 100)
+			else if (source.FieldNumber == 100)
 			{
 				// A base-class instance read so far is swapped for the subtype by Merge, which
 				// carries the fields already read into the new object. Without this, the cast on
-				// the next line would fail for a base HeroLaunchData. When a is null, the cast
+				// the next line would fail for a base HeroLaunchData. When value is null, the cast
 				// passes null and the subtype reader creates the object.
-				if (a != null && !(a is HeroNormalLaunchData))
+				if (value != null && !(value is HeroNormalLaunchData))
 				{
 					HeroNormalLaunchData heroNormalLaunchData = new HeroNormalLaunchData();
-					ProtoReader.NoteObject(heroNormalLaunchData, b);
-					a = (HeroLaunchData)ProtoReader.Merge(b, a, heroNormalLaunchData);
+					ProtoReader.NoteObject(heroNormalLaunchData, source);
+					value = (HeroLaunchData)ProtoReader.Merge(source, value, heroNormalLaunchData);
 				}
-				SubItemToken token12 = ProtoReader.StartSubItem(b);
-				HeroNormalLaunchData heroNormalLaunchData2 = Read((HeroNormalLaunchData)a, b);
-				ProtoReader.EndSubItem(token12, b);
-				// From here on, a is the subtype instance. Any base fields that follow in the
+				SubItemToken token12 = ProtoReader.StartSubItem(source);
+				HeroNormalLaunchData heroNormalLaunchData2 = Read((HeroNormalLaunchData)value, source);
+				ProtoReader.EndSubItem(token12, source);
+				// From here on, value is the subtype instance. Any base fields that follow in the
 				// stream are set on it, so the caller gets the most-derived type.
-				a = heroNormalLaunchData2;
+				value = heroNormalLaunchData2;
 			}
-			else if (b.FieldNumber == 200)
+			else if (source.FieldNumber == 200)
 			{
-				// Same promotion as for field 100, but to HeroEffectLaunchData. If a is already a
+				// Same promotion as for field 100, but to HeroEffectLaunchData. If value is already a
 				// different subtype, such as HeroNormalLaunchData, the check passes and the cast
 				// on the next line throws.
-				if (a != null && !(a is HeroEffectLaunchData))
+				if (value != null && !(value is HeroEffectLaunchData))
 				{
 					HeroEffectLaunchData heroEffectLaunchData = new HeroEffectLaunchData();
-					ProtoReader.NoteObject(heroEffectLaunchData, b);
-					a = (HeroLaunchData)ProtoReader.Merge(b, a, heroEffectLaunchData);
+					ProtoReader.NoteObject(heroEffectLaunchData, source);
+					value = (HeroLaunchData)ProtoReader.Merge(source, value, heroEffectLaunchData);
 				}
-				SubItemToken token13 = ProtoReader.StartSubItem(b);
-				HeroEffectLaunchData heroEffectLaunchData2 = Read((HeroEffectLaunchData)a, b);
-				ProtoReader.EndSubItem(token13, b);
-				a = heroEffectLaunchData2;
+				SubItemToken token13 = ProtoReader.StartSubItem(source);
+				HeroEffectLaunchData heroEffectLaunchData2 = Read((HeroEffectLaunchData)value, source);
+				ProtoReader.EndSubItem(token13, source);
+				value = heroEffectLaunchData2;
 			}
-			else if (b.FieldNumber == 300)
+			else if (source.FieldNumber == 300)
 			{
 				// Same promotion as for field 100, but to HeroParabolicLaunchData. A stream should
 				// carry at most one subtype field, because a second, different subtype makes the
 				// cast throw.
-				if (a != null && !(a is HeroParabolicLaunchData))
+				if (value != null && !(value is HeroParabolicLaunchData))
 				{
 					HeroParabolicLaunchData heroParabolicLaunchData = new HeroParabolicLaunchData();
-					ProtoReader.NoteObject(heroParabolicLaunchData, b);
-					a = (HeroLaunchData)ProtoReader.Merge(b, a, heroParabolicLaunchData);
+					ProtoReader.NoteObject(heroParabolicLaunchData, source);
+					value = (HeroLaunchData)ProtoReader.Merge(source, value, heroParabolicLaunchData);
 				}
-				SubItemToken token14 = ProtoReader.StartSubItem(b);
-				HeroParabolicLaunchData heroParabolicLaunchData2 = Read((HeroParabolicLaunchData)a, b);
-				ProtoReader.EndSubItem(token14, b);
-				a = heroParabolicLaunchData2;
+				SubItemToken token14 = ProtoReader.StartSubItem(source);
+				HeroParabolicLaunchData heroParabolicLaunchData2 = Read((HeroParabolicLaunchData)value, source);
+				ProtoReader.EndSubItem(token14, source);
+				value = heroParabolicLaunchData2;
 			}
 			else
 			{
 				// Unknown fields are skipped, not rejected, so a message with newer field numbers
 				// still loads. The object is still created, so it is non-null even when only
 				// unknown fields were present.
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				b.SkipField();
+				source.SkipField();
 			}
 		}
 		// An empty message, or one with no fields, still yields a default instance and never null.
-		if (a == null)
+		if (value == null)
 		{
-			a = new HeroLaunchData();
-			ProtoReader.NoteObject(a, b);
+			value = new HeroLaunchData();
+			ProtoReader.NoteObject(value, source);
 		}
-		return a;
+		return value;
 	}
 
 	/// <summary>
 	/// Writes only the subtype's own fields. The check on exact type rejects any further subclass,
 	/// whose extra data this method could not encode.
 	/// </summary>
-	private static void Write(HeroNormalLaunchData a, ProtoWriter b)
+	private static void Write(HeroNormalLaunchData value, ProtoWriter dest)
 	{
-		if (a.GetType() != typeof(HeroNormalLaunchData))
+		if (value.GetType() != typeof(HeroNormalLaunchData))
 		{
-			TypeModel.ThrowUnexpectedSubtype(typeof(HeroNormalLaunchData), a.GetType());
+			TypeModel.ThrowUnexpectedSubtype(typeof(HeroNormalLaunchData), value.GetType());
 		}
-		bool automatic = a.automatic;
+		bool automatic = value.automatic;
 		// Written even when false, so the field is always present in the output.
-		ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
-		ProtoWriter.WriteBoolean(automatic, b);
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
+		ProtoWriter.WriteBoolean(automatic, dest);
 	}
 
 	/// <summary>
 	/// Reads the fields of HeroNormalLaunchData inside its sub-item. When called from the base
 	/// reader, a may already hold the base fields, which are kept. Unknown fields are skipped.
 	/// </summary>
-	private static HeroNormalLaunchData Read(HeroNormalLaunchData a, ProtoReader b)
+	private static HeroNormalLaunchData Read(HeroNormalLaunchData value, ProtoReader source)
 	{
-		while (b.ReadFieldHeader() > 0)
+		while (source.ReadFieldHeader() > 0)
 		{
-			if (b.FieldNumber == 1)
+			if (source.FieldNumber == 1)
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroNormalLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroNormalLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				bool automatic = b.ReadBoolean();
-				a.automatic = automatic;
+				bool automatic = source.ReadBoolean();
+				value.automatic = automatic;
 			}
 			else
 			{
-				if (a == null)
+				if (value == null)
 				{
-					a = new HeroNormalLaunchData();
-					ProtoReader.NoteObject(a, b);
+					value = new HeroNormalLaunchData();
+					ProtoReader.NoteObject(value, source);
 				}
-				b.SkipField();
+				source.SkipField();
 			}
 		}
 		// An empty sub-item still produces an instance, so the base reader never assigns null to
-		// a.
-		if (a == null)
+		// value.
+		if (value == null)
 		{
-			a = new HeroNormalLaunchData();
-			ProtoReader.NoteObject(a, b);
+			value = new HeroNormalLaunchData();
+			ProtoReader.NoteObject(value, source);
 		}
-		return a;
+		return value;
 	}
 
 	/// <summary>
 	/// Writes only the fields of HeroEffectLaunchData, and only for that exact type. Any subclass
 	/// makes it throw.
 	/// </summary>
-	private static void Write(HeroEffectLaunchData a, ProtoWriter b)
+	private static void Write(HeroEffectLaunchData value, ProtoWriter dest)
 	{
-		if (a.GetType() != typeof(HeroEffectLaunchData))
+		if (value.GetType() != typeof(HeroEffectLaunchData))
 		{
-			TypeModel.ThrowUnexpectedSubtype(typeof(HeroEffectLaunchData), a.GetType());
+			TypeModel.ThrowUnexpectedSubtype(typeof(HeroEffectLaunchData), value.GetType());
 		}
-		bool isClosedEffect = a.isClosedEffect;
+		bool isClosedEffect = value.isClosedEffect;
 		// Both flags are always written, in field order 1 and 2, even when false.
-		ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
-		ProtoWriter.WriteBoolean(isClosedEffect, b);
-		bool isUpForce = a.isUpForce;
-		ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
-		ProtoWriter.WriteBoolean(isUpForce, b);
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
+		ProtoWriter.WriteBoolean(isClosedEffect, dest);
+		bool isUpForce = value.isUpForce;
+		ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
+		ProtoWriter.WriteBoolean(isUpForce, dest);
 	}
 }
 }
