@@ -1683,13 +1683,13 @@ public class BallController : BallBase
     /// </summary>
     private void NormalMoveLoop(int tripDelayFrames, int visualDelay, bool isLaunch)
     {
-        bool flag = false;
+        bool steppedByCollision = false;
 
         for (var i = 0; i < tripDelayFrames; i++)
         {
             if (Physics.CheckSphere(myTransform.position, sphereCollider.radius, 1 << LayerMask.NameToLayer("Wall")) && CheckDirection())
             {
-                flag = true;
+                steppedByCollision = true;
 
                 IncreasePosition(myRigidbody.velocity * Time.fixedDeltaTime);
 
@@ -1703,7 +1703,7 @@ public class BallController : BallBase
 
             if (Physics.CheckSphere(myTransform.position, sphereCollider.radius, 1 << LayerMask.NameToLayer("Floor")) && CheckFall())
             {
-                flag = true;
+                steppedByCollision = true;
 
                 IncreasePosition(myRigidbody.velocity * Time.fixedDeltaTime);
 
@@ -1716,13 +1716,13 @@ public class BallController : BallBase
             }
 
             // The first frame is not stepped here; a launch adds one step after the loop instead.
-            if (!flag && i != 0)
+            if (!steppedByCollision && i != 0)
             {
                 IncreasePosition(myRigidbody.velocity * Time.fixedDeltaTime);
             }
             else
             {
-                flag = false;
+                steppedByCollision = false;
             }
 
             if (CheckCollisionWhileTranslate())
@@ -1739,13 +1739,13 @@ public class BallController : BallBase
 
     private void PredictEffectVelocityPosition(int tripDelayFrames, int visualDelay, bool isLaunch)
     {
-        bool flag = false;
+        bool steppedByCollision = false;
 
         for (var i = 0; i < tripDelayFrames; i++)
         {
             if (Physics.CheckSphere(myTransform.position, sphereCollider.radius, 1 << LayerMask.NameToLayer("Wall")) && CheckDirection())
             {
-                flag = true;
+                steppedByCollision = true;
 
                 IncreasePosition(myRigidbody.velocity * Time.fixedDeltaTime);
 
@@ -1767,7 +1767,7 @@ public class BallController : BallBase
 
             if (Physics.CheckSphere(myTransform.position, sphereCollider.radius, 1 << LayerMask.NameToLayer("Floor")) && CheckFall())
             {
-                flag = true;
+                steppedByCollision = true;
 
                 IncreasePosition(myRigidbody.velocity * Time.fixedDeltaTime);
 
@@ -1785,13 +1785,13 @@ public class BallController : BallBase
                 }
             }
 
-            if (!flag && i != 0)
+            if (!steppedByCollision && i != 0)
             {
                 IncreasePosition(myRigidbody.velocity * Time.fixedDeltaTime);
             }
             else
             {
-                flag = false;
+                steppedByCollision = false;
             }
 
             EffectMove();
@@ -1810,13 +1810,13 @@ public class BallController : BallBase
 
     private void PredictParabolicVelocityPosition(int tripDelayFrames, int visualDelay, bool isLaunch)
     {
-        bool flag = false;
+        bool steppedByCollision = false;
 
         for (var i = 0; i < tripDelayFrames; i++)
         {
             if (Physics.CheckSphere(myTransform.position, sphereCollider.radius, 1 << LayerMask.NameToLayer("Wall")) && CheckDirection())
             {
-                flag = true;
+                steppedByCollision = true;
 
                 IncreasePosition(myRigidbody.velocity * Time.fixedDeltaTime);
 
@@ -1837,7 +1837,7 @@ public class BallController : BallBase
 
             if (Physics.CheckSphere(myTransform.position, sphereCollider.radius, 1 << LayerMask.NameToLayer("Floor")) && CheckFall())
             {
-                flag = true;
+                steppedByCollision = true;
 
                 IncreasePosition(myRigidbody.velocity * Time.fixedDeltaTime);
 
@@ -1856,13 +1856,13 @@ public class BallController : BallBase
                 }
             }
 
-            if (!flag && i != 0)
+            if (!steppedByCollision && i != 0)
             {
                 IncreasePosition(myRigidbody.velocity * Time.fixedDeltaTime);
             }
             else
             {
-                flag = false;
+                steppedByCollision = false;
             }
 
             // Gravity is applied after the position step, so each frame moves with the velocity

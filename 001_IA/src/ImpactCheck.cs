@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class ImpactCheck : MonoBehaviour
 {
-    private OnInteracted bay;
+    private OnInteracted interacted;
     /// <summary>
     /// Custom accessors route subscriptions to the private delegate, so only this class can raise
     /// it.
     /// </summary>
     public event OnInteracted onInteracted
     {
-        add { bay += value; }
-        remove { bay -= value; }
+        add { interacted += value; }
+        remove { interacted -= value; }
     }
 
     public delegate void OnInteracted(GameObject otrher);
@@ -20,12 +20,12 @@ public class ImpactCheck : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        if (bay != null)
-            bay.Invoke(other.gameObject);
+        if (interacted != null)
+            interacted.Invoke(other.gameObject);
     }
     void OnCollisionEnter(Collision other)
     {
-        if (bay != null)
-            bay.Invoke(other.gameObject);
+        if (interacted != null)
+            interacted.Invoke(other.gameObject);
     }
 }

@@ -37,7 +37,7 @@ public class PredictionTool
         }
     }
 
-    static Collider[] OverlapFuckingCapsule(Transform transformCollider, CapsuleCollider capsule)
+    static Collider[] OverlapCapsule(Transform transformCollider, CapsuleCollider capsule)
     {
         // Physics queries ignore disabled colliders, so disabling it keeps the object's own
         // collider out of the result. It is re-enabled afterwards.
@@ -78,7 +78,7 @@ public class PredictionTool
         }
         else if (objectCollider.GetType().Equals(typeof(CapsuleCollider)))
         {
-            collisions = OverlapFuckingCapsule(objectTranform, (CapsuleCollider)objectCollider);
+            collisions = OverlapCapsule(objectTranform, (CapsuleCollider)objectCollider);
         }
         
         return collisions;

@@ -199,11 +199,11 @@ public class PryckonController : HeroCharacter
         Skills.AssingController(antiStunsController);
 
         //Special2 Talent
-        ThirstForBattleManager sicDaFucker = new ThirstForBattleManager(settings.pryckonSpecialTalentSettings,this);
-        var sicDaFuckerController = new SkillController(gameSettings,SkillData.SkillType.Special2, sicDaFucker, 
+        ThirstForBattleManager thirstForBattleManager = new ThirstForBattleManager(settings.pryckonSpecialTalentSettings,this);
+        var thirstForBattleController = new SkillController(gameSettings,SkillData.SkillType.Special2, thirstForBattleManager, 
             null,
             this, heroNetwork,match, settings.initSettings);
-        Skills.AssingController(sicDaFuckerController);
+        Skills.AssingController(thirstForBattleController);
     }
     /// <summary>
     /// Comprueba si tiene soporte droid o no.
