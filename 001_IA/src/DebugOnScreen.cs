@@ -106,7 +106,7 @@ public class DebugOnScreen : MonoBehaviour {
 	/// scale under this transform.
 	/// </summary>
 	Pair GenerateDebugElement(){
-		GameObject gObject= Instantiate(elementPrefab)as GameObject;
+		GameObject gObject= Instantiate(elementPrefab);
 		if(adjustSacale)	gObject.transform.localScale=Vector3.one;
 		Pair newPair= new Pair();
 		newPair.transform=gObject.transform;

@@ -752,7 +752,7 @@ public class SkillData : Data
     /// </summary>
     public MessageData.SkillData GetInternal()
     {
-        ((MessageData.Data)internalData).SetInternal(base.GetInternal());
+        internalData.SetInternal(base.GetInternal());
         return internalData;
     }
 

@@ -378,7 +378,7 @@ public class StateData : Data
     /// </summary>
     public MessageData.StateData GetInternal()
     {
-        ((MessageData.Data)internalData).SetInternal(base.GetInternal());
+        internalData.SetInternal(base.GetInternal());
         return internalData;
     }
 }

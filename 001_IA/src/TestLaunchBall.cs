@@ -71,7 +71,7 @@ public class TestLaunchBall : MonoBehaviour
 		{
 			// Draws a green 2-unit ray from one unit above the hero, with ballDirection (x, y)
 			// mapped to (x, 0, y).
-			Vector3 origin = (heroVisual as HeroVisual).transform.position + Vector3.up;
+			Vector3 origin = heroVisual.transform.position + Vector3.up;
 			Vector3 direction = new Vector3(ballDirection.x, 0, ballDirection.y);
 			Gizmos.DrawRay(origin, direction.normalized * 2);
 		}

@@ -76,7 +76,7 @@ public class TestPryckonSkills : MonoBehaviour
         //Dejo que el objetivo sea visible
         yield return SyncClock.Instance.WaitForRealSeconds(1f);
         //Pryckon basic
-        (hero.heroCharacter as HeroCharacter).SetLastDirection(new Vector2(1, 0));
+        hero.heroCharacter.SetLastDirection(new Vector2(1, 0));
         // Fires along +x toward the target, as set by SetLastDirection.
         hero.heroCharacter.heroController.Basic();
         yield return SyncClock.Instance.WaitForRealSeconds(2f);
@@ -99,7 +99,7 @@ public class TestPryckonSkills : MonoBehaviour
         //Dejo que el objetivo sea visible
         yield return SyncClock.Instance.WaitForRealSeconds(1f);
         //Pryckon basic
-        (hero.heroCharacter as HeroCharacter).SetLastDirection(new Vector2(1, 0));
+        hero.heroCharacter.SetLastDirection(new Vector2(1, 0));
         hero.heroCharacter.heroController.Basic();
         // Checked sooner than the plain basic, at 1.5 s. Both Drunk and Felled must be active on
         // the target.

@@ -73,7 +73,7 @@ public class WallCollisionTestRelease : MonoBehaviour
 		{
 			failed = TestCreator.TestFail("La velocidad de la bola real no coincide con parametrización");
 		}
-		if (!Mathf.Approximately(ballController.GetDamage(), (float) gameSettings.HeroSettings.releaseBallDamage))
+		if (!Mathf.Approximately(ballController.GetDamage(), gameSettings.HeroSettings.releaseBallDamage))
 		{
 			failed = TestCreator.TestFail("El daño de la bola en el releaseBall no coincide con parametrización");
 		}

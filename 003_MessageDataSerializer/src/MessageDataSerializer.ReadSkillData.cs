@@ -708,9 +708,9 @@ public sealed partial class MessageDataSerializer : TypeModel
     {
         // Only the exact GoalData type is accepted. A subclass instance throws instead of being
         // written with its extra data silently dropped.
-        if (((object)data).GetType() != typeof(GoalData))
+        if (data.GetType() != typeof(GoalData))
         {
-            TypeModel.ThrowUnexpectedSubtype(typeof(GoalData), ((object)data).GetType());
+            TypeModel.ThrowUnexpectedSubtype(typeof(GoalData), data.GetType());
         }
         GoalData.AfterGoalAction afterGoalAction = data.afterGoalAction;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -742,7 +742,7 @@ public sealed partial class MessageDataSerializer : TypeModel
             default:
             {
                 // An unmapped AfterGoalAction throws, so no out-of-range number is ever sent.
-                ProtoWriter.ThrowEnumException(writer, (object)afterGoalAction);
+                ProtoWriter.ThrowEnumException(writer, afterGoalAction);
                 break;
             }
         }

@@ -22,7 +22,7 @@ namespace MessageDataSerializer
         // The subtype message is opened with a null object, unlike the other nested fields, which
         // pass the instance they write. The subtype fields are written inside it and the inherited
         // fields follow outside it, at the outer level.
-        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) null, writer);
+        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(null, writer);
         MessageDataSerializer.Write(normalLaunchData, writer);
         global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
       }
@@ -30,7 +30,7 @@ namespace MessageDataSerializer
         global::MessageData.HeroEffectLaunchData effectLaunchData = source as global::MessageData.HeroEffectLaunchData;
         if(source is global::MessageData.HeroEffectLaunchData) {
           global::ProtoBuf.ProtoWriter.WriteFieldHeader(200, global::ProtoBuf.WireType.String, writer);
-          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) null, writer);
+          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(null, writer);
           MessageDataSerializer.Write(effectLaunchData, writer);
           global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
         }
@@ -38,7 +38,7 @@ namespace MessageDataSerializer
           global::MessageData.HeroParabolicLaunchData parabolicLaunchData = source as global::MessageData.HeroParabolicLaunchData;
           if(source is global::MessageData.HeroParabolicLaunchData) {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(300, global::ProtoBuf.WireType.String, writer);
-            global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) null, writer);
+            global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(null, writer);
             MessageDataSerializer.Write(parabolicLaunchData, writer);
             global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
           }
@@ -61,14 +61,14 @@ namespace MessageDataSerializer
       // the default it supplies.
       if(vector3 != null) {
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, writer);
-        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) vector3, writer);
+        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(vector3, writer);
         MessageDataSerializer.Write(vector3, writer);
         global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
       }
       global::MessageData.Vector2 vector2 = source.direction;
       if(vector2 != null) {
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.String, writer);
-        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) vector2, writer);
+        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(vector2, writer);
         MessageDataSerializer.Write(vector2, writer);
         global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
       }
@@ -101,7 +101,7 @@ namespace MessageDataSerializer
         default:
           // Any LaunchType value without a case, such as a cast integer or a newly added member,
           // throws here. Field header 5 has then already been written.
-          global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) launchType);
+          global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, launchType);
           break;
       }
       bool flag1 = source.isJumping;
@@ -174,7 +174,7 @@ namespace MessageDataSerializer
         foreach(global::MessageData.SkillsNatureStackState state in states1)
         {
           global::ProtoBuf.ProtoWriter.WriteFieldHeader(21, global::ProtoBuf.WireType.String, writer);
-          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) state, writer);
+          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(state, writer);
           MessageDataSerializer.Write(state, writer);
           global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
         }
@@ -188,7 +188,7 @@ namespace MessageDataSerializer
         foreach(global::MessageData.SkillsNatureStackState state in states2)
         {
           global::ProtoBuf.ProtoWriter.WriteFieldHeader(22, global::ProtoBuf.WireType.String, writer);
-          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) state, writer);
+          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(state, writer);
           MessageDataSerializer.Write(state, writer);
           global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
         }
@@ -205,7 +205,7 @@ namespace MessageDataSerializer
         foreach(global::MessageData.SkillsNatureStackState state in states3)
         {
           global::ProtoBuf.ProtoWriter.WriteFieldHeader(25, global::ProtoBuf.WireType.String, writer);
-          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) state, writer);
+          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(state, writer);
           MessageDataSerializer.Write(state, writer);
           global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
         }
@@ -222,7 +222,7 @@ namespace MessageDataSerializer
         foreach(global::MessageData.SkillsNatureStackState state in states4)
         {
           global::ProtoBuf.ProtoWriter.WriteFieldHeader(28, global::ProtoBuf.WireType.String, writer);
-          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) state, writer);
+          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(state, writer);
           MessageDataSerializer.Write(state, writer);
           global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
         }
@@ -233,7 +233,7 @@ namespace MessageDataSerializer
         foreach(global::MessageData.SkillsNatureStackState state in states5)
         {
           global::ProtoBuf.ProtoWriter.WriteFieldHeader(29, global::ProtoBuf.WireType.String, writer);
-          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) state, writer);
+          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(state, writer);
           MessageDataSerializer.Write(state, writer);
           global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
         }
@@ -244,7 +244,7 @@ namespace MessageDataSerializer
         foreach(global::MessageData.SkillsNatureStackState state in states6)
         {
           global::ProtoBuf.ProtoWriter.WriteFieldHeader(30, global::ProtoBuf.WireType.String, writer);
-          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) state, writer);
+          global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(state, writer);
           MessageDataSerializer.Write(state, writer);
           global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
         }
@@ -254,7 +254,7 @@ namespace MessageDataSerializer
       if(frostStateData != null)
       {
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(31, global::ProtoBuf.WireType.String, writer);
-        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) frostStateData, writer);
+        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(frostStateData, writer);
         MessageDataSerializer.Write(frostStateData, writer);
         global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
       }
@@ -288,7 +288,7 @@ namespace MessageDataSerializer
       if(defaultDirection != null)
       {
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(40, global::ProtoBuf.WireType.String, writer);
-        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) defaultDirection, writer);
+        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(defaultDirection, writer);
         MessageDataSerializer.Write(defaultDirection, writer);
         global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
       }
@@ -365,7 +365,7 @@ namespace MessageDataSerializer
         default:
           // An unmapped SkillType throws after field header 49 has already gone out, the same way
           // as field 5.
-          global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object) skillType);
+          global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, skillType);
           break;
       }
       bool recoilGoal = source.isRecoilGoal;
@@ -383,7 +383,7 @@ namespace MessageDataSerializer
       if(goalData != null)
       {
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(53, global::ProtoBuf.WireType.String, writer);
-        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem((object) goalData, writer);
+        global::ProtoBuf.SubItemToken token1 = global::ProtoBuf.ProtoWriter.StartSubItem(goalData, writer);
         MessageDataSerializer.Write((global::MessageData.Data) goalData, writer);
         global::ProtoBuf.ProtoWriter.EndSubItem(token1, writer);
       }
