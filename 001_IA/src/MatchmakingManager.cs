@@ -203,11 +203,11 @@ public class MatchmakingManager : MonoBehaviour
       // it is published as C0 below.
       if (gameNetworkManager.GameSettings.GameNetworkSettings.singleMode)
       {
-        roomOptions.MaxPlayers = 2;
+        roomOptions.MaxPlayers = global::Settings.GameNetwork.PlayerNumber.OneVsOne;
       }
       else
       {
-        roomOptions.MaxPlayers = 4;
+        roomOptions.MaxPlayers = global::Settings.GameNetwork.PlayerNumber.TwoVsTwo;
       }
       gameNetworkManager.CurrentGlobalSelection.arena = (int)WoRTools.ArenaType.ArenaRandom;
       roomOptions.IsVisible = true;
@@ -475,7 +475,7 @@ public class MatchmakingManager : MonoBehaviour
     gameNetworkManager.GameSettings.GameNetworkSettings.onlineMode = false;
 
     // Single or multi
-    gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2;
+    gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne;
 
     CreateFakePlayers();
 
