@@ -186,7 +186,7 @@ public class HeroNetwork : Photon.MonoBehaviour
         {
             // The prediction controller is created only once. Later calls reuse it and only
             // re-initialize it.
-            heroController = Instantiate(heroPrediction, myTransform.position, myTransform.rotation) as HeroController;
+            heroController = Instantiate(heroPrediction, myTransform.position, myTransform.rotation);
             if (controllingEntity == HeroController.EntityTypes.Human)
             {
                 // A human-driven hero has its AI components switched off. An AI-driven hero gets
@@ -448,7 +448,7 @@ public class HeroNetwork : Photon.MonoBehaviour
             }
             else
             {
-                lastSynchronizeState.targetPosition = (Vector3)newSynchroData.targetPosition;
+                lastSynchronizeState.targetPosition = newSynchroData.targetPosition;
                 lastSynchronizeState.direction = (Vector2)newSynchroData.direction;
                 lastSynchronizeState.speed = newSynchroData.speed;
                 lastSynchronizeState.speedCoef = newSynchroData.speedCoef;
@@ -714,10 +714,10 @@ public class HeroNetwork : Photon.MonoBehaviour
         // For example, a delay of 0.2 s with a trip time of 0.05 s is applied 0.15 s after
         // arrival.
         tempTimePosition.moveClock = Time.time + newSyncroData.delay - tripTime;
-        tempTimePosition.targetPosition = (Vector3)newSyncroData.targetPosition;
+        tempTimePosition.targetPosition = newSyncroData.targetPosition;
         tempTimePosition.direction = (Vector2)newSyncroData.direction;
-        tempTimePosition.speed = (float)newSyncroData.speed;
-        tempTimePosition.speedCoef = (float)newSyncroData.speedCoef;
+        tempTimePosition.speed = newSyncroData.speed;
+        tempTimePosition.speedCoef = newSyncroData.speedCoef;
         tempTimePosition.velocity = newSyncroData.velocity;
         tempTimePosition.step = newSyncroData.step;
         

@@ -59,7 +59,7 @@ public class MenuNetwork : Photon.MonoBehaviour
 
         // Seven slots, one per hero index 0..6 from HeroNames.GetHeroByIndex, all read from the
         // local save's Players[0].
-        var skinData = new MessageData.SkinData[7];
+        var skinData = new MessageData.SkinData[global::Settings.GameNetwork.NumHeroes];
         var currentHeroesCount = SaveDataManager.Data.Players[0].Count;
 
         for (int i = 0; i < skinData.Length; i++)

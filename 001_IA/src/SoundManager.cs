@@ -244,7 +244,7 @@ public class SoundManager : MonoBehaviour
 			if (instance == null)
 			{
 				GameObject go = new GameObject();
-				instance = go.AddComponent<SoundManager>() as SoundManager;
+				instance = go.AddComponent<SoundManager>();
 				instance.name = "SoundManager";				
 			}
 			return instance;
