@@ -6,9 +6,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The mends of skills, the found match's start, the debug overlay and the engine's GUI, each run
+    // Skills, the found match's start, the debug overlay and the engine's GUI, each run
     // through the game's own code on the ArenaFixture match.
-    public class MendTests
+    public class SkillAndSceneTests
     {
         static InitHeroSettings Init()
         {
