@@ -237,7 +237,7 @@ public class CharacterSelectionManager : MonoBehaviour
     {
         // Players 3 and 4 have marks only in a four-player match. In any other player count their
         // mark is left where it is.
-        if (player > 2 && _gameNetworkManager.CurrentGlobalSelection.numberOfPlayers != 4) return;
+        if (player > 2 && _gameNetworkManager.CurrentGlobalSelection.numberOfPlayers != global::Settings.GameNetwork.PlayerNumber.TwoVsTwo) return;
 
         _playerMarkTransform[player - 1].SetParent(_heroesTransforms[heroIndex]);
         // The offset keeps marks of several players on the same hero side by side instead of
@@ -574,7 +574,7 @@ public class CharacterSelectionManager : MonoBehaviour
         if (_gameNetworkManager.GameSettings.MatchSettings.CurrentGameType != Match.Settings.GameType.Local) return;
 
 
-        if (_gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2)
+        if (_gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne)
         {
             // Si estoy en modo de 2 jugadores y me llega una secuencia de este modo
             if (padControllerIndex == 3 || padControllerIndex == 4)
@@ -605,11 +605,11 @@ public class CharacterSelectionManager : MonoBehaviour
                 selection = 2;
                 break;
             case ArrowDirection.Right:
-                if (_gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2) return;
+                if (_gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne) return;
                 selection = 3;
                 break;
             case ArrowDirection.Down:
-                if (_gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2) return;
+                if (_gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne) return;
                 selection = 4;
                 break;
         }
@@ -997,7 +997,7 @@ public class CharacterSelectionManager : MonoBehaviour
 
         // This offset selects which part of prevSelectedHeroNumber and which model slots this
         // match uses.
-        _numPlayerOffset = _gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2 ? 0 : 2;
+        _numPlayerOffset = _gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne ? 0 : 2;
 
         _characterListParent.gameObject.SetActive(true);
         int childCount = _characterListParent.childCount;
@@ -1061,7 +1061,7 @@ public class CharacterSelectionManager : MonoBehaviour
 
         // Two-player layouts use positions 0-1. Four-player layouts map positions 2-5 onto slots
         // 0-3.
-        if (_gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2)
+        if (_gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne)
         {
             for (int i = 0; i < 2; i++)
             {
@@ -1225,7 +1225,7 @@ public class CharacterSelectionManager : MonoBehaviour
         }
         else if (_gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Match.Settings.GameType.OnlineFriendly || _gameNetworkManager.GameSettings.MatchSettings.CurrentGameType == Match.Settings.GameType.OnlineRanked)
         {
-            if (_gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2)
+            if (_gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne)
             {
                 if (_gameNetworkManager.GetPlayerNumber() == 1)
                 {

@@ -227,7 +227,7 @@ public class FlowManager : MonoBehaviour
                     case MatchmakingManager.PlayerMatchmakingState.Searching:
                         // Only the master client frees the seat, and only while searching for a
                         // 4-player match.
-                        if (gameNetworkManager.GameSettings.GameNetworkSettings.IsMasterClient() && gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 4)
+                        if (gameNetworkManager.GameSettings.GameNetworkSettings.IsMasterClient() && gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.TwoVsTwo)
                         {
                             gameNetworkManager.UnAssigUser(playerLeft.NickName);
                         }
@@ -300,7 +300,7 @@ public class FlowManager : MonoBehaviour
         // picks the 1v1 scene, and any other count picks the "2vs2" scene.
         if (gameNetworkManager.CurrentGlobalSelection.arena == 1)
         {
-            if (gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2)
+            if (gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne)
             {
                 LoadWithTransition("Arena1");
             }
@@ -311,7 +311,7 @@ public class FlowManager : MonoBehaviour
         }
         else
         {
-            if (gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2)
+            if (gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne)
             {
                 LoadWithTransition("Arena2");
             }

@@ -46,7 +46,7 @@ public class LoadingController : MonoBehaviour
             // The slot is playerNumber minus one, plus 2 unless there are exactly two players.
             // With two players the slots are 0 and 1; with four, player 1 uses slot 2 and player 4
             // slot 5. Every slot array must be long enough for that.
-            int numberToAdd = GameNetworkManager.Instance.CurrentGlobalSelection.numberOfPlayers != 2 ? 2 :0;
+            int numberToAdd = GameNetworkManager.Instance.CurrentGlobalSelection.numberOfPlayers != global::Settings.GameNetwork.PlayerNumber.OneVsOne ? 2 :0;
             for (int i = 0; i < GameNetworkManager.Instance.CurrentGlobalSelection.numberOfPlayers; i++)
             {
                 int playerNumber =GameNetworkManager.Instance.CurrentHeroSelections[i].playerNumber - 1;

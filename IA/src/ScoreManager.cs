@@ -248,7 +248,7 @@ public class ScoreManager : MonoBehaviour
         // two players, player 1 fills slot 2 and player 3 fills slot 4. In a 1 vs 1 match, player
         // 1 fills slot 0.
         int i = 2; // INDICE PARA ACCEDER AL PANEL DE PUNTUACION DE PLAYER 1
-        if(gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2) // OBTENER EL NUMERO DE JUGADORES ACTIVOS
+        if(gameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne) // OBTENER EL NUMERO DE JUGADORES ACTIVOS
             i = 0; // INDICE PARA ACCEDER AL PANEL DE PUNTUACION DE PLAYER 1 EN PARTIDA 1 VS 1
                 //aqui es donde sale el nombre en el panel de puntuacion a la derecha
         if(gameNetworkManager.CurrentHeroSelections != null)

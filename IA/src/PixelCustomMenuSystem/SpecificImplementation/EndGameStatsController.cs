@@ -92,7 +92,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             {
                 // In two-player matches panels 1 and 3 are hidden, which leaves panels 0 and 2
                 // visible.
-                if (GameNetworkManager.CurrentGlobalSelection.numberOfPlayers == 2 && (i == 1 || i == 3))
+                if (GameNetworkManager.CurrentGlobalSelection.numberOfPlayers == global::Settings.GameNetwork.PlayerNumber.OneVsOne && (i == 1 || i == 3))
                 {
                     playerPanels[i].SetActive(false);
                     continue;
@@ -280,7 +280,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
         /// </summary>
         void SetPlayerProfileInfo(GameNetworkManager gameNetworkManager)
         {
-            int teamOffset = (gameNetworkManager.CurrentGlobalSelection.numberOfPlayers != 2) ? 2 : 0;
+            int teamOffset = (gameNetworkManager.CurrentGlobalSelection.numberOfPlayers != global::Settings.GameNetwork.PlayerNumber.OneVsOne) ? 2 : 0;
 
             for (int i = 0; i < gameNetworkManager.CurrentGlobalSelection.numberOfPlayers; i++)
             {

@@ -190,7 +190,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     // arena 1 pairs with Divine and 2 with Volcano. numberOfPlayers is 2 for 1v1
                     // and 4 for 2v2, and singleMode is true only for 1v1.
                     gameNetworkManager.CurrentGlobalSelection.arena = 1;
-                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 2;
+                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = global::Settings.GameNetwork.PlayerNumber.OneVsOne;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = true;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Divine;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.OneVsOne;
@@ -198,7 +198,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     break;
                 case 1:
                     gameNetworkManager.CurrentGlobalSelection.arena = 1;
-                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 4;
+                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = global::Settings.GameNetwork.PlayerNumber.TwoVsTwo;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = false;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Divine;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.TwoVsTwo;
@@ -206,7 +206,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     break;
                 case 2:
                     gameNetworkManager.CurrentGlobalSelection.arena = 2;
-                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 2;
+                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = global::Settings.GameNetwork.PlayerNumber.OneVsOne;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = true;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Volcano;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.OneVsOne;
@@ -214,7 +214,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     break;
                 case 3:
                     gameNetworkManager.CurrentGlobalSelection.arena = 2;
-                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 4;
+                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = global::Settings.GameNetwork.PlayerNumber.TwoVsTwo;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = false;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Volcano;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.TwoVsTwo;

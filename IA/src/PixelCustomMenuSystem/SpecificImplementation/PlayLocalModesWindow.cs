@@ -99,7 +99,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             {
                 case 0:
                     gameNetworkManager.CurrentGlobalSelection.arena = 1;
-                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 2;
+                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = global::Settings.GameNetwork.PlayerNumber.OneVsOne;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = true;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Divine;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.OneVsOne;
@@ -107,7 +107,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     break;
                 case 1:
                     gameNetworkManager.CurrentGlobalSelection.arena = 1;
-                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 4;
+                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = global::Settings.GameNetwork.PlayerNumber.TwoVsTwo;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = false;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Divine;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.TwoVsTwo;
@@ -115,7 +115,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     break;
                 case 2:
                     gameNetworkManager.CurrentGlobalSelection.arena = 2;
-                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 2;
+                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = global::Settings.GameNetwork.PlayerNumber.OneVsOne;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = true;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Volcano;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.OneVsOne;
@@ -123,7 +123,7 @@ namespace PixelCustomMenuSystem.SpecificImplementation
                     break;
                 case 3:
                     gameNetworkManager.CurrentGlobalSelection.arena = 2;
-                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = 4;
+                    gameNetworkManager.CurrentGlobalSelection.numberOfPlayers = global::Settings.GameNetwork.PlayerNumber.TwoVsTwo;
                     gameNetworkManager.GameSettings.GameNetworkSettings.singleMode = false;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentArena = Match.Settings.ArenaType.Volcano;
                     gameNetworkManager.GameSettings.MatchSettings.CurrentGameMode = Match.Settings.GameMode.TwoVsTwo;
