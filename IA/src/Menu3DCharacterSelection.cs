@@ -89,7 +89,7 @@ public class Menu3DCharacterSelection : MonoBehaviour
 
         SoundManager.Instance.PlayOneShotSound(SoundManager.SoundType.MenuChangeEffect);
 
-        if(heroIndex != 7) // random character does not have transition effect
+        if(heroIndex != HeroNames.NumCharacters) // random character does not have transition effect
             transitionEffectControllers[player, heroIndex].SetTransition(true);
 
         // The pick effect is held back for 1 s. Restarting the coroutine measures that second from
@@ -118,7 +118,7 @@ public class Menu3DCharacterSelection : MonoBehaviour
         if (isFromFinalSelection)
             return;
 
-        if (heroIndex != 7) // random character does not have transition effect
+        if (heroIndex != HeroNames.NumCharacters) // random character does not have transition effect
             transitionEffectControllers[player + offset, heroIndex].SetTransition(false);
     }
 

@@ -109,11 +109,11 @@ public class Menu3DManager : MonoBehaviour
     {
         // Seven hero models sit at the hero window spawn point at local origin, all inactive, each
         // with its saved skin applied. Menu3DHeroWindow activates one at a time.
-        heroScreenInstantiatedHeroes = new GameObject[7];
-        characterModelsTransforms = new Transform[7];
+        heroScreenInstantiatedHeroes = new GameObject[HeroNames.NumCharacters];
+        characterModelsTransforms = new Transform[HeroNames.NumCharacters];
         characterModelsParent = heroWindowSpawnTransform;
 
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < HeroNames.NumCharacters; i++)
         {
             characterModelsTransforms[i] = spawnPool.Spawn(characterPrefabs[i]);
             characterModelsTransforms[i].SetParent(characterModelsParent);
@@ -152,7 +152,7 @@ public class Menu3DManager : MonoBehaviour
         int detector = 0;
         for (int i = 0; i < modelSlot1v1.Length; i++)
         {
-            for (int j = 0; j < 7; j++)
+            for (int j = 0; j < HeroNames.NumCharacters; j++)
             {
                 Transform w = spawnPool.Spawn(characterPrefabs[j]);
                 w.SetParent(modelSlot1v1[i]);
@@ -169,14 +169,14 @@ public class Menu3DManager : MonoBehaviour
             randomHeroTransform.localRotation = Quaternion.identity;
             randomHeroTransform.localScale = Vector3.one;
             randomHeroTransform.gameObject.SetActive(false);
-            characterSelectionModels[detector, 7] = randomHeroTransform.gameObject;
+            characterSelectionModels[detector, HeroNames.NumCharacters] = randomHeroTransform.gameObject;
 
             ++detector;
         }
 
         for (int i = 0; i < modelSlot2v2.Length; i++)
         {
-            for (int j = 0; j < 7; j++)
+            for (int j = 0; j < HeroNames.NumCharacters; j++)
             {
                 Transform w = spawnPool.Spawn(characterPrefabs[j]);
                 w.SetParent(modelSlot2v2[i]);
@@ -192,7 +192,7 @@ public class Menu3DManager : MonoBehaviour
             rndT.localRotation = Quaternion.identity;
             rndT.localScale = Vector3.one;
             rndT.gameObject.SetActive(false);
-            characterSelectionModels[detector, 7] = rndT.gameObject;
+            characterSelectionModels[detector, HeroNames.NumCharacters] = rndT.gameObject;
             ++detector;
         }
     }

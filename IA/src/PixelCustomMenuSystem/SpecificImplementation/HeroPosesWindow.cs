@@ -42,8 +42,8 @@ namespace PixelCustomMenuSystem.SpecificImplementation
             {
                 // Built once; later shows reuse the spawned objects. Each hero gets one element
                 // per animation clip.
-                spawnedPoses = new GameObject[7][];
-                for (int i = 0; i < 7; i++)
+                spawnedPoses = new GameObject[HeroNames.NumCharacters][];
+                for (int i = 0; i < HeroNames.NumCharacters; i++)
                 {
                     spawnedPoses[i] = elementSpawner.SpawnElements(elementPrefab, parentPanel, heroPoses.Heroes[i].Animations.Length);
                 }
