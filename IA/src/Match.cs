@@ -272,7 +272,7 @@ public class Match : MonoBehaviour
             {
                 continue;
             }
-            if (allPlayers[i].GetTeam() == 1)
+            if (allPlayers[i].GetTeam() == LEFT_TEAM)
             {
                 team1[i % teamSize] = allPlayers[i];
                 team1Network[i % teamSize] = players[i];
@@ -314,7 +314,7 @@ public class Match : MonoBehaviour
 
     public HeroCharacter[] GetAllPlayers(int team)
     {
-        return team == 1 ? team1 : team2;
+        return team == LEFT_TEAM ? team1 : team2;
     }
 
     public HeroNetwork[] GetAllPlayersNetwork()
@@ -324,12 +324,12 @@ public class Match : MonoBehaviour
 
     public HeroCharacter[] GetEnemies(int team)
     {
-        return team == 1 ? team2 : team1;
+        return team == LEFT_TEAM ? team2 : team1;
     }
 
     public HeroNetwork[] GetEnemiesNetwork(int team)
     {
-        return team == 1 ? team2Network : team1Network;
+        return team == LEFT_TEAM ? team2Network : team1Network;
     }
 
     /// <summary>
@@ -421,8 +421,8 @@ public class Match : MonoBehaviour
 
     public Goal GetGoal(int team)
     {
-        if (team == 1) return goal1;
-        if (team == 2) return goal2;
+        if (team == LEFT_TEAM) return goal1;
+        if (team == RIGHT_TEAM) return goal2;
         return null;
     }
 
@@ -441,8 +441,8 @@ public class Match : MonoBehaviour
     /// </summary>
     public bool IsPositionInField(Vector3 position, int team, float margin)
     {
-        float minX = team == 2 ? 0 : WallLeft.x;
-        float maxX = team == 1 ? 0 : WallRight.x;
+        float minX = team == RIGHT_TEAM ? 0 : WallLeft.x;
+        float maxX = team == LEFT_TEAM ? 0 : WallRight.x;
         return position.x > minX + margin && position.x < maxX - margin
             && position.z > WallDown.z + margin && position.z < WallUp.z - margin;
     }
@@ -460,7 +460,7 @@ public class Match : MonoBehaviour
     /// </summary>
     public bool IsPositionBehindGoal(Vector3 position, int team)
     {
-        return team == 1 ? position.x < goal1.myTransform.position.x : position.x > goal2.myTransform.position.x;
+        return team == LEFT_TEAM ? position.x < goal1.myTransform.position.x : position.x > goal2.myTransform.position.x;
     }
 
     public bool IsPointOnTeamSide(int team, Vector3 point)
@@ -481,14 +481,14 @@ public class Match : MonoBehaviour
     /// </summary>
     public Vector3 GetRandomPositionByTeam(int team)
     {
-        float minX = team == 2 ? 0 : WallLeft.x;
-        float maxX = team == 1 ? 0 : WallRight.x;
+        float minX = team == RIGHT_TEAM ? 0 : WallLeft.x;
+        float maxX = team == LEFT_TEAM ? 0 : WallRight.x;
         return new Vector3(Random.Range(minX, maxX), 0, Random.Range(WallDown.z, WallUp.z));
     }
 
     public Vector3 GetRandomPositionByEnemyTeam(int team)
     {
-        return GetRandomPositionByTeam(team == 1 ? 2 : 1);
+        return GetRandomPositionByTeam(team == LEFT_TEAM ? RIGHT_TEAM : LEFT_TEAM);
     }
 
     /// <summary>
@@ -515,12 +515,12 @@ public class Match : MonoBehaviour
     /// </summary>
     public Vector3 UpCorner(int team)
     {
-        return new Vector3(team == 1 ? WallRight.x : WallLeft.x, 0, WallUp.z);
+        return new Vector3(team == LEFT_TEAM ? WallRight.x : WallLeft.x, 0, WallUp.z);
     }
 
     public Vector3 DownCorner(int team)
     {
-        return new Vector3(team == 1 ? WallRight.x : WallLeft.x, 0, WallDown.z);
+        return new Vector3(team == LEFT_TEAM ? WallRight.x : WallLeft.x, 0, WallDown.z);
     }
 
     #endregion
@@ -904,7 +904,7 @@ public class Match : MonoBehaviour
             }
         }
 
-        firstServeGoal = lastWinnerTeam == 1 ? 2 : lastWinnerTeam == 2 ? 1 : 0;
+        firstServeGoal = lastWinnerTeam == LEFT_TEAM ? 2 : lastWinnerTeam == RIGHT_TEAM ? 1 : 0;
         possessionActive = false;
         CurrentGameState = GameState.NOT_STARTED;
     }
