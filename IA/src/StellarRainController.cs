@@ -138,6 +138,12 @@ public class StellarRainController : SkillsNature
     IEnumerator Despawn()
     {
         yield return SyncClock.Instance.WaitForRealSeconds(2f);
+        // Meteors still falling under the rain go back to the pool with it.
+        foreach (StellarMetheorController metheor in metheorReferences)
+        {
+            if (metheor.myTransform.parent == myTransform)
+                spawnPool.Despawn(metheor.myTransform);
+        }
         spawnPool.Despawn(myTransform);
     }
 

@@ -84,6 +84,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MeteorsStillFallingWhenTheRainEndsGoBackToThePoolWithIt()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                HeroCharacter caster = TestCreator.CreateHeroCharacter();
+                GameObject rainPrefab = EngineLoop.CreatePrefab("Rain");
+                rainPrefab.AddComponent<StellarRainController>();
+                GameObject metheorPrefab = EngineLoop.CreatePrefab("Metheor");
+                metheorPrefab.AddComponent<StellarMetheorController>();
+                StellarRainSettings settings = new StellarRainSettings
+                {
+                    castEffect = FirstScene.PlayEffect(), metheorPrefab = metheorPrefab, duration = 0.5f, frequency = 4f, fallSpeed = 0.1f
+                };
+                Transform rain = arena.Match.spawnPool.Spawn(rainPrefab.transform);
+                rain.GetComponent<StellarRainController>().Initialize(settings, caster.talentManager, new SkillData(SkillData.SkillType.UltimateDefensive, SkillData.EventType.StartSkill),
+                    arena.Settings, true, caster.heroNetwork, arena.Match.spawnPool, arena.Match, null);
+                EngineLoop.RunSeconds(1f, 0.02f);
+                Assert.NotEmpty(arena.Match.spawnPool.prefabPools["Metheor"].spawned);
+                EngineLoop.RunSeconds(2.5f, 0.02f);                         // the rain's 2 s after its end
+                Assert.False(arena.Match.spawnPool.IsSpawned(rain));
+                Assert.Empty(arena.Match.spawnPool.prefabPools["Metheor"].spawned);
+            }
+        }
+
+        [Fact]
         public void ShunpoWithTalentOneCatchesTheBallAndBringsRyunosukeBack()
         {
             using (var arena = new ArenaFixture())
