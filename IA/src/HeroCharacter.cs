@@ -1858,10 +1858,10 @@ public abstract class HeroCharacter : MonoBehaviour
         finalBallSpeed = gameSettings.HeroSettings.NormalLaunchSpeedBase(gameSettings.GameNetworkSettings.singleMode) + ((strength / 100f) * gameSettings.HeroSettings.BallSpeedCoef(gameSettings.GameNetworkSettings.singleMode));
         normalLaunchDamage = gameSettings.HeroSettings.normalDamageBase + ((strength / 100f) * gameSettings.HeroSettings.normalDamageCoef);
         openEffectSpeed = gameSettings.HeroSettings.EffectOpenSpeedBase(gameSettings.GameNetworkSettings.singleMode) + ((strength / 100f) * gameSettings.HeroSettings.EffectOpenSpeedCoef(gameSettings.GameNetworkSettings.singleMode));
-        closedEffectSpeed = gameSettings.HeroSettings.EffectClosedSpeedBase(gameSettings.GameNetworkSettings.singleMode) + ((strength / 100f) * gameSettings.HeroSettings.EffectClosedSpeedCoef(gameSettings.GameNetworkSettings.singleMode));
+        closedEffectSpeed = gameSettings.HeroSettings.EffectClosedSpeedBase(gameSettings.GameNetworkSettings.singleMode) + ((intellect / 100f) * gameSettings.HeroSettings.EffectClosedSpeedCoef(gameSettings.GameNetworkSettings.singleMode));
         effectLaunchDamage = gameSettings.HeroSettings.effectDamageBase + ((strength / 100f) * gameSettings.HeroSettings.effectDamageCoef);
-        finalParabolicSpeed = gameSettings.HeroSettings.ParabolicSpeedBase(gameSettings.GameNetworkSettings.singleMode) + ((strength / 100f) * gameSettings.HeroSettings.ParabolicSpeedCoef(gameSettings.GameNetworkSettings.singleMode));
-        parabolicLaunchDamage = gameSettings.HeroSettings.parabolicDamageBase + ((strength / 100f) * gameSettings.HeroSettings.ParabolicDamageCoef);
+        finalParabolicSpeed = gameSettings.HeroSettings.ParabolicSpeedBase(gameSettings.GameNetworkSettings.singleMode) + ((intellect / 100f) * gameSettings.HeroSettings.ParabolicSpeedCoef(gameSettings.GameNetworkSettings.singleMode));
+        parabolicLaunchDamage = gameSettings.HeroSettings.parabolicDamageBase + ((intellect / 100f) * gameSettings.HeroSettings.ParabolicDamageCoef);
         CalculateStaminaRegeneration();
         //_____________________________________________________________________________________________________
         finalRecoilCoef = 1 / (gameSettings.HeroSettings.RecoilCoef(gameSettings.GameNetworkSettings.singleMode) * (endurance / 100f));

@@ -387,6 +387,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ParabolicThrowScalesWithIntellectNotStrength()
+        {
+            using (var arena = new ArenaFixture())
+            {
+                HeroCharacter.Settings settings = arena.Settings.HeroSettings;
+                settings.parabolicSpeedBase1vs1 = 10f;
+                settings.parabolicSpeedCoef1vs1 = 5f;
+                settings.parabolicDamageBase = 2f;
+                settings.ParabolicDamageCoef = 3f;
+                HeroCharacter hero = TestCreator.CreateHeroCharacter();
+                hero.ChangeAttributes(-50, 0, 100, 0);                    // strength 50, intellect 200
+                Catch(hero, arena.Match.ball);
+                hero.heroController.SetActiveHeroControls(true);
+                hero.heroController.PADMovement(1f, 0f);
+                hero.heroController.ParabolicLaunch();
+                EngineLoop.RunFrames(10, 0.02f);
+                Assert.Equal(20f, arena.Match.ball.ballBaseParameters.speed, 2);   // 10 + 2 x 5
+                Assert.Equal(8f, arena.Match.ball.ballControllerParameters.damageBase, 2);   // 2 + 2 x 3
+                Assert.DoesNotContain("[Exception]", arena.Log);
+            }
+        }
+
+        [Fact]
         public void TeamChainsNoMorePassesThanTheMatchAllows()
         {
             using (var arena = new ArenaFixture())
