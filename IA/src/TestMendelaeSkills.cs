@@ -187,6 +187,8 @@ public class TestMendelaeSkills : MonoBehaviour
 	}
 
 	IEnumerator TestBasicOffensiveOnline(){
+		match = TestCreator.CreateMatch (null, true);
+		mendelaeLocal = (MendelaeController)TestCreator.CreateHeroCharacter (HeroNames.Names.Mendelae, 2,2,1, true,null,true,null,null, 5);
 		yield return SyncClock.Instance.WaitForRealSeconds (3f);
 		mendelaeLocal.SetHaveBall (true);
 		mendelaeLocal.talentManager.build1BasicOffensive = false;

@@ -150,9 +150,10 @@ public class TestPryckonSkills : MonoBehaviour
         //Pryckon basic
         hero.heroCharacter.heroController.Basic();
         yield return SyncClock.Instance.WaitForRealSeconds(0.2f);
-        SkillData stopSkill = new SkillData(SkillData.SkillType.All, SkillData.EventType.StopSkill);
+        SkillData stopSkill = new SkillData(SkillData.SkillType.BasicOffensive, SkillData.EventType.StopSkill);
         stopSkill.fromState = new StateData(StateData.Type.Silence, StateData.StateEvent.Enable);
         stopSkill.isLocal = hero.isLocalPlayer;
+        hero.heroCharacter.Skills.Stop(stopSkill);
         // Passes only if the target is free of Drunk 2.2 s after the cast.
         yield return SyncClock.Instance.WaitForRealSeconds(2f);
         if (!auxHero.heroCondition.StateManager.IsActive(StateData.Type.Drunk))
@@ -175,9 +176,10 @@ public class TestPryckonSkills : MonoBehaviour
         //Pryckon basic
         hero.heroCharacter.heroController.Basic();
         yield return SyncClock.Instance.WaitForRealSeconds(0.2f);
-        SkillData stopSkill = new SkillData(SkillData.SkillType.All, SkillData.EventType.StopSkill);
+        SkillData stopSkill = new SkillData(SkillData.SkillType.BasicOffensive, SkillData.EventType.StopSkill);
         stopSkill.fromState = new StateData(StateData.Type.Silence, StateData.StateEvent.Enable);
         stopSkill.isLocal = hero.isLocalPlayer;
+        hero.heroCharacter.Skills.Stop(stopSkill);
         yield return SyncClock.Instance.WaitForRealSeconds(2f);
         // All three targets must be free of Drunk 2.2 s after the cast.
         if (!auxHero.heroCondition.StateManager.IsActive(StateData.Type.Drunk)
@@ -299,9 +301,10 @@ public class TestPryckonSkills : MonoBehaviour
 
         hero.heroCharacter.heroController.Basic();
         yield return SyncClock.Instance.WaitForRealSeconds(0.5f);
-        SkillData stopSkill = new SkillData(SkillData.SkillType.All, SkillData.EventType.StopSkill);
+        SkillData stopSkill = new SkillData(SkillData.SkillType.BasicDefensive, SkillData.EventType.StopSkill);
         stopSkill.fromState = new StateData(StateData.Type.Silence, StateData.StateEvent.Enable);
         stopSkill.isLocal = hero.isLocalPlayer;
+        hero.heroCharacter.Skills.Stop(stopSkill);
         hero.heroCharacter.myTransform.position = new Vector3(-10, 0, 5);
         HeroNormalLaunchData launch = new HeroNormalLaunchData();
         launch.type = HeroLaunchData.LaunchType.normal;

@@ -264,9 +264,9 @@ public class TestZythrallSkills : MonoBehaviour {
         yield return SyncClock.Instance.WaitForRealSeconds(0.5f);
         float dmg1 = ballController.GetDamage();
         yield return SyncClock.Instance.WaitForRealSeconds(1.5f);
-        // The test fails only when the ratio of the second damage reading to the first is above
-        // 1.31. For example, 20 then 26 gives 1.3, which passes.
-        if(ballController.GetDamage()/dmg1-(1+0.3f) > 0.01f)
+        // The test fails when the ratio of the second damage reading to the first is more than
+        // 0.01 from 1.3. For example, 20 then 26 gives 1.3, which passes.
+        if(Mathf.Abs(ballController.GetDamage()/dmg1-(1+0.3f)) > 0.01f)
         {
             IntegrationTest.Fail("El daño " + ballController.GetDamage() + " no esta incrementado en 25%");
             yield break;
